@@ -1,0 +1,5 @@
+namespace Ixrinex.Gps
+{
+  /// <summary>Event triggered for NMEA events</summary>
+  public delegate void NmeaEventHandler(object sender, NmeaEventArgs e);
+}
