@@ -1,6 +1,6 @@
 using System;
 
-namespace Brarira.Data
+namespace Brarira.Framework
 {
 	/// <summary>
 	/// Exception raised for data warnings, as distinct from hard errors; carries only a message and

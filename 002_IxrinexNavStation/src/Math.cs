@@ -1,6 +1,6 @@
 using System;
 
-namespace Ixrinex.NavStation
+namespace Brarira.Framework
 {
 	/// <summary>
 	/// Angle conversions only; this class shadows System.Math inside this namespace, which is why

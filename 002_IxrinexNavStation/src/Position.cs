@@ -1,9 +1,7 @@
-namespace Ixrinex.NavStation
+namespace Ixrinex.Gps
 {
 	using System;
-	using System.Data.SqlServerCe;
-	using Brarira.Data;
-	using Brarira.Framework;
+	using Math = Brarira.Framework.Math;
 
 	/// <summary>
 	/// Holds a latitude/longitude pair in signed decimal degrees, with north and east positive. A
@@ -54,6 +52,11 @@ namespace Ixrinex.NavStation
 			_isValid = true;
 		}
 
+		public Position(PositionFormat format, double latitude, double longitude)
+			: this((Position.Format)format, latitude, longitude)
+		{
+		}
+
 		#endregion
 
 		#region Public Instance Properties
@@ -73,66 +76,25 @@ namespace Ixrinex.NavStation
 			get { return _isValid; }
 			set { _isValid = value; }
 		}
+
+		/// <summary>
+		/// This position on the UTM grid (WGS-84).
+		/// </summary>
+		public UTM UTM
+		{
+			get { return new UTM(_latitude, _longitude); }
+		}
+
+		/// <summary>
+		/// This position on the Ordnance Survey national grid.
+		/// </summary>
+		public OSGB OSGB
+		{
+			get { return new OSGB(_latitude, _longitude); }
+		}
 		#endregion
 
 		#region Public Instance Methods
-
-		/// <summary>
-		/// Adds a line to the position text for each port and waypoint within 0.03 degrees of
-		/// latitude and longitude. It also adds each tidal diamond in that box that belongs to the
-		/// given chart's standard port. The box is square in degrees, so it is narrower east-west
-		/// at high latitudes.
-		/// </summary>
-		public string Details(int chartId)
-		{
-			string details = this.ToString();
-
-			SqlCeCommand cmd = Application.DataAccess.SQLCommand(
-				@"SELECT Port.Name
-				FROM Port
-				WHERE Port.Latitude >= " + Sql.SQLNumber(this._latitude - 0.03) +
-				" AND Port.Latitude <= " + Sql.SQLNumber(this._latitude + 0.03) +
-				" AND Port.Longitude >= " + Sql.SQLNumber(this._longitude - 0.03) +
-				" AND Port.Longitude <= " + Sql.SQLNumber(this._longitude + 0.03));
-			SqlCeDataReader rdr = cmd.ExecuteReader();
-			while (rdr.Read()) {
-				details += "\nPort: " + Sql.DBString(rdr["Name"]);
-			}
-			rdr.Close();
-
-			cmd = Application.DataAccess.SQLCommand(
-				@"SELECT Waypoint.GPSCode, Waypoint.Name
-				FROM Waypoint
-				WHERE Waypoint.Latitude >= " + Sql.SQLNumber(this._latitude - 0.03) +
-				" AND Waypoint.Latitude <= " + Sql.SQLNumber(this._latitude + 0.03) +
-				" AND Waypoint.Longitude >= " + Sql.SQLNumber(this._longitude - 0.03) +
-				" AND Waypoint.Longitude <= " + Sql.SQLNumber(this._longitude + 0.03));
-			rdr = cmd.ExecuteReader();
-			while (rdr.Read()) {
-				details += "\nWaypoint: (" + Sql.DBString(rdr["GPSCode"]) + ") " +
-					Sql.DBString(rdr["Name"]);
-			}
-			rdr.Close();
-
-			// The chart id is concatenated into the SQL, so only a real chart's integer id will
-			// match any diamonds.
-			cmd = Application.DataAccess.SQLCommand(
-				@"SELECT TidalDiamond.Description
-				FROM Chart INNER JOIN TidalDiamond ON Chart.StandardPortId = TidalDiamond.StandardPortId
-				WHERE Chart.Id = " + chartId + 
-				" AND TidalDiamond.Latitude >= " + Sql.SQLNumber(this._latitude - 0.03) +
-				" AND TidalDiamond.Latitude <= " + Sql.SQLNumber(this._latitude + 0.03) +
-				" AND TidalDiamond.Longitude >= " + Sql.SQLNumber(this._longitude - 0.03) +
-				" AND TidalDiamond.Longitude <= " + Sql.SQLNumber(this._longitude + 0.03));
-			rdr = cmd.ExecuteReader();
-			while (rdr.Read()) {
-				details += "\nTidal Diamond: " + Sql.DBString(rdr["Description"]);
-			}
-			rdr.Close();
-			rdr.Dispose();
-
-			return details;
-		}
 
 		public override string ToString()
 		{
@@ -303,7 +265,7 @@ namespace Ixrinex.NavStation
 		/// Gives the point reached by travelling the given distance in nautical miles on the given
 		/// true bearing. The result is always marked valid and uses the default format.
 		/// </summary>
-		public Position NewPosition(int bearing, double distance)
+		public Position NewPosition(double bearing, double distance)
 		{
 			return new Position(this.NewLatitude(bearing, distance), this.NewLongitude(bearing, distance));
 		}
@@ -328,7 +290,7 @@ namespace Ixrinex.NavStation
 		#endregion
 
 		#region Private Instance Methods
-		private double NewLatitude(int bearing, double distance)
+		private double NewLatitude(double bearing, double distance)
 		{
 			if (distance == 0) {
 				return _latitude;
@@ -379,7 +341,7 @@ namespace Ixrinex.NavStation
 			return newLatitude;
 		}
 
-		private double NewLongitude(int bearing, double distance)
+		private double NewLongitude(double bearing, double distance)
 		{
 			if (distance == 0) {
 				return _longitude;

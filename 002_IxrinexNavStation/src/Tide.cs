@@ -63,7 +63,7 @@ namespace Ixrinex.NavStation
             _date = tideDate.Date;
 
             // Check date is within bounds
-            if (!Brarira.Framework.Application.IsNavStationRegistered(Brarira.Framework.NavStationProduct.NavStation))
+            if (!Brarira.Framework.Application.IsNavStationRegistered(Brarira.Framework.NavStationProduct.Tides))
             {
                 // Unregistered installs may only use dates strictly before today; today itself is
                 // rejected.

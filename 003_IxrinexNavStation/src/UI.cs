@@ -92,7 +92,7 @@ namespace Ixrinex.NavStation
 
 			if(_gps != null)
 			{
-				_gps.ClosePort();
+				_gps.Stop();
 				_gps.Dispose();
 				_gps = null;
 			}
@@ -297,7 +297,7 @@ namespace Ixrinex.NavStation
 			// The checks run in a fixed order: registration, receiver type, user confirmation, and
 			// only then stopping an existing connection. A live connection is therefore left
 			// untouched unless every earlier check passes.
-			if (!Brarira.Framework.Application.IsNavStationRegistered(NavStationProduct.Navigate))
+			if (!Brarira.Framework.Application.IsNavStationRegistered(NavStationProduct.Gps))
 			{
 				WinForms.MessageBox.Show(
 					"You must have registered the GPS module to use this function.",
@@ -332,7 +332,7 @@ namespace Ixrinex.NavStation
 
 			// The user is asked only when a receiver exists and is in use. Its port is closed
 			// before _gps is replaced by the new instance below.
-			if (_gps != null && _gps.Status != ReceiverStatus.NotInUse)
+			if (_gps != null && _gps.Status != ReceiverStatus.Off)
 			{
 				if (WinForms.MessageBox.Show(
 					"The existing GPS connection will be stopped." +
@@ -345,7 +345,7 @@ namespace Ixrinex.NavStation
 				{
 					return false;
 				}
-				_gps.ClosePort();
+				_gps.Stop();
 			}
 
 			// Every successful call leaves _gps as a new Garmin on the configured port. The casts

@@ -171,13 +171,13 @@ public static class ApplicationHost
                 // Offers to switch on the radio only when it is below On. _turnBtOff records that
                 // this app switched it on, so NmeaStop only offers to switch off a radio this app
                 // enabled.
-                if (Ixrinex.GeoScout.Settings.GpsIsBluetooth && (Brarira.Framework.CE.Program.BluetoothMode < BluetoothRadioMode.On))
+                if (Ixrinex.GeoScout.Settings.GpsIsBluetooth && (Brarira.Framework.CE.Program.BluetoothMode < BluetoothRadioMode.Connectable))
                 {
                     if (System.Windows.Forms.MessageBox.Show(StringResources.LookupString(-6696890), Brarira.Framework.CE.Program.Title, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
                     {
                         try
                         {
-                            Brarira.Framework.CE.Program.BluetoothMode = BluetoothRadioMode.On;
+                            Brarira.Framework.CE.Program.BluetoothMode = BluetoothRadioMode.Connectable;
                             _turnBtOff = true;
                         }
                         catch (Exception exception)
@@ -222,13 +222,13 @@ public static class ApplicationHost
     {
         // Prompts only for a real Bluetooth receiver whose radio this app switched on and which is
         // still not off.
-        if ((!Ixrinex.GeoScout.Program.Gps.IsEmulation && Ixrinex.GeoScout.Settings.GpsIsBluetooth) && (_turnBtOff && (Brarira.Framework.CE.Program.BluetoothMode != BluetoothRadioMode.Off)))
+        if ((!Ixrinex.GeoScout.Program.Gps.IsEmulation && Ixrinex.GeoScout.Settings.GpsIsBluetooth) && (_turnBtOff && (Brarira.Framework.CE.Program.BluetoothMode != BluetoothRadioMode.PowerOff)))
         {
             if (System.Windows.Forms.MessageBox.Show(StringResources.LookupString(-6696587), Brarira.Framework.CE.Program.Title, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
             {
                 try
                 {
-                    Brarira.Framework.CE.Program.BluetoothMode = BluetoothRadioMode.Off;
+                    Brarira.Framework.CE.Program.BluetoothMode = BluetoothRadioMode.PowerOff;
                 }
                 catch (ApplicationException exception)
                 {

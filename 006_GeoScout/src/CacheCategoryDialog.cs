@@ -3,6 +3,7 @@ using Brarira.Windows.Forms;
 using System;
 using System.Windows.Forms;
 using Ixrinex.GeoScout;
+using Program = Brarira.Framework.CE.Program;
 
 public sealed partial class CacheCategoryDialog: Brarira.Framework.Forms.Dialog {
     /// <summary>

@@ -104,14 +104,14 @@ public sealed class CacheImportForm : Form
 			tb_max_logs.NumericValue = (double)Settings.MaxLogCount;
 		switch (Settings.DistanceUnits) 
 		{
-			case DistanceUnit.Mile:
-			case DistanceUnit.MilesMetres:
+			case DistanceUnit.MilesYards:
+			case DistanceUnit.MilesFeet:
 				lb_continue_distance.Text = "Miles";
 				break;
-			case DistanceUnit.NauticalMile:
+			case DistanceUnit.NauticalMiles:
 				lb_continue_distance.Text = "NM's";
 				break;
-			case DistanceUnit.Metre:
+			case DistanceUnit.Kilometres:
 				lb_continue_distance.Text = "Metres";
 				break;
 		}
@@ -330,7 +330,7 @@ public sealed class CacheImportForm : Form
 		this.tb_max_logs.Name = "tb_max_logs";
 		this.tb_max_logs.NumericValue = 0;
 		this.tb_max_logs.Size = new System.Drawing.Size(53, 19);
-		this.tb_max_logs.Style = Brarira.Windows.Forms.TextBoxStyle.SingleWholeNumber;
+		this.tb_max_logs.Style = Brarira.Windows.Forms.TextBoxStyle.Numeric;
 		this.tb_max_logs.TabIndex = 7;
 		this.tb_max_logs.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
 		// 
@@ -505,7 +505,7 @@ public sealed class CacheImportForm : Form
 		this.bt_add_favourite.Name = "bt_add_favourite";
 		this.bt_add_favourite.Size = new System.Drawing.Size(20, 20);
 		this.bt_add_favourite.SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage;
-		this.bt_add_favourite.Style = Brarira.Windows.Forms.ActionButtonStyle.System;
+		this.bt_add_favourite.Style = Brarira.Windows.Forms.ActionButtonStyle.Custom;
 		this.bt_add_favourite.Click += new System.EventHandler(this.bt_add_favourite_Click);
 		// 
 		// lb_favourite
@@ -553,7 +553,7 @@ public sealed class CacheImportForm : Form
 		this.tb_continue_distance.Name = "tb_continue_distance";
 		this.tb_continue_distance.NumericValue = 0;
 		this.tb_continue_distance.Size = new System.Drawing.Size(64, 19);
-		this.tb_continue_distance.Style = Brarira.Windows.Forms.TextBoxStyle.SingleWholeNumber;
+		this.tb_continue_distance.Style = Brarira.Windows.Forms.TextBoxStyle.Numeric;
 		this.tb_continue_distance.TabIndex = 8;
 		this.tb_continue_distance.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
 		// 
@@ -838,7 +838,7 @@ public sealed class CacheImportForm : Form
 		this.tb_continue_count.Name = "tb_continue_count";
 		this.tb_continue_count.NumericValue = 20;
 		this.tb_continue_count.Size = new System.Drawing.Size(36, 19);
-		this.tb_continue_count.Style = Brarira.Windows.Forms.TextBoxStyle.SingleWholeNumber;
+		this.tb_continue_count.Style = Brarira.Windows.Forms.TextBoxStyle.Numeric;
 		this.tb_continue_count.TabIndex = 7;
 		this.tb_continue_count.Text = StringResources.LookupString(-6688926);
 		this.tb_continue_count.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
@@ -910,7 +910,7 @@ public sealed class CacheImportForm : Form
 		this.bt_add_category.Name = "bt_add_category";
 		this.bt_add_category.Size = new System.Drawing.Size(20, 20);
 		this.bt_add_category.SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage;
-		this.bt_add_category.Style = Brarira.Windows.Forms.ActionButtonStyle.System;
+		this.bt_add_category.Style = Brarira.Windows.Forms.ActionButtonStyle.Custom;
 		this.bt_add_category.Click += new System.EventHandler(this.bt_add_category_Click);
 		// 
 		// lb_import_category
@@ -1136,7 +1136,7 @@ public sealed class CacheImportForm : Form
 		{
 			myPosition.Focus();
 
-			if (((IGps)Program.Gps).Status == ReceiverStatus.Good)
+			if (((IGps)Program.Gps).Status == ReceiverStatus.OK)
 			{
 				myPosition.Value = Program.Gps.Position;
 			}
@@ -1181,7 +1181,7 @@ public sealed class CacheImportForm : Form
 
 		using (FavouriteLocationDialog dialog = new FavouriteLocationDialog())
 		{
-			if (dialog.ShowForLocation(location) == DialogResult.Cancel)
+			if (dialog.ShowDialog(location) == DialogResult.Cancel)
 				return;
 
 			co_favourite.Fill(FavouriteLocation.GetFavouriteLocationDS(false).Tables[0],

@@ -488,7 +488,7 @@ public sealed class CachePage : Brarira.Framework.Forms.PageControl
 
 							// A new waypoint starts at the current GPS position when the receiver
 							// is running, and is left at its default otherwise.
-							if (((Ixrinex.Gps.IGps)Program.Gps).Status != Ixrinex.Gps.ReceiverStatus.Offline)
+							if (((Ixrinex.Gps.IGps)Program.Gps).Status != Ixrinex.Gps.ReceiverStatus.Off)
 								wayp.Position = Program.Gps.Position;
 
 							if (waypointDialog.ShowForWaypoint(wayp) != System.Windows.Forms.DialogResult.Cancel)
@@ -509,7 +509,7 @@ public sealed class CachePage : Brarira.Framework.Forms.PageControl
 					case 7:
 						TravelBug newTrav = new TravelBug();
 						newTrav.CacheId = Program.Cache.Id;
-						(Parent as MainForm).ShowPage(Function.FindTravelBug, newTrav);
+						(Parent as MainForm).ShowPage(Function.TravelBugDetail, newTrav);
 						break;
 				}
 				break;
@@ -547,7 +547,7 @@ public sealed class CachePage : Brarira.Framework.Forms.PageControl
 					//Show Travel Bug
 					TravelBug selTrav = new TravelBug((int)travelBugListView.Items[travelBugListView.SelectedIndices[0]].Tag);
 
-					(Parent as MainForm).ShowPage(Function.FindTravelBug, selTrav);
+					(Parent as MainForm).ShowPage(Function.TravelBugDetail, selTrav);
 					break;
 				}
 			case 7:
@@ -560,7 +560,7 @@ public sealed class CachePage : Brarira.Framework.Forms.PageControl
 							// Program.Cache is cleared before navigating away, so no page keeps
 							// using the deleted cache.
 							Program.Cache = null;
-							((MainForm)Parent).Navigate(Function.SelectCache);
+							((MainForm)Parent).Navigate(Function.CacheList);
 						}
 						break;
 					case 2:
@@ -656,9 +656,9 @@ public sealed class CachePage : Brarira.Framework.Forms.PageControl
 	{
 		switch (Program.Cache.Type)
 		{
-			case CacheType.MultiCache:
-			case CacheType.VirtualCache:
-			case CacheType.EventCache:
+			case CacheType.Multi:
+			case CacheType.Virtual:
+			case CacheType.Event:
 				AddWaypoint();
 				return;
 		}
@@ -717,9 +717,9 @@ public sealed class CachePage : Brarira.Framework.Forms.PageControl
 	{
 		switch (Program.Cache.Type)
 		{
-			case CacheType.MultiCache:
-			case CacheType.VirtualCache:
-			case CacheType.EventCache:
+			case CacheType.Multi:
+			case CacheType.Virtual:
+			case CacheType.Event:
 				MenuItem menuItem = new MenuItem();
 				menuItem.Text = "Puzzle analysis";
 				menuItem.Click += new System.EventHandler(PuzzleClick);
@@ -846,8 +846,8 @@ public sealed class CachePage : Brarira.Framework.Forms.PageControl
 
 				break;
 			case 3:
-				toolBar.Buttons[8].Visible = ((Ixrinex.Gps.IGps)Program.Gps).Status == Ixrinex.Gps.ReceiverStatus.Offline;
-				toolBar.Buttons[9].Visible = ((Ixrinex.Gps.IGps)Program.Gps).Status != Ixrinex.Gps.ReceiverStatus.Offline;
+				toolBar.Buttons[8].Visible = ((Ixrinex.Gps.IGps)Program.Gps).Status == Ixrinex.Gps.ReceiverStatus.Off;
+				toolBar.Buttons[9].Visible = ((Ixrinex.Gps.IGps)Program.Gps).Status != Ixrinex.Gps.ReceiverStatus.Off;
 
 				break;
 			case 4:
@@ -1124,7 +1124,7 @@ public sealed class CachePage : Brarira.Framework.Forms.PageControl
 
 		// This starts the GPS through the same path as the start button, so the toolbar state
 		// stays in step.
-		if (((Ixrinex.Gps.IGps)Program.Gps).Status == Ixrinex.Gps.ReceiverStatus.Offline && MessageBox.Show("Do you want to start your GPS now?", Brarira.Framework.CE.Program.Title, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
+		if (((Ixrinex.Gps.IGps)Program.Gps).Status == Ixrinex.Gps.ReceiverStatus.Off && MessageBox.Show("Do you want to start your GPS now?", Brarira.Framework.CE.Program.Title, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
 			Command(this, new ToolBarButtonClickEventArgs(toolBar.Buttons[8]));
 	}
 
@@ -1212,7 +1212,7 @@ public sealed class CachePage : Brarira.Framework.Forms.PageControl
 		if (logListView.Columns.Count == 0)
 		{
 			logListView.Font = new Font("Tahoma", 7f, FontStyle.Regular);
-			logListView.Columns.Add(new Brarira.Windows.Forms.ColumnHeader("Date", 80, HorizontalAlignment.Center) { SortMode = Brarira.Windows.Forms.ListView.SortMode.Date });
+			logListView.Columns.Add(new Brarira.Windows.Forms.ColumnHeader("Date", 80, HorizontalAlignment.Center) { SortMode = Brarira.Windows.Forms.ListView.SortMode.DateTime });
 			logListView.Columns.Add(new Brarira.Windows.Forms.ColumnHeader("By", 80, HorizontalAlignment.Left));
 			logListView.Columns.Add(new Brarira.Windows.Forms.ColumnHeader("Type", 50, HorizontalAlignment.Left));
 			logListView.Columns.Add(new Brarira.Windows.Forms.ColumnHeader("Notes", 200, HorizontalAlignment.Left));
@@ -1333,9 +1333,9 @@ public sealed class CachePage : Brarira.Framework.Forms.PageControl
 					Ixrinex.Gps.Position position = new Ixrinex.Gps.Position(Settings.PositionFormat, Program.Gps.Latitude, Program.Gps.Longitude);
 					currentPositionText.Text = position.ToString();
 
-					// Distances in miles or furlongs show altitude in feet (metres times 3.2808).
+					// Miles (with yards or feet) show altitude in feet (metres times 3.2808).
 					// All other units show metres.
-					if (Settings.DistanceUnits == DistanceUnit.Miles || Settings.DistanceUnits == DistanceUnit.Furlongs)
+					if (Settings.DistanceUnits == DistanceUnit.MilesYards || Settings.DistanceUnits == DistanceUnit.MilesFeet)
 						altitudeText.Text = (Program.Gps.Altitude * 3.2808).ToString("#,##0.00") + " feet";
 					else
 						altitudeText.Text = Program.Gps.Altitude.ToString("#,##0.00") + " meters";
@@ -1357,14 +1357,14 @@ public sealed class CachePage : Brarira.Framework.Forms.PageControl
 					// kilometres per hour with 1.852, and shown unchanged for nautical units.
 					switch (Settings.DistanceUnits)
 					{
-						case DistanceUnit.Miles:
-						case DistanceUnit.Furlongs:
+						case DistanceUnit.MilesYards:
+						case DistanceUnit.MilesFeet:
 							speedText.Text = (Program.Gps.SpeedOverGround * 1.15078).ToString("#,##0.00");
 							break;
-						case DistanceUnit.KiloMeters:
+						case DistanceUnit.Kilometres:
 							speedText.Text = (Program.Gps.SpeedOverGround * 1.852).ToString("#,##0.00");
 							break;
-						case DistanceUnit.Nautical:
+						case DistanceUnit.NauticalMiles:
 							speedText.Text = (Program.Gps.SpeedOverGround).ToString("#,##0.00");
 							break;
 					}
@@ -1402,19 +1402,19 @@ public sealed class CachePage : Brarira.Framework.Forms.PageControl
 
 						switch (Settings.DistanceUnits)
 						{
-							case DistanceUnit.Miles:
-							case DistanceUnit.Furlongs:
+							case DistanceUnit.MilesYards:
+							case DistanceUnit.MilesFeet:
 								distance *= 1.15078;
 
 								if (distance < 1)
 								{
 									distance *= 1759.9976;
-									if (Settings.DistanceUnits == DistanceUnit.Miles)
-										symbol = "feet";
+									if (Settings.DistanceUnits == DistanceUnit.MilesYards)
+										symbol = "yards";
 									else
 									{
 										distance *= 3;
-										symbol = "yards";
+										symbol = "feet";
 									}
 									// The proximity notice fires at most once per NavigateTo,
 									// because notifyDetails is cleared when it is shown. It is
@@ -1424,7 +1424,7 @@ public sealed class CachePage : Brarira.Framework.Forms.PageControl
 										notify = true;
 								}
 								break;
-							case DistanceUnit.KiloMeters:
+							case DistanceUnit.Kilometres:
 								distance *= 1.852;
 								if (distance < 1)
 								{
@@ -1507,7 +1507,7 @@ public sealed class CachePage : Brarira.Framework.Forms.PageControl
 	{
 		// The sun is drawn only while the receiver is tracking, because it needs the latitude to
 		// choose the hemisphere.
-		if (((Ixrinex.Gps.IGps)Program.Gps).Status != Ixrinex.Gps.ReceiverStatus.Tracking) return;
+		if (((Ixrinex.Gps.IGps)Program.Gps).Status != Ixrinex.Gps.ReceiverStatus.OK) return;
 
 		DateTime time = DateTime.Now;
 		// Daylight saving time is taken off so the angle follows standard local time.
@@ -1974,7 +1974,7 @@ public sealed class CachePage : Brarira.Framework.Forms.PageControl
 		descriptionText.ReadOnly = true;
 		descriptionText.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
 		descriptionText.Size = new Size(240, 178);
-		descriptionText.Style = Brarira.Windows.Forms.TextBoxStyle.Normal;
+		descriptionText.Style = Brarira.Windows.Forms.TextBoxStyle.Text;
 		descriptionText.TabIndex = 1;
 		//
 		//descriptionContextMenu
@@ -2108,7 +2108,7 @@ public sealed class CachePage : Brarira.Framework.Forms.PageControl
 					switch (Program.Cache.Status)
 					{
 						case CacheStatus.NotFound:
-							if (NewCacheLog(LogType.DidNotFind))
+							if (NewCacheLog(LogType.NotFound))
 							{
 								logListView.Items.Clear();
 								logListView.Visible = false;
@@ -2144,7 +2144,7 @@ public sealed class CachePage : Brarira.Framework.Forms.PageControl
 		switchStatusButton.Name = "switchStatusButton";
 		switchStatusButton.Size = new Size(20, 20);
 		switchStatusButton.SizeMode = PictureBoxSizeMode.StretchImage;
-		switchStatusButton.Style = Brarira.Windows.Forms.ActionButtonStyle.Button;
+		switchStatusButton.Style = Brarira.Windows.Forms.ActionButtonStyle.Custom;
 		switchStatusButton.Visible = false;
 		switchStatusButton.Click +=
 			(sender, e) =>
@@ -2152,7 +2152,7 @@ public sealed class CachePage : Brarira.Framework.Forms.PageControl
 				using (LogEditorForm logForm = new LogEditorForm())
 				{
 					TravelBugLog log = new TravelBugLog();
-					log.Type = LogType.DroppedOff;
+					log.Type = LogType.Placed;
 					log.By = Settings.Username;
 					log.CacheId = Program.Cache.Id;
 					log.CacheGuid = Program.Cache.Guid;
@@ -2206,7 +2206,7 @@ public sealed class CachePage : Brarira.Framework.Forms.PageControl
 		commentsTextBox.NumericValue = 0;
 		commentsTextBox.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
 		commentsTextBox.Size = new Size(240, 36);
-		commentsTextBox.Style = Brarira.Windows.Forms.TextBoxStyle.Normal;
+		commentsTextBox.Style = Brarira.Windows.Forms.TextBoxStyle.Text;
 		commentsTextBox.TabIndex = 0;
 		commentsTextBox.GotFocus += new System.EventHandler(CommentsGotFocus);
 		commentsTextBox.LostFocus += new System.EventHandler(CommentsLostFocus);
@@ -2242,7 +2242,7 @@ public sealed class CachePage : Brarira.Framework.Forms.PageControl
 		addCategoryButton.Name = "addCategoryButton";
 		addCategoryButton.Size = new Size(20, 20);
 		addCategoryButton.SizeMode = PictureBoxSizeMode.StretchImage;
-		addCategoryButton.Style = Brarira.Windows.Forms.ActionButtonStyle.Image;
+		addCategoryButton.Style = Brarira.Windows.Forms.ActionButtonStyle.Custom;
 		addCategoryButton.Click += new EventHandler(CategoryAddButtonClicked);
 		//
 		//categoryComboBox
@@ -2336,7 +2336,7 @@ public sealed class CachePage : Brarira.Framework.Forms.PageControl
 		waypointNotesText.ReadOnly = true;
 		waypointNotesText.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
 		waypointNotesText.Size = new Size(240, 79);
-		waypointNotesText.Style = Brarira.Windows.Forms.TextBoxStyle.Normal;
+		waypointNotesText.Style = Brarira.Windows.Forms.TextBoxStyle.Text;
 		waypointNotesText.TabIndex = 2;
 		//
 		//navigateTab
@@ -2579,7 +2579,7 @@ public sealed class CachePage : Brarira.Framework.Forms.PageControl
 		logNotesText.ReadOnly = true;
 		logNotesText.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
 		logNotesText.Size = new Size(240, 79);
-		logNotesText.Style = Brarira.Windows.Forms.TextBoxStyle.Normal;
+		logNotesText.Style = Brarira.Windows.Forms.TextBoxStyle.Text;
 		logNotesText.TabIndex = 1;
 		//
 		//logSplitter
@@ -2706,7 +2706,7 @@ public sealed class CachePage : Brarira.Framework.Forms.PageControl
 		travelBugGoalText.ReadOnly = true;
 		travelBugGoalText.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
 		travelBugGoalText.Size = new Size(232, 76);
-		travelBugGoalText.Style = Brarira.Windows.Forms.TextBoxStyle.Normal;
+		travelBugGoalText.Style = Brarira.Windows.Forms.TextBoxStyle.Text;
 		travelBugGoalText.TabIndex = 4;
 		//
 		//travelBugsSplitter

@@ -14,6 +14,9 @@ using Ixrinex.Gps.Controls;
 using Ixrinex.GeoScout;
 using Program = Brarira.Framework.CE.Program;
 using GeoScoutProgram = Ixrinex.GeoScout.Program;
+using Position = Ixrinex.Gps.Position;
+using ProgressEventArgs = Brarira.Framework.ProgressEventArgs;
+using Exception = System.Exception;
 
 public sealed class CacheSearchPage : PageControl
 {
@@ -92,19 +95,19 @@ public sealed class CacheSearchPage : PageControl
 	    lvCaches.Columns.Add(new Brarira.Windows.Forms.ColumnHeader(StringResources.LookupString(-6714074), 50, HorizontalAlignment.Center));
 	    lvCaches.Columns.Add(new Brarira.Windows.Forms.ColumnHeader(StringResources.LookupString(-6714096), 50, HorizontalAlignment.Left));
 	    lvCaches.Columns.Add(new Brarira.Windows.Forms.ColumnHeader(StringResources.LookupString(-6714099), 50, HorizontalAlignment.Center));
-	    ((Brarira.Windows.Forms.ColumnHeader)lvCaches.Columns[5]).SortMode = Brarira.Windows.Forms.ListView.SortMode.Date;
+	    ((Brarira.Windows.Forms.ColumnHeader)lvCaches.Columns[5]).SortMode = Brarira.Windows.Forms.ListView.SortMode.DateTime;
 	    lvCaches.Columns.Add(new Brarira.Windows.Forms.ColumnHeader(StringResources.LookupString(-6714631), 50, HorizontalAlignment.Left));
 	    lvCaches.Columns.Add(new Brarira.Windows.Forms.ColumnHeader(StringResources.LookupString(-6714635), 50, HorizontalAlignment.Left));
 	    lvCaches.Columns.Add(new Brarira.Windows.Forms.ColumnHeader(StringResources.LookupString(-6714642), 50, HorizontalAlignment.Center));
-	    ((Brarira.Windows.Forms.ColumnHeader)lvCaches.Columns[8]).SortMode = Brarira.Windows.Forms.ListView.SortMode.Date;
+	    ((Brarira.Windows.Forms.ColumnHeader)lvCaches.Columns[8]).SortMode = Brarira.Windows.Forms.ListView.SortMode.DateTime;
 	
 	    // Find panel
 	    txtNotifyDistance.NumericValue = Settings.NotifyListDistance;
 	    
-	    // For Metres there is no case, so the notify unit label keeps its designer text.
+	    // For MilesFeet there is no case, so the notify unit label keeps its designer text.
 	    switch (Settings.DistanceUnits)
 	    {
-	        case DistanceUnit.Miles:
+	        case DistanceUnit.MilesYards:
 	        case DistanceUnit.NauticalMiles:
 	            this.lblDistanceUnits2.Text = StringResources.LookupString(-6710017);
 	            break;
@@ -117,14 +120,14 @@ public sealed class CacheSearchPage : PageControl
 	
 	    switch (Settings.DistanceUnits)
 	    {
-	        case DistanceUnit.Miles:
+	        case DistanceUnit.MilesYards:
 	        case DistanceUnit.NauticalMiles:
 	            this.lblDistanceUnits.Text = StringResources.LookupString(-6710017);
 	            break;
 	        case DistanceUnit.Kilometres:
 	            this.lblDistanceUnits.Text = StringResources.LookupString(-6710064);
 	            break;
-	        case DistanceUnit.Metres:
+	        case DistanceUnit.MilesFeet:
 	            this.lblDistanceUnits.Text = StringResources.LookupString(-6714679);
 	            break;
 	    }
@@ -247,7 +250,7 @@ public sealed class CacheSearchPage : PageControl
 			            if (control is MainForm)
 			            {
 			                MainForm mainForm = (MainForm)control;
-			                mainForm.ShowPage(Function.CacheInfoShow, new Cache((int)lvCaches.Items[lvCaches.SelectedIndices[0]].Tag));
+			                mainForm.ShowPage(Function.CacheDetail, new Cache((int)lvCaches.Items[lvCaches.SelectedIndices[0]].Tag));
 			                break; 
 			            }
 			        }
@@ -343,7 +346,7 @@ public sealed class CacheSearchPage : PageControl
 	                {
 	                    // While tracking with an active receiver, the live GPS position replaces
 	                    // the typed position before distances are measured.
-	                    if (chkFindText.Checked && GeoScoutProgram.Gps.Status == ReceiverStatus.Active)
+	                    if (chkFindText.Checked && GeoScoutProgram.Gps.Status == ReceiverStatus.OK)
 	                        posPosition.Position = GeoScoutProgram.Gps.Position;
 	                    GeoScoutProgram.DistancePosition = posPosition.Position;
 	                }
@@ -425,7 +428,7 @@ public sealed class CacheSearchPage : PageControl
 	
 	    using (FavouriteLocationDialog form = new FavouriteLocationDialog())
 	    {
-	        if (form.Draw(fav) == DialogResult.Cancel)
+	        if (form.ShowDialog(fav) == DialogResult.Cancel)
 	            return;
 	
 	        cboLocations.Fill(FavouriteLocation.GetFavouriteLocationDS(false).Tables[0], "Id", "Name");
@@ -446,7 +449,7 @@ public sealed class CacheSearchPage : PageControl
 	            {
 	                ListViewItem item = lvCaches.Items[lvCaches.SelectedIndices[0]];
 	                MainForm mainForm = (MainForm)control;
-	                mainForm.ShowPage(Function.CacheInfoShow, new Cache((int)item.Tag));
+	                mainForm.ShowPage(Function.CacheDetail, new Cache((int)item.Tag));
 	                break;
 	            }
 	        }
@@ -555,7 +558,7 @@ public sealed class CacheSearchPage : PageControl
 	            return;
 	        }
 	
-	        if ((GeoScoutProgram.Gps.Status == ReceiverStatus.Inactive) && (MessageBox.Show(StringResources.LookupString(-6714312), Program.Title, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.Yes))
+	        if ((GeoScoutProgram.Gps.Status == ReceiverStatus.Off) && (MessageBox.Show(StringResources.LookupString(-6714312), Program.Title, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.Yes))
 	            ApplicationHost.StartGps();
 	    }
 	}
@@ -565,7 +568,7 @@ public sealed class CacheSearchPage : PageControl
 	    // The timer only acts while the page is attached, the receiver is active and the distance
 	    // is above zero. It is stopped during FillList so a slow fill and its message boxes cannot
 	    // overlap the next tick.
-	    if (this.Parent != null && GeoScoutProgram.Gps.Status == ReceiverStatus.Active && txtDistance.NumericValue > 0)
+	    if (this.Parent != null && GeoScoutProgram.Gps.Status == ReceiverStatus.OK && txtDistance.NumericValue > 0)
 	    {
 	        tmrScreenUpdate.Enabled = false;
 	        posPosition.Latitude = GeoScoutProgram.Gps.Position.Latitude;
@@ -608,7 +611,7 @@ public sealed class CacheSearchPage : PageControl
 	                {
 	                    Cache cache = new Cache((int)item.Tag);
 	                    cache.Progress += new Brarira.Framework.ProgressEventHandler(cache_Progress);
-	                    _progress.Increment(StringResources.LookupString(-6715210) + cache.Code, itemsChecked, Brarira.Framework.ProgressBar.Update);
+	                    _progress.Increment(StringResources.LookupString(-6715210) + cache.Code, itemsChecked, Brarira.Framework.ProgressBar.Primary);
 
 	                    // Only caches last refreshed before the dialog's "since" date are fetched
 	                    // again. A cache never refreshed has DateTime.MinValue and always
@@ -678,7 +681,7 @@ public sealed class CacheSearchPage : PageControl
 	                {
 	                    Cache cache = new Cache((int)item.Tag);
 	                    cache.Progress += new Brarira.Framework.ProgressEventHandler(cache_Progress);
-	                    _progress.Increment(StringResources.LookupString(-6715210) + cache.Code, itemsChecked, Brarira.Framework.ProgressBar.Update);
+	                    _progress.Increment(StringResources.LookupString(-6715210) + cache.Code, itemsChecked, Brarira.Framework.ProgressBar.Primary);
 	                    cache.CategoryId = form.GetSelectedCategory();
 	                    cache.Save();
 	                }
@@ -756,7 +759,7 @@ public sealed class CacheSearchPage : PageControl
 					if (item.Checked)
 					{
 						Cache cache = new Cache((int)item.Tag);
-						_progress.Increment(StringResources.LookupString(-6715210) + cache.Code, itemsChecked, Brarira.Framework.ProgressBar.Update);
+						_progress.Increment(StringResources.LookupString(-6715210) + cache.Code, itemsChecked, Brarira.Framework.ProgressBar.Primary);
 
 						if (form.IsGpxExportChecked())
 						{
@@ -844,7 +847,7 @@ public sealed class CacheSearchPage : PageControl
 	            if (item.Checked)
 	            {
 	                Cache cache = new Cache((int)item.Tag);
-	                _progress.Increment(StringResources.LookupString(-6715210) + cache.Code, itemsChecked, Brarira.Framework.ProgressBar.Update);
+	                _progress.Increment(StringResources.LookupString(-6715210) + cache.Code, itemsChecked, Brarira.Framework.ProgressBar.Primary);
 	                // A failed delete is reported for that cache alone, and the loop goes on with
 	                // the remaining checked caches.
 	                try
@@ -902,10 +905,10 @@ public sealed class CacheSearchPage : PageControl
 	{
 	    switch (func)
 	    {
-	        case Function.FindTextView:
+	        case Function.CacheFilter:
 	            this.tabControl.SelectedIndex = 0;
 	            break;
-	        case Function.FindView:
+	        case Function.CacheResults:
 	            this.tabControl.SelectedIndex = 2;
 	            break;
 	    }
@@ -1148,12 +1151,12 @@ public sealed class CacheSearchPage : PageControl
 	            item.SubItems.Add(cache.Difficulty.ToString() + "/" + cache.Terrain.ToString());
 	            item.SubItems.Add(cache.Size.ToString());
 	
-	            if (cache.Status == CacheStatus.Archived)
+	            if (cache.Status == CacheStatus.Found)
 	            {
 	                item.SubItems.Add(cache.DateStatusChanged.ToShortDateString());
 	                item.ForeColor = Color.Green;
 	            }
-	            else if (cache.Status == CacheStatus.Disabled)
+	            else if (cache.Status == CacheStatus.NotFound)
 	            {
 	                item.SubItems.Add(string.Empty);
 	                item.ForeColor = Color.Red;
@@ -1392,7 +1395,7 @@ public sealed class CacheSearchPage : PageControl
 		this.txtNotifyDistance.Name = "txtNotifyDistance";
 		this.txtNotifyDistance.NumericValue = 0D;
 		this.txtNotifyDistance.Size = new System.Drawing.Size(40, 19);
-		this.txtNotifyDistance.Style = Brarira.Windows.Forms.TextBoxStyle.Double;
+		this.txtNotifyDistance.Style = Brarira.Windows.Forms.TextBoxStyle.Numeric;
 		this.txtNotifyDistance.TabIndex = 4;
 		this.txtNotifyDistance.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
 		this.txtNotifyDistance.Validated += new System.EventHandler(delegate(object sender, EventArgs e) { Settings.NotifyListDistance = txtNotifyDistance.NumericValue; _notifyList = null; });
@@ -1439,7 +1442,7 @@ public sealed class CacheSearchPage : PageControl
 		this.txtDistance.Name = "txtDistance";
 		this.txtDistance.NumericValue = 0D;
 		this.txtDistance.Size = new System.Drawing.Size(40, 19);
-		this.txtDistance.Style = Brarira.Windows.Forms.TextBoxStyle.Double;
+		this.txtDistance.Style = Brarira.Windows.Forms.TextBoxStyle.Numeric;
 		this.txtDistance.TabIndex = 1;
 		this.txtDistance.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
 		// 
@@ -1505,7 +1508,7 @@ public sealed class CacheSearchPage : PageControl
 		this.btnAddLocation.Name = "btnAddLocation";
 		this.btnAddLocation.Size = new System.Drawing.Size(20, 20);
 		this.btnAddLocation.SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage;
-		this.btnAddLocation.Style = Brarira.Windows.Forms.ActionButtonStyle.Borderless;
+		this.btnAddLocation.Style = Brarira.Windows.Forms.ActionButtonStyle.Custom;
 		this.btnAddLocation.Click += new System.EventHandler(this.btnAddLocation_Click);
 		// 
 		// lblLocation
@@ -1527,7 +1530,7 @@ public sealed class CacheSearchPage : PageControl
 		this.posPosition.Refresh += delegate(object sender, EventArgs e)
 		{
 		
-		if (GeoScoutProgram.Gps.Status == ReceiverStatus.Inactive)
+		if (GeoScoutProgram.Gps.Status == ReceiverStatus.Off)
 		{
 			if (MessageBox.Show(StringResources.LookupString(-6714312), Program.Title, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.No)
 			    return;
@@ -1616,7 +1619,7 @@ public sealed class CacheSearchPage : PageControl
 		this.txtPrefix.NumericValue = 0D;
 		this.txtPrefix.ReadOnly = true;
 		this.txtPrefix.Size = new System.Drawing.Size(24, 19);
-		this.txtPrefix.Style = Brarira.Windows.Forms.TextBoxStyle.Normal;
+		this.txtPrefix.Style = Brarira.Windows.Forms.TextBoxStyle.Text;
 		this.txtPrefix.TabIndex = 1;
 		this.txtPrefix.TabStop = false;
 		// 
@@ -1634,7 +1637,7 @@ public sealed class CacheSearchPage : PageControl
 		this.txtCacheId.Name = StringResources.LookupString(-6717423);
 		this.txtCacheId.NumericValue = 0D;
 		this.txtCacheId.Size = new System.Drawing.Size(48, 19);
-		this.txtCacheId.Style = Brarira.Windows.Forms.TextBoxStyle.Normal;
+		this.txtCacheId.Style = Brarira.Windows.Forms.TextBoxStyle.Text;
 		this.txtCacheId.TabIndex = 2;
 		// 
 		// txtTitle
@@ -1651,7 +1654,7 @@ public sealed class CacheSearchPage : PageControl
 		this.txtTitle.Name = StringResources.LookupString(-6716933);
 		this.txtTitle.NumericValue = 0D;
 		this.txtTitle.Size = new System.Drawing.Size(140, 19);
-		this.txtTitle.Style = Brarira.Windows.Forms.TextBoxStyle.Normal;
+		this.txtTitle.Style = Brarira.Windows.Forms.TextBoxStyle.Text;
 		this.txtTitle.TabIndex = 3;
 		// 
 		// lblCondition

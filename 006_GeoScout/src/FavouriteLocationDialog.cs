@@ -182,7 +182,7 @@ public sealed class FavouriteLocationDialog : Dialog
 		this.textBox.Name = "FavouriteLocationName";
 		this.textBox.NumericValue = 0D;
 		this.textBox.Size = new System.Drawing.Size(144, 19);
-		this.textBox.Style = Brarira.Windows.Forms.TextBoxStyle.String;
+		this.textBox.Style = Brarira.Windows.Forms.TextBoxStyle.Text;
 		this.textBox.TabIndex = 0;
 
 		// Favourite location

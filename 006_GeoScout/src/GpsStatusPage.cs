@@ -11,6 +11,10 @@ using Brarira.Framework.Forms;
 using Ixrinex.Gps;
 using Ixrinex.Gps.Controls;
 using Ixrinex.GeoScout;
+using Program = Ixrinex.GeoScout.Program;
+using Position = Ixrinex.Gps.Position;
+using Waypoint = Ixrinex.GeoScout.Waypoint;
+using Math = System.Math;
 
 /// <summary>
 /// Status page: starts and stops the receiver and shows fix data. Receiver events arrive off the UI
@@ -135,7 +139,7 @@ public sealed class GpsStatusPage : PageControl
 
                         using (FavouriteLocationDialog form = new FavouriteLocationDialog())
                         {
-                            form.ShowForFavourite(favorite);
+                            form.ShowDialog(favorite);
                         }
                         break;
 
@@ -237,7 +241,7 @@ public sealed class GpsStatusPage : PageControl
 
         // If the receiver is already running when the page is built, the Started event has been
         // missed, so its handler is called directly.
-        if (Program.Gps.Status != ReceiverStatus.Idle)
+        if (Program.Gps.Status != ReceiverStatus.Off)
         {
             Gps_Started(this, new EventArgs());
         }
@@ -322,17 +326,17 @@ public sealed class GpsStatusPage : PageControl
     {
         switch (Program.Gps.Status)
         {
-            case ReceiverStatus.Active:
+            case ReceiverStatus.OK:
                 lblStatus.Text = Strings.Locked;
                 lblStatus.ForeColor = Color.DarkGreen;
                 break;
 
-            case ReceiverStatus.Error:
+            case ReceiverStatus.Warning:
                 lblStatus.Text = Strings.Closed;
                 lblStatus.ForeColor = Color.Red;
                 break;
 
-            // Any status other than Active or Error means no usable fix. Readings are blanked but
+            // Any status other than OK or Warning means no usable fix. Readings are blanked but
             // the NMEA tab stays enabled (ReInitialize(false)) so raw sentences can still be
             // watched.
             default:
@@ -349,9 +353,9 @@ public sealed class GpsStatusPage : PageControl
 
         // Save and convert need a live fix. The log button also needs a current cache because its
         // waypoint takes Program.Cache.Id.
-        toolBar.Buttons[2].Visible = Program.Gps.Status == ReceiverStatus.Active;
-        toolBar.Buttons[3].Visible = Program.Gps.Status == ReceiverStatus.Active & Program.Cache != null;
-        toolBar.Buttons[4].Visible = Program.Gps.Status == ReceiverStatus.Active;
+        toolBar.Buttons[2].Visible = Program.Gps.Status == ReceiverStatus.OK;
+        toolBar.Buttons[3].Visible = Program.Gps.Status == ReceiverStatus.OK & Program.Cache != null;
+        toolBar.Buttons[4].Visible = Program.Gps.Status == ReceiverStatus.OK;
 
 
         Position position = new Position(
@@ -386,8 +390,8 @@ public sealed class GpsStatusPage : PageControl
 
         switch (Settings.DistanceUnits)
         {
-            case DistanceUnit.English:
-            case DistanceUnit.English_Nautical:
+            case DistanceUnit.MilesYards:
+            case DistanceUnit.MilesFeet:
                 // Altitude is in metres, and 3.28080 converts it to feet.
                 lblAltitude.Text = Strings.Alt + (Program.Gps.Altitude * 3.28080).ToString("#0") + Strings.ft;
                 break;
@@ -501,18 +505,18 @@ public sealed class GpsStatusPage : PageControl
 
         switch (Settings.DistanceUnits)
         {
-            case DistanceUnit.English:
-            case DistanceUnit.English_Nautical:
+            case DistanceUnit.MilesYards:
+            case DistanceUnit.MilesFeet:
                 // SpeedOverGround is in knots. It is converted to mph (1.15078) or km/h (1.852). A
                 // unit not listed here leaves the previous text.
                 lblSpeed.Text = (Program.Gps.SpeedOverGround * 1.15078).ToString("F1") + Strings.mph;
                 break;
 
-            case DistanceUnit.Metric:
+            case DistanceUnit.Kilometres:
                 lblSpeed.Text = (Program.Gps.SpeedOverGround * 1.852).ToString("F1") + Strings.kph;
                 break;
 
-            case DistanceUnit.Nautical:
+            case DistanceUnit.NauticalMiles:
                 lblSpeed.Text = Program.Gps.SpeedOverGround.ToString("F1") + Strings.kts;
                 break;
         }
@@ -640,7 +644,7 @@ public sealed class GpsStatusPage : PageControl
         {
             // A running receiver is treated as a user stop, so the UI is reset and no simulator
             // message is shown during disposal.
-            if (Program.Gps.Status != ReceiverStatus.Idle)
+            if (Program.Gps.Status != ReceiverStatus.Off)
             {
                 _StopPressed = true;
                 Gps_Stopped(this, null);
@@ -965,7 +969,7 @@ public sealed class GpsStatusPage : PageControl
         this.txtNmeaDescription.ReadOnly = true;
         this.txtNmeaDescription.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
         this.txtNmeaDescription.Size = new System.Drawing.Size(224, 62);
-        this.txtNmeaDescription.Style = Brarira.Windows.Forms.TextBoxStyle.Font8;
+        this.txtNmeaDescription.Style = Brarira.Windows.Forms.TextBoxStyle.Text;
         this.txtNmeaDescription.TabIndex = 2;
         // 
         // tabPage5

@@ -7,6 +7,7 @@ using Brarira.Framework;
 using Brarira.Framework.CE;
 using Brarira.Windows.Forms;
 using Ixrinex.GeoScout;
+using Program = Brarira.Framework.CE.Program;
 
 /// <summary>
 /// Modal prompt for a travel bug code. OK refuses blank or whitespace-only text, so an OK result
@@ -145,7 +146,7 @@ public sealed class InputDialog : Brarira.Framework.Forms.Dialog
 		this.textBox.Name = "textBox1";
 		this.textBox.NumericValue = 0D;
 		this.textBox.Size = new System.Drawing.Size(224, 19);
-		this.textBox.Style = Brarira.Windows.Forms.TextBoxStyle.Normal;
+		this.textBox.Style = Brarira.Windows.Forms.TextBoxStyle.Text;
 		this.textBox.TabIndex = 19;
 
 		this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);

@@ -12,6 +12,9 @@ using Ixrinex.Gps;
 using Ixrinex.TiledMaps;
 using Brarira.Framework.Forms;
 using Ixrinex.GeoScout;
+using Exception = System.Exception;
+using Route = Ixrinex.TiledMaps.Route;
+using Waypoint = Ixrinex.GeoScout.Waypoint;
 
 public sealed class MapPage: PageControl {
 	#region fields
@@ -188,7 +191,7 @@ public sealed class MapPage: PageControl {
 			toolBar.Buttons[3].ToolTipText = StringResources.LookupString(-6713260);
 			toolBar.Buttons[4].ToolTipText = StringResources.LookupString(-6713132);
 			toolBar.Buttons[5].ToolTipText = StringResources.LookupString(-6713150);
-			toolBar.Buttons[2].Visible = ((IGps)Program.Gps).Status == ReceiverStatus.Acquiring;
+			toolBar.Buttons[2].Visible = ((IGps)Program.Gps).Status == ReceiverStatus.OK;
 			toolBar.Buttons[3].Visible = Program.Cache != null;
 		};
 		Program.Gps.Fix += new NmeaEventHandler(
@@ -297,7 +300,7 @@ public sealed class MapPage: PageControl {
 			for (Control control = Parent; control != null; control = control.Parent) {
 				MainForm form = control as MainForm;
 				if (form != null) {
-					form.ShowPage(Function.Details, new Cache(_nearestCacheId));
+					form.ShowPage(Function.CacheDetail, new Cache(_nearestCacheId));
 					return;
 				}
 			}
@@ -724,7 +727,7 @@ public sealed class MapPage: PageControl {
 		}
 		// only enable position when there's actually something
 		// to display on the screen
-		mnuToCurrent.Enabled = ((IGps)Program.Gps).Status == ReceiverStatus.Acquiring;
+		mnuToCurrent.Enabled = ((IGps)Program.Gps).Status == ReceiverStatus.OK;
 		// Display waypoints of selected cache (if any) in menu.
 		int value;
 		if (Program.Cache != null) {
@@ -910,7 +913,7 @@ public sealed class MapPage: PageControl {
 		using (FavouriteLocationDialog dialog = new FavouriteLocationDialog()) {
 			FavouriteLocation location = new FavouriteLocation();
 			location.Position = _clickPosition;
-			dialog.ShowForLocation(location);
+			dialog.ShowDialog(location);
 		}
 	}
 	private void mnuAddWaypoint_Click(object sender, EventArgs e) {
@@ -1056,7 +1059,7 @@ public sealed class MapPage: PageControl {
 	private void mnuCenter_Click(object sender, EventArgs e) {
 		// When turning on follow mode with the receiver stopped, the user is asked to start it,
 		// and the menu stays unchecked if they decline or it fails to start.
-		if (!mnuCenter.Checked && ((IGps)Program.Gps).Status == ReceiverStatus.Stopped) {
+		if (!mnuCenter.Checked && ((IGps)Program.Gps).Status == ReceiverStatus.Off) {
 			// offer to start the receiver first
 			if (MessageBox.Show(StringResources.LookupString(-6714312),
 						Brarira.Framework.CE.Program.Title, MessageBoxButtons.YesNo, MessageBoxIcon.Question,
@@ -1074,7 +1077,7 @@ public sealed class MapPage: PageControl {
 		using (Ixrinex.Gps.Forms.Convert converter = new Ixrinex.Gps.Forms.Convert()) {
 			// The coordinate dialog starts from the GPS position if there is a fix, else the
 			// current cache, else the map centre.
-			if (((IGps)Program.Gps).Status == ReceiverStatus.Acquiring) {
+			if (((IGps)Program.Gps).Status == ReceiverStatus.OK) {
 				converter.ShowDialog(Program.Gps.Position);
 			}
 			else if (Program.Cache != null) {
@@ -1121,7 +1124,7 @@ public sealed class MapPage: PageControl {
 	}
 	private void mnuNavigateCache_Click(object sender, System.EventArgs e) {
 		MainForm form = this.Parent as MainForm;
-		form.ShowPage(Function.Details, Program.Cache);
+		form.ShowPage(Function.CacheDetail, Program.Cache);
 		form.ScrollToPosition(Program.Cache.Position);
 	}
 	private void mnuNavigateWaypointItem_Click(object sender, System.EventArgs e) {
@@ -1143,7 +1146,7 @@ public sealed class MapPage: PageControl {
 			return;
 		}
 		MainForm form = this.Parent as MainForm;
-		form.Navigate(Function.Details);
+		form.Navigate(Function.CacheDetail);
 		form.ScrollToPosition(waypoint.Position);
 		if (!mnuCenter.Checked) {
 			Goto(waypoint.Position);
@@ -1168,7 +1171,7 @@ public sealed class MapPage: PageControl {
 			return;
 		}
 		MainForm form = this.Parent as MainForm;
-		form.ShowPage(Function.Details, Program.Cache);
+		form.ShowPage(Function.CacheDetail, Program.Cache);
 		form.ScrollToPosition(Program.Cache.Position);
 	}
 	private void mnuMapSessionItem_Click(object sender, System.EventArgs e) {
@@ -1178,31 +1181,31 @@ public sealed class MapPage: PageControl {
 			// The map source is matched by the menu text, so these strings must equal those used
 			// to build the menu.
 			if (text == StringResources.LookupString(-6712427)) {
-				SwitchMapSession(MapSessionType.Live);
+				SwitchMapSession(MapSessionType.VirtualEarthMapSession);
 			}
 			else if (text == StringResources.LookupString(-6712451)) {
-				SwitchMapSession(MapSessionType.LiveTwo);
+				SwitchMapSession(MapSessionType.VirtualEarthSatelliteSession);
 			}
 			else if (text == StringResources.LookupString(-6712485)) {
-				SwitchMapSession(MapSessionType.LiveLocalCanada);
+				SwitchMapSession(MapSessionType.VirtualEarthHybridSession);
 			}
 			else if (text == StringResources.LookupString(-6712508)) {
-				SwitchMapSession(MapSessionType.LiveFive);
+				SwitchMapSession(MapSessionType.GoogleMapSession);
 			}
 			else if (text == StringResources.LookupString(-6712531)) {
-				SwitchMapSession(MapSessionType.StreetMap);
+				SwitchMapSession(MapSessionType.GoogleSatelliteSession);
 			}
 			else if (text == StringResources.LookupString(-6712568)) {
-				SwitchMapSession(MapSessionType.Astral);
+				SwitchMapSession(MapSessionType.GoogleTerrainSession);
 			}
 			else if (text == StringResources.LookupString(-6713099)) {
-				SwitchMapSession(MapSessionType.Beaut);
+				SwitchMapSession(MapSessionType.OpenStreetMapSession);
 			}
 			else if (text == StringResources.LookupString(-6713882)) {
-				SwitchMapSession(MapSessionType.VirtualEarth);
+				SwitchMapSession(MapSessionType.OSMapSession);
 			}
 			else if (text == StringResources.LookupString(-6712844)) {
-				SwitchMapSession(MapSessionType.UserDefined);
+				SwitchMapSession(MapSessionType.CustomMapSession);
 			}
 		}
 		catch {
@@ -1306,11 +1309,11 @@ public sealed class MapPage: PageControl {
 	#region device methods
 
 	private void deviceFix(object sender, EventArgs e) {
-		toolBar.Buttons[2].Visible = ((IGps)Program.Gps).Status == ReceiverStatus.Acquiring;
+		toolBar.Buttons[2].Visible = ((IGps)Program.Gps).Status == ReceiverStatus.OK;
 		GetWayPoint();
 		// navigate
 		if (Program.NavigateTo != null &&
-			  ((IGps)Program.Gps).Status == ReceiverStatus.Acquiring &&
+			  ((IGps)Program.Gps).Status == ReceiverStatus.OK &&
 			  this.Parent != null) {
 			Position here = new Position(Settings.PositionFormat,
 				Program.Gps.Latitude,
@@ -1319,14 +1322,14 @@ public sealed class MapPage: PageControl {
 			string units = Program.DistanceUnitSymbol;
 			string speed = String.Empty;
 			switch (Settings.DistanceUnits) {
-				case DistanceUnit.Statute:
-				case DistanceUnit.StatuteYards:
+				case DistanceUnit.MilesYards:
+				case DistanceUnit.MilesFeet:
 					// Converts nautical miles to statute miles; below one mile the value is shown
 					// in yards (about 1760 per mile) and multiplied by 3 again for feet.
 					distance *= 1.150780;
 					if (distance < 1) {
 						distance *= 1759.9976;
-						if (Settings.DistanceUnits == DistanceUnit.Statute) {
+						if (Settings.DistanceUnits == DistanceUnit.MilesYards) {
 							units = StringResources.LookupString(-6713925);
 						}
 						else {
@@ -1337,7 +1340,7 @@ public sealed class MapPage: PageControl {
 					double speedA = Program.Gps.SpeedOverGround * 1.150780;
 					speed = speedA.ToString(StringResources.LookupString(-6713940)) + StringResources.LookupString(-6713945);
 					break;
-				case DistanceUnit.Metric:
+				case DistanceUnit.Kilometres:
 					// Converts nautical miles to kilometres; below 1 km the value is shown in
 					// metres.
 					distance *= 1.852;
@@ -1348,7 +1351,7 @@ public sealed class MapPage: PageControl {
 					double speedB = Program.Gps.SpeedOverGround * 1.852;
 					speed = speedB.ToString(StringResources.LookupString(-6713940)) + StringResources.LookupString(-6713968);
 					break;
-				case DistanceUnit.Knots:
+				case DistanceUnit.NauticalMiles:
 					double speedC = Program.Gps.SpeedOverGround;
 					speed = speedC.ToString(StringResources.LookupString(-6713940)) + StringResources.LookupString(-6713972);
 					break;
@@ -1373,7 +1376,7 @@ public sealed class MapPage: PageControl {
 		}
 	}
 	private void GetWayPoint() {
-		if (((IGps)Program.Gps).Status != ReceiverStatus.Acquiring) {
+		if (((IGps)Program.Gps).Status != ReceiverStatus.OK) {
 			return;
 		}
 		if (_routeGeocodes == null) {

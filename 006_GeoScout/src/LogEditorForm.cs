@@ -8,6 +8,7 @@ using Brarira.Windows.Forms;
 using Brarira.Framework.CE;
 
 using Ixrinex.GeoScout;
+using Program = Brarira.Framework.CE.Program;
 
 public sealed class LogEditorForm : Form
 {
@@ -154,7 +155,7 @@ public sealed class LogEditorForm : Form
 		this.textBoxNote.NumericValue = 0d;
 		this.textBoxNote.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
 		this.textBoxNote.Size = new System.Drawing.Size(216, 77);
-		this.textBoxNote.Style = Brarira.Windows.Forms.TextBoxStyle.Normal;
+		this.textBoxNote.Style = Brarira.Windows.Forms.TextBoxStyle.Text;
 		this.textBoxNote.TabIndex = 0;
 		// 
 		// inputPanel
@@ -233,7 +234,7 @@ public sealed class LogEditorForm : Form
 		this.textBoxTrackingNum.Name = StringResources.LookupString(-6702431);
 		this.textBoxTrackingNum.NumericValue = 0d;
 		this.textBoxTrackingNum.Size = new System.Drawing.Size(136, 19);
-		this.textBoxTrackingNum.Style = Brarira.Windows.Forms.TextBoxStyle.Normal;
+		this.textBoxTrackingNum.Style = Brarira.Windows.Forms.TextBoxStyle.Text;
 		this.textBoxTrackingNum.TabIndex = 0;
 		this.textBoxTrackingNum.Visible = false;
 		// 
@@ -409,33 +410,33 @@ public sealed class LogEditorForm : Form
 		// Fill logtype values.
 		if (this.log.Cache.Type == CacheType.Event)
 		{
-			this.comboBoxType.Items.Add(new ComboItem((int)LogType.WillAttendEvent, StringResources.LookupString(-6691836)));
-			this.comboBoxType.Items.Add(new ComboItem((int)LogType.AttendedEvent, StringResources.LookupString(-6691338)));
+			this.comboBoxType.Items.Add(new ComboItem((int)LogType.WillAttend, StringResources.LookupString(-6691836)));
+			this.comboBoxType.Items.Add(new ComboItem((int)LogType.Attended, StringResources.LookupString(-6691338)));
 		}
 		// Webcam cache.
 		else if (this.log.Cache.Type == CacheType.Webcam)
 		{
-			this.comboBoxType.Items.Add(new ComboItem((int)LogType.WebcamPhotoTaken, StringResources.LookupString(-6691353)));
-			this.comboBoxType.Items.Add(new ComboItem((int)LogType.DidntFindIt, StringResources.LookupString(-6701191)));
+			this.comboBoxType.Items.Add(new ComboItem((int)LogType.PhotoTaken, StringResources.LookupString(-6691353)));
+			this.comboBoxType.Items.Add(new ComboItem((int)LogType.NotFound, StringResources.LookupString(-6701191)));
 		}
 		// Others.
 		else
 		{
-			this.comboBoxType.Items.Add(new ComboItem((int)LogType.FoundIt, "Found it"));
-			this.comboBoxType.Items.Add(new ComboItem((int)LogType.DidntFindIt, StringResources.LookupString(-6701191)));
+			this.comboBoxType.Items.Add(new ComboItem((int)LogType.Found, "Found it"));
+			this.comboBoxType.Items.Add(new ComboItem((int)LogType.NotFound, StringResources.LookupString(-6701191)));
 		}
 
-		this.comboBoxType.Items.Add(new ComboItem((int)LogType.WriteNote, StringResources.LookupString(-6691383)));
+		this.comboBoxType.Items.Add(new ComboItem((int)LogType.Note, StringResources.LookupString(-6691383)));
 		this.comboBoxType.Items.Add(new ComboItem((int)LogType.NeedsMaintenance, StringResources.LookupString(-6691390)));
-		this.comboBoxType.Items.Add(new ComboItem((int)LogType.NeedsArchived, StringResources.LookupString(-6691414)));
+		this.comboBoxType.Items.Add(new ComboItem((int)LogType.NeedsArchive, StringResources.LookupString(-6691414)));
 
 		// Owner-only log types appear only for the caller's own caches.
 		if (this.log.Cache.IsMine)
 		{
-			this.comboBoxType.Items.Add(new ComboItem((int)LogType.OwnerMaintenance, StringResources.LookupString(-6691426)));
+			this.comboBoxType.Items.Add(new ComboItem((int)LogType.Maintenance, StringResources.LookupString(-6691426)));
 			this.comboBoxType.Items.Add(new ComboItem((int)LogType.Archive, "Archive"));
-			this.comboBoxType.Items.Add(new ComboItem((int)LogType.Disable, "Temporarily disable listing"));
-			this.comboBoxType.Items.Add(new ComboItem((int)LogType.Enable, "Enable Listing"));
+			this.comboBoxType.Items.Add(new ComboItem((int)LogType.Disabled, "Temporarily disable listing"));
+			this.comboBoxType.Items.Add(new ComboItem((int)LogType.Enabled, "Enable Listing"));
 		}
 
 
@@ -455,7 +456,7 @@ public sealed class LogEditorForm : Form
 		labelName.Text = this.log.Cache.Name;
 
 		// Previous data.
-		if (this.log.Type != LogType.None)
+		if (this.log.Type != LogType.Unknown)
 		{
 			// The stored type is selected only when one is set; otherwise the combo keeps -1 and
 			// validation makes the user pick one.
@@ -484,7 +485,7 @@ public sealed class LogEditorForm : Form
 		}
 		this.comboBoxType.Items.Add(new ComboItem((int)LogType.Discovered, "Discovered travel bug"));
 		this.comboBoxType.Items.Add(new ComboItem((int)LogType.Grabbed, "Grabbed travel bug"));
-		this.comboBoxType.Items.Add(new ComboItem((int)LogType.WriteNote, StringResources.LookupString(-6691383)));
+		this.comboBoxType.Items.Add(new ComboItem((int)LogType.Note, StringResources.LookupString(-6691383)));
 
 		this.comboBoxType.SelectedValue = (int)this.tblog.Type;
 
@@ -576,14 +577,14 @@ public sealed class LogEditorForm : Form
 					lgtb.TravelBugId = (int)item.Tag;
 					// The third column holds the text set by the check prompt ("moved" or
 					// "placed") or a stored CacheLogTB text; anything other than "moved",
-					// including an empty cell, is recorded as Dropped.
+					// including an empty cell, is recorded as Placed.
 					if (item.SubItems[2].Text == "moved")
 					{
-						lgtb.Type = LogType.Moved;
+						lgtb.Type = LogType.Visited;
 					}
 					else
 					{
-						lgtb.Type = LogType.Dropped;
+						lgtb.Type = LogType.Placed;
 					}
 					this.log.TravelBugs.Add(lgtb);
 				}
@@ -688,12 +689,12 @@ public sealed class LogEditorForm : Form
 			switch ((int)this.comboBoxType.SelectedValue)
 			{
 				// Log types that can carry travel bugs.
-				case (int)LogType.FoundIt:
-				case (int)LogType.WriteNote:
-				case (int)LogType.WillAttendEvent:
-				case (int)LogType.AttendedEvent:
+				case (int)LogType.Found:
+				case (int)LogType.Note:
+				case (int)LogType.WillAttend:
+				case (int)LogType.Attended:
 				case (int)LogType.NeedsMaintenance:
-				case (int)LogType.OwnerMaintenance:
+				case (int)LogType.Maintenance:
 					// Lists every travel bug the call returns, ticking the ones already on this
 					// log and restoring their note text.
 					List<TravelBug> tbs = TravelBug.GetTravelBugs(-1, true);

@@ -10,6 +10,7 @@ using Brarira.Framework.Forms;
 using Ixrinex.GeoScout;
 using GeoScoutLib = Ixrinex.GeoScout;
 using Microsoft.WindowsCE.Forms;
+using Exception = System.Exception;
 
 public sealed class LogListForm : Form
 {
@@ -119,7 +120,7 @@ public sealed class LogListForm : Form
     this.textLog.ReadOnly = true;
     this.textLog.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
     this.textLog.Size = new System.Drawing.Size(240, 48);
-    this.textLog.Style = Brarira.Windows.Forms.TextBoxStyle.Plain;
+    this.textLog.Style = Brarira.Windows.Forms.TextBoxStyle.Text;
     this.textLog.TabIndex = 1;
     // 
     // panel2
@@ -432,7 +433,7 @@ public sealed class LogListForm : Form
               CacheLog log = (CacheLog)li.Tag;
               try
               {
-                progress.Increment("Cache " + log.Cache.Code, itemCount, Brarira.Framework.ProgressBar.Increment);
+                progress.Increment("Cache " + log.Cache.Code, itemCount, Brarira.Framework.ProgressBar.Primary);
                 if (chkFieldNotes.Checked)
                 {
                   FileStream FieldNoteFileObj = new FileStream(FieldNoteFileName, FileMode.Append, FileAccess.Write);
@@ -478,7 +479,7 @@ public sealed class LogListForm : Form
               {
                 try
                 {
-                  progress.Increment("Cache " + log.TravelBug.TrackerId, itemCount, Brarira.Framework.ProgressBar.Increment);
+                  progress.Increment("Cache " + log.TravelBug.TrackerId, itemCount, Brarira.Framework.ProgressBar.Primary);
                   log.Send();
                   successful += 1;
                 }

@@ -14,6 +14,7 @@ using Brarira.Framework;
 using Brarira.Framework.CE;
 using Brarira.Framework.Forms;
 using Ixrinex.TiledMaps;
+using Exception = System.Exception;
 
 /// <summary>
 /// Main window. One instance hosts each page as CurrentControl, rebuilds the page's menu on every
@@ -181,7 +182,7 @@ public sealed class MainForm : Main
 					{
 						try
 						{
-							ShowPage(Function.CacheDetails, new Cache(s));
+							ShowPage(Function.CacheDetail, new Cache(s));
 							// commandLineLoaded is set only when the cache page really opened. A
 							// missing cache leaves it false, so the startup function below still
 							// runs.
@@ -200,25 +201,25 @@ public sealed class MainForm : Main
 			Function function = Settings.StartupFunction;
 			switch (function)
 			{
-				case Function.ChooseMap:
+				case Function.Select:
 					CmdSelectFunction(this, EventArgs.Empty);
 					break;
-				case Function.RecentCache:
+				case Function.CacheRecent:
 					// With an empty recent list, or when the first recent cache is no longer
 					// stored, startup falls back to the map chooser instead of an empty details
 					// page.
 					if (Settings.RecentCaches.Count == 0)
 					{
-						Navigate(Function.ChooseMap);
+						Navigate(Function.Select);
 						break;
 					}
 					try
 					{
-						ShowPage(Function.CacheDetails, new Cache(Settings.RecentCaches[0].Id));
+						ShowPage(Function.CacheDetail, new Cache(Settings.RecentCaches[0].Id));
 					}
 					catch (DataNotFoundException)
 					{
-						Navigate(Function.ChooseMap);
+						Navigate(Function.Select);
 					}
 					break;
 				default:
@@ -242,7 +243,7 @@ public sealed class MainForm : Main
 	/// </summary>
 	private void CaptionImage_Clicked(object sender, EventArgs e)
 	{
-		if (Ixrinex.GeoScout.Program.Gps.Status == ReceiverStatus.Stopped)
+		if (Ixrinex.GeoScout.Program.Gps.Status == ReceiverStatus.Off)
 		{
 			ApplicationHost.StartGps();
 			return;
@@ -257,7 +258,7 @@ public sealed class MainForm : Main
 		message.Append(StringResources.LookupString(-6711635));
 		// The receiver was already found not stopped above, so this branch runs only if the status
 		// changes in between.
-		if (Ixrinex.GeoScout.Program.Gps.Status == ReceiverStatus.Stopped)
+		if (Ixrinex.GeoScout.Program.Gps.Status == ReceiverStatus.Off)
 		{
 			message.Append(StringResources.LookupString(-6711674));
 			message.Append(StringResources.LookupString(-6711719));
@@ -293,7 +294,7 @@ public sealed class MainForm : Main
 			}
 			else if (e_.Response == StringResources.LookupString(-6712122))
 			{
-				Navigate(Function.GpsStatus);
+				Navigate(Function.Gps);
 			}
 			stateNotification.Visible = false;
 		});
@@ -310,7 +311,7 @@ public sealed class MainForm : Main
 	{
 		try
 		{
-			List<RecentCacheItem> recentCaches = Settings.RecentCaches;
+			List<RecentCache> recentCaches = Settings.RecentCaches;
 			// The old coordinates are turned into a default favourite only when no favourites
 			// exist yet. A coordinate of zero on either axis counts as unset.
 			if (FavouriteLocation.GetFavouriteLocations().Count == 0)
@@ -458,9 +459,9 @@ public sealed class MainForm : Main
 		MenuItem addItem = null;
 		switch (functionToDisplay)
 		{
-			case Function.PrepareSearch:
-			case Function.CallsToAction:
-			case Function.NearestCaches:
+			case Function.CacheFilter:
+			case Function.CacheList:
+			case Function.CacheResults:
 				if (searchControl == null)
 				{
 					searchControl = new CacheSearchPage();
@@ -498,7 +499,7 @@ public sealed class MainForm : Main
 				this.CurrentControl = searchControl;
 				searchControl.SelectTab(functionToDisplay);
 				break;
-			case Function.CacheDetails:
+			case Function.CacheDetail:
 				if (searchResultsControl == null)
 				{
 					searchResultsControl = new CachePage();
@@ -553,12 +554,12 @@ public sealed class MainForm : Main
 				}
 				this.CurrentControl = searchResultsControl;
 				break;
-			case Function.TravelBugs:
+			case Function.TravelBugList:
 				TravelBugListPage travelBugListPage = new TravelBugListPage();
 				this.CurrentControl = travelBugListPage;
 
 				break;
-			case Function.TravelBugDetails:
+			case Function.TravelBugDetail:
 				TravelBugPage travelBugDetailForm = new TravelBugPage();
 				// Each visit subscribes a new travel bug page to InputPanel.EnabledChanged and
 				// never unsubscribes it. The input panel then keeps every earlier page alive and
@@ -590,7 +591,7 @@ public sealed class MainForm : Main
 				this.CurrentControl = navigationControl;
 				showMenu = false;
 				break;
-			case Function.GpsStatus:
+			case Function.Gps:
 				this.CurrentControl = new GpsStatusPage();
 				showMenu = false;
 				break;
@@ -624,11 +625,11 @@ public sealed class MainForm : Main
 		// the position is passed to it.
 		if (searchControl == null)
 		{
-			Navigate(Function.PrepareSearch);
+			Navigate(Function.CacheFilter);
 		}
 
 		searchControl.SetDistancePosition(position);
-		Navigate(Function.NearestCaches);
+		Navigate(Function.CacheResults);
 	}
 
 	private void MapForm_Closing(object sender, System.ComponentModel.CancelEventArgs e)
@@ -692,7 +693,7 @@ public sealed class MainForm : Main
 
 	public void UpdateGpsIcon(object sender, EventArgs e)
 	{
-		if (Ixrinex.GeoScout.Program.Gps.Status == ReceiverStatus.Locked)
+		if (Ixrinex.GeoScout.Program.Gps.Status == ReceiverStatus.OK)
 		{
 			// DOP bands: above 20 and the no-fix state share one image, above 6 up to 20 gets a
 			// second image, and 6 or less gets a third. For example, a DOP of 8 gets the middle
@@ -725,7 +726,7 @@ public sealed class MainForm : Main
 
 		switch(mainMenu.GetSelectedFunction())
 		{
-			case Function.CachesArchive:
+			case Function.CacheImport:
 				Cursor.Current = Cursors.WaitCursor;
 				CacheImportForm cachesArchiveDialog = new CacheImportForm();
 				try
@@ -736,11 +737,11 @@ public sealed class MainForm : Main
 					}
 					if (cachesArchiveDialog.GetCache() != null)
 					{
-						ShowPage(Function.CacheDetails, cachesArchiveDialog.GetCache());
+						ShowPage(Function.CacheDetail, cachesArchiveDialog.GetCache());
 					}
 					else
 					{
-						this.Navigate(Function.CallsToAction);
+						this.Navigate(Function.CacheList);
 					}
 				}
 				finally
@@ -748,10 +749,10 @@ public sealed class MainForm : Main
 					if (cachesArchiveDialog != null) cachesArchiveDialog.Dispose();	
 				}
 				break;
-			case Function.RecentCache:
-				ShowPage(Function.CacheDetails, new Cache(mainMenu.GetSelectedCacheId()));
+			case Function.CacheRecent:
+				ShowPage(Function.CacheDetail, new Cache(mainMenu.GetSelectedCacheId()));
 				break;
-			case Function.Options:
+			case Function.Settings:
 				Cursor.Current = Cursors.WaitCursor;
 				SettingsForm settingsForm = new SettingsForm(navigationControl);
 				try

@@ -10,6 +10,9 @@ using Brarira.Framework.Forms;
 using Ixrinex.GeoScout;
 using Ixrinex.Gps;
 using Ixrinex.Gps.Forms;
+using ProgressEventArgs = Brarira.Framework.ProgressEventArgs;
+using Exception = System.Exception;
+using ProgressEventHandler = Brarira.Framework.ProgressEventHandler;
 
 /// <summary>
 /// Menu form for selecting a function or a cache.
@@ -67,6 +70,16 @@ public sealed partial class MainMenuForm : Form
 
   #region " Attributes "
   /// <summary>
+  /// The list Prepare shows: the start page, the recent caches, or the configuration entries.
+  /// </summary>
+  private enum MenuMode
+  {
+    Start,
+    Recent,
+    Configure
+  }
+
+  /// <summary>
   /// Only non-null while a map-tile, trackable or delete-all operation is running. The Progress
   /// handler depends on it being set during that time.
   /// </summary>
@@ -82,7 +95,8 @@ public sealed partial class MainMenuForm : Form
   #region " Public methods "
   /// <summary>
   /// Resets the cache id before building the start page. If -1 is still set when the last-cache
-  /// entry is picked, that pick stays StartLastCache instead of becoming a recent-cache pick.
+  /// entry is picked, that pick stays CacheDetail (the current cache) instead of becoming a
+  /// CacheRecent pick.
   /// </summary>
   public DialogResult ShowMenu()
   {
@@ -150,18 +164,18 @@ public sealed partial class MainMenuForm : Form
       case MenuMode.Start:
         item = new ListViewItem();
         item.Text = StringResources2.GetResourceString19();
-        item.Tag = Function.StartWaypoints;
+        item.Tag = Function.CacheImport;
         item.ImageIndex = 0;
         lvwMenu.Items.Add(item);
 
         item = new ListViewItem();
         item.Text = StringResources2.GetResourceString12();
-        item.Tag = Function.StartDistant;
+        item.Tag = Function.CacheFilter;
         item.ImageIndex = 1;
         lvwMenu.Items.Add(item);
 
         item = new ListViewItem();
-        item.Tag = Function.StartLastCache;
+        item.Tag = Function.CacheDetail;
         // With no current cache, the first recent cache whose Cache loads without throwing
         // supplies the entry. If none loads, the item stays without text or image and intId stays
         // -1.
@@ -192,55 +206,55 @@ public sealed partial class MainMenuForm : Form
 
         item = new ListViewItem();
         item.Text = StringResources2.GetResourceString16();
-        item.Tag = Function.StartRecent;
+        item.Tag = Function.CacheRecent;
         item.ImageIndex = 2;
         lvwMenu.Items.Add(item);
 
         item = new ListViewItem();
         item.Text = StringResources2.GetResourceString14();
-        item.Tag = Function.MenuFound;
+        item.Tag = Function.CacheList;
         item.ImageIndex = 3;
         lvwMenu.Items.Add(item);
 
         item = new ListViewItem();
         item.Text = StringResources2.GetResourceString11();
-        item.Tag = Function.MenuHidden;
+        item.Tag = Function.Map;
         item.ImageIndex = 4;
         lvwMenu.Items.Add(item);
 
         item = new ListViewItem();
         item.Text = StringResources2.GetResourceString24();
-        item.Tag = Function.MenuTravelBugs;
+        item.Tag = Function.TravelBugList;
         item.ImageIndex = 5;
         lvwMenu.Items.Add(item);
 
         item = new ListViewItem();
         item.Text = StringResources2.GetResourceString21();
-        item.Tag = Function.MenuLogs;
+        item.Tag = Function.SendLogs;
         item.ImageIndex = 11;
         lvwMenu.Items.Add(item);
 
         item = new ListViewItem();
         item.Text = StringResources2.GetResourceString22();
-        item.Tag = Function.MenuCompass;
+        item.Tag = Function.Gps;
         item.ImageIndex = 6;
         lvwMenu.Items.Add(item);
 
         item = new ListViewItem();
         item.Text = StringResources2.GetResourceString01();
-        item.Tag = Function.MenuAbout;
+        item.Tag = Function.About;
         item.ImageIndex = 7;
         lvwMenu.Items.Add(item);
 
         item = new ListViewItem();
         item.Text = StringResources2.GetResourceString10();
-        item.Tag = Function.MenuManage;
+        item.Tag = Function.Settings;
         item.ImageIndex = 9;
         lvwMenu.Items.Add(item);
 
         item = new ListViewItem();
         item.Text = StringResources2.GetResourceString15();
-        item.Tag = Function.MenuConfigure;
+        item.Tag = Function.More;
         item.ImageIndex = 10;
         lvwMenu.Items.Add(item);
         break;
@@ -277,25 +291,25 @@ public sealed partial class MainMenuForm : Form
       case MenuMode.Configure:
         item = new ListViewItem();
         item.Text = StringResources2.GetResourceString06();
-        item.Tag = Function.ConvertCoordinates;
+        item.Tag = Function.ConvertPosition;
         item.ImageIndex = 12;
         lvwMenu.Items.Add(item);
 
         item = new ListViewItem();
         item.Text = StringResources2.GetResourceString08();
-        item.Tag = Function.CleanMapTiles;
+        item.Tag = Function.DeleteMaps;
         item.ImageIndex = 9;
         lvwMenu.Items.Add(item);
 
         item = new ListViewItem();
         item.Text = StringResources2.GetResourceString09();
-        item.Tag = Function.RemoveOrphanTravelBugs;
+        item.Tag = Function.DeleteTravelBugs;
         item.ImageIndex = 9;
         lvwMenu.Items.Add(item);
 
         item = new ListViewItem();
         item.Text = StringResources2.GetResourceString07();
-        item.Tag = Function.DeleteAllCaches;
+        item.Tag = Function.DeleteCaches;
         item.ImageIndex = 9;
         lvwMenu.Items.Add(item);
 
@@ -307,7 +321,7 @@ public sealed partial class MainMenuForm : Form
 
         item = new ListViewItem();
         item.Text = StringResources2.GetResourceString18();
-        item.Tag = Function.RunDatabaseScript;
+        item.Tag = Function.RunScript;
         item.ImageIndex = 14;
         lvwMenu.Items.Add(item);
 
@@ -327,7 +341,7 @@ public sealed partial class MainMenuForm : Form
         // list.
         item = new ListViewItem();
         item.Text = StringResources2.GetResourceString02();
-        item.Tag = Function.ConfigureBack;
+        item.Tag = Function.Back;
         item.ImageIndex = 8;
         lvwMenu.Items.Add(item);
         break;
@@ -425,14 +439,14 @@ public sealed partial class MainMenuForm : Form
           switch (mnuSelection)
           {
             // Recent
-            case Function.StartRecent:
+            case Function.CacheRecent:
               Cursor.Current = Cursors.WaitCursor;
               Prepare(MenuMode.Recent);
               Cursor.Current = Cursors.Default;
               return;
 
             // Logs
-            case Function.MenuLogs:
+            case Function.SendLogs:
             {
               using (LogListForm form = new LogListForm())
               {
@@ -445,23 +459,23 @@ public sealed partial class MainMenuForm : Form
             }
 
             // About
-            case Function.MenuAbout:
+            case Function.About:
               lvwMenu.Items[lvwMenu.SelectedIndices[0]].Selected = false;
               Brarira.Framework.CE.Program.ShowAbout(sender, e);
               return;
 
             // Last cache
-            case Function.StartLastCache:
+            case Function.CacheDetail:
               if (intId != -1)
               {
-                mnuSelection = Function.StartRecent;
+                mnuSelection = Function.CacheRecent;
               }
 
               DialogResult = DialogResult.OK;
               break;
 
             // Configure
-            case Function.MenuConfigure:
+            case Function.More:
               Prepare(MenuMode.Configure);
               return;
 
@@ -483,7 +497,7 @@ public sealed partial class MainMenuForm : Form
           }
 
           intId = id;
-          mnuSelection = Function.StartRecent;
+          mnuSelection = Function.CacheRecent;
           DialogResult = DialogResult.OK;
           break;
         #endregion " Recent caches "
@@ -493,11 +507,11 @@ public sealed partial class MainMenuForm : Form
           mnuSelection = (Function)lvwMenu.Items[lvwMenu.SelectedIndices[0]].Tag;
           switch (mnuSelection)
           {
-            case Function.ConvertCoordinates:
+            case Function.ConvertPosition:
             {
               using (Ixrinex.Gps.Forms.Convert convert = new Ixrinex.Gps.Forms.Convert())
               {
-                if (((IGps)Ixrinex.GeoScout.Program.Gps).Status == ReceiverStatus.Fixed)
+                if (((IGps)Ixrinex.GeoScout.Program.Gps).Status == ReceiverStatus.OK)
                 {
                   convert.ShowDialog(Ixrinex.GeoScout.Program.Gps.Position);
                 }
@@ -515,7 +529,7 @@ public sealed partial class MainMenuForm : Form
               break;
             }
 
-            case Function.CleanMapTiles:
+            case Function.DeleteMaps:
             {
               pgsProgress = new Progress();
               pgsProgress.Show(StringResources.LookupString(-6686965), true);
@@ -545,7 +559,7 @@ public sealed partial class MainMenuForm : Form
               break;
             }
 
-            case Function.RemoveOrphanTravelBugs:
+            case Function.DeleteTravelBugs:
             {
               pgsProgress = new Progress();
               pgsProgress.Show(StringResources.LookupString(-6687522), true);
@@ -575,7 +589,7 @@ public sealed partial class MainMenuForm : Form
               break;
             }
 
-            case Function.DeleteAllCaches:
+            case Function.DeleteCaches:
             {
               if (MessageBox.Show(StringResources.LookupString(-6687587), Brarira.Framework.CE.Program.Title, MessageBoxButtons.OKCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.OK)
               {
@@ -618,7 +632,7 @@ public sealed partial class MainMenuForm : Form
               break;
             }
 
-            case Function.RunDatabaseScript:
+            case Function.RunScript:
             {
               string question = StringResources.LookupString(-6687295);
               if (MessageBox.Show(question, Brarira.Framework.CE.Program.Title, MessageBoxButtons.OKCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.OK)
@@ -656,7 +670,7 @@ public sealed partial class MainMenuForm : Form
               break;
             }
 
-            case Function.ConfigureBack:
+            case Function.Back:
               Prepare(MenuMode.Start);
               return;
           }

@@ -104,7 +104,7 @@ public sealed class OffsetPositionDialog : Brarira.Framework.Forms.Dialog
         this.txtDistance.Name = "txtDistance";
         this.txtDistance.NumericValue = 0;
         this.txtDistance.Size = new Size(56, 19);
-        this.txtDistance.Style = Brarira.Windows.Forms.TextBoxStyle.Double;
+        this.txtDistance.Style = Brarira.Windows.Forms.TextBoxStyle.Numeric;
         this.txtDistance.TabIndex = 2;
         this.txtDistance.TextAlign = HorizontalAlignment.Right;
         // 
@@ -130,7 +130,7 @@ public sealed class OffsetPositionDialog : Brarira.Framework.Forms.Dialog
         this.txtBearing.Name = "txtBearing";
         this.txtBearing.NumericValue = 0;
         this.txtBearing.Size = new Size(56, 19);
-        this.txtBearing.Style = Brarira.Windows.Forms.TextBoxStyle.Double;
+        this.txtBearing.Style = Brarira.Windows.Forms.TextBoxStyle.Numeric;
         this.txtBearing.TabIndex = 1;
         this.txtBearing.TextAlign = HorizontalAlignment.Right;
         // 

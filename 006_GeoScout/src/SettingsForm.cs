@@ -37,11 +37,11 @@ public sealed class SettingsForm : Form
 		_Initialising = true;
 
 		cmbFunction.Items.Add(new Brarira.Windows.Forms.ComboItem(0, StringResources2.GetResourceString20()));
-		cmbFunction.Items.Add(new Brarira.Windows.Forms.ComboItem((int)Function.QuickCache, StringResources2.GetResourceString04()));
-		cmbFunction.Items.Add(new Brarira.Windows.Forms.ComboItem((int)Function.QuickWaypoint, StringResources2.GetResourceString05()));
-		cmbFunction.Items.Add(new Brarira.Windows.Forms.ComboItem((int)Function.QuickCompass, StringResources2.GetResourceString13()));
-		cmbFunction.Items.Add(new Brarira.Windows.Forms.ComboItem((int)Function.GlobalPositioningSystem, StringResources2.GetResourceString24()));
-		cmbFunction.Items.Add(new Brarira.Windows.Forms.ComboItem((int)Function.MultiCaches, StringResources2.GetResourceString14()));
+		cmbFunction.Items.Add(new Brarira.Windows.Forms.ComboItem((int)Function.CacheRecent, StringResources2.GetResourceString04()));
+		cmbFunction.Items.Add(new Brarira.Windows.Forms.ComboItem((int)Function.CacheFilter, StringResources2.GetResourceString05()));
+		cmbFunction.Items.Add(new Brarira.Windows.Forms.ComboItem((int)Function.Gps, StringResources2.GetResourceString13()));
+		cmbFunction.Items.Add(new Brarira.Windows.Forms.ComboItem((int)Function.TravelBugList, StringResources2.GetResourceString24()));
+		cmbFunction.Items.Add(new Brarira.Windows.Forms.ComboItem((int)Function.CacheList, StringResources2.GetResourceString14()));
 		cmbFunction.Items.Add(new Brarira.Windows.Forms.ComboItem((int)Function.Map, StringResources2.GetResourceString11()));
 
 		lvCategories.Font = new Font(StringResources.LookupString(-6709507), 7F, FontStyle.Regular);
@@ -121,14 +121,14 @@ public sealed class SettingsForm : Form
 		cmbGpsBaudRate.Items.Add(new Brarira.Windows.Forms.ComboItem(57600, StringResources.LookupString(-6697371)));
 		cmbGpsBaudRate.Items.Add(new Brarira.Windows.Forms.ComboItem(115200, StringResources.LookupString(-6697391)));
 
-		cmbMapSessionType.Items.Add(new Brarira.Windows.Forms.ComboItem((int)MapSessionType.Official, StringResources.LookupString(-6712427)));
-		cmbMapSessionType.Items.Add(new Brarira.Windows.Forms.ComboItem((int)MapSessionType.FTF, StringResources.LookupString(-6712451)));
-		cmbMapSessionType.Items.Add(new Brarira.Windows.Forms.ComboItem((int)MapSessionType.STF, StringResources.LookupString(-6712485)));
-		cmbMapSessionType.Items.Add(new Brarira.Windows.Forms.ComboItem((int)MapSessionType.ATF, StringResources.LookupString(-6712508)));
-		cmbMapSessionType.Items.Add(new Brarira.Windows.Forms.ComboItem((int)MapSessionType.BTF, StringResources.LookupString(-6712531)));
-		cmbMapSessionType.Items.Add(new Brarira.Windows.Forms.ComboItem((int)MapSessionType.BigBTF, StringResources.LookupString(-6712568)));
-		cmbMapSessionType.Items.Add(new Brarira.Windows.Forms.ComboItem((int)MapSessionType.Custom, StringResources.LookupString(-6713099)));
-		cmbMapSessionType.Items.Add(new Brarira.Windows.Forms.ComboItem((int)MapSessionType.Online, StringResources.LookupString(-6712844)));
+		cmbMapSessionType.Items.Add(new Brarira.Windows.Forms.ComboItem((int)MapSessionType.VirtualEarthMapSession, StringResources.LookupString(-6712427)));
+		cmbMapSessionType.Items.Add(new Brarira.Windows.Forms.ComboItem((int)MapSessionType.VirtualEarthSatelliteSession, StringResources.LookupString(-6712451)));
+		cmbMapSessionType.Items.Add(new Brarira.Windows.Forms.ComboItem((int)MapSessionType.VirtualEarthHybridSession, StringResources.LookupString(-6712485)));
+		cmbMapSessionType.Items.Add(new Brarira.Windows.Forms.ComboItem((int)MapSessionType.GoogleMapSession, StringResources.LookupString(-6712508)));
+		cmbMapSessionType.Items.Add(new Brarira.Windows.Forms.ComboItem((int)MapSessionType.GoogleSatelliteSession, StringResources.LookupString(-6712531)));
+		cmbMapSessionType.Items.Add(new Brarira.Windows.Forms.ComboItem((int)MapSessionType.GoogleTerrainSession, StringResources.LookupString(-6712568)));
+		cmbMapSessionType.Items.Add(new Brarira.Windows.Forms.ComboItem((int)MapSessionType.OpenStreetMapSession, StringResources.LookupString(-6713099)));
+		cmbMapSessionType.Items.Add(new Brarira.Windows.Forms.ComboItem((int)MapSessionType.CustomMapSession, StringResources.LookupString(-6712844)));
 
 		cmbMapTileCount.Items.Add(new Brarira.Windows.Forms.ComboItem((int)9, StringResources.LookupString(-6697396)));
 		cmbMapTileCount.Items.Add(new Brarira.Windows.Forms.ComboItem((int)25, StringResources.LookupString(-6697411)));
@@ -137,9 +137,9 @@ public sealed class SettingsForm : Form
 		cmbFunction.SelectedValue = (int)Settings.StartupFunction;
 		txtDatabase.Text = Settings.DatabaseFile;
 		txtImagesFolder.Text = Settings.ImagesFolder;
-		rdoM.Checked = Settings.DistanceUnits == DistanceUnit.Miles;
-		rdoMetres.Checked = Settings.DistanceUnits == DistanceUnit.Metres;
-		rdoFeet.Checked = Settings.DistanceUnits == DistanceUnit.Feet;
+		rdoM.Checked = Settings.DistanceUnits == DistanceUnit.MilesYards;
+		rdoMetres.Checked = Settings.DistanceUnits == DistanceUnit.MilesFeet;
+		rdoFeet.Checked = Settings.DistanceUnits == DistanceUnit.NauticalMiles;
 		rdoKm.Checked = Settings.DistanceUnits == DistanceUnit.Kilometres;
 		chkMulti.Checked = Settings.InitialiseMultiToNotStarted;
 		chkMapCache.Checked = Settings.UseCacheFinalWaypoint;
@@ -155,15 +155,15 @@ public sealed class SettingsForm : Form
 		// empty, and the label is built from the fixed text parts alone.
 		switch (Settings.DistanceUnits)
 		{
-			case DistanceUnit.Feet:
+			case DistanceUnit.Kilometres:
 				UnitsLongText = StringResources.LookupString(-6710064);
 				UnitsShortText = StringResources.LookupString(-6713917);
 				break;
-			case DistanceUnit.Metres:
+			case DistanceUnit.MilesFeet:
 				UnitsLongText = StringResources.LookupString(-6710017);
 				UnitsShortText = StringResources.LookupString(-6713931);
 				break;
-			case DistanceUnit.Miles:
+			case DistanceUnit.MilesYards:
 				UnitsLongText = StringResources.LookupString(-6710017);
 				UnitsShortText = StringResources.LookupString(-6713925);
 				break;
@@ -227,7 +227,7 @@ public sealed class SettingsForm : Form
 		pnlRemainingBackColor.BackColor = Settings.RemainingBackColor;
 
 		rdoDecimal.Checked = Settings.PositionFormat == PositionFormat.DecimalDegrees;
-		rdoMixedDecimal.Checked = Settings.PositionFormat == PositionFormat.MixedDecimal;
+		rdoMixedDecimal.Checked = Settings.PositionFormat == PositionFormat.DegreesDecimalMinutes;
 		rdoDMS.Checked = Settings.PositionFormat == PositionFormat.DegreesMinutesSeconds;
 
 		_Initialising = false;
@@ -451,7 +451,7 @@ public sealed class SettingsForm : Form
 		FavouriteLocation location = new FavouriteLocation(_SelectedFavouriteId);
 		using (FavouriteLocationDialog addLocation = new FavouriteLocationDialog())
 		{
-			if (addLocation.Show(location) == DialogResult.Cancel) return;
+			if (addLocation.ShowDialog(location) == DialogResult.Cancel) return;
 
 			try
 			{
@@ -476,7 +476,7 @@ public sealed class SettingsForm : Form
 	/// </summary>
 	private void pbCheckCom_Click(object sender, EventArgs e)
 	{
-		if (((IGps)Program.Gps).Status != ReceiverStatus.Offline)
+		if (((IGps)Program.Gps).Status != ReceiverStatus.Off)
 		{
 			MessageBox.Show(StringResources2.GetResourceString29(), Brarira.Framework.CE.Program.Title, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
 			return;
@@ -747,9 +747,9 @@ public sealed class SettingsForm : Form
 		Settings.DatabaseFile = txtDatabase.Text;
 		Settings.ImagesFolder = txtImagesFolder.Text;
 		
-		if 		(rdoM.Checked) 		Settings.DistanceUnits = DistanceUnit.Miles;
-		else if (rdoMetres.Checked) 	Settings.DistanceUnits = DistanceUnit.Metres;
-		else if (rdoFeet.Checked) 	Settings.DistanceUnits = DistanceUnit.Feet;
+		if 		(rdoM.Checked) 		Settings.DistanceUnits = DistanceUnit.MilesYards;
+		else if (rdoMetres.Checked) 	Settings.DistanceUnits = DistanceUnit.MilesFeet;
+		else if (rdoFeet.Checked) 	Settings.DistanceUnits = DistanceUnit.NauticalMiles;
 		else if (rdoKm.Checked) 		Settings.DistanceUnits = DistanceUnit.Kilometres;
 
 		Settings.InitialiseMultiToNotStarted = chkMulti.Checked;
@@ -826,7 +826,7 @@ public sealed class SettingsForm : Form
 		Settings.RemainingBackColor = pnlRemainingBackColor.BackColor;
 
 		if (rdoDecimal.Checked) Settings.PositionFormat = PositionFormat.DecimalDegrees;
-		else if (rdoMixedDecimal.Checked) Settings.PositionFormat = PositionFormat.MixedDecimal;
+		else if (rdoMixedDecimal.Checked) Settings.PositionFormat = PositionFormat.DegreesDecimalMinutes;
 		else if (rdoDMS.Checked) Settings.PositionFormat = PositionFormat.DegreesMinutesSeconds;
 
 		// The input panel is turned off before the database swap and the dialog result are set.

@@ -130,8 +130,8 @@ public sealed class TrackMapControl : UserControl
         string distanceUnitSymbol = Program.DistanceUnitSymbol;
         switch (Settings.DistanceUnits)
         {
-            case DistanceUnit.English:
-            case DistanceUnit.Nautical:
+            case DistanceUnit.MilesYards:
+            case DistanceUnit.MilesFeet:
                 // The distance is treated as nautical miles here (1.15078 statute miles each,
                 // 1.852 km in the metric branch). English and Nautical both convert to statute
                 // miles. Under one mile they switch to yards (1759.9976 per mile), and Nautical
@@ -141,7 +141,7 @@ public sealed class TrackMapControl : UserControl
                 if (num2 < 1.0)
                 {
                     num2 *= 1759.9976;
-                    if (Settings.DistanceUnits == DistanceUnit.English)
+                    if (Settings.DistanceUnits == DistanceUnit.MilesYards)
                     {
                         distanceUnitSymbol = StringResources.LookupString(-6713925);
                     }
@@ -153,7 +153,7 @@ public sealed class TrackMapControl : UserControl
                 }
                 break;
 
-            case DistanceUnit.Metric:
+            case DistanceUnit.Kilometres:
                 num2 *= 1.852;
                 if (num2 < 1.0)
                 {

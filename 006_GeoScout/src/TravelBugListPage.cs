@@ -8,6 +8,8 @@ using Brarira.Framework.CE;
 using Brarira.Framework.Forms;
 using Brarira.Windows.Forms;
 using Ixrinex.GeoScout;
+using Program = Brarira.Framework.CE.Program;
+using Exception = System.Exception;
 
 /// <summary>
 /// Page listing the stored travel bugs. Toolbar buttons 0 to 4 are Refresh, Add, Delete, Edit and
@@ -120,11 +122,11 @@ public sealed class TravelBugListPage : Brarira.Framework.Forms.PageControl
 	{
 		// The click handler dispatches on ImageIndex, not on button position. Each button
 		// therefore needs its own image index.
-		toolBar.Buttons[0].ImageIndex = (int)Image.Refresh;
-		toolBar.Buttons[1].ImageIndex = (int)Image.Add;
-		toolBar.Buttons[2].ImageIndex = (int)Image.Delete;
-		toolBar.Buttons[3].ImageIndex = (int)Image.Edit;
-		toolBar.Buttons[4].ImageIndex = (int)Image.Popup;
+		toolBar.Buttons[0].ImageIndex = (int)ToolBarImage.Refresh;
+		toolBar.Buttons[1].ImageIndex = (int)ToolBarImage.New;
+		toolBar.Buttons[2].ImageIndex = (int)ToolBarImage.Delete;
+		toolBar.Buttons[3].ImageIndex = (int)ToolBarImage.Edit;
+		toolBar.Buttons[4].ImageIndex = (int)ToolBarImage.Goto;
 		toolBar.Buttons[0].ToolTipText = Strings.Refresh;
 		toolBar.Buttons[1].ToolTipText = Strings.Add;
 		toolBar.Buttons[2].ToolTipText = Strings.Delete;
@@ -157,22 +159,22 @@ public sealed class TravelBugListPage : Brarira.Framework.Forms.PageControl
 		}
 		switch (e.Button.ImageIndex)
 		{
-			case (int)Image.Refresh:
+			case (int)ToolBarImage.Refresh:
 				PopulateListView();
 				break;
-			case (int)Image.Add:
+			case (int)ToolBarImage.New:
 				// Add ignores any selection and opens the editor on a new, empty travel bug.
 				travelBug = new TravelBug();
-				(Parent as MainForm).ShowPage(Function.TravelBugQuickEditor, travelBug);
+				(Parent as MainForm).ShowPage(Function.TravelBugDetail, travelBug);
 				break;
-			case (int)Image.Delete:
+			case (int)ToolBarImage.Delete:
 				DeleteCheckedTravelBugs(sender, e);
 				break;
-			case (int)Image.Edit:
-				(Parent as MainForm).ShowPage(Function.TravelBugQuickEditor, travelBug);
+			case (int)ToolBarImage.Edit:
+				(Parent as MainForm).ShowPage(Function.TravelBugDetail, travelBug);
 				break;
-			case (int)Image.Popup:
-				(Parent as MainForm).ShowPage(Function.CacheEditor, travelBug.Cache);
+			case (int)ToolBarImage.Goto:
+				(Parent as MainForm).ShowPage(Function.CacheDetail, travelBug.Cache);
 				break;
 		}
 		HideInputPanel();
@@ -208,7 +210,7 @@ public sealed class TravelBugListPage : Brarira.Framework.Forms.PageControl
 				{
 					travelBug = new TravelBug((int)item.Tag);
 					// count is the total number to delete, taken from EnsureSelectedTravelBugs.
-					progress.Increment(Strings.Deleting + " " + travelBug.Code, count, Brarira.Framework.ProgressBar.Bar);
+					progress.Increment(Strings.Deleting + " " + travelBug.Code, count, Brarira.Framework.ProgressBar.Primary);
 					try
 					{
 						travelBug.Delete();

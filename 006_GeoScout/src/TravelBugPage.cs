@@ -227,7 +227,7 @@ public sealed class TravelBugPage : PageControl
 		this.submitGetLogs.Name="submitGetLogs";
 		this.submitGetLogs.Size=new System.Drawing.Size(20,20);
 		this.submitGetLogs.SizeMode=System.Windows.Forms.PictureBoxSizeMode.StretchImage;
-		this.submitGetLogs.Style=Brarira.Windows.Forms.ActionButtonStyle.Picture;
+		this.submitGetLogs.Style=Brarira.Windows.Forms.ActionButtonStyle.Custom;
 		this.submitGetLogs.Click += new System.EventHandler(delegate(object sender,EventArgs e) {
 			try
 			{
@@ -288,7 +288,7 @@ public sealed class TravelBugPage : PageControl
 		this.trackerIdText.Name="trackerIdText";
 		this.trackerIdText.NumericValue=0D;
 		this.trackerIdText.Size=new System.Drawing.Size(120,19);
-		this.trackerIdText.Style=Brarira.Windows.Forms.TextBoxStyle.Default;
+		this.trackerIdText.Style=Brarira.Windows.Forms.TextBoxStyle.Text;
 		this.trackerIdText.TabIndex=2;
 		// 
 		// label6
@@ -305,7 +305,7 @@ public sealed class TravelBugPage : PageControl
 		this.submitCodeControl.Name="submitCodeControl";
 		this.submitCodeControl.Size=new System.Drawing.Size(20,20);
 		this.submitCodeControl.SizeMode=System.Windows.Forms.PictureBoxSizeMode.StretchImage;
-		this.submitCodeControl.Style=Brarira.Windows.Forms.ActionButtonStyle.Picture;
+		this.submitCodeControl.Style=Brarira.Windows.Forms.ActionButtonStyle.Custom;
 		this.submitCodeControl.Click += new System.EventHandler(delegate(object sender, System.EventArgs e)
 		{
 			try
@@ -380,7 +380,7 @@ public sealed class TravelBugPage : PageControl
 		this.descriptionText.Name="descriptionText";
 		this.descriptionText.NumericValue=0D;
 		this.descriptionText.Size=new System.Drawing.Size(144,19);
-		this.descriptionText.Style=Brarira.Windows.Forms.TextBoxStyle.Default;
+		this.descriptionText.Style=Brarira.Windows.Forms.TextBoxStyle.Text;
 		this.descriptionText.TabIndex=3;
 		// 
 		// label16
@@ -444,7 +444,7 @@ public sealed class TravelBugPage : PageControl
 		this.priorDistrictText.NumericValue=0D;
 		this.priorDistrictText.ReadOnly=true;
 		this.priorDistrictText.Size=new System.Drawing.Size(24,19);
-		this.priorDistrictText.Style=Brarira.Windows.Forms.TextBoxStyle.Default;
+		this.priorDistrictText.Style=Brarira.Windows.Forms.TextBoxStyle.Text;
 		this.priorDistrictText.TabIndex=9;
 		this.priorDistrictText.TabStop=false;
 		this.priorDistrictText.Text="GC";
@@ -463,7 +463,7 @@ public sealed class TravelBugPage : PageControl
 		this.priorAreaText.Name="priorAreaText";
 		this.priorAreaText.NumericValue=0D;
 		this.priorAreaText.Size=new System.Drawing.Size(40,19);
-		this.priorAreaText.Style=Brarira.Windows.Forms.TextBoxStyle.Default;
+		this.priorAreaText.Style=Brarira.Windows.Forms.TextBoxStyle.Text;
 		this.priorAreaText.TabIndex=10;
 		// 
 		// retrievedLabel
@@ -500,7 +500,7 @@ public sealed class TravelBugPage : PageControl
 		this.retrievedDistrictText.NumericValue=0D;
 		this.retrievedDistrictText.ReadOnly=true;
 		this.retrievedDistrictText.Size=new System.Drawing.Size(24,19);
-		this.retrievedDistrictText.Style=Brarira.Windows.Forms.TextBoxStyle.Default;
+		this.retrievedDistrictText.Style=Brarira.Windows.Forms.TextBoxStyle.Text;
 		this.retrievedDistrictText.TabIndex=6;
 		this.retrievedDistrictText.TabStop=false;
 		this.retrievedDistrictText.Text="GC";
@@ -520,7 +520,7 @@ public sealed class TravelBugPage : PageControl
 		this.retrievedAreaText.NumericValue=0D;
 		this.retrievedAreaText.ReadOnly=true;
 		this.retrievedAreaText.Size=new System.Drawing.Size(40,19);
-		this.retrievedAreaText.Style=Brarira.Windows.Forms.TextBoxStyle.Default;
+		this.retrievedAreaText.Style=Brarira.Windows.Forms.TextBoxStyle.Text;
 		this.retrievedAreaText.TabIndex=7;
 		// 
 		// priorControl
@@ -557,7 +557,7 @@ public sealed class TravelBugPage : PageControl
 		this.ownerText.Name="ownerText";
 		this.ownerText.NumericValue=0D;
 		this.ownerText.Size=new System.Drawing.Size(144,19);
-		this.ownerText.Style=Brarira.Windows.Forms.TextBoxStyle.Default;
+		this.ownerText.Style=Brarira.Windows.Forms.TextBoxStyle.Text;
 		this.ownerText.TabIndex=4;
 		// 
 		// label5
@@ -581,7 +581,7 @@ public sealed class TravelBugPage : PageControl
 		this.nameText.Name="nameText";
 		this.nameText.NumericValue=0D;
 		this.nameText.Size=new System.Drawing.Size(24,19);
-		this.nameText.Style=Brarira.Windows.Forms.TextBoxStyle.Default;
+		this.nameText.Style=Brarira.Windows.Forms.TextBoxStyle.Text;
 		this.nameText.TabIndex=0;
 		this.nameText.Text="GC";
 		// 
@@ -599,7 +599,7 @@ public sealed class TravelBugPage : PageControl
 		this.textBox1.Name="textBox1";
 		this.textBox1.NumericValue=0D;
 		this.textBox1.Size=new System.Drawing.Size(50,19);
-		this.textBox1.Style=Brarira.Windows.Forms.TextBoxStyle.Default;
+		this.textBox1.Style=Brarira.Windows.Forms.TextBoxStyle.Text;
 		this.textBox1.TabIndex=1;
 		// 
 		// codeLabel
@@ -636,7 +636,7 @@ public sealed class TravelBugPage : PageControl
 		this.goalText.ReadOnly=true;
 		this.goalText.ScrollBars=System.Windows.Forms.ScrollBars.Vertical;
 		this.goalText.Size=new System.Drawing.Size(232,242);
-		this.goalText.Style=Brarira.Windows.Forms.TextBoxStyle.Default;
+		this.goalText.Style=Brarira.Windows.Forms.TextBoxStyle.Text;
 		this.goalText.TabIndex=0;
 		// 
 		// logTab
@@ -733,7 +733,7 @@ public sealed class TravelBugPage : PageControl
 		switch(e.Button.ImageIndex)
 		{
 			case 2:
-				((this.Parent as MainForm)).Navigate(Function.TravelBugListing);
+				((this.Parent as MainForm)).Navigate(Function.TravelBugList);
 				break;
 			case 19:
 				// Refresh
@@ -807,12 +807,12 @@ public sealed class TravelBugPage : PageControl
 				// Discard
 				if(this.travelBug.Id==-1)
 				{
-					((this.Parent as MainForm)).Navigate(Function.TravelBugListing);
+					((this.Parent as MainForm)).Navigate(Function.TravelBugList);
 				}
 				else
 				{
 					LoadTravelBug(this.travelBug);
-					((this.Parent as MainForm)).Navigate(Function.TravelBugListing);
+					((this.Parent as MainForm)).Navigate(Function.TravelBugList);
 				}
 				break;
 			case 7:
@@ -1176,13 +1176,13 @@ public sealed class TravelBugPage : PageControl
 		{
 			logTable.Font=new System.Drawing.Font("Tahoma",7,System.Drawing.FontStyle.Regular);
 			logTable.Columns.Add(new Brarira.Windows.Forms.ColumnHeader("Date",80,System.Windows.Forms.HorizontalAlignment.Center));
-			((Brarira.Windows.Forms.ColumnHeader)this.logTable.Columns[0]).SortMode=Brarira.Windows.Forms.ListView.SortMode.Date;
+			((Brarira.Windows.Forms.ColumnHeader)this.logTable.Columns[0]).SortMode=Brarira.Windows.Forms.ListView.SortMode.DateTime;
 			logTable.Columns.Add(new Brarira.Windows.Forms.ColumnHeader("Type",50,System.Windows.Forms.HorizontalAlignment.Left));
 			logTable.Columns.Add(new Brarira.Windows.Forms.ColumnHeader("By",50,System.Windows.Forms.HorizontalAlignment.Left));
 			logTable.Columns.Add(new Brarira.Windows.Forms.ColumnHeader("At",50,System.Windows.Forms.HorizontalAlignment.Left));
 			logTable.Columns.Add(new Brarira.Windows.Forms.ColumnHeader("Position",50,System.Windows.Forms.HorizontalAlignment.Left));
 			logTable.Columns.Add(new Brarira.Windows.Forms.ColumnHeader("Distance ("+Ixrinex.GeoScout.Program.DistanceUnitSymbol+")",50,System.Windows.Forms.HorizontalAlignment.Right));
-			((Brarira.Windows.Forms.ColumnHeader)this.logTable.Columns[5]).SortMode=Brarira.Windows.Forms.ListView.SortMode.Number;
+			((Brarira.Windows.Forms.ColumnHeader)this.logTable.Columns[5]).SortMode=Brarira.Windows.Forms.ListView.SortMode.Numeric;
 			logTable.LargeImageList=ApplicationHost.GetImageList();
 			logTable.SmallImageList=ApplicationHost.GetImageList();
 			this.logTable.ColumnWidths=Ixrinex.GeoScout.Settings.TravelBugLogListColumnWidths;
@@ -1203,7 +1203,7 @@ public sealed class TravelBugPage : PageControl
 		System.Windows.Forms.ListViewItem item;
 		// Walks Logs from last to first and inserts each row at the top, so the table ends up in
 		// the same order as Logs. The distance column is relative to the previously visited
-		// WillAttemptToContinue log in this reverse walk.
+		// Placed log in this reverse walk.
 		for(int i=travelBug.Logs.Count-1;i>=0;i--)
 		{
 			log=travelBug.Logs[i];
@@ -1212,10 +1212,10 @@ public sealed class TravelBugPage : PageControl
 			item.SubItems.Add(log.By);
 			item.SubItems.Add(log.CacheName);
 			item.SubItems.Add(log.CachePosition.ToString());
-			// Only WillAttemptToContinue logs get a distance, and the first one met has none
+			// Only Placed logs get a distance, and the first one met has none
 			// because there is no earlier position. Its position then becomes the reference for
 			// the next such log.
-			if(log.Type==LogType.WillAttemptToContinue)
+			if(log.Type==LogType.Placed)
 			{
 				if(lastPosition!=null) item.SubItems.Add(log.CalcDistance(lastPosition).ToString("#0.00"));
 				lastPosition=log.CachePosition;

@@ -6,6 +6,7 @@ using Microsoft.WindowsCE.Forms;
 using Ixrinex.GeoScout;
 using Ixrinex.Gps;
 using Ixrinex.TiledMaps;
+using Waypoint = Ixrinex.GeoScout.Waypoint;
 
 public sealed class WaypointEditForm : System.Windows.Forms.Form
 {
@@ -192,7 +193,7 @@ public sealed class WaypointEditForm : System.Windows.Forms.Form
     this.textBoxI.Name = "textBoxI";
     this.textBoxI.NumericValue = 0;
     this.textBoxI.Size = new System.Drawing.Size(40, 19);
-    this.textBoxI.Style = Brarira.Windows.Forms.TextBoxStyle.Normal;
+    this.textBoxI.Style = Brarira.Windows.Forms.TextBoxStyle.Text;
     this.textBoxI.TabIndex = 6;
     // 
     // label7
@@ -242,7 +243,7 @@ public sealed class WaypointEditForm : System.Windows.Forms.Form
     this.textBoxF.Name = "textBoxF";
     this.textBoxF.NumericValue = 0;
     this.textBoxF.Size = new System.Drawing.Size(40, 19);
-    this.textBoxF.Style = Brarira.Windows.Forms.TextBoxStyle.Normal;
+    this.textBoxF.Style = Brarira.Windows.Forms.TextBoxStyle.Text;
     this.textBoxF.TabIndex = 1;
     // 
     // textBoxE
@@ -259,7 +260,7 @@ public sealed class WaypointEditForm : System.Windows.Forms.Form
     this.textBoxE.Name = "textBoxE";
     this.textBoxE.NumericValue = 0;
     this.textBoxE.Size = new System.Drawing.Size(40, 19);
-    this.textBoxE.Style = Brarira.Windows.Forms.TextBoxStyle.Normal;
+    this.textBoxE.Style = Brarira.Windows.Forms.TextBoxStyle.Text;
     this.textBoxE.TabIndex = 2;
     // 
     // textBoxMinutesLongitude
@@ -276,7 +277,7 @@ public sealed class WaypointEditForm : System.Windows.Forms.Form
     this.textBoxMinutesLongitude.Name = "textBoxMinutesLongitude";
     this.textBoxMinutesLongitude.NumericValue = 0;
     this.textBoxMinutesLongitude.Size = new System.Drawing.Size(122, 19);
-    this.textBoxMinutesLongitude.Style = Brarira.Windows.Forms.TextBoxStyle.Normal;
+    this.textBoxMinutesLongitude.Style = Brarira.Windows.Forms.TextBoxStyle.Text;
     this.textBoxMinutesLongitude.TabIndex = 15;
     // 
     // textBoxMinutesLatitude
@@ -293,7 +294,7 @@ public sealed class WaypointEditForm : System.Windows.Forms.Form
     this.textBoxMinutesLatitude.Name = "textBoxMinutesLatitude";
     this.textBoxMinutesLatitude.NumericValue = 0;
     this.textBoxMinutesLatitude.Size = new System.Drawing.Size(122, 19);
-    this.textBoxMinutesLatitude.Style = Brarira.Windows.Forms.TextBoxStyle.Normal;
+    this.textBoxMinutesLatitude.Style = Brarira.Windows.Forms.TextBoxStyle.Text;
     this.textBoxMinutesLatitude.TabIndex = 12;
     // 
     // textBoxD
@@ -310,7 +311,7 @@ public sealed class WaypointEditForm : System.Windows.Forms.Form
     this.textBoxD.Name = "textBoxD";
     this.textBoxD.NumericValue = 0;
     this.textBoxD.Size = new System.Drawing.Size(40, 19);
-    this.textBoxD.Style = Brarira.Windows.Forms.TextBoxStyle.Normal;
+    this.textBoxD.Style = Brarira.Windows.Forms.TextBoxStyle.Text;
     this.textBoxD.TabIndex = 3;
     // 
     // labelResultPosition
@@ -372,7 +373,7 @@ public sealed class WaypointEditForm : System.Windows.Forms.Form
     this.textBoxC.Name = "textBoxC";
     this.textBoxC.NumericValue = 0;
     this.textBoxC.Size = new System.Drawing.Size(40, 19);
-    this.textBoxC.Style = Brarira.Windows.Forms.TextBoxStyle.Normal;
+    this.textBoxC.Style = Brarira.Windows.Forms.TextBoxStyle.Text;
     this.textBoxC.TabIndex = 0;
     // 
     // label3
@@ -475,7 +476,7 @@ public sealed class WaypointEditForm : System.Windows.Forms.Form
     this.textBoxG.Name = StringResources.LookupString(-6694119);
     this.textBoxG.NumericValue = 0;
     this.textBoxG.Size = new System.Drawing.Size(40, 19);
-    this.textBoxG.Style = Brarira.Windows.Forms.TextBoxStyle.Normal;
+    this.textBoxG.Style = Brarira.Windows.Forms.TextBoxStyle.Text;
     this.textBoxG.TabIndex = 4;
     // 
     // textBoxH
@@ -492,7 +493,7 @@ public sealed class WaypointEditForm : System.Windows.Forms.Form
     this.textBoxH.Name = StringResources.LookupString(-6694090);
     this.textBoxH.NumericValue = 0;
     this.textBoxH.Size = new System.Drawing.Size(40, 19);
-    this.textBoxH.Style = Brarira.Windows.Forms.TextBoxStyle.Normal;
+    this.textBoxH.Style = Brarira.Windows.Forms.TextBoxStyle.Text;
     this.textBoxH.TabIndex = 5;
     // 
     // textBoxB
@@ -509,7 +510,7 @@ public sealed class WaypointEditForm : System.Windows.Forms.Form
     this.textBoxB.Name = StringResources.LookupString(-6693529);
     this.textBoxB.NumericValue = 0;
     this.textBoxB.Size = new System.Drawing.Size(40, 19);
-    this.textBoxB.Style = Brarira.Windows.Forms.TextBoxStyle.Normal;
+    this.textBoxB.Style = Brarira.Windows.Forms.TextBoxStyle.Text;
     this.textBoxB.TabIndex = 42;
     // 
     // panel2

@@ -9,6 +9,7 @@ using Brarira.Windows.Forms;
 using Microsoft.WindowsCE.Forms;
 
 using Ixrinex.GeoScout;
+using Program = Ixrinex.GeoScout.Program;
 
 public sealed class WaypointEditor : System.Windows.Forms.Form
 {
@@ -45,11 +46,11 @@ public sealed class WaypointEditor : System.Windows.Forms.Form
     actionButton1.DisabledImage = Resources.Button_Gray32;
     actionButton1.EnabledImage = Resources.Button_Gray32;
 
-    comboBox1.Items.Add(new ComboItem((int)WaypointType.Cache, Resources.Frm_Waypoint_CacheCombo));
+    comboBox1.Items.Add(new ComboItem((int)WaypointType.Final, Resources.Frm_Waypoint_CacheCombo));
     comboBox1.Items.Add(new ComboItem((int)WaypointType.Reference, Resources.Frm_Waypoint_ReferenceCombo));
-    comboBox1.Items.Add(new ComboItem((int)WaypointType.ReferenceStage, Resources.Frm_Waypoint_ReferenceStageCombo));
+    comboBox1.Items.Add(new ComboItem((int)WaypointType.Stage, Resources.Frm_Waypoint_ReferenceStageCombo));
     comboBox1.Items.Add(new ComboItem((int)WaypointType.Parking, Resources.Frm_Waypoint_ParkingCombo));
-    comboBox1.Items.Add(new ComboItem((int)WaypointType.Puzzle, Resources.Frm_Waypoint_PuzzleCombo));
+    comboBox1.Items.Add(new ComboItem((int)WaypointType.Question, Resources.Frm_Waypoint_PuzzleCombo));
     comboBox1.Items.Add(new ComboItem((int)WaypointType.User, Resources.Frm_Waypoint_UserCombo));
   }
 
@@ -184,7 +185,7 @@ public sealed class WaypointEditor : System.Windows.Forms.Form
           this.notesTextBox.MaxLength = 1000;
           this.notesTextBox.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
           this.notesTextBox.Size = new System.Drawing.Size(216, 48);
-          this.notesTextBox.Style = Brarira.Windows.Forms.TextBoxStyle.Normal;
+          this.notesTextBox.Style = Brarira.Windows.Forms.TextBoxStyle.Text;
           this.notesTextBox.TabIndex = 10;
           this.notesContextMenu.Popup += new System.EventHandler(this.NotesContextMenu_Popup);
           // 
@@ -209,7 +210,7 @@ public sealed class WaypointEditor : System.Windows.Forms.Form
           this.nameTextBox.Name = "nameTextBox";
           this.nameTextBox.NumericValue = 0D;
           this.nameTextBox.Size = new System.Drawing.Size(140, 19);
-          this.nameTextBox.Style = Brarira.Windows.Forms.TextBoxStyle.Normal;
+          this.nameTextBox.Style = Brarira.Windows.Forms.TextBoxStyle.Text;
           this.nameTextBox.TabIndex = 9;
           // 
           // label2
@@ -238,7 +239,7 @@ public sealed class WaypointEditor : System.Windows.Forms.Form
           this.actionButton1.Name = "actionButton1";
           this.actionButton1.Size = new System.Drawing.Size(20, 20);
           this.actionButton1.SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage;
-          this.actionButton1.Style = Brarira.Windows.Forms.ActionButtonStyle.Normal;
+          this.actionButton1.Style = Brarira.Windows.Forms.ActionButtonStyle.Custom;
           this.actionButton1.Click += new System.EventHandler(this.ActionButton1_Click);
           // 
           // positionInput
@@ -426,7 +427,7 @@ public sealed class WaypointEditor : System.Windows.Forms.Form
     Ixrinex.Gps.Position position = null;
     // Uses the live GPS fix only while the receiver is connected. Otherwise it starts the offset
     // from the position already typed in.
-    if (Program.Gps.Status == Ixrinex.Gps.ReceiverStatus.Connected)
+    if (Program.Gps.Status == Ixrinex.Gps.ReceiverStatus.OK)
     {
       position = Program.Gps.Position;
     }

@@ -31,7 +31,7 @@ namespace Ixrinex.GeoScout
             {
                 return;
             }
-            Brarira.Framework.Data data = Program.iy();
+            Brarira.Framework.Data data = Program.GetProgramData();
             using (DbCommand command = data.SQLCommand(MessageStrings.GetMessage11()))
             {
                 data.AddParameter(command, StringTable.DecodeString(-2072768454), id);
@@ -58,7 +58,7 @@ namespace Ixrinex.GeoScout
         /// </summary>
         public Attribute(string icon)
         {
-            Brarira.Framework.Data data = Program.iy();
+            Brarira.Framework.Data data = Program.GetProgramData();
             using (DbCommand command = data.SQLCommand(MessageStrings.GetMessage11()))
             {
                 data.AddParameter(command, StringTable.DecodeString(-2072768454), global::System.DBNull.Value);
@@ -148,7 +148,7 @@ namespace Ixrinex.GeoScout
 
         public void Save()
         {
-            Brarira.Framework.Data data = Program.iy();
+            Brarira.Framework.Data data = Program.GetProgramData();
             // The command and its parameter list both depend on _id. Insert sends icon and name;
             // update adds the id first.
             using (DbCommand command = data.SQLCommand(_id == -1 ? MessageStrings.GetMessage33() : MessageStrings.GetMessage43()))
@@ -182,7 +182,7 @@ namespace Ixrinex.GeoScout
 
         public void Delete()
         {
-            Brarira.Framework.Data data = Program.iy();
+            Brarira.Framework.Data data = Program.GetProgramData();
             using (DbCommand command = data.SQLCommand(MessageStrings.GetMessage2()))
             {
                 data.AddParameter(command, StringTable.DecodeString(-2072768454), Id);
@@ -218,7 +218,7 @@ namespace Ixrinex.GeoScout
         public static List<Attribute> GetAttributes()
         {
             var list = new List<Attribute>();
-            Brarira.Framework.Data data = Program.iy();
+            Brarira.Framework.Data data = Program.GetProgramData();
             using (DbCommand command = data.SQLCommand(MessageStrings.GetMessage12()))
             {
                 using (DbDataReader dbDataReader = data.ExecuteSPReader(command))

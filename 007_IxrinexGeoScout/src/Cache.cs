@@ -12,7 +12,10 @@ using System.Xml.Serialization;
 using Ixrinex.Gps;
 using Ixrinex.TiledMaps;
 using Brarira.Framework;
+using Brarira.Web;
 using ProgressBar = Brarira.Framework.ProgressBar;
+using ProgressEventHandler = Brarira.Framework.ProgressEventHandler;
+using ProgressEventArgs = Brarira.Framework.ProgressEventArgs;
 using BrariraProgram = Brarira.Framework.Program;
 using BrariraCeProgram = Brarira.Framework.CE.Program;
 
@@ -123,7 +126,7 @@ namespace Ixrinex.GeoScout
             }
             _id = id;
             _code = code;
-            Data data = Program.GetData();
+            Data data = Program.GetProgramData();
             // Both id and code are passed. The constructors pass -1 or an empty string for the one
             // they do not know, so the select can match on either.
             using (DbCommand com = data.SQLCommand(Queries.CachesSelect()))
@@ -176,7 +179,7 @@ namespace Ixrinex.GeoScout
 			_dateStatusChanged = DateTime.MinValue;
 			_dateRefreshed = DateTime.MinValue;
 			_type = (int)CacheType.Traditional;
-			_size = (int)CacheSize.NotChosen;
+			_size = (int)CacheSize.Unknown;
             _categoryId = -1;
 		}
 
@@ -535,14 +538,14 @@ namespace Ixrinex.GeoScout
                         // icon.
                         if (Settings.InitialiseMultiToNotStarted && Status == CacheStatus.ReadyToFind)
                         {
-                            return (int)CacheType.CustomContainer;
+                            return (int)CacheType.Multi_ready;
                         }
                         return (int)Type;
                     case CacheType.Mystery:
                         // A Mystery with a final waypoint shows as solved.
                         if (HasFinalWaypoint)
                         {
-                            return (int)CacheType.CustomMulti;
+                            return (int)CacheType.Mystery_wpt;
                         }
                         return (int)Type;
                     case CacheType.Earth:
@@ -651,7 +654,7 @@ namespace Ixrinex.GeoScout
 		{
 			get 
             {
-                return Waypoint.GetWaypointsFromCache(Id);
+                return Waypoint.GetWaypoints(Id);
 			}
 		}
 
@@ -694,7 +697,7 @@ namespace Ixrinex.GeoScout
 		/// </summary>
 		public void Save()
 		{
-            Data data = Program.GetData();
+            Data data = Program.GetProgramData();
             // The lookup is by code only (id -1), so a row that is found and has a different id is
             // a different cache with the same code.
             using (DbCommand com = data.SQLCommand(Queries.CachesSelect()))
@@ -1038,7 +1041,7 @@ namespace Ixrinex.GeoScout
                     break;
                 }
             }
-            Data data = Program.GetData();
+            Data data = Program.GetProgramData();
             using (DbCommand com = data.SQLCommand(Queries.CachesDelete()))
             {
                 data.AddParameter(com, Queries.ParamId, Id);
@@ -1055,7 +1058,7 @@ namespace Ixrinex.GeoScout
 
         public void DeleteAttributes()
         {
-            Data data = Program.GetData();
+            Data data = Program.GetProgramData();
             using (DbCommand com = data.SQLCommand(Queries.CacheAttributesDelete()))
             {
                 data.AddParameter(com, Queries.ParamId, -1);
@@ -1073,7 +1076,7 @@ namespace Ixrinex.GeoScout
 
         public void DeleteWaypoints()
         {
-            Data data = Program.GetData();
+            Data data = Program.GetProgramData();
             using (DbCommand com = data.SQLCommand(Queries.WaypointsDelete()))
             {
                 data.AddParameter(com, Queries.ParamId, DBNull.Value);
@@ -1095,7 +1098,7 @@ namespace Ixrinex.GeoScout
         /// </summary>
         public void DeleteLogs(bool keepUnsent)
         {
-            Data data = Program.GetData();
+            Data data = Program.GetProgramData();
             using (DbCommand com = data.SQLCommand(Queries.CacheLogsDelete()))
             {
                 data.AddParameter(com, Queries.ParamId, DBNull.Value);
@@ -1159,7 +1162,7 @@ namespace Ixrinex.GeoScout
             {
                 return Distance(Program.DistancePosition);
             }
-            if (Program.Gps.Status == ReceiverStatus.DataReceived && Program.Gps.Position.IsValid)
+            if (Program.Gps.Status == ReceiverStatus.OK && Program.Gps.Position.IsValid)
             {
                 return Distance(Program.Gps.Position);
             }
@@ -1202,7 +1205,7 @@ namespace Ixrinex.GeoScout
             {
                 return Bearing(Program.DistancePosition);
             }
-            if (Program.Gps.Status == ReceiverStatus.DataReceived && Program.Gps.Position.IsValid)
+            if (Program.Gps.Status == ReceiverStatus.OK && Program.Gps.Position.IsValid)
             {
                 return Bearing(Program.Gps.Position);
             }
@@ -1572,7 +1575,7 @@ namespace Ixrinex.GeoScout
                             {
                                 Waypoint w = new Waypoint();
                                 w.CacheId = Id;
-                                w.ReadWaypointXmlData(n);
+                                w.LoadFromGpx(n);
                                 w.Save(true);
                             }
                         }
@@ -1586,7 +1589,7 @@ namespace Ixrinex.GeoScout
         /// </summary>
         public void ImportFolder(string folder, bool refreshFromWeb, bool getAttributes, bool getMap, bool getLogs, bool getSpoilers, bool getTravelBugs, bool skipExisting, bool deleteImportFile)
         {
-            ProgressEventArgs p = new ProgressEventArgs(Strings.ProgramImporting + folder, CountInFolder(folder), true, ProgressBar.Top);
+            ProgressEventArgs p = new ProgressEventArgs(Strings.ProgramImporting + folder, CountInFolder(folder), true, ProgressBar.Primary);
             ImportFolder(folder, refreshFromWeb, getAttributes, getMap, getLogs, getSpoilers, getTravelBugs, skipExisting, deleteImportFile, p);
         }
 
@@ -1619,7 +1622,7 @@ namespace Ixrinex.GeoScout
             p.StatusMessage = Strings.ProgramImportingCategory + filter;
             OnProgress(p);
 
-            ProgressEventArgs ps = new ProgressEventArgs(Strings.ProgramImporting + filter, Directory.GetFiles(folder, Strings.FileImportXmlSearch).Length + 1, true, ProgressBar.Info);
+            ProgressEventArgs ps = new ProgressEventArgs(Strings.ProgramImporting + filter, Directory.GetFiles(folder, Strings.FileImportXmlSearch).Length + 1, true, ProgressBar.Secondary);
             OnProgress(ps);
             foreach (string filename in Directory.GetFiles(folder, Strings.FileImportXmlSearch))
             {
@@ -1673,7 +1676,7 @@ namespace Ixrinex.GeoScout
                     BrariraProgram.WriteLog(Strings.ProgramError + ex.Message);
                 }
             }
-            ps = new ProgressEventArgs(Strings.ProgramImporting + folder, Directory.GetFiles(folder, Strings.FileImportTravelBugXmlSearch).Length + 1, true, ProgressBar.Info);
+            ps = new ProgressEventArgs(Strings.ProgramImporting + folder, Directory.GetFiles(folder, Strings.FileImportTravelBugXmlSearch).Length + 1, true, ProgressBar.Secondary);
             OnProgress(ps);
             foreach (string filename in Directory.GetFiles(folder, Strings.FileImportTravelBugXmlSearch))
             {
@@ -1827,7 +1830,7 @@ namespace Ixrinex.GeoScout
         /// </summary>
         private void ImportGpxFile(string fileName, int cacheCategoryId, bool refreshFromWeb, bool getAttributes, bool getMap, bool getLogs, bool getSpoilers, bool getTravelBugs, bool skipExisting, string logFileName)
         {
-            ProgressEventArgs p = new ProgressEventArgs(Strings.ProgramParsingXmlImport, 20, true, ProgressBar.Top);
+            ProgressEventArgs p = new ProgressEventArgs(Strings.ProgramParsingXmlImport, 20, true, ProgressBar.Primary);
             OnProgress(p);
             XmlDocument doc = new XmlDocument();
             doc.XmlResolver = null;
@@ -2294,7 +2297,7 @@ namespace Ixrinex.GeoScout
                                     {
                                         CacheLog log = new CacheLog();
                                         log.CacheId = Id;
-                                        log.ReadGroundspeakLogXmlData(logNode);
+                                        log.ParseDataWM(logNode);
                                         log.Save();
                                     }
                                 }
@@ -2325,7 +2328,7 @@ namespace Ixrinex.GeoScout
         {
             int parsed = 0;
             _importCount = 0;
-			ProgressEventArgs p = new ProgressEventArgs(Strings.ProgramParsingXmlImport, 20, true, ProgressBar.Top);
+			ProgressEventArgs p = new ProgressEventArgs(Strings.ProgramParsingXmlImport, 20, true, ProgressBar.Primary);
             OnProgress(p);
             try
             {
@@ -2485,7 +2488,7 @@ namespace Ixrinex.GeoScout
         private int ImportFromWeb(string url, Position position, int distance, int cacheTypeId, DateTime datePlaced, int terrain, int difficulty, int cacheCategoryId, CheckState found, CheckState disabled, CheckState archived, int maxCount, string logFileName, bool fastMode, bool getAttributes, bool getMap, bool getLogs, bool getSpoilers, bool getTravelBugs, bool skipExisting)
         {
             _importCount = 0;
-            ProgressEventArgs p = new ProgressEventArgs(Strings.ProgramParsingXmlImport, maxCount, true, ProgressBar.Top);
+            ProgressEventArgs p = new ProgressEventArgs(Strings.ProgramParsingXmlImport, maxCount, true, ProgressBar.Primary);
             if (File.Exists(logFileName))
             {
                 File.Delete(logFileName);
@@ -2844,6 +2847,24 @@ namespace Ixrinex.GeoScout
                 SaveOrUpdateWaypoint(w);
             }
 		}
+
+        /// <summary>
+        /// Keeps the posted coordinates as a Reference waypoint, so that they stay at hand when a
+        /// final position takes their place. An equal stored waypoint is left as it is.
+        /// </summary>
+        private void SaveOriginalCoordinateAsWaypoint()
+        {
+            if (_position == null || (_position.Latitude == 0 && _position.Longitude == 0))
+            {
+                return;
+            }
+            Waypoint w = new Waypoint();
+            w.CacheId = Id;
+            w.Type = WaypointType.Reference;
+            w.Name = Code;
+            w.Position = new Position(_position.Latitude, _position.Longitude);
+            SaveOrUpdateWaypoint(w);
+        }
 
         /// <summary>
         /// Saves w unless an equal waypoint is already stored. Points at 0,0 are matched by name,
@@ -3415,12 +3436,12 @@ namespace Ixrinex.GeoScout
                 // assume doesn't exist
             }
             string folder = Path.Combine(Settings.MapFolder, ((MapSessionType)Enum.ToObject(typeof(MapSessionType), Settings.MapSessionType)).ToString());
-            ProgressEventArgs p = new ProgressEventArgs(Strings.ProgramRemovingUnusedMapTiles, CountInFolder(folder) + 3, true, ProgressBar.Top);
+            ProgressEventArgs p = new ProgressEventArgs(Strings.ProgramRemovingUnusedMapTiles, CountInFolder(folder) + 3, true, ProgressBar.Primary);
             AddFilesToDictionary(folder, v, p);
             p.StatusMessage = Strings.ProgramGettingList;
             OnProgress(p);
             int caches = 0;
-            Data data = Program.GetData();
+            Data data = Program.GetProgramData();
             object o;
             using (DbCommand com = data.SQLCommand(Strings.SqlSelectCacheCount))
             {
@@ -3431,7 +3452,7 @@ namespace Ixrinex.GeoScout
                     caches = (int)o;
                 }
             }
-            ProgressEventArgs p2 = new ProgressEventArgs(Strings.ProgramProcessingCaches, caches, true, ProgressBar.Info);
+            ProgressEventArgs p2 = new ProgressEventArgs(Strings.ProgramProcessingCaches, caches, true, ProgressBar.Secondary);
             p.StatusMessage = Strings.ProgramProcessingCaches;
             OnProgress(p);
             using (DbCommand com = data.SQLCommand(Strings.SqlSelectCachesForTiles))
@@ -3465,7 +3486,7 @@ namespace Ixrinex.GeoScout
             }
             p.StatusMessage = Strings.ProgramDeletingTiles;
             OnProgress(p);
-            ProgressEventArgs p3 = new ProgressEventArgs(Strings.ProgramDeletingUnusedMapTiles, v.Count, true, ProgressBar.Info);
+            ProgressEventArgs p3 = new ProgressEventArgs(Strings.ProgramDeletingUnusedMapTiles, v.Count, true, ProgressBar.Secondary);
             foreach (string filename in v.Values)
             {
                 try
@@ -3506,7 +3527,7 @@ namespace Ixrinex.GeoScout
         public void DeleteAll()
         {
             string[] deletes = new string[] { Strings.TableCacheLogs, Strings.Waypoints, Strings.TableCacheAttributes, Strings.TableCaches };
-            ProgressEventArgs p = new ProgressEventArgs(Strings.ProgramDeletingAllData, deletes.Length + 2, true, ProgressBar.Top);
+            ProgressEventArgs p = new ProgressEventArgs(Strings.ProgramDeletingAllData, deletes.Length + 2, true, ProgressBar.Primary);
             p.StatusMessage = Strings.ProgramDeletingSpoilers;
             OnProgress(p);
             foreach (string filename in Directory.GetFiles(Settings.SpoilerFolder, Strings.RegExpCodeInFile))
@@ -3519,7 +3540,7 @@ namespace Ixrinex.GeoScout
                 {
                 }
             }
-            Data data = Program.GetData();
+            Data data = Program.GetProgramData();
             p.StatusMessage = Strings.ProgramDeletingCategories;
             OnProgress(p);
             using (DbCommand com = data.SQLCommand(Strings.SqlDeleteCacheCategories))
@@ -3556,7 +3577,7 @@ namespace Ixrinex.GeoScout
             string name = folder.Substring(folder.LastIndexOf(Strings.PathSeparator) + 1);
             p.StatusMessage = Strings.ProgramReadingTileFolder + name;
             OnProgress(p);
-            ProgressEventArgs ps = new ProgressEventArgs(Strings.ProgramReadingTiles + name, Directory.GetFiles(folder).Length + 1, true, ProgressBar.Info);
+            ProgressEventArgs ps = new ProgressEventArgs(Strings.ProgramReadingTiles + name, Directory.GetFiles(folder).Length + 1, true, ProgressBar.Secondary);
             OnProgress(ps);
             foreach (string filename in Directory.GetFiles(folder))
             {
@@ -3639,7 +3660,7 @@ namespace Ixrinex.GeoScout
         public static List<Cache> GetCaches(Position minPosition, Position maxPosition, string name, bool useSettings)
         {
 			List<Cache> caches = new List<Cache>();
-            Data data = Program.GetData();
+            Data data = Program.GetProgramData();
             using (DbCommand com = data.SQLCommand(Queries.CachesSelectForRead()))
 			{
                 if (Settings.UseCacheFinalWaypoint)

@@ -37,7 +37,7 @@ namespace Ixrinex.GeoScout
             if (id == -1)
                 return;
             Data agutabase;
-            agutabase = Program.GetData();
+            agutabase = Program.GetProgramData();
             using (DbCommand DBCommand = agutabase.SQLCommand(Command.LOAD_CACHE_ATTRIBUTE))
             {
                 agutabase.AddParameter(DBCommand, "@Id", id);
@@ -69,7 +69,7 @@ namespace Ixrinex.GeoScout
         {
             InitData();
             Data agutabase;
-            agutabase = Program.GetData();
+            agutabase = Program.GetProgramData();
             using (DbCommand DBCommand = agutabase.SQLCommand(Command.LOAD_CACHE_ATTRIBUTE))
             {
                 agutabase.AddParameter(DBCommand, "@Id", DBNull.Value);
@@ -224,7 +224,7 @@ namespace Ixrinex.GeoScout
         public void Save()
         {
             Data agutabase;
-            agutabase = Program.GetData();
+            agutabase = Program.GetProgramData();
             using (DbCommand DBCommand = agutabase.SQLCommand(_id == -1 ? Command.INSERT_CACHE_ATTRIBUTE : Command.UPDATE_CACHE_ATTRIBUTE))
             {
                 if (_id != -1)
@@ -252,7 +252,7 @@ namespace Ixrinex.GeoScout
         public void Delete()
         {
             Data agutabase;
-            agutabase = Program.GetData();
+            agutabase = Program.GetProgramData();
             using (DbCommand DBCommand = agutabase.SQLCommand(Command.DELETE_CACHE_ATTRIBUTE))
             {
                 agutabase.AddParameter(DBCommand, "@Id", Id);
@@ -282,7 +282,7 @@ namespace Ixrinex.GeoScout
         {
             List<CacheAttribute> elemList = new List<CacheAttribute>();
             Data agutabase;
-            agutabase = Program.GetData();
+            agutabase = Program.GetProgramData();
             using (DbCommand DBCommand = agutabase.SQLCommand(Command.SELECT_CACHE_ATTRIBUTES_ALL))
             {
                 if (cacheId == -1)

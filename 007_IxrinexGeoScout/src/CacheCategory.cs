@@ -29,7 +29,7 @@ namespace Ixrinex.GeoScout
             if (id == -1)
                 return;
             Data agutabase;
-            agutabase = Program.GetData();
+            agutabase = Program.GetProgramData();
             using (DbCommand DBCommand = agutabase.SQLCommand(Command.LOAD_CACHECATEGORY))
             {
                 agutabase.AddParameter(DBCommand, "@Id", id);
@@ -93,7 +93,7 @@ namespace Ixrinex.GeoScout
         public void Save()
         {
             Data agutabase;
-            agutabase = Program.GetData();
+            agutabase = Program.GetProgramData();
             using (DbCommand DBCommand = agutabase.SQLCommand(_id == -1 ? Command.INSERT_CACHECATEGORY : Command.UPDATE_CACHECATEGORY))
             {
                 if (_id != -1)
@@ -119,7 +119,7 @@ namespace Ixrinex.GeoScout
         public void Delete()
         {
             Data agutabase;
-            agutabase = Program.GetData();
+            agutabase = Program.GetProgramData();
             using (DbCommand DBCommand = agutabase.SQLCommand(Command.DELETE_CACHECATEGORY))
             {
                 agutabase.AddParameter(DBCommand, "@Id", Id);
@@ -157,7 +157,7 @@ namespace Ixrinex.GeoScout
         {
             List<CacheCategory> elemList = new List<CacheCategory>();
             Data agutabase;
-            agutabase = Program.GetData();
+            agutabase = Program.GetProgramData();
             using (DbCommand DBCommand = agutabase.SQLCommand(Command.SELECT_CACHECATEGORY_ALL))
             {
 
@@ -180,7 +180,7 @@ namespace Ixrinex.GeoScout
         public static DataSet GetCacheCategoryDS()
         {
             Data data;
-            data = Program.GetData();
+            data = Program.GetProgramData();
             DbCommand DBCommand = data.SQLCommand(Command.SELECT_CACHECATEGORY_ALL);
             DataSet DataSetData = new DataSet();
             data.FillTable(DataSetData, DBCommand, "CacheCategory");

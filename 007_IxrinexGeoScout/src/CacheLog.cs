@@ -6,6 +6,7 @@ using System.Net;
 using System.IO;
 using System.Xml;
 using Brarira.Framework;
+using Brarira.Web;
 
 namespace Ixrinex.GeoScout
 {
@@ -14,6 +15,10 @@ namespace Ixrinex.GeoScout
     /// </summary>
     public class CacheLog : BaseLog
     {
+        // separators of the posted form fields (hidden strings)
+        const string Ampersand = Strings.Ampersand;
+        new const string Equals = Strings.Equals;
+
         int _groundspeakId;
         string _guid;
         List<CacheLogTB> _travelBugs;
@@ -41,7 +46,7 @@ namespace Ixrinex.GeoScout
             if (id == -1)
                 return;
 
-            Data oD = Program.GetData();
+            Data oD = Program.GetProgramData();
             using (DbCommand cmd = oD.SQLCommand(SQL.CacheLogCacheLog))
             {
                 oD.AddParameter(cmd, SQL.IdParam, id);
@@ -191,7 +196,7 @@ namespace Ixrinex.GeoScout
         /// </summary>
         public override void Save()
         {
-            Data oD = Program.GetData();
+            Data oD = Program.GetProgramData();
             // An Id of -1 marks a log that is not yet stored, so it is inserted and given the new
             // database id. Any other Id updates the row.
             using (DbCommand cmd = oD.SQLCommand((Id == -1 ? SQL.CacheLogInsert : SQL.CacheLogUpdate)))
@@ -298,7 +303,7 @@ namespace Ixrinex.GeoScout
         /// </summary>
         public override void Delete()
         {
-            Data oD = Program.GetData();
+            Data oD = Program.GetProgramData();
             using (DbCommand cmd = oD.SQLCommand(SQL.CacheLogDelete))
             {
                 oD.AddParameter(cmd, SQL.IdParam, Id);
@@ -577,7 +582,7 @@ namespace Ixrinex.GeoScout
         {
             List<CacheLog> cacheLogs = new List<CacheLog>();
 
-            Data oD = Program.GetData();
+            Data oD = Program.GetProgramData();
             using (DbCommand cmd = oD.SQLCommand(SQL.CacheLogCacheLogs))
             {
                 // A value of -1 passes NULL, and false passes NULL for SendRequired. What NULL

@@ -54,6 +54,13 @@ namespace Ixrinex.GeoScout
         /// </summary>
         Trash = 13,
         /// <summary>
+        /// Image list positions only (Cache.ImageIndex): the icons for Earth, Mega, Maze and WhereIGo.
+        /// </summary>
+        CustomError = 14,
+        CustomMegaEvent = 15,
+        CustomLabsCache = 16,
+        CustomLostAndFound = 17,
+        /// <summary>
         /// Earthcache (former type number).
         /// </summary>
         Earth_old = 99,

@@ -24,7 +24,7 @@ namespace Ixrinex.GeoScout
         {
             Initialise();
 
-            Data oD = Program.GetData();
+            Data oD = Program.GetProgramData();
             using (DbCommand cmd = oD.SQLCommand(SQL.ConfigurationConfigurations))
             {
                 DbDataReader rdr = oD.ExecuteSPReader(cmd);
@@ -156,7 +156,7 @@ namespace Ixrinex.GeoScout
         /// </summary>
         public void Save()
         {
-            Data oD = Program.GetData();
+            Data oD = Program.GetProgramData();
             using (DbCommand cmd = oD.SQLCommand(SQL.ConfigurationSave))
             {
                 oD.AddParameter(cmd, SQL.DeviceOwnerNameParam, _deviceOwnerName);

@@ -43,7 +43,7 @@ namespace Ixrinex.GeoScout
             if (id == -1)
                 return;
 
-            Data data = Program.GetSQLData();
+            Data data = Program.GetProgramData();
             using (DbCommand cmd = data.SQLCommand(SQL.GetFavouriteLocation()))
             {
                 data.AddParameter(cmd, SQLVar.Id, id);
@@ -79,7 +79,7 @@ namespace Ixrinex.GeoScout
         {
             BlankProperties();
 
-            Data data = Program.GetSQLData();
+            Data data = Program.GetProgramData();
             using (DbCommand cmd = data.SQLCommand(SQL.GetFavouriteLocation()))
             {
                 data.AddParameter(cmd, SQLVar.Id, DBNull.Value);
@@ -202,7 +202,7 @@ namespace Ixrinex.GeoScout
         /// </summary>
         public void Save()
         {
-            Data data = Program.GetSQLData();
+            Data data = Program.GetProgramData();
             // The same -1 test picks the create or update statement, and also decides whether the
             // Id parameter is added.
             using (DbCommand cmd = data.SQLCommand(_id == -1 ? SQL.CreateFavouriteLocation() : SQL.UpdateFavouriteLocation()))
@@ -258,7 +258,7 @@ namespace Ixrinex.GeoScout
         /// </summary>
         public void Delete()
         {
-            Data data = Program.GetSQLData();
+            Data data = Program.GetProgramData();
             using (DbCommand cmd = data.SQLCommand(SQL.DeleteFavouriteLocation()))
             {
 				// Deleting an unsaved object sends an id of -1. The object's fields, including Id,
@@ -284,7 +284,7 @@ namespace Ixrinex.GeoScout
         {
             List<FavouriteLocation> favouriteLocations = new List<FavouriteLocation>();
 
-            Data data = Program.GetSQLData();
+            Data data = Program.GetProgramData();
             using (DbCommand cmd = data.SQLCommand(SQL.GetFavouriteLocations()))
             {
 				// This list always includes inactive locations. Use GetFavouriteLocationDS to
@@ -307,7 +307,7 @@ namespace Ixrinex.GeoScout
 		/// </summary>
 		public static DataSet GetFavouriteLocationDS(bool includeInActive)
 		{
-			Data data = Program.GetSQLData();
+			Data data = Program.GetProgramData();
 			DbCommand cmd = data.SQLCommand(SQL.GetFavouriteLocations());
 			data.AddParameter(cmd, SQLVar.WithInActive, includeInActive);
 			DataSet ds = new DataSet();

@@ -107,5 +107,9 @@ namespace Ixrinex.GeoScout
         /// View the current log
         /// </summary>
         ViewLog,
+        /// <summary>
+        /// Open the user manual.
+        /// </summary>
+        Manual,
     }
 }

@@ -14,6 +14,10 @@ namespace Ixrinex.GeoScout
 		//Misc constants
 		public const int DefaultZoom = 15;
         public const double MapZoomRadius = 0.01;
+        // separates the travel bug entries stored in a log
+        public const string CommaString = ",";
+        // the five-character code that a verification date is stored after when there is no code yet
+        internal const string MinDateString = "00000";
 
         static bool m_isVerified = false;
         static bool m_isVerificationInProgress = false;
@@ -390,6 +394,13 @@ namespace Ixrinex.GeoScout
 			set
 			{
 				m_sessionCookies = value;
+			}
+		}
+		public static string UserAgent
+		{
+			get
+			{
+				return Title.Replace(" ", string.Empty) + "/" + Version;
 			}
 		}
 		public static System.Globalization.CultureInfo CultureInfo

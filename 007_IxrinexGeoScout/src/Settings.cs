@@ -730,7 +730,7 @@ namespace Ixrinex.GeoScout
         {
             // Unlike DistanceUnits, a stored name that cannot be parsed throws here instead of
             // falling back.
-            get { return (PositionFormat)(Enum.Parse(typeof(PositionFormat), Program.GetSetting("PositionFormat", PositionFormat.DegreesMinutes), true)); }
+            get { return (PositionFormat)(Enum.Parse(typeof(PositionFormat), Program.GetSetting("PositionFormat", PositionFormat.DegreesDecimalMinutes), true)); }
             set { Program.SetSetting("PositionFormat", value); }
         }
         #endregion

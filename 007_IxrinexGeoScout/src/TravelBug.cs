@@ -7,6 +7,8 @@ using System.Runtime.CompilerServices;
 
 using Ixrinex.Gps;
 using Brarira.Framework;
+using ProgressEventHandler = Brarira.Framework.ProgressEventHandler;
+using ProgressEventArgs = Brarira.Framework.ProgressEventArgs;
 
 namespace Ixrinex.GeoScout
 {
@@ -52,7 +54,7 @@ namespace Ixrinex.GeoScout
       if (id == -1)
         return;
 
-      Data da = Program.GetDataAccessLayer();
+      Data da = Program.GetProgramData();
 
       using (DbCommand sp = da.SQLCommand("TravelBug_Get"))
       {
@@ -86,7 +88,7 @@ namespace Ixrinex.GeoScout
     {
       Initialise();
 
-      Data da = Program.GetDataAccessLayer();
+      Data da = Program.GetProgramData();
 
       using (DbCommand sp = da.SQLCommand("TravelBug_Get"))
       {
@@ -151,7 +153,7 @@ namespace Ixrinex.GeoScout
       if (code == string.Empty && trackerId == string.Empty)
         return;
 
-      Data da = Program.GetDataAccessLayer();
+      Data da = Program.GetProgramData();
 
       using (DbCommand sp = da.SQLCommand("TravelBug_Get"))
       {
@@ -322,7 +324,7 @@ namespace Ixrinex.GeoScout
       if (Code == string.Empty && TrackerId == string.Empty)
         throw new WarningException(Resources.Get("TravelBugMsgCodeRequired"));
 
-      Data da = Program.GetDataAccessLayer();
+      Data da = Program.GetProgramData();
 
       DbCommand sp = null;
       DbDataReader reader = null;
@@ -463,7 +465,7 @@ namespace Ixrinex.GeoScout
     {
       DeleteLogs(false);
 
-      Data da = Program.GetDataAccessLayer();
+      Data da = Program.GetProgramData();
 
       using (DbCommand sp = da.SQLCommand("TravelBug_Delete"))
       {
@@ -482,7 +484,7 @@ namespace Ixrinex.GeoScout
 
     public void DeleteLogs(bool keepUnsent)
     {
-      Data da = Program.GetDataAccessLayer();
+      Data da = Program.GetProgramData();
 
       using (DbCommand sp = da.SQLCommand("TravelBugLog_Delete"))
       {
@@ -505,11 +507,11 @@ namespace Ixrinex.GeoScout
     {
       int cnt = 0;
 
-      ProgressEventArgs prog = new ProgressEventArgs(Resources.Get("TravelBugStrRemoving"), 30, true, ProgressBar.Master);
+      ProgressEventArgs prog = new ProgressEventArgs(Resources.Get("TravelBugStrRemoving"), 30, true, ProgressBar.Primary);
       OnProgress(prog);
 
       List<TravelBug> all = GetTravelBugs(-1, false);
-      prog = new ProgressEventArgs(Resources.Get("TravelBugStrRemoving"), all.Count, true, ProgressBar.Master);
+      prog = new ProgressEventArgs(Resources.Get("TravelBugStrRemoving"), all.Count, true, ProgressBar.Primary);
       OnProgress(prog);
 
       foreach (TravelBug tb in all)
@@ -831,7 +833,7 @@ namespace Ixrinex.GeoScout
     {
       List<TravelBug> ret = new List<TravelBug>();
 
-      Data da = Program.GetDataAccessLayer();
+      Data da = Program.GetProgramData();
 
       using (DbCommand sp = da.SQLCommand("TravelBug_Find"))
       {

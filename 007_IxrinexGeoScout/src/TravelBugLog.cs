@@ -6,6 +6,7 @@ using System.Data.Common;
 using System.Net;
 using System.Collections.Generic;
 using Brarira.Framework;
+using Brarira.Web;
 using Ixrinex.Gps;
 
 namespace Ixrinex.GeoScout
@@ -45,7 +46,7 @@ namespace Ixrinex.GeoScout
             // nothing is read from the database.
             if (id == -1) { return; } // New log
             
-            Data data = Program.Data;
+            Data data = Program.GetProgramData();
             using (DbCommand cmd = data.SQLCommand(SQL.LoadTravelBugLog()))
             {
                 data.AddParameter(cmd, "?Id", id);
@@ -189,7 +190,7 @@ namespace Ixrinex.GeoScout
         /// </summary>
         public override void Save()
         {
-            Data data = Program.Data;
+            Data data = Program.GetProgramData();
             // An Id of -1 selects the insert statement and anything else selects the update, so
             // the "?Id" parameter is only added for updates.
             using (DbCommand cmd = data.SQLCommand(Id == -1 ? SQL.AddTravelBugLog() : 
@@ -273,7 +274,7 @@ namespace Ixrinex.GeoScout
         /// </summary>
         public override void Delete()
         {
-            Data data = Program.Data;
+            Data data = Program.GetProgramData();
             using (DbCommand cmd = data.SQLCommand(SQL.DeleteTravelBugLog()))
             {
                 data.AddParameter(cmd, "?Id", this.Id);
@@ -467,7 +468,7 @@ namespace Ixrinex.GeoScout
             bool sendRequired)
         {
             List<TravelBugLog> results = new List<TravelBugLog>();
-            Data data = Program.Data;
+            Data data = Program.GetProgramData();
             using (DbCommand cmd = data.SQLCommand(SQL.GetTravelBugLogs()))
             {
                 // A travelBugId of -1 is passed as null, and a false sendRequired is passed as

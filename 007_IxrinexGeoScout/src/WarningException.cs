@@ -1,7 +1,6 @@
 using System;
 
 using Brarira.Framework;
-using Brarira.Framework.Data;
 using Ixrinex.Gps;
 using Ixrinex.TiledMaps;
 

@@ -48,7 +48,7 @@ namespace Ixrinex.GeoScout
             // defaults stay.
             if (id == -1) { return; } // New waypoint
             
-            Data data = Program.Data;
+            Data data = Program.GetProgramData();
             using (DbCommand cmd = data.SQLCommand(SQL.LoadWaypoint()))
             {
                 data.AddParameter(cmd, "?Id", id);
@@ -271,7 +271,7 @@ namespace Ixrinex.GeoScout
         /// </summary>
         public void Save(bool replaceFinalWaypoint)
         {
-            Data data = Program.Data;
+            Data data = Program.GetProgramData();
             using (DbCommand cmd = data.SQLCommand(_id == -1 ? SQL.AddWaypoint() : SQL.UpdateWaypoint()))
             {
                 // A cache may have only one Final waypoint. Any other Final is either turned into
@@ -345,7 +345,7 @@ namespace Ixrinex.GeoScout
         /// </summary>
         public void Delete()
         {
-            Data data = Program.Data;
+            Data data = Program.GetProgramData();
             using (DbCommand cmd = data.SQLCommand(SQL.DeleteWaypoint()))
             {
                 data.AddParameter(cmd, "?Id", _id);
@@ -409,7 +409,7 @@ namespace Ixrinex.GeoScout
         internal static List<Waypoint> GetWaypoints(int cacheId)
         {
             List<Waypoint> waypoints = new List<Waypoint>();
-            Brarira.Framework.Data data = Program.Data;
+            Brarira.Framework.Data data = Program.GetProgramData();
             using (DbCommand cmd = data.SQLCommand(SQL.GetWaypoints()))
             {
                 data.AddParameter(cmd, "?CacheId", cacheId);

@@ -29,5 +29,9 @@ namespace Ixrinex.GeoScout
         /// Trailhead.
         /// </summary>
         Trailhead = 6,
+        /// <summary>
+        /// Waypoint of the user's own.
+        /// </summary>
+        User = 7,
     }
 }

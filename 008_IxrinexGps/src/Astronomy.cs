@@ -1,4 +1,5 @@
 using System;
+using Math = Brarira.Framework.Math;
 
 namespace Ixrinex.Gps
 {

@@ -87,3 +87,6 @@ namespace Ixrinex.Gps
 		#endregion
 	}
 }
+
+// The namespace named by the using directive above; nothing in it is used.
+namespace Brarira.FrameworkCE { }

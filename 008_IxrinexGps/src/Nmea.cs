@@ -12,6 +12,8 @@ using System.Runtime.InteropServices;
 using Ixrinex.Gps;
 using Brarira.Framework;
 using Brarira.Framework.Forms;
+using Exception = System.Exception;
+using Math = System.Math;
 using System.Drawing;
 
 
@@ -360,7 +362,7 @@ namespace Ixrinex.Gps
 				Cursor.Current = Cursors.Default;
 
 				OpenFileDialog dFile = new OpenFileDialog();
-				dFile.InitialDirectory = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetCallingAssembly().GetName().CodeBase);
+				dFile.InitialDirectory = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetCallingAssembly().Location);
 				dFile.Filter = "Text files (*.txt)|*.txt|All files (*.*)|*.*";
 				dFile.FilterIndex = 1;
 				if (dFile.ShowDialog() != DialogResult.OK)
@@ -793,7 +795,7 @@ namespace Ixrinex.Gps
 			_haveCourseOverGround = false;
 
 			// Process the available fixes in reverse order
-			for (int i = sentences.Count - 1; i > 0; i--)
+			for (int i = sentences.Count - 1; i >= 0; i--)
 			{
 				// Sentences are taken newest first, and each type is parsed at most once per
 				// batch, so the latest copy of a sentence wins. Its flag is set even if its parser

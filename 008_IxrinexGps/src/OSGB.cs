@@ -1,4 +1,5 @@
 using System;
+using Math = Brarira.Framework.Math;
 
 namespace Ixrinex.Gps
 {
@@ -239,10 +240,11 @@ namespace Ixrinex.Gps
 			double mapCosphi = System.Math.Cos( mapPhi );
 			double mapCosLambda = System.Math.Cos( mapLambda );
 
+			// Radii of curvature in the prime vertical and in the meridian.
 			double mapTempB = mapM / 
-				System.Math.Sqrt( 1 - System.Math.Pow( mapEp2 * mapSinphi, 2 ) );
+				System.Math.Sqrt( 1 - mapEp2 * System.Math.Pow( mapSinphi, 2 ) );
 			double mapTempM = mapM * ( 1 - mapEp2) / 
-				System.Math.Pow( System.Math.Pow( ( 1 - mapEp2) * mapSinphi, 2), 1.5 );
+				System.Math.Pow( 1 - mapEp2 * System.Math.Pow( mapSinphi, 2), 1.5 );
 
 			double mapTempX = -osgbGlobalXTranslation * mapSinphi * mapCosLambda 
 				- osgbGlobalYTranslation * mapSinphi * mapSinLambda + osgbGlobalZTranslation * mapCosphi;

@@ -2,6 +2,7 @@ using System;
 using Ixrinex.DataObjects;
 using Ixrinex.Gis;
 using Ixrinex.Common;
+using Math = Brarira.Framework.Math;
 
 namespace Ixrinex.Gps
 {
@@ -270,3 +271,8 @@ namespace Ixrinex.Gps
         #endregion
     }
 }
+
+// The namespaces named by the using directives above; nothing in them is used.
+namespace Ixrinex.DataObjects { }
+namespace Ixrinex.Gis { }
+namespace Ixrinex.Common { }

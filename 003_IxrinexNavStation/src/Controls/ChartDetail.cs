@@ -9,7 +9,7 @@ using Ixrinex.NavStation.Forms;
 
 namespace Ixrinex.NavStation.Controls
 {
-	public class ChartDetail : Brarira.Windows.Forms.PageControl
+	public class ChartDetail : Brarira.Framework.Forms.PageControl
 	{
 		// fields
 		private Chart _chart;
@@ -264,8 +264,8 @@ namespace Ixrinex.NavStation.Controls
 			this.txtScale.MaxLength = 12;
 			this.txtScale.Text = "";
 			this.txtScale.IsMandatory = true;
-			this.txtScale.Style = TextBoxStyle.Integer;
-			this.txtScale.ValidationDescription = "Scale";
+			this.txtScale.Style = TextBoxStyle.Numeric;
+			this.txtScale.Caption = "Scale";
 			// txtReference
 			this.txtReference.Font = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Regular);
 			this.txtReference.Bounds = new Rectangle(80, 32, 80, 20);
@@ -273,7 +273,7 @@ namespace Ixrinex.NavStation.Controls
 			this.txtReference.Text = "";
 			this.txtReference.CharacterCasing = Brarira.Windows.Forms.CharacterCasing.Upper;
 			this.txtReference.IsMandatory = true;
-			this.txtReference.ValidationDescription = "Reference";
+			this.txtReference.Caption = "Reference";
 			// posMaxLatitude
 			this.posMaxLatitude.Font = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Regular);
 			this.posMaxLatitude.Bounds = new Rectangle(80, 208, 130, 20);
@@ -290,7 +290,7 @@ namespace Ixrinex.NavStation.Controls
 			this.txtName.MaxLength = 50;
 			this.txtName.Text = "";
 			this.txtName.IsMandatory = true;
-			this.txtName.ValidationDescription = "Name";
+			this.txtName.Caption = "Name";
 			// posMinLatitude
 			this.posMinLatitude.Font = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Regular);
 			this.posMinLatitude.Bounds = new Rectangle(80, 144, 130, 20);
@@ -314,27 +314,27 @@ namespace Ixrinex.NavStation.Controls
 			// Buttons are added in ToolbarAction order so that casting an enum value gives the
 			// index of its button; adding, removing or reordering an enum member without matching
 			// the Add calls sends clicks and visibility changes to the wrong button.
-			this.tbrChart.Buttons[(int)ToolbarAction.Find].ImageIndex = (int)ImageIndex.Find;
+			this.tbrChart.Buttons[(int)ToolbarAction.Find].ImageIndex = (int)ToolBarImage.Find;
 			this.tbrChart.Buttons.Add( new ToolBarButton() );
-			this.tbrChart.Buttons[(int)ToolbarAction.ViewDetail].ImageIndex = (int)ImageIndex.Edit;
+			this.tbrChart.Buttons[(int)ToolbarAction.ViewDetail].ImageIndex = (int)ToolBarImage.Table;
 			this.tbrChart.Buttons.Add( new ToolBarButton() );
-			this.tbrChart.Buttons[(int)ToolbarAction.ViewImage].ImageIndex = (int)ImageIndex.Chart;
+			this.tbrChart.Buttons[(int)ToolbarAction.ViewImage].ImageIndex = (int)ToolBarImage.Chart;
 			this.tbrChart.Buttons.Add( new ToolBarButton() );
-			this.tbrChart.Buttons[(int)ToolbarAction.ViewDiamond].ImageIndex = (int)ImageIndex.TidalDiamond;
+			this.tbrChart.Buttons[(int)ToolbarAction.ViewDiamond].ImageIndex = (int)ToolBarImage.Diamond;
 			this.tbrChart.Buttons.Add( new ToolBarButton() );
-			this.tbrChart.Buttons[(int)ToolbarAction.New].ImageIndex = (int)ImageIndex.New;
+			this.tbrChart.Buttons[(int)ToolbarAction.New].ImageIndex = (int)ToolBarImage.New;
 			this.tbrChart.Buttons.Add( new ToolBarButton() );
-			this.tbrChart.Buttons[(int)ToolbarAction.Goto].ImageIndex = (int)ImageIndex.Goto;
+			this.tbrChart.Buttons[(int)ToolbarAction.Goto].ImageIndex = (int)ToolBarImage.Goto;
 			this.tbrChart.Buttons.Add( new ToolBarButton() );
-			this.tbrChart.Buttons[(int)ToolbarAction.Save].ImageIndex = (int)ImageIndex.Save;
+			this.tbrChart.Buttons[(int)ToolbarAction.Save].ImageIndex = (int)ToolBarImage.Save;
 			this.tbrChart.Buttons.Add( new ToolBarButton() );
-			this.tbrChart.Buttons[(int)ToolbarAction.Delete].ImageIndex = (int)ImageIndex.Delete;
+			this.tbrChart.Buttons[(int)ToolbarAction.Delete].ImageIndex = (int)ToolBarImage.Delete;
 			this.tbrChart.Buttons.Add( new ToolBarButton() );
-			this.tbrChart.Buttons[(int)ToolbarAction.ShowPoints].ImageIndex = (int)ImageIndex.Points;
+			this.tbrChart.Buttons[(int)ToolbarAction.ShowPoints].ImageIndex = (int)ToolBarImage.Points;
 			this.tbrChart.Buttons[(int)ToolbarAction.ShowPoints].Style = ToolBarButtonStyle.DropDownButton;
 			this.tbrChart.Buttons[(int)ToolbarAction.ShowPoints].DropDownMenu = this.chartImage.PointsMenu;
 			this.tbrChart.Buttons.Add( new ToolBarButton() );
-			this.tbrChart.Buttons[(int)ToolbarAction.Zoom].ImageIndex = (int)ImageIndex.Zoom;
+			this.tbrChart.Buttons[(int)ToolbarAction.Zoom].ImageIndex = (int)ToolBarImage.Zoom;
 			this.tbrChart.Buttons[(int)ToolbarAction.Zoom].Style = ToolBarButtonStyle.DropDownButton;
 			this.tbrChart.Buttons[(int)ToolbarAction.Zoom].DropDownMenu = this.chartImage.ZoomMenu;
 			this.tbrChart.ButtonClick += new ToolBarButtonClickEventHandler(this.tbrChart_ButtonClick);
@@ -358,19 +358,19 @@ namespace Ixrinex.NavStation.Controls
 			// must keep a distinct image index for the right action to run.
 			switch (e.Button.ImageIndex)
 			{
-				case (int)ImageIndex.Edit:
+				case (int)ToolBarImage.Table:
 					SetView(ChartView.Detail);
 					break;
 
-				case (int)ImageIndex.Chart:
+				case (int)ToolBarImage.Chart:
 					ShowImage();
 					break;
 
-				case (int)ImageIndex.TidalDiamond:
+				case (int)ToolBarImage.Diamond:
 					ShowStreams();
 					break;
 
-				case (int)ImageIndex.Find:
+				case (int)ToolBarImage.Find:
 					// open chart selection
 					Chart newChart = UI.SelectChart();
 					if (newChart != null)
@@ -379,7 +379,7 @@ namespace Ixrinex.NavStation.Controls
 					}
 					break;
 
-				case (int)ImageIndex.Goto:
+				case (int)ToolBarImage.Goto:
 					// goto selected stream
 					if (lvwStreams.SelectedIndices.Count == 0)
 					{
@@ -394,7 +394,7 @@ namespace Ixrinex.NavStation.Controls
 					ShowStreamDetail(int.Parse(item.SubItems[item.SubItems.Count - 1].Text));
 					break;
 
-				case (int)ImageIndex.New:
+				case (int)ToolBarImage.New:
 					// clear chart details
 					if (this.pnlChartDetail.Visible == true)
 					{
@@ -411,7 +411,7 @@ namespace Ixrinex.NavStation.Controls
 					}
 					break;
 
-				case (int)ImageIndex.Save:
+				case (int)ToolBarImage.Save:
 					// save chart
 					if (this.pnlChartDetail.Visible == true)
 					{
@@ -419,7 +419,7 @@ namespace Ixrinex.NavStation.Controls
 					}
 					break;
 
-				case (int)ImageIndex.Delete:
+				case (int)ToolBarImage.Delete:
 					// delete chart
 					if (this.pnlChartDetail.Visible == true)
 					{
@@ -713,8 +713,8 @@ namespace Ixrinex.NavStation.Controls
 			// save referential data
 			_chart.Reference = this.txtReference.Text;
 			_chart.Name = this.txtName.Text;
-			_chart.MinimumPosition = new Ixrinex.NavStation.Position(this.posMinLatitude.Value, this.posMinLongitude.Value);
-			_chart.MaximumPosition = new Ixrinex.NavStation.Position(this.posMaxLatitude.Value, this.posMaxLongitude.Value);
+			_chart.MinimumPosition = new Ixrinex.Gps.Position(this.posMinLatitude.Value, this.posMinLongitude.Value);
+			_chart.MaximumPosition = new Ixrinex.Gps.Position(this.posMaxLatitude.Value, this.posMaxLongitude.Value);
 			// NumericValue is a double and the cast drops any fractional part; txtScale is in
 			// integer style, so a whole number is expected.
 			_chart.Scale = (int)this.txtScale.NumericValue;

@@ -15,7 +15,7 @@ namespace Ixrinex.NavStation.Controls
         private double _screenRatio;
         private double _zoomLevel = 1;
 
-        private Ixrinex.NavStation.Position _lastPosition;
+        private Ixrinex.Gps.Position _lastPosition;
 
         private System.Windows.Forms.PictureBox picChart;
         private System.Windows.Forms.PictureBox picCurrentPosition;
@@ -284,7 +284,7 @@ namespace Ixrinex.NavStation.Controls
             this._lastPosition = null;
         }
 
-        public void FillRectangle(System.Drawing.Color color, Ixrinex.NavStation.Position position, int size)
+        public void FillRectangle(System.Drawing.Color color, Ixrinex.Gps.Position position, int size)
         {
             // Every drawing helper paints onto the bitmap itself, so marks stay until DrawImage
             // rebuilds the bitmap. These helpers require a chart to have been drawn, because
@@ -298,7 +298,7 @@ namespace Ixrinex.NavStation.Controls
             g.Dispose();
         }
 
-        public void DrawLine(System.Drawing.Color color, Ixrinex.NavStation.Position startPosition, Ixrinex.NavStation.Position endPosition)
+        public void DrawLine(System.Drawing.Color color, Ixrinex.Gps.Position startPosition, Ixrinex.Gps.Position endPosition)
         {
             System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(this.picChart.Image);
             g.DrawLine(new System.Drawing.Pen(color),
@@ -309,7 +309,7 @@ namespace Ixrinex.NavStation.Controls
             g.Dispose();
         }
 
-        public void DrawLine(System.Drawing.Color color, Ixrinex.NavStation.Position startPosition, int bearing, double distance)
+        public void DrawLine(System.Drawing.Color color, Ixrinex.Gps.Position startPosition, int bearing, double distance)
         {
             double xDistance, yDistance, directionRadians;
             // The bearing is split into quadrants so that the sine of the angle within each
@@ -317,24 +317,24 @@ namespace Ixrinex.NavStation.Controls
             // axes: east is +x and north is +y, which is then subtracted from screen Y.
             if (bearing > 270) {
                 //Calculate x and y distance from startPosition
-                directionRadians = Ixrinex.NavStation.Math.DegreesToRadians(bearing - 270);
+                directionRadians = Brarira.Framework.Math.DegreesToRadians(bearing - 270);
                 yDistance = System.Math.Sin(directionRadians) * distance;
                 // Between 271° and 359° the line runs north-west: x is negative and y is positive.
                 xDistance = System.Math.Sqrt(System.Math.Pow(distance, 2) - System.Math.Pow(yDistance, 2)) * -1;
             } else if (bearing > 180) {
-                directionRadians = Ixrinex.NavStation.Math.DegreesToRadians(bearing - 180);
+                directionRadians = Brarira.Framework.Math.DegreesToRadians(bearing - 180);
                 // Between 181° and 270° the line runs south-west, so both components are negative.
                 xDistance = System.Math.Sin(directionRadians) * distance * -1;
                 yDistance = System.Math.Sqrt(System.Math.Pow(distance, 2) - System.Math.Pow(xDistance, 2)) * -1;
             } else if (bearing > 90) {
-                directionRadians = Ixrinex.NavStation.Math.DegreesToRadians(bearing - 90);
+                directionRadians = Brarira.Framework.Math.DegreesToRadians(bearing - 90);
                 // Between 91° and 180° the line runs south-east: x is positive and y is negative.
                 yDistance = System.Math.Sin(directionRadians) * distance * -1;
                 xDistance = System.Math.Sqrt(System.Math.Pow(distance, 2) - System.Math.Pow(yDistance, 2));
             } else {
                 // From 0° to 90°, and for any negative bearing, the line is treated as running
                 // north-east. Example: a bearing of 30° with distance 10 gives x = 5 and y ≈ 8.66.
-                directionRadians = Ixrinex.NavStation.Math.DegreesToRadians(bearing);
+                directionRadians = Brarira.Framework.Math.DegreesToRadians(bearing);
                 xDistance = System.Math.Sin(directionRadians) * distance;
                 yDistance = System.Math.Sqrt(System.Math.Pow(distance, 2) - System.Math.Pow(xDistance, 2));
             }
@@ -364,7 +364,7 @@ namespace Ixrinex.NavStation.Controls
             g.Dispose();
         }
 
-        public void ScrollTo(Ixrinex.NavStation.Position position)
+        public void ScrollTo(Ixrinex.Gps.Position position)
         {
             // The pixel position becomes a fraction of the image width and is scaled onto the
             // scroll range. A position off the chart gives a value outside Minimum..Maximum and
@@ -373,7 +373,7 @@ namespace Ixrinex.NavStation.Controls
             this.vsChart.Value = (int)(this.vsChart.Maximum * (this.LatitudeToY(position.Latitude) / this.picChart.Image.Height));
         }
 
-        public void ShowCurrentPosition(Ixrinex.NavStation.Position position)
+        public void ShowCurrentPosition(Ixrinex.Gps.Position position)
         {
             // The 2-pixel offset centres the 5-pixel marker on the point. Adding picChart's offset
             // keeps the marker aligned after scrolling, because the marker is a sibling of the
@@ -441,7 +441,7 @@ namespace Ixrinex.NavStation.Controls
         private void picChart_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
         {
             //if a position is clicked show details
-            Ixrinex.NavStation.Position position;
+            Ixrinex.Gps.Position position;
 
             //do nothing if no chart is selected
             if (this._chart == null) {
@@ -450,7 +450,7 @@ namespace Ixrinex.NavStation.Controls
 
             // The mouse coordinates are relative to picChart, so scrolling needs no correction;
             // the offset is already held in the picture's position.
-            position = new Ixrinex.NavStation.Position(this.YToLatitude(e.Y), this.XToLongitude(e.X));
+            position = new Ixrinex.Gps.Position(this.YToLatitude(e.Y), this.XToLongitude(e.X));
 
             //Show details here if no parent click event is attached
             if (this.Click == null) {
@@ -675,8 +675,8 @@ namespace Ixrinex.NavStation.Controls
         private void ShowWaypoints()
         {
             foreach (Ixrinex.NavStation.Waypoint waypoint in this._chart.Waypoints) {
-                // Marker-type waypoints are drawn black and all others green.
-                this.FillRectangle(waypoint.WaypointType == WaypointType.Marker ? System.Drawing.Color.Black : System.Drawing.Color.Green,
+                // Hazard waypoints are drawn black and all others green.
+                this.FillRectangle(waypoint.WaypointType == WaypointType.Hazard ? System.Drawing.Color.Black : System.Drawing.Color.Green,
                     waypoint.Position,
                     4);
             }
@@ -708,7 +708,7 @@ namespace Ixrinex.NavStation.Controls
                     // NeapPercentage. It is then multiplied by 10 to give a line length in pixels.
                     // Example: Np 1.0, Sp 2.0 and 0.5 give 15 pixels.
                     double rate = (Brarira.Data.Sql.DBDouble(rdr["RateNp"]) + ((Brarira.Data.Sql.DBDouble(rdr["RateSp"]) - Brarira.Data.Sql.DBDouble(rdr["RateNp"])) * this._plan.NeapPercentage)) * 10;
-                    Ixrinex.NavStation.Position position = new Ixrinex.NavStation.Position(Brarira.Data.Sql.DBFloat(rdr["Latitude"]), Brarira.Data.Sql.DBFloat(rdr["Longitude"]));
+                    Ixrinex.Gps.Position position = new Ixrinex.Gps.Position(Brarira.Data.Sql.DBFloat(rdr["Latitude"]), Brarira.Data.Sql.DBFloat(rdr["Longitude"]));
 
                     //Show
                     this.FillRectangle(System.Drawing.Color.Purple,
@@ -774,13 +774,13 @@ namespace Ixrinex.NavStation.Controls
             /// The chart position of the tap, calculated from the pixel under the pointer at the
             /// current zoom.
             /// </summary>
-            public Ixrinex.NavStation.Position Position;
+            public Ixrinex.Gps.Position Position;
 
             #endregion Public Fields 
 
             #region Constructors (1) 
 
-            public ClickEventArgs(Ixrinex.NavStation.Position position)
+            public ClickEventArgs(Ixrinex.Gps.Position position)
             {
                 this.Position = position;
             }

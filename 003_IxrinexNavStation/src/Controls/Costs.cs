@@ -5,7 +5,6 @@ using System.Data.SqlServerCe;
 using System.Collections.Generic;
 using Brarira.Framework;
 using Brarira.Data;
-using Brarira.Data.SqlCE;
 using Brarira.Windows.Forms;
 using Ixrinex.NavStation;
 
@@ -15,7 +14,7 @@ namespace Ixrinex.NavStation.Controls
     /// This page has three views of one year's costs: a list of items, a summary by category, and a
     /// detail form for one cost. It shares a toolbar passed in by the caller.
     /// </summary>
-    public class Costs : PageControl
+    public class Costs : Brarira.Framework.Forms.PageControl
     {
         private enum CostsView
         {
@@ -40,7 +39,7 @@ namespace Ixrinex.NavStation.Controls
         private Panel pnlDetail;
         private Label lblCostsTitle;
         private Label lblCostTitle;
-        private ListView lvwCosts;
+        private System.Windows.Forms.ListView lvwCosts;
         private Label lblCostDate;
         private Label lblCostDescription;
         private Label lblUnitCost;
@@ -54,10 +53,10 @@ namespace Ixrinex.NavStation.Controls
         private Brarira.Windows.Forms.TextBox txtUnitCost;
         private Brarira.Windows.Forms.TextBox txtQuantity;
         private Brarira.Windows.Forms.TextBox txtTotalCost;
-        private Brarira.Windows.Forms.DateTimePicker dteCostDate;
+        private System.Windows.Forms.DateTimePicker dteCostDate;
         private System.Windows.Forms.ComboBox cboYear;
         private Label lblYear;
-        private ListView lvwSummary;
+        private System.Windows.Forms.ListView lvwSummary;
 
         public Costs(ToolBar tbrCosts)
         {
@@ -278,7 +277,7 @@ namespace Ixrinex.NavStation.Controls
             this.txtUnitCost = new Brarira.Windows.Forms.TextBox();
             this.txtQuantity = new Brarira.Windows.Forms.TextBox();
             this.txtTotalCost = new Brarira.Windows.Forms.TextBox();
-            this.dteCostDate = new Brarira.Windows.Forms.DateTimePicker();
+            this.dteCostDate = new System.Windows.Forms.DateTimePicker();
             this.cboCostCategory = new Brarira.Windows.Forms.ComboBox();
 
             this.txtTotalCost.Parent = this.pnlDetail;
@@ -328,7 +327,7 @@ namespace Ixrinex.NavStation.Controls
             // dteCostDate
             this.dteCostDate.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Regular);
             this.dteCostDate.Bounds = new System.Drawing.Rectangle(80, 100, 80, 20);
-            this.dteCostDate.Format = Brarira.Windows.Forms.DateTimePickerFormat.ShortDate;
+            this.dteCostDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
             
             // cboCostCategory
             this.cboCostCategory.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular);
@@ -371,7 +370,7 @@ namespace Ixrinex.NavStation.Controls
             SqlCeDataReader dr = Cost.GetYearsReader();
             while (dr.Read())
             {
-                ComboItem ci = new ComboItem(Sql.DBInt32(dr["CostYear"]).ToString(), Sql.DBInt32(dr["CostYear"]).ToString());
+                ComboItem ci = new ComboItem(Sql.DBInt32(dr["CostYear"]), Sql.DBInt32(dr["CostYear"]).ToString());
                 cboYear.Items.Add(ci);
             }
             dr.Close();
@@ -379,7 +378,7 @@ namespace Ixrinex.NavStation.Controls
             // If no costs exist, add the current year
             if (cboYear.Items.Count == 0)
             {
-                ComboItem ci = new ComboItem(DateTime.Today.Year.ToString(), DateTime.Today.Year.ToString());
+                ComboItem ci = new ComboItem(DateTime.Today.Year, DateTime.Today.Year.ToString());
                 cboYear.Items.Add(ci);
             }
 
@@ -605,7 +604,7 @@ namespace Ixrinex.NavStation.Controls
             this.txtCostDescription.Text = _cost.Description;
             // The category combo is keyed by the Id column, as loaded in the constructor, so the
             // id is passed as text.
-            this.cboCostCategory.SelectedValue = _cost.CostCategoryId.ToString();
+            this.cboCostCategory.SelectedValue = _cost.CostCategoryId;
             this.txtUnitCost.NumericValue = _cost.UnitCost;
             this.txtQuantity.NumericValue = _cost.Quantity;
             this.txtTotalCost.NumericValue = _cost.TotalCost;
@@ -647,8 +646,8 @@ namespace Ixrinex.NavStation.Controls
             // .Date drops the time of day, so only the calendar date is stored.
             this._cost.Date = this.dteCostDate.Value.Date;
             this._cost.Description = this.txtCostDescription.Text;
-            // SelectedValue holds the category Id as text, as loaded from CostCategory.
-            this._cost.CostCategoryId = int.Parse(this.cboCostCategory.SelectedValue);
+            // SelectedValue holds the category Id, as loaded from CostCategory.
+            this._cost.CostCategoryId = this.cboCostCategory.SelectedValue;
             this._cost.CostCategoryDescription = this.cboCostCategory.SelectedText;
             this._cost.UnitCost = this.txtUnitCost.NumericValue;
             this._cost.Quantity = this.txtQuantity.NumericValue;

@@ -16,7 +16,7 @@ namespace Ixrinex.NavStation.Controls
 	/// Repeater screen for the shared GPS receiver held in UI.Gps; it fills the caller's toolbar
 	/// with a view-swap button (index 0) and a start/stop button (index 1).
 	/// </summary>
-	public class Gps : System.Windows.Forms.Control
+	public class Gps : Brarira.Framework.Forms.PageControl
 	{
 		#region Private Fields
 		
@@ -70,9 +70,9 @@ namespace Ixrinex.NavStation.Controls
 			this.tbrGps = tbrGps;
 			
 			// GPS is dependant on MDI container, so start if new
-			if (UI.Gps != null && UI.Gps.Status != ReceiverStatus.Closed)
+			if (UI.Gps != null && UI.Gps.Status != ReceiverStatus.Off)
 			{
-				UI.Gps.ClosePort();
+				UI.Gps.Stop();
 				UI.Gps = null;
 			}
 			
@@ -84,7 +84,7 @@ namespace Ixrinex.NavStation.Controls
 			// The handlers are attached before the labels exist, so a Fix or Closed event raised
 			// before InitializeComponent would touch null controls.
 			_gps = UI.Gps as Nmea;
-			((IGps)_gps).Closed += new EventHandler(_gps_Closed);
+			((IGps)_gps).Stopped += new EventHandler(_gps_Closed);
 			_gps.Fix += new NmeaEventHandler(_gps_Fix);
 			
 			InitializeComponent();
@@ -284,9 +284,9 @@ namespace Ixrinex.NavStation.Controls
 			// Button 0 starts as "show NMEA" and button 1 as "start"; _gps_Closed and SetView rely
 			// on these positions.
 			tbrGps.Buttons.Add(new ToolBarButton());
-			tbrGps.Buttons[0].ImageIndex = (int)NavStationImages.Nmea;
+			tbrGps.Buttons[0].ImageIndex = (int)ToolBarImage.Nmea;
 			tbrGps.Buttons.Add(new ToolBarButton());
-			tbrGps.Buttons[1].ImageIndex = (int)NavStationImages.Start;
+			tbrGps.Buttons[1].ImageIndex = (int)ToolBarImage.Start;
 			tbrGps.ButtonClick += new ToolBarButtonClickEventHandler(tbrGps_ButtonClick);
 		}
 		#endregion
@@ -307,7 +307,7 @@ namespace Ixrinex.NavStation.Controls
 			// the button does next.
 			switch ((int)e.Button.ImageIndex)
 			{
-				case (int)NavStationImages.Start:
+				case (int)ToolBarImage.Start:
 					
 					// Cleared on every start so an earlier session's file is not written unless
 					// the user picks it again.
@@ -342,7 +342,7 @@ namespace Ixrinex.NavStation.Controls
 						// Port, interval and emulation are applied on each start, so changed
 						// settings take effect at the next start.
 						_gps.IsEmulation = Settings.GpsEmulation;
-						_gps.OpenPort();
+						_gps.Start();
 					}
 					
 					catch (Exception ex)
@@ -359,22 +359,22 @@ namespace Ixrinex.NavStation.Controls
 					lblStatus.Text = STATUS_WAITING;
 					lblStatus.ForeColor = Color.Red;
 					// Turns the start button into stop; _gps_Closed sets it back to start.
-					e.Button.ImageIndex = (int)NavStationImages.Stop;
+					e.Button.ImageIndex = (int)ToolBarImage.Stop;
 					
 				break;
 
-				case (int)NavStationImages.Stop:
+				case (int)ToolBarImage.Stop:
 					// Tells _gps_Closed that this close was asked for, so no end-of-emulation
 					// message appears.
 					isManuallyStopped = true;
-					_gps.ClosePort();
+					_gps.Stop();
 					break;
 				
-				case (int)NavStationImages.System:
+				case (int)ToolBarImage.Repeater:
 					SetView(GpsView.Repeater);
 					break;
 				
-				case (int)NavStationImages.Nmea:
+				case (int)ToolBarImage.Nmea:
 					SetView(GpsView.Nmea);
 					break;
 			}
@@ -388,12 +388,12 @@ namespace Ixrinex.NavStation.Controls
 		private void _gps_Fix(object sender, NmeaEventArgs e)
 		{
 			switch (((IGps)_gps).Status) {
-				case ReceiverStatus.ValidFix:
+				case ReceiverStatus.OK:
 					lblStatus.Text = STATUS_OK;
 					lblStatus.ForeColor = Color.DarkGreen;
 					break;
 				
-				case ReceiverStatus.InvalidFix:
+				case ReceiverStatus.Warning:
 					lblStatus.Text = STATUS_POOR;
 					lblStatus.ForeColor = Color.Red;
 					break;
@@ -418,7 +418,7 @@ namespace Ixrinex.NavStation.Controls
 			if (Settings.GpsUseSystemTime) { fix = _gps.LocalTimeOfFix; }
 
 			lblDateTime.Text = fix.ToShortDateString() + " " + fix.ToShortTimeString() + " " + _timeZone;
-			Position position = new Position(_gps.Latitude, _gps.Longitude);
+			Ixrinex.Gps.Position position = new Ixrinex.Gps.Position(_gps.Latitude, _gps.Longitude);
 			lblLatitude.Text = position.LatitudeString(Settings.PositionFormat);
 			lblLongitude.Text = position.LongitudeString(Settings.PositionFormat);
 			// "n0" rounds the course and pads it to three digits, so 7.6 becomes "008° T". A
@@ -484,7 +484,7 @@ namespace Ixrinex.NavStation.Controls
 				lblCMG.Text = "";
 				lblSOG.Text = "";
 				lblVariation.Text = "";
-				tbrGps.Buttons[1].ImageIndex = (int)NavStationImages.Start;
+				tbrGps.Buttons[1].ImageIndex = (int)ToolBarImage.Start;
 				if (_gps.IsEmulation && ! isManuallyStopped)
 				{
 					MessageBox.Show("End of emulation file reached.",
@@ -907,14 +907,14 @@ namespace Ixrinex.NavStation.Controls
 				case GpsView.Repeater:
 					pnlNmea.Visible = false;
 					pnlRepeater.Visible = true;
-					tbrGps.Buttons[0].ImageIndex = (int)NavStationImages.Nmea;
+					tbrGps.Buttons[0].ImageIndex = (int)ToolBarImage.Nmea;
 					break;
 					
 				case GpsView.Nmea:
 					lstNmea.Items.Clear();
 					pnlRepeater.Visible = false;
 					pnlNmea.Visible = true;
-					tbrGps.Buttons[0].ImageIndex = (int)NavStationImages.System;
+					tbrGps.Buttons[0].ImageIndex = (int)ToolBarImage.Repeater;
 					break;
 			}
 		}

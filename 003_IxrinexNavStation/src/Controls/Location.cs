@@ -90,9 +90,9 @@ namespace Ixrinex.NavStation.Controls
                 if (cboLocation.SelectedIndex == -1)
                     return -1;
                 else
-                    return int.Parse(cboLocation.SelectedValue);
+                    return cboLocation.SelectedValue;
             }
-            set {cboLocation.SelectedValue = value.ToString();}
+            set {cboLocation.SelectedValue = value;}
         }
 
         public string Name
@@ -169,7 +169,7 @@ namespace Ixrinex.NavStation.Controls
                 case LocationType.SeaArea:
                     if (frmLocation.ShowDialog() == DialogResult.Yes)
                     {
-                        myItemIndex = cboLocation.Items.Add(new ComboItem(frmLocation.Id.ToString(), frmLocation.Name));
+                        myItemIndex = cboLocation.Items.Add(new ComboItem(frmLocation.Id, frmLocation.Name));
                         cboLocation.SelectedIndex = myItemIndex;
                     }
                     break;
@@ -182,7 +182,7 @@ namespace Ixrinex.NavStation.Controls
                     {
                         if (frmLocation.ShowDialog(_locSeaArea.Id, _locSeaArea.Name) == DialogResult.Yes)
                         {
-                            myItemIndex = cboLocation.Items.Add(new ComboItem(frmLocation.Id.ToString(), frmLocation.Name));
+                            myItemIndex = cboLocation.Items.Add(new ComboItem(frmLocation.Id, frmLocation.Name));
                             cboLocation.SelectedIndex = myItemIndex;
                         }
                     }
@@ -330,16 +330,16 @@ namespace Ixrinex.NavStation.Controls
             string mySQL = "SELECT DISTINCT SeaArea.Id, SeaArea.Name, SeaArea.SortOrder FROM SeaArea INNER JOIN Region ON SeaArea.Id = Region.SeaAreaId ";
             switch (function)
             {
-                case Function.ManagePorts:
+                case Function.Ports:
                     mySQL = mySQL + "INNER JOIN Port ON Region.Id = Port.RegionId ";
                     break;
-                case Function.ManageWaypoints:
+                case Function.Waypoints:
                     mySQL = mySQL + "INNER JOIN Waypoint ON Region.Id = Waypoint.RegionId ";
                     break;
-                case Function.ManageRoutes:
+                case Function.Routes:
                     mySQL = mySQL + "INNER JOIN Waypoint ON Region.Id = Waypoint.RegionId INNER JOIN RouteWaypoint ON Waypoint.Id = RouteWaypoint.WaypointId ";
                     break;
-                case Function.ManageCharts:
+                case Function.Charts:
                     mySQL = mySQL + "INNER JOIN Port ON Region.Id = Port.RegionId INNER JOIN Chart On Port.Id = Chart.StandardPortId ";
                     break;
             }
@@ -356,16 +356,16 @@ namespace Ixrinex.NavStation.Controls
             string mySQL = "SELECT DISTINCT Region.Id, Region.Name, Region.SortOrder FROM Region ";
             switch (function)
             {
-                case Function.ManagePorts:
+                case Function.Ports:
                     mySQL = mySQL + "INNER JOIN Port ON Region.Id = Port.RegionId ";
                     break;
-                case Function.ManageWaypoints:
+                case Function.Waypoints:
                     mySQL = mySQL + "INNER JOIN Waypoint ON Region.Id = Waypoint.RegionId ";
                     break;
-                case Function.ManageRoutes:
+                case Function.Routes:
                     mySQL = mySQL + "INNER JOIN Waypoint ON Region.Id = Waypoint.RegionId INNER JOIN RouteWaypoint ON Waypoint.Id = RouteWaypoint.WaypointId ";
                     break;
-                case Function.ManageCharts:
+                case Function.Charts:
                     mySQL = mySQL + "INNER JOIN Port ON Region.Id = Port.RegionId INNER JOIN Chart On Port.Id = Chart.StandardPortId ";
                     break;
             }

@@ -14,7 +14,7 @@ namespace Ixrinex.NavStation.Controls
 	/// entries, entry, costs, cost) or the chart image. _passage is the passage being worked on,
 	/// and views other than Passages assume it has been loaded.
 	/// </summary>
-	public class Logbook : PageControl
+	public class Logbook : Brarira.Framework.Forms.PageControl
 	{
 		/// <summary>
 		/// The view names the visible panel. SetView is the only place that switches panels and
@@ -33,7 +33,7 @@ namespace Ixrinex.NavStation.Controls
 		private Passage _passage = null;
 		private LogbookEntry _logbookEntry = null;
 		private Cost _cost = null;
-		private Gps.Nmea _gps;
+		private Ixrinex.Gps.Nmea _gps;
 		/// <summary>
 		/// MinValue means no automatic entry has been made yet. _gps_Fix then skips the
 		/// minimum-interval test and always passes the time test.
@@ -92,10 +92,10 @@ namespace Ixrinex.NavStation.Controls
 		private Brarira.Windows.Forms.TextBox txtFrom;
 		private Brarira.Windows.Forms.TextBox txtDescription;
 		private Brarira.Windows.Forms.TextBox txtEngineStart;
-		private Brarira.Windows.Forms.DateTimePicker dteStartDate;
-		private Brarira.Windows.Forms.DateTimePicker dteEndDate;
-		private Brarira.Windows.Forms.DateTimePicker dteEntryDate;
-		private Brarira.Windows.Forms.DateTimePicker dteEntryTime;
+		private System.Windows.Forms.DateTimePicker dteStartDate;
+		private System.Windows.Forms.DateTimePicker dteEndDate;
+		private System.Windows.Forms.DateTimePicker dteEntryDate;
+		private System.Windows.Forms.DateTimePicker dteEntryTime;
 		private Brarira.Windows.Forms.TextBox txtLog;
 		private Brarira.Windows.Forms.TextBox txtCourseMadeGood;
 		private Brarira.Windows.Forms.TextBox txtCourseSteered;
@@ -124,7 +124,7 @@ namespace Ixrinex.NavStation.Controls
 		private Brarira.Windows.Forms.TextBox txtUnitCost;
 		private Brarira.Windows.Forms.TextBox txtQuantity;
 		private Brarira.Windows.Forms.TextBox txtTotalCost;
-		private Brarira.Windows.Forms.DateTimePicker dteCostDate;
+		private System.Windows.Forms.DateTimePicker dteCostDate;
 		private ChartImage chartImage;
 		private System.Windows.Forms.Label lblDistanceTotalCaption;
 		private System.Windows.Forms.Label lblDistanceTotal;
@@ -695,10 +695,10 @@ namespace Ixrinex.NavStation.Controls
 			txtFrom = new Brarira.Windows.Forms.TextBox();
 			txtDescription = new Brarira.Windows.Forms.TextBox();
 			txtEngineStart = new Brarira.Windows.Forms.TextBox();
-			dteStartDate = new Brarira.Windows.Forms.DateTimePicker();
-			dteEndDate = new Brarira.Windows.Forms.DateTimePicker();
-			dteEntryDate = new Brarira.Windows.Forms.DateTimePicker();
-			dteEntryTime = new Brarira.Windows.Forms.DateTimePicker();
+			dteStartDate = new System.Windows.Forms.DateTimePicker();
+			dteEndDate = new System.Windows.Forms.DateTimePicker();
+			dteEntryDate = new System.Windows.Forms.DateTimePicker();
+			dteEntryTime = new System.Windows.Forms.DateTimePicker();
 			txtLog = new Brarira.Windows.Forms.TextBox();
 			txtCourseMadeGood = new Brarira.Windows.Forms.TextBox();
 			txtCourseSteered = new Brarira.Windows.Forms.TextBox();
@@ -715,7 +715,7 @@ namespace Ixrinex.NavStation.Controls
 			txtUnitCost = new Brarira.Windows.Forms.TextBox();
 			txtQuantity = new Brarira.Windows.Forms.TextBox();
 			txtTotalCost = new Brarira.Windows.Forms.TextBox();
-			dteCostDate = new Brarira.Windows.Forms.DateTimePicker();
+			dteCostDate = new System.Windows.Forms.DateTimePicker();
 			cboCostCategory = new Brarira.Windows.Forms.ComboBox();
 
 			chartImage = new ChartImage();
@@ -766,7 +766,7 @@ namespace Ixrinex.NavStation.Controls
 			this.txtEngineTrip.MaxLength = 7;
 			this.txtEngineTrip.Style = Brarira.Windows.Forms.TextBoxStyle.Numeric;
 			this.txtEngineTrip.DecimalPlaces = 1;
-			this.txtEngineTrip.ValidationDescription = "Engine hours (trip)";
+			this.txtEngineTrip.Caption = "Engine hours (trip)";
 			// BringToFront keeps the engine-hour boxes above the header label, which overlaps them
 			// on pnlDetail.
 			this.txtEngineTrip.BringToFront();
@@ -778,12 +778,12 @@ namespace Ixrinex.NavStation.Controls
 			this.txtEngineEnd.MaxLength = 7;
 			this.txtEngineEnd.Style = Brarira.Windows.Forms.TextBoxStyle.Numeric;
 			this.txtEngineEnd.DecimalPlaces = 1;
-			this.txtEngineEnd.ValidationDescription = "Engine hours (end)";
+			this.txtEngineEnd.Caption = "Engine hours (end)";
 			this.txtEngineEnd.BringToFront();
 			this.txtEngineEnd.LostFocus += new System.EventHandler(this.CalculateEngineHours);
 			this.cmdTo.Location = new System.Drawing.Point(196, 124);
 			this.cmdTo.Size = new System.Drawing.Size(20, 20);
-			this.cmdTo.Style = Brarira.Windows.Forms.ActionButtonStyle.SearchDownArrow;
+			this.cmdTo.Style = Brarira.Windows.Forms.ActionButtonStyle.Find;
 			this.cmdTo.Click += new System.EventHandler(this.cmdTo_Click);
 			this.txtTo.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular);
 			this.txtTo.Bounds = new System.Drawing.Rectangle(80, 124, 113, 20);
@@ -791,44 +791,44 @@ namespace Ixrinex.NavStation.Controls
 			// This is read-only and filled only by the port picker. The port Id is kept on
 			// _passage, not in the text.
 			this.txtTo.IsMandatory = true;
-			this.txtTo.ValidationDescription = "To port";
+			this.txtTo.Caption = "To port";
 			this.cmdFrom.Location = new System.Drawing.Point(196, 100);
 			this.cmdFrom.Size = new System.Drawing.Size(20, 20);
-			this.cmdFrom.Style = Brarira.Windows.Forms.ActionButtonStyle.SearchDownArrow;
+			this.cmdFrom.Style = Brarira.Windows.Forms.ActionButtonStyle.Find;
 			this.cmdFrom.Click += new System.EventHandler(this.cmdFrom_Click);
 			this.txtFrom.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular);
 			this.txtFrom.Bounds = new System.Drawing.Rectangle(80, 100, 113, 20);
 			this.txtFrom.ReadOnly = true;
 			this.txtFrom.IsMandatory = true;
-			this.txtFrom.ValidationDescription = "To port";
+			this.txtFrom.Caption = "To port";
 			this.txtDescription.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular);
 			this.txtDescription.Bounds = new System.Drawing.Rectangle(80, 28, 136, 20);
 			this.txtDescription.MaxLength = 50;
 			this.txtDescription.IsMandatory = true;
-			this.txtDescription.ValidationDescription = "Description";
+			this.txtDescription.Caption = "Description";
 			this.txtEngineStart.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular);
 			this.txtEngineStart.Bounds = new System.Drawing.Rectangle(80, 164, 40, 20);
 			this.txtEngineStart.MaxLength = 7;
 			this.txtEngineStart.Style = Brarira.Windows.Forms.TextBoxStyle.Numeric;
 			this.txtEngineStart.DecimalPlaces = 1;
-			this.txtEngineStart.ValidationDescription = "Engine hours (start)";
+			this.txtEngineStart.Caption = "Engine hours (start)";
 			this.txtEngineStart.BringToFront();
 			this.txtEngineStart.LostFocus += new System.EventHandler(this.CalculateEngineHours);
 			this.dteStartDate.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Regular);
 			this.dteStartDate.Bounds = new System.Drawing.Rectangle(80, 52, 80, 20);
-			this.dteStartDate.Format = Brarira.Windows.Forms.DateTimePickerFormat.Short;
+			this.dteStartDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
 			this.dteStartDate.Value = DateTime.Today;
 			this.dteEndDate.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Regular);
 			this.dteEndDate.Bounds = new System.Drawing.Rectangle(80, 76, 80, 20);
-			this.dteEndDate.Format = Brarira.Windows.Forms.DateTimePickerFormat.Short;
+			this.dteEndDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
 			this.dteEndDate.Value = DateTime.Today;
 			this.dteEntryDate.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Regular);
 			this.dteEntryDate.Bounds = new System.Drawing.Rectangle(80, 52, 80, 20);
-			this.dteEntryDate.Format = Brarira.Windows.Forms.DateTimePickerFormat.Short;
+			this.dteEntryDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
 			this.dteStartDate.Value = DateTime.Today;
 			this.dteEntryTime.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Regular);
 			this.dteEntryTime.Bounds = new System.Drawing.Rectangle(164, 52, 50, 20);
-			this.dteEntryTime.Format = Brarira.Windows.Forms.DateTimePickerFormat.Custom;
+			this.dteEntryTime.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
 			this.dteEntryTime.CustomFormat = "HH:mm";
 			this.dteEntryTime.ShowUpDown = true;
 			// The time picker shows only HH:mm. SaveEntry combines it with dteEntryDate's date
@@ -848,7 +848,7 @@ namespace Ixrinex.NavStation.Controls
 			this.txtCourseMadeGood.DecimalPlaces = 0;
 			this.txtCourseMadeGood.MinNumericValue = 0;
 			this.txtCourseMadeGood.MaxNumericValue = 359;
-			this.txtCourseMadeGood.ValidationDescription = "Course made good";
+			this.txtCourseMadeGood.Caption = "Course made good";
 			this.txtCourseSteered.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular);
 			this.txtCourseSteered.Bounds = new System.Drawing.Rectangle(170, 100, 40, 20);
 			this.txtCourseSteered.MaxLength = 3;
@@ -856,7 +856,7 @@ namespace Ixrinex.NavStation.Controls
 			this.txtCourseSteered.DecimalPlaces = 0;
 			this.txtCourseSteered.MinNumericValue = 0;
 			this.txtCourseSteered.MaxNumericValue = 359;
-			this.txtCourseSteered.ValidationDescription = "Course steered";
+			this.txtCourseSteered.Caption = "Course steered";
 			this.txtSpeedOverGround.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular);
 			this.txtSpeedOverGround.Bounds = new System.Drawing.Rectangle(80, 124, 40, 20);
 			this.txtSpeedOverGround.MaxLength = 4;
@@ -864,7 +864,7 @@ namespace Ixrinex.NavStation.Controls
 			this.txtSpeedOverGround.DecimalPlaces = 1;
 			this.txtSpeedOverGround.MinNumericValue = 0;
 			this.txtSpeedOverGround.MaxNumericValue = 99.9;
-			this.txtSpeedOverGround.ValidationDescription = "Speed made good";
+			this.txtSpeedOverGround.Caption = "Speed made good";
 			this.txtBoatSpeed.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular);
 			this.txtBoatSpeed.Bounds = new System.Drawing.Rectangle(170, 124, 40, 20);
 			this.txtBoatSpeed.MaxLength = 4;
@@ -872,7 +872,7 @@ namespace Ixrinex.NavStation.Controls
 			this.txtBoatSpeed.DecimalPlaces = 1;
 			this.txtBoatSpeed.MinNumericValue = 0;
 			this.txtBoatSpeed.MaxNumericValue = 99.9;
-			this.txtBoatSpeed.ValidationDescription = "Boat speed";
+			this.txtBoatSpeed.Caption = "Boat speed";
 			this.txtWindSpeedTrue.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular);
 			this.txtWindSpeedTrue.Bounds = new System.Drawing.Rectangle(80, 148, 40, 20);
 			this.txtWindSpeedTrue.MaxLength = 4;
@@ -880,7 +880,7 @@ namespace Ixrinex.NavStation.Controls
 			this.txtWindSpeedTrue.DecimalPlaces = 1;
 			this.txtWindSpeedTrue.MinNumericValue = 0;
 			this.txtWindSpeedTrue.MaxNumericValue = 99.9;
-			this.txtWindSpeedTrue.ValidationDescription = "Wind speed (true)";
+			this.txtWindSpeedTrue.Caption = "Wind speed (true)";
 			this.txtWindSpeedApparent.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular);
 			this.txtWindSpeedApparent.Bounds = new System.Drawing.Rectangle(170, 148, 40, 20);
 			this.txtWindSpeedApparent.MaxLength = 4;
@@ -888,7 +888,7 @@ namespace Ixrinex.NavStation.Controls
 			this.txtWindSpeedApparent.DecimalPlaces = 1;
 			this.txtWindSpeedApparent.MinNumericValue = 0;
 			this.txtWindSpeedApparent.MaxNumericValue = 99.9;
-			this.txtWindSpeedApparent.ValidationDescription = "Wind speed (app)";
+			this.txtWindSpeedApparent.Caption = "Wind speed (app)";
 			this.txtPosition.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular);
 			this.txtPosition.Bounds = new System.Drawing.Rectangle(80, 172, 140, 20);
 			this.txtPosition.MaxLength = 50;
@@ -934,7 +934,7 @@ namespace Ixrinex.NavStation.Controls
 			this.txtTotalCost.ReadOnly = true;
 			this.dteCostDate.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Regular);
 			this.dteCostDate.Bounds = new System.Drawing.Rectangle(80, 100, 80, 20);
-			this.dteCostDate.Format = Brarira.Windows.Forms.DateTimePickerFormat.Short;
+			this.dteCostDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
 			this.cboCostCategory.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular);
 			this.cboCostCategory.Location = new System.Drawing.Point(80, 76);
 			this.cboCostCategory.Size = new System.Drawing.Size(136, 20);
@@ -993,7 +993,7 @@ namespace Ixrinex.NavStation.Controls
 			SqlCeDataReader drPassageYears = Passage.GetPassageYearsReader();
 			while (drPassageYears.Read())
 			{
-				ComboItem comboItem = new ComboItem(Sql.DBInt32(drPassageYears["PassageYear"]).ToString(), Sql.DBInt32(drPassageYears["PassageYear"]).ToString());
+				ComboItem comboItem = new ComboItem(Sql.DBInt32(drPassageYears["PassageYear"]), Sql.DBInt32(drPassageYears["PassageYear"]).ToString());
 				cboPassageYear.Items.Add(comboItem);
 			}
 			// The reader must be closed before the selection change runs another query through the
@@ -1303,7 +1303,7 @@ namespace Ixrinex.NavStation.Controls
 			chartImage.FillRectangle(Color.Black, _passage.ToPort.Position, 4);
 			chartImage.DrawLine(Color.Black, _passage.FromPort.Position, _passage.ToPort.Position);
 			
-			Ixrinex.NavStation.Position positionPrevious = null;
+			Ixrinex.Gps.Position positionPrevious = null;
 			
 			// draw passage waypoints
 			foreach (LogbookEntry entry in _passage.LogbookEntries)
@@ -1343,20 +1343,20 @@ namespace Ixrinex.NavStation.Controls
 			if (chkGps.Checked)
 			{
 				// ensure GPS is started
-				Gps.Nmea gps = UI.Gps as Gps.Nmea;
+				Ixrinex.Gps.Nmea gps = UI.Gps as Ixrinex.Gps.Nmea;
 				// Logging needs an NMEA receiver that already has a fix. Otherwise the box is
 				// unchecked again, which re-enters this handler with Checked false and does
 				// nothing.
-				if (gps == null || gps.Status != Gps.ReceiverStatus.Fixed)
+				if (gps == null || gps.Status != Ixrinex.Gps.ReceiverStatus.OK)
 				{
 					chkGps.Checked = false;
 					MessageBox.Show("You must start the GPS from the GPS module before selecting this option.", Application.Title, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
 					return;
 				}
 				
-				_gps = UI.Gps as Gps.Nmea;
-				_gps.Closed += new EventHandler(_gps_Closed);
-				_gps.Fix += new Gps.NmeaEventHandler(_gps_Fix);
+				_gps = UI.Gps as Ixrinex.Gps.Nmea;
+				_gps.Stopped += new EventHandler(_gps_Closed);
+				_gps.Fix += new Ixrinex.Gps.NmeaEventHandler(_gps_Fix);
 				_lastAutoEntryTime = DateTime.MinValue;
 				_lastAutoEntryCourse = 0;
 				// With speed 0 and time MinValue, the time condition is sure to create the first
@@ -1370,18 +1370,18 @@ namespace Ixrinex.NavStation.Controls
 		/// speed or a maximum interval calls for it. Only one reason is recorded, checked in the
 		/// order course, speed, then time.
 		/// </summary>
-		private void _gps_Fix(object sender, Gps.NmeaEventArgs e)
+		private void _gps_Fix(object sender, Ixrinex.Gps.NmeaEventArgs e)
 		{
 			// quit if checkbox is off
 			if (!chkGps.Checked) return;
 			// if no fix, remove ownship from chart and return
-			if (_gps.Status != Gps.ReceiverStatus.Fixed)
+			if (_gps.Status != Ixrinex.Gps.ReceiverStatus.OK)
 			{
 				chartImage.HideCurrentPosition();
 				return;
 			}
 			// update ownship on chart
-			if (chartImage.Chart != null) chartImage.ShowCurrentPosition(new Ixrinex.NavStation.Position(_gps.Latitude, _gps.Longitude));
+			if (chartImage.Chart != null) chartImage.ShowCurrentPosition(new Ixrinex.Gps.Position(_gps.Latitude, _gps.Longitude));
 			// automatically create an entry when frequency of reports exceeds settings
 			bool createEntry = false;
 			string comments = "";
@@ -1427,11 +1427,11 @@ namespace Ixrinex.NavStation.Controls
 			logbookEntry.PassageId = _passage.Id;
 			// The list and the chart use local time, while the interval checks above use UTC.
 			logbookEntry.DateTime = _gps.LocalTimeOfFix;
-			logbookEntry.Position = new Ixrinex.NavStation.Position(_gps.Latitude, _gps.Longitude);
+			logbookEntry.Position = new Ixrinex.Gps.Position(_gps.Latitude, _gps.Longitude);
 			logbookEntry.CourseMadeGood = (int)_gps.CourseMadeGood;
-			logbookEntry.CourseSteered = (int)_gps.CourseSteered;
+			logbookEntry.CourseSteered = (int)_gps.MagneticHeading;
 			logbookEntry.SpeedOverGround = _gps.SpeedOverGround;
-			logbookEntry.Log = _gps.Log;
+			logbookEntry.Log = _gps.TotalLog;
 			logbookEntry.BoatSpeed = _gps.BoatSpeed;
 			logbookEntry.WindSpeedApparent = _gps.WindSpeedApparent;
 			logbookEntry.WindSpeedTrue = _gps.WindSpeedTrue;
@@ -1667,7 +1667,7 @@ namespace Ixrinex.NavStation.Controls
 			dteCostDate.Value = _cost.Date;
 			txtCostDescription.Text = _cost.Description;
 			// The combo values are category Ids as strings, as loaded in the constructor.
-			cboCostCategory.SelectedValue = _cost.CostCategoryId.ToString();
+			cboCostCategory.SelectedValue = _cost.CostCategoryId;
 			txtUnitCost.NumericValue = _cost.UnitCost;
 			txtQuantity.NumericValue = _cost.Quantity;
 			txtTotalCost.NumericValue = _cost.TotalCost;
@@ -1867,7 +1867,7 @@ namespace Ixrinex.NavStation.Controls
 			}
 			else
 			{
-				_logbookEntry.Position = new Ixrinex.NavStation.Position(posLatitude.Value, posLongitude.Value);
+				_logbookEntry.Position = new Ixrinex.Gps.Position(posLatitude.Value, posLongitude.Value);
 			}
 			_logbookEntry.Weather = txtWeather.Text;
 			_logbookEntry.Engine = chkEngine.Checked;
@@ -2006,7 +2006,7 @@ namespace Ixrinex.NavStation.Controls
 			_cost.Description = txtCostDescription.Text;
 			// The category value is the Id text loaded from CostCategory; IsMandatory together
 			// with Validate requires a selection.
-			_cost.CostCategoryId = int.Parse(cboCostCategory.SelectedValue);
+			_cost.CostCategoryId = cboCostCategory.SelectedValue;
 			_cost.CostCategoryDescription = cboCostCategory.SelectedText;
 			_cost.UnitCost = txtUnitCost.NumericValue;
 			_cost.Quantity = txtQuantity.NumericValue;

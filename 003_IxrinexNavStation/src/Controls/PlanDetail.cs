@@ -15,7 +15,7 @@ namespace Ixrinex.NavStation.Controls
 	/// <summary>
 	/// Summary description for PlanDetail.
 	/// </summary>
-	public class PlanDetail : Brarira.Windows.Forms.PageControl
+	public class PlanDetail : Brarira.Framework.Forms.PageControl
 	{
 		private System.Windows.Forms.Panel pnlDetail;
 		private System.Windows.Forms.Label lblTitle;
@@ -961,7 +961,7 @@ namespace Ixrinex.NavStation.Controls
 
 		private void DrawTrack()
 		{
-			Position p;
+			Ixrinex.Gps.Position p;
 			foreach(PassagePlanLeg l in _plan.Legs)
 			{
 				p = l.StartPosition;
@@ -983,8 +983,8 @@ namespace Ixrinex.NavStation.Controls
 
 			// The first point only starts the line; with an empty track lastp stays null when
 			// passed to ShowCurrentPosition.
-			Position lastp = null;
-			foreach(Position p in _actualTrack)
+			Ixrinex.Gps.Position lastp = null;
+			foreach(Ixrinex.Gps.Position p in _actualTrack)
 			{
 				if(lastp != null)
 				{
@@ -1004,12 +1004,12 @@ namespace Ixrinex.NavStation.Controls
 			Nmea n = UI.Gps as Nmea;
 			// Without an online NMEA receiver the position marker is hidden and nothing is added
 			// to the track.
-			if(n == null || n.Status != ReceiverStatus.Online)
+			if(n == null || n.Status != ReceiverStatus.OK)
 			{
 				chartImage.HideCurrentPosition();
 				return;
 			}
-			Position p = new Position(n.Latitude, n.Longitude);
+			Ixrinex.Gps.Position p = new Ixrinex.Gps.Position(n.Latitude, n.Longitude);
 			chartImage.ShowCurrentPosition(p);
 			if(_actualTrack == null) _actualTrack = new ArrayList();
 			_actualTrack.Add(p);

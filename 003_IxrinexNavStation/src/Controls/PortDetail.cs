@@ -4,7 +4,6 @@ using System.Drawing;
 using Brarira.Windows.Forms;
 using Microsoft.WindowsCE.Forms;
 using Brarira.Framework;
-using Brarira.Framework.Data;
 using Ixrinex.NavStation;
 using Ixrinex.Gps;
 
@@ -13,7 +12,7 @@ namespace Ixrinex.NavStation.Controls
 	/// <summary>
 	/// Interface for adding or editing a port.
 	/// </summary>
-	public class PortDetail : PageControl
+	public class PortDetail : Brarira.Framework.Forms.PageControl
 	{
 		// Page data
 		private Port		_port;									// Port to work on
@@ -94,10 +93,10 @@ namespace Ixrinex.NavStation.Controls
 			cboTidalDataType.Load(Application.DataAccess.ExecuteSQLReader("SELECT * FROM TidalDataType WHERE Id <> 2 ORDER BY Id"), "Id", "Description");				
 			cboTidalDataSource.Load(Application.DataAccess.ExecuteSQLReader("SELECT * FROM TidalDataSource ORDER BY Id"), "Id", "Description");
 			cboUnits.Items.Clear();
-			// The units values are the strings "m" and "f". Save stores the selected value on the
+			// The units values are the letters 'm' and 'f'. Save stores the selected letter on the
 			// port as a string.
-			cboUnits.Items.Add(new ComboItem("m", "metres"));
-			cboUnits.Items.Add(new ComboItem("f", "feet"));
+			cboUnits.Items.Add(new ComboItem('m', "metres"));
+			cboUnits.Items.Add(new ComboItem('f', "feet"));
 		}
 
 		protected override void Dispose( bool disposing )
@@ -390,7 +389,7 @@ namespace Ixrinex.NavStation.Controls
 			this.txtName.Text = "";
 			
 			this.txtName.IsMandatory = true;
-			this.txtName.ValidationDescription = "Name";
+			this.txtName.Caption = "Name";
 			// 
 			// txtTimeZone
 			// 
@@ -408,7 +407,7 @@ namespace Ixrinex.NavStation.Controls
 			// east, plus for west.
 			this.txtTimeZone.MinNumericValue = -13;
 			this.txtTimeZone.MaxNumericValue = 13;
-			this.txtTimeZone.ValidationDescription = "Time zone";
+			this.txtTimeZone.Caption = "Time zone";
 			// 
 			// txtComments
 			// 
@@ -418,7 +417,7 @@ namespace Ixrinex.NavStation.Controls
 			this.txtComments.Multiline = true;
 			this.txtComments.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
 			this.txtComments.Text = "";
-			this.txtComments.ValidationDescription = "Comments";
+			this.txtComments.Caption = "Comments";
 			// 
 			// txtSW6Phase
 			// 
@@ -433,7 +432,7 @@ namespace Ixrinex.NavStation.Controls
 			this.txtSW6Phase.DecimalPlaces = 0;
 			this.txtSW6Phase.MinNumericValue = 0;
 			this.txtSW6Phase.MaxNumericValue = 359;
-			this.txtSW6Phase.ValidationDescription = "Shallow water 1/6 phase";
+			this.txtSW6Phase.Caption = "Shallow water 1/6 phase";
 			// 
 			// txtSW6Amplitude
 			// 
@@ -448,7 +447,7 @@ namespace Ixrinex.NavStation.Controls
 			this.txtSW6Amplitude.DecimalPlaces = 3;
 			this.txtSW6Amplitude.MinNumericValue = 0;
 			this.txtSW6Amplitude.MaxNumericValue = 9.999;
-			this.txtSW6Amplitude.ValidationDescription = "Shallow water 1/6 amplitude";
+			this.txtSW6Amplitude.Caption = "Shallow water 1/6 amplitude";
 			// 
 			// txtSW4Phase
 			// 
@@ -461,7 +460,7 @@ namespace Ixrinex.NavStation.Controls
 			this.txtSW4Phase.DecimalPlaces = 0;
 			this.txtSW4Phase.MinNumericValue = 0;
 			this.txtSW4Phase.MaxNumericValue = 359;
-			this.txtSW4Phase.ValidationDescription = "Shallow water 1/4 phase";
+			this.txtSW4Phase.Caption = "Shallow water 1/4 phase";
 			// 
 			// txtSW4Amplitude
 			// 
@@ -474,7 +473,7 @@ namespace Ixrinex.NavStation.Controls
 			this.txtSW4Amplitude.DecimalPlaces = 3;
 			this.txtSW4Amplitude.MinNumericValue = 0;
 			this.txtSW4Amplitude.MaxNumericValue = 9.999;
-			this.txtSW4Amplitude.ValidationDescription = "Shallow water 1/4 amplitude";
+			this.txtSW4Amplitude.Caption = "Shallow water 1/4 amplitude";
 			// 
 			// txtO1Phase
 			// 
@@ -487,7 +486,7 @@ namespace Ixrinex.NavStation.Controls
 			this.txtO1Phase.DecimalPlaces = 0;
 			this.txtO1Phase.MinNumericValue = 0;
 			this.txtO1Phase.MaxNumericValue = 359;
-			this.txtO1Phase.ValidationDescription = "O1 phase";
+			this.txtO1Phase.Caption = "O1 phase";
 			// 
 			// txtO1Amplitude
 			// 
@@ -502,7 +501,7 @@ namespace Ixrinex.NavStation.Controls
 			this.txtO1Amplitude.DecimalPlaces = 2;
 			this.txtO1Amplitude.MinNumericValue = 0;
 			this.txtO1Amplitude.MaxNumericValue = 9.999;
-			this.txtO1Amplitude.ValidationDescription = "O1 amplitude";
+			this.txtO1Amplitude.Caption = "O1 amplitude";
 			// 
 			// txtK1Phase
 			// 
@@ -515,7 +514,7 @@ namespace Ixrinex.NavStation.Controls
 			this.txtK1Phase.DecimalPlaces = 0;
 			this.txtK1Phase.MinNumericValue = 0;
 			this.txtK1Phase.MaxNumericValue = 359;
-			this.txtK1Phase.ValidationDescription = "K1 phase";
+			this.txtK1Phase.Caption = "K1 phase";
 			// 
 			// txtK1Amplitude
 			// 
@@ -528,7 +527,7 @@ namespace Ixrinex.NavStation.Controls
 			this.txtK1Amplitude.DecimalPlaces = 2;
 			this.txtK1Amplitude.MinNumericValue = 0;
 			this.txtK1Amplitude.MaxNumericValue = 9.999;
-			this.txtK1Amplitude.ValidationDescription = "K1 amplitude";
+			this.txtK1Amplitude.Caption = "K1 amplitude";
 			// 
 			// txtS2Phase
 			// 
@@ -541,7 +540,7 @@ namespace Ixrinex.NavStation.Controls
 			this.txtS2Phase.DecimalPlaces = 0;
 			this.txtS2Phase.MinNumericValue = 0;
 			this.txtS2Phase.MaxNumericValue = 359;
-			this.txtS2Phase.ValidationDescription = "S2 phase";
+			this.txtS2Phase.Caption = "S2 phase";
 			// 
 			// txtS2Amplitude
 			// 
@@ -554,7 +553,7 @@ namespace Ixrinex.NavStation.Controls
 			this.txtS2Amplitude.DecimalPlaces = 2;
 			this.txtS2Amplitude.MinNumericValue = 0;
 			this.txtS2Amplitude.MaxNumericValue = 9.999;
-			this.txtS2Amplitude.ValidationDescription = "S2 amplitude";
+			this.txtS2Amplitude.Caption = "S2 amplitude";
 			// 
 			// txtM2Phase
 			// 
@@ -567,7 +566,7 @@ namespace Ixrinex.NavStation.Controls
 			this.txtM2Phase.DecimalPlaces = 0;
 			this.txtM2Phase.MinNumericValue = 0;
 			this.txtM2Phase.MaxNumericValue = 359;
-			this.txtM2Phase.ValidationDescription = "M2 phase";
+			this.txtM2Phase.Caption = "M2 phase";
 			// 
 			// txtM2Amplitude
 			// 
@@ -580,7 +579,7 @@ namespace Ixrinex.NavStation.Controls
 			this.txtM2Amplitude.DecimalPlaces = 2;
 			this.txtM2Amplitude.MinNumericValue = 0;
 			this.txtM2Amplitude.MaxNumericValue = 9.999;
-			this.txtM2Amplitude.ValidationDescription = "M2 amplitude";
+			this.txtM2Amplitude.Caption = "M2 amplitude";
 			// 
 			// txtMeanLevel
 			// 
@@ -594,7 +593,7 @@ namespace Ixrinex.NavStation.Controls
 			this.txtMeanLevel.DecimalPlaces = 2;
 			this.txtMeanLevel.MinNumericValue = 0;
 			this.txtMeanLevel.MaxNumericValue = 9.999;
-			this.txtMeanLevel.ValidationDescription = "Mean level";
+			this.txtMeanLevel.Caption = "Mean level";
 			// 
 			// cboSeaArea
 			// 
@@ -602,7 +601,7 @@ namespace Ixrinex.NavStation.Controls
 			this.cboSeaArea.Bounds = new System.Drawing.Rectangle(80, 56, 136, 20);
 
 			this.cboSeaArea.IsMandatory = true;
-			this.cboSeaArea.ValidationDescription = "Sea area";
+			this.cboSeaArea.Caption = "Sea area";
 			// Changing the sea area reloads the region list, so the region must always be set
 			// after the sea area.
 			this.cboSeaArea.SelectedIndexChanged += new System.EventHandler(this.cboSeaArea_SelectedIndexChanged);
@@ -613,7 +612,7 @@ namespace Ixrinex.NavStation.Controls
 			this.cboRegion.Bounds = new System.Drawing.Rectangle(80, 80, 136, 20);
 			
 			this.cboRegion.IsMandatory = true;
-			this.cboRegion.ValidationDescription = "Region";
+			this.cboRegion.Caption = "Region";
 			// 
 			// cboUnits
 			// 
@@ -621,7 +620,7 @@ namespace Ixrinex.NavStation.Controls
 			this.cboUnits.Bounds = new System.Drawing.Rectangle(80, 176, 64, 20);
 			
 			this.cboUnits.IsMandatory = true;
-			this.cboUnits.ValidationDescription = "Units";
+			this.cboUnits.Caption = "Units";
 			// 
 			// cboTidalDataType
 			// 
@@ -629,7 +628,7 @@ namespace Ixrinex.NavStation.Controls
 			this.cboTidalDataType.Bounds = new System.Drawing.Rectangle(80, 264, 136, 20);
 
 			this.cboTidalDataType.IsMandatory = true;
-			this.cboTidalDataType.ValidationDescription = "Tidal data type";
+			this.cboTidalDataType.Caption = "Tidal data type";
 			// Changing the data type turns the harmonic fields on or off and sets whether they are
 			// mandatory.
 			this.cboTidalDataType.SelectedIndexChanged += new System.EventHandler(this.cboTidalDataType_SelectedIndexChanged);
@@ -642,7 +641,7 @@ namespace Ixrinex.NavStation.Controls
 			// The source starts optional. It becomes mandatory only when the harmonic type is
 			// selected.
 			this.cboTidalDataSource.IsMandatory = false;
-			this.cboTidalDataSource.ValidationDescription = "Tidal data source";
+			this.cboTidalDataSource.Caption = "Tidal data source";
 			// 
 			// posLatitude
 			// 
@@ -786,7 +785,7 @@ namespace Ixrinex.NavStation.Controls
 			{
 				// The harmonic fields are enabled only when the harmonic type is selected. With no
 				// selection they stay disabled.
-				enable = (Convert.ToInt32(cboTidalDataType.SelectedValue) == (int)TidalDataType.Harmonic);
+				enable = (Convert.ToInt32(cboTidalDataType.SelectedValue) == (int)TidalDataType.Harmonics);
 			}
 			
 			// Update page controls
@@ -822,7 +821,7 @@ namespace Ixrinex.NavStation.Controls
 			
 			// Standard port only applies to harmonic
 			if (cboTidalDataType.SelectedIndex != -1 &&
-			    Convert.ToInt32(cboTidalDataType.SelectedValue) != (int)TidalDataType.Harmonic)
+			    Convert.ToInt32(cboTidalDataType.SelectedValue) != (int)TidalDataType.Harmonics)
 			{
 				chkStandardPort.Checked = false;
 			}
@@ -853,11 +852,11 @@ namespace Ixrinex.NavStation.Controls
 							
 			// Load details
 			txtName.Text = _port.Name;
-			cboSeaArea.SelectedValue = _port.SeaAreaId.ToString();
+			cboSeaArea.SelectedValue = _port.SeaAreaId;
 			// The handler is called directly so the region list for this sea area is loaded before
 			// the region value is set on the next line.
 			cboSeaArea_SelectedIndexChanged(this, new EventArgs());
-			cboRegion.SelectedValue = _port.RegionId.ToString();
+			cboRegion.SelectedValue = _port.RegionId;
 			if (_port.Position.IsValid)
 			{
 				posLatitude.Value = _port.Position.Latitude;
@@ -870,9 +869,9 @@ namespace Ixrinex.NavStation.Controls
 			}
 			// "n1" matches the one decimal place the time zone box accepts.
 			txtTimeZone.Text = _port.TimeZone.ToString("n1");
-			cboUnits.SelectedValue = _port.Units;
+			cboUnits.SelectedValue = string.IsNullOrEmpty(_port.Units) ? -1 : _port.Units[0];
 			chkStandardPort.Checked = _port.StandardPort;
-			cboTidalDataType.SelectedValue = ((int)_port.TidalDataType).ToString();
+			cboTidalDataType.SelectedValue = (int)_port.TidalDataType;
 			// The handler is called directly so the harmonic fields get the right enabled and
 			// mandatory state for this port's type.
 			cboTidalDataType_SelectedIndexChanged(cboTidalDataType, new EventArgs());
@@ -881,14 +880,14 @@ namespace Ixrinex.NavStation.Controls
 			// are hidden until it is saved.
 			tbrPort.Buttons[(int)ToolbarAction.Delete].Visible = (_port.Id > 0);
 			tbrPort.Buttons[(int)ToolbarAction.Tide].Visible = (_port.Id > 0);
-			if (_port.TidalDataType == TidalDataType.Harmonic)
+			if (_port.TidalDataType == TidalDataType.Harmonics)
 			{
 				try
 				{
 					PortHarmonics harmonics = _port.Harmonics;
 					// The amplitude formats match each box's decimal places: two for the main
 					// constituents and three for shallow water.
-					cboTidalDataSource.SelectedValue = harmonics.TidalDataSourceId.ToString();	
+					cboTidalDataSource.SelectedValue = harmonics.TidalDataSourceId;	
 					txtMeanLevel.Text = harmonics.MeanLevel.ToString("n2");
 					txtM2Phase.Text = harmonics.M2Phase.ToString();
 					txtM2Amplitude.Text = harmonics.M2Amplitude.ToString("n2");
@@ -954,7 +953,7 @@ namespace Ixrinex.NavStation.Controls
 				cboTidalDataType.Validate();
 				// The harmonic fields are checked only for the harmonic type, which matches when
 				// they are enabled and mandatory.
-				if (Convert.ToInt32(cboTidalDataType.SelectedValue) == (int)TidalDataType.Harmonic)
+				if (Convert.ToInt32(cboTidalDataType.SelectedValue) == (int)TidalDataType.Harmonics)
 				{
 					cboTidalDataSource.Validate();
 					txtMeanLevel.Validate();
@@ -1003,14 +1002,14 @@ namespace Ixrinex.NavStation.Controls
 			_port.Name = txtName.Text;
 			// Everything after validation is copied to _port first. _port.Save writes it all in
 			// one call.
-			_port.Units = (string)cboUnits.SelectedValue;
+			_port.Units = ((char)cboUnits.SelectedValue).ToString();
 			_port.StandardPort = chkStandardPort.Checked;
 			_port.TidalDataType = (TidalDataType)Convert.ToInt32(cboTidalDataType.SelectedValue);
 			_port.RegionId = Convert.ToInt32(cboRegion.SelectedValue);
-			_port.Position = new Ixrinex.NavStation.Position(posLatitude.Value, posLongitude.Value);
+			_port.Position = new Ixrinex.Gps.Position(posLatitude.Value, posLongitude.Value);
 			_port.TimeZone = Convert.ToDouble(txtTimeZone.Text);
 			_port.Comments = txtComments.Text;
-			if (Convert.ToInt32(cboTidalDataType.SelectedValue) ==  (int)TidalDataType.Harmonic)
+			if (Convert.ToInt32(cboTidalDataType.SelectedValue) ==  (int)TidalDataType.Harmonics)
 			{
 				PortHarmonics harmonics = null;
 				try

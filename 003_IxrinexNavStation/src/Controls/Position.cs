@@ -38,10 +38,10 @@ namespace Ixrinex.NavStation.Controls
 			txtDegrees.MaxLength = 2;
 			txtDegrees.Text = "";
 
-			txtDegrees.Style = TextBoxStyle.ATextBox;
+			txtDegrees.Style = TextBoxStyle.Numeric;
 			txtDegrees.DecimalPlaces = 0;
 			txtDegrees.MinNumericValue = 0;
-			if (_type == PositionComponent.Lat) 
+			if (_type == PositionComponent.Latitude) 
 			{
 				txtDegrees.MaxNumericValue = 90;
 			}
@@ -49,7 +49,7 @@ namespace Ixrinex.NavStation.Controls
 			{
 				txtDegrees.MaxNumericValue = 180;
 			}
-			txtDegrees.ValidationDescription = _type.ToString()+" degrees";
+			txtDegrees.Caption = _type.ToString()+" degrees";
 
 			//
 			// txtMinutes
@@ -61,30 +61,30 @@ namespace Ixrinex.NavStation.Controls
 			txtMinutes.MaxLength = 6;
 			txtMinutes.Text = "";
 
-			txtMinutes.Style = TextBoxStyle.ATextBox;
+			txtMinutes.Style = TextBoxStyle.Numeric;
 			txtMinutes.DecimalPlaces = 3;
 			txtMinutes.MinNumericValue = 0;
 			txtMinutes.MaxNumericValue = 59.999;
-			txtMinutes.ValidationDescription = _type.ToString()+" minutes";
+			txtMinutes.Caption = _type.ToString()+" minutes";
 
 			//
 			// cboDirection
 			//
 			cboDirection.Font = new Font("MS Sans Serif", 8.25f, FontStyle.Regular);
 			cboDirection.Bounds = new Rectangle(96, 0, 33, 20);
-			cboDirection.ValidationDescription = _type.ToString()+" direction";
+			cboDirection.Caption = _type.ToString()+" direction";
 
-			if (_type == PositionComponent.Lat)
+			if (_type == PositionComponent.Latitude)
 			{
 				// Item order matters: index 0 is the positive hemisphere and index 1 the negative
 				// one, which Value relies on both ways.
-				cboDirection.Items.Add(new Brarira.Windows.Forms.ComboItem("1", "N"));
-				cboDirection.Items.Add(new Brarira.Windows.Forms.ComboItem("2", "S"));
+				cboDirection.Items.Add(new Brarira.Windows.Forms.ComboItem(1, "N"));
+				cboDirection.Items.Add(new Brarira.Windows.Forms.ComboItem(2, "S"));
 			}
 			else
 			{
-				cboDirection.Items.Add(new Brarira.Windows.Forms.ComboItem("1", "E"));
-				cboDirection.Items.Add(new Brarira.Windows.Forms.ComboItem("2", "W"));
+				cboDirection.Items.Add(new Brarira.Windows.Forms.ComboItem(1, "E"));
+				cboDirection.Items.Add(new Brarira.Windows.Forms.ComboItem(2, "W"));
 			}
 		}
 
@@ -193,9 +193,9 @@ namespace Ixrinex.NavStation.Controls
 			set
 			{
 				_validationDescription = value;
-				txtDegrees.ValidationDescription = value +" degrees";
-				txtMinutes.ValidationDescription = value + " minutes";
-				cboDirection.ValidationDescription = value +" direction";
+				txtDegrees.Caption = value +" degrees";
+				txtMinutes.Caption = value + " minutes";
+				cboDirection.Caption = value +" direction";
 			}
 		}
 

@@ -7,7 +7,7 @@ namespace Ixrinex.NavStation.Controls
     using Brarira.Framework.Forms;
     using Brarira.Windows.Forms;
 
-    public class RouteDetail : Brarira.Windows.Forms.PageControl
+    public class RouteDetail : Brarira.Framework.Forms.PageControl
     {
         private Ixrinex.NavStation.Route _route;
 
@@ -156,7 +156,7 @@ namespace Ixrinex.NavStation.Controls
             this.txtName.Text = "";
 
             this.txtName.IsMandatory = true;
-            this.txtName.ValidationDescription = "Name";
+            this.txtName.Caption = "Name";
             // 
             // txtNumber
             // 
@@ -170,7 +170,7 @@ namespace Ixrinex.NavStation.Controls
             this.txtNumber.Text = "";
 
             this.txtNumber.IsMandatory = true;
-            this.txtNumber.ValidationDescription = "Number";
+            this.txtNumber.Caption = "Number";
             // 
             // txtComments
             // 
@@ -181,18 +181,18 @@ namespace Ixrinex.NavStation.Controls
             this.txtComments.Multiline = true;
 
             this.txtComments.Text = "";
-            this.txtComments.ValidationDescription = "Comments";
+            this.txtComments.Caption = "Comments";
             // 
             // btnAdd
             // 
             this.btnAdd.Bounds = new System.Drawing.Rectangle(216, 172, 20, 20);
-            this.btnAdd.Style = Brarira.Windows.Forms.ActionButtonStyle.ListAdd;
+            this.btnAdd.Style = Brarira.Windows.Forms.ActionButtonStyle.Add;
             this.btnAdd.Click += new System.EventHandler(this.btnAdd_Click);
             // 
             // btnDelete
             // 
             this.btnDelete.Bounds = new System.Drawing.Rectangle(216, 196, 20, 20);
-            this.btnDelete.Style = Brarira.Windows.Forms.ActionButtonStyle.ListDelete;
+            this.btnDelete.Style = Brarira.Windows.Forms.ActionButtonStyle.Delete;
 
             this.btnDelete.Enabled = false;
             this.btnDelete.Click += new System.EventHandler(this.btnDelete_Click);
@@ -200,14 +200,14 @@ namespace Ixrinex.NavStation.Controls
             // btnDown
             // 
             this.btnDown.Bounds = new System.Drawing.Rectangle(216, 244, 20, 20);
-            this.btnDown.Style = Brarira.Windows.Forms.ActionButtonStyle.DownGray;
+            this.btnDown.Style = Brarira.Windows.Forms.ActionButtonStyle.Down;
             this.btnDown.Enabled = false;
             this.btnDown.Click += new System.EventHandler(this.btnDown_Click);
             // 
             // btnUp
             // 
             this.btnUp.Bounds = new System.Drawing.Rectangle(216, 220, 20, 20);
-            this.btnUp.Style = Brarira.Windows.Forms.ActionButtonStyle.UpGray;
+            this.btnUp.Style = Brarira.Windows.Forms.ActionButtonStyle.Up;
             this.btnUp.Enabled = false;
             this.btnUp.Click += new System.EventHandler(this.btnUp_Click);
 
@@ -376,7 +376,7 @@ namespace Ixrinex.NavStation.Controls
             int totalSteps = 0 ;
 
             Progress pf = new Progress() ;
-            gps.RecordProcessed += new ProgressEventHandler(pf.OnProgress) ;
+            gps.RecordProcessed += new Ixrinex.Gps.ProgressEventHandler(pf.OnProgress) ;
             pf.Show() ;
 
             System.Collections.ArrayList routes = new System.Collections.ArrayList() ;
@@ -412,7 +412,7 @@ namespace Ixrinex.NavStation.Controls
                                 System.Windows.Forms.Application.DoEvents() ;
                                 if (pf.IsCancelled) break ;
                                 steps ++ ;
-                                pf.OnProgress(this, new ProgressEventArgs(totalSteps, steps)) ;
+                                pf.OnProgress(this, new Ixrinex.Gps.ProgressEventArgs(totalSteps, steps)) ;
                             Route route = null;
 
                             // A route number not yet stored makes the constructor throw, and a new
@@ -422,7 +422,7 @@ namespace Ixrinex.NavStation.Controls
                             {
                                 route = new Route(gpsRoute.Number);
                             }
-                            catch (Exception)
+                            catch (System.Exception)
                             {
                                 route = new Route();
                                 route.Number = gpsRoute.Number;
@@ -450,7 +450,7 @@ namespace Ixrinex.NavStation.Controls
                             {
                                     if (pf.IsCancelled) break ;
                                     steps ++ ;
-                                    pf.OnProgress(this, new ProgressEventArgs(totalSteps,steps)) ;
+                                    pf.OnProgress(this, new Ixrinex.Gps.ProgressEventArgs(totalSteps,steps)) ;
                                 Waypoint waypoint = null;
                                 // A waypoint is looked up by its code; when none is found it is
                                 // created from the receiver's data and saved first, so the route
@@ -464,8 +464,8 @@ namespace Ixrinex.NavStation.Controls
                                     waypoint = new Waypoint();
                                     waypoint.Code = gpsWaypoint.Code;
                                     waypoint.RegionId = 0;
-                                    waypoint.WaypointType = WaypointType.Normal;
-                                    waypoint.Position = new Ixrinex.NavStation.Position(gpsWaypoint.Latitude, gpsWaypoint.Longitude);
+                                    waypoint.WaypointType = WaypointType.Waypoint;
+                                    waypoint.Position = new Ixrinex.Gps.Position(gpsWaypoint.Latitude, gpsWaypoint.Longitude);
                                     waypoint.Name = gpsWaypoint.Name;
                                     waypoint.IconType = (WaypointIconType)gpsWaypoint.IconType;
 
@@ -508,12 +508,12 @@ namespace Ixrinex.NavStation.Controls
                                 steps ++ ;
                                 // Progress in this direction is reported against a fixed total of
                                 // 100, since the number of rows is not known before reading.
-                                pf.OnProgress(this, new ProgressEventArgs(100, steps)) ;
+                                pf.OnProgress(this, new Ixrinex.Gps.ProgressEventArgs(100, steps)) ;
                             }
                             routes.Add(gpsRoute) ;
 
                                 steps ++ ;
-                                pf.OnProgress(this, new ProgressEventArgs(100, steps)) ;
+                                pf.OnProgress(this, new Ixrinex.Gps.ProgressEventArgs(100, steps)) ;
                             }
                         
                         pf.Description = "Sending routes to GPS...";

@@ -9,7 +9,7 @@ namespace Ixrinex.NavStation.Controls
 	/// Start menu control. Each icon and its label share one click handler, so tapping either
 	/// reports the same Function through Selected.
 	/// </summary>
-	public class Selection : System.Windows.Forms.Control
+	public class Selection : Brarira.Framework.Forms.PageControl
 	{
         private System.Windows.Forms.PictureBox picExit;
         private System.Windows.Forms.PictureBox picCharts;
@@ -359,7 +359,7 @@ namespace Ixrinex.NavStation.Controls
 
         private void lblGPS_Click(object sender, EventArgs e)
         {
-            h(sender, new SelectionEventArgs(Function.GPS));
+            h(sender, new SelectionEventArgs(Function.Gps));
         }
 
         private void lblPlanner_Click(object sender, EventArgs e)

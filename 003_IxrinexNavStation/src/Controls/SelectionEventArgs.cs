@@ -1,7 +1,6 @@
 #region Using Directives
 
 
-using Ixrinex.NavStation.Classes;
 
 #endregion
 

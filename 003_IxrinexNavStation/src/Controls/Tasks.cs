@@ -2,13 +2,12 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Ixrinex.NavStation;
-using Ixrinex.NavStation.Classes;
 using Brarira.Data;
 using Brarira.Windows.Forms;
 
 namespace Ixrinex.NavStation.Controls
 {
-	public class Tasks : Brarira.Windows.Forms.PageControl
+	public class Tasks : Brarira.Framework.Forms.PageControl
 	{
 		#region Enumerations
 		private enum TasksView
@@ -44,8 +43,8 @@ namespace Ixrinex.NavStation.Controls
 		private Brarira.Windows.Forms.ComboBox cboIntervalUnits;
 		private Brarira.Windows.Forms.TextBox txtIntervalValue;
 		private Brarira.Windows.Forms.TextBox txtComments;
-		private Brarira.Windows.Forms.DateTimePicker dteDueDate;
-		private Brarira.Windows.Forms.DateTimePicker dteCompletedDate;
+		private System.Windows.Forms.DateTimePicker dteDueDate;
+		private System.Windows.Forms.DateTimePicker dteCompletedDate;
       private System.Windows.Forms.CheckBox chkShowCompleted;
       private System.Windows.Forms.Label lblDueDate;
       private System.Windows.Forms.Label lblRepeatInterval;
@@ -79,10 +78,10 @@ namespace Ixrinex.NavStation.Controls
          this.lvwTasks.Columns.Add("Id", 0, HorizontalAlignment.Left);
 
          ((System.Windows.Forms.ComboBox)this.cboIntervalUnits).Items.Clear();
-         ((System.Windows.Forms.ComboBox)this.cboIntervalUnits).Items.Add(new ComboItem("0", ""));
-         ((System.Windows.Forms.ComboBox)this.cboIntervalUnits).Items.Add(new ComboItem("1", "Days"));
-         ((System.Windows.Forms.ComboBox)this.cboIntervalUnits).Items.Add(new ComboItem("2", "Months"));
-         ((System.Windows.Forms.ComboBox)this.cboIntervalUnits).Items.Add(new ComboItem("3", "Years"));
+         ((System.Windows.Forms.ComboBox)this.cboIntervalUnits).Items.Add(new ComboItem(0, ""));
+         ((System.Windows.Forms.ComboBox)this.cboIntervalUnits).Items.Add(new ComboItem(1, "Days"));
+         ((System.Windows.Forms.ComboBox)this.cboIntervalUnits).Items.Add(new ComboItem(2, "Months"));
+         ((System.Windows.Forms.ComboBox)this.cboIntervalUnits).Items.Add(new ComboItem(3, "Years"));
       }
 
       protected override void Dispose( bool disposing )
@@ -259,8 +258,8 @@ namespace Ixrinex.NavStation.Controls
          // create dynamic text boxes
 
          this.txtDescription = new Brarira.Windows.Forms.TextBox();
-         this.dteDueDate = new Brarira.Windows.Forms.DateTimePicker();
-         this.dteCompletedDate = new Brarira.Windows.Forms.DateTimePicker();
+         this.dteDueDate = new System.Windows.Forms.DateTimePicker();
+         this.dteCompletedDate = new System.Windows.Forms.DateTimePicker();
          this.cboIntervalUnits = new Brarira.Windows.Forms.ComboBox();
          this.txtIntervalValue = new Brarira.Windows.Forms.TextBox();
          this.txtComments = new Brarira.Windows.Forms.TextBox();
@@ -276,33 +275,33 @@ namespace Ixrinex.NavStation.Controls
          this.txtDescription.Bounds = new System.Drawing.Rectangle(80, 28, 136, 20);
          this.txtDescription.MaxLength = 50;
          txtDescription.IsMandatory = true;
-         txtDescription.ValidationDescription = "Description";
+         txtDescription.Caption = "Description";
 
          this.dteDueDate.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Regular);
          this.dteDueDate.Bounds = new System.Drawing.Rectangle(80, 52, 80, 20);
-         this.dteDueDate.Format = Brarira.Windows.Forms.DateTimePickerFormat.Short;
+         this.dteDueDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
 
          this.dteCompletedDate.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Regular);
          this.dteCompletedDate.Bounds = new System.Drawing.Rectangle(80, 100, 80, 20);
-         this.dteCompletedDate.Format = Brarira.Windows.Forms.DateTimePickerFormat.Short;
+         this.dteCompletedDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
          this.dteCompletedDate.Enabled = false;
 
          this.cboIntervalUnits.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular);
          this.cboIntervalUnits.Bounds = new System.Drawing.Rectangle(80, 148, 136, 20);
          this.cboIntervalUnits.IsMandatory = false;
          this.cboIntervalUnits.Enabled = false;
-         this.cboIntervalUnits.ValidationDescription = "Interval units";
+         this.cboIntervalUnits.Caption = "Interval units";
 
          this.txtIntervalValue.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular);
          this.txtIntervalValue.Bounds = new System.Drawing.Rectangle(80, 172, 68, 20);
          this.txtIntervalValue.MaxLength = 10;
-         this.txtIntervalValue.Style = Brarira.Windows.Forms.TextBoxStyle.Numeric_Integer;
+         this.txtIntervalValue.Style = Brarira.Windows.Forms.TextBoxStyle.Numeric;
          this.txtIntervalValue.DecimalPlaces = 0;
          // Interval must be a whole number of at least 1.
          this.txtIntervalValue.MinNumericValue = 1;
          this.txtIntervalValue.IsMandatory = false;
          this.txtIntervalValue.Enabled = false;
-         this.txtIntervalValue.ValidationDescription = "Interval value";
+         this.txtIntervalValue.Caption = "Interval value";
 
          this.txtComments.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular);
          this.txtComments.Bounds = new System.Drawing.Rectangle(80, 196, 136, 60);
@@ -310,7 +309,7 @@ namespace Ixrinex.NavStation.Controls
          this.txtComments.Style = Brarira.Windows.Forms.TextBoxStyle.Text;
          this.txtComments.Multiline = true;
          this.txtComments.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
-         this.txtComments.ValidationDescription = "Comments";
+         this.txtComments.Caption = "Comments";
 
          // set up toolbar
          this.tbrTasks.Buttons.Add(new System.Windows.Forms.ToolBarButton());

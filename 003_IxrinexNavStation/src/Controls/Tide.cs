@@ -8,7 +8,7 @@ using Ixrinex.Gps;
 
 namespace Ixrinex.NavStation.Controls
 {
-	public class Tide : Control
+	public class Tide : Brarira.Framework.Forms.PageControl
 	{
 		#region Member Variables
 
@@ -1187,11 +1187,11 @@ namespace Ixrinex.NavStation.Controls
 			timeZone = timeZone * -1;
 			// Floor keeps the minutes positive for fractional offsets. Example: 5.5 gives "5:30",
 			// and -3.5 gives hours -4 with 30 minutes, shown as "-4:30".
-			int hours = (int)Math.Floor(timeZone);
+			int hours = (int)System.Math.Floor(timeZone);
 			int minutes = (int)((timeZone - hours) * 60);
 			string offset;
 			if(minutes != 0) 
-				offset = hours.ToString() + ":" + Math.Abs(minutes).ToString().PadLeft(2,'0');
+				offset = hours.ToString() + ":" + System.Math.Abs(minutes).ToString().PadLeft(2,'0');
 			else
 				offset = timeZone.ToString();
 			

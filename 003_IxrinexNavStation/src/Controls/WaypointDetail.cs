@@ -10,7 +10,7 @@ namespace Ixrinex.NavStation.Controls
 	/// <summary>
 	/// Page for viewing and maintaining a single waypoint.
 	/// </summary>
-	public class WaypointDetail : Brarira.Windows.Forms.PageControl
+	public class WaypointDetail : Brarira.Framework.Forms.PageControl
 	{
 		/// <summary>
 		/// The actions associated to the click event of the toolbar buttons.
@@ -219,14 +219,14 @@ namespace Ixrinex.NavStation.Controls
 			this.cboRegion.Font = new System.Drawing.Font("MS Sans Serif", 8.25F, System.Drawing.FontStyle.Regular);
 			this.cboRegion.Bounds = new System.Drawing.Rectangle(80, 104, 136, 20);
 			this.cboRegion.IsMandatory = true;
-			this.cboRegion.ValidationDescription = "Region";
+			this.cboRegion.Caption = "Region";
 			// 
 			// cboSeaArea
 			// 
 			this.cboSeaArea.Font = new System.Drawing.Font("MS Sans Serif", 8.25F, System.Drawing.FontStyle.Regular);
 			this.cboSeaArea.Bounds = new System.Drawing.Rectangle(80, 80, 136, 20);
 			this.cboSeaArea.IsMandatory = true;
-			this.cboSeaArea.ValidationDescription = "Sea area";
+			this.cboSeaArea.Caption = "Sea area";
 			this.cboSeaArea.SelectedIndexChanged += new System.EventHandler(this.cboSeaArea_SelectedIndexChanged);
 			// 
 			// cboWaypointType
@@ -234,7 +234,7 @@ namespace Ixrinex.NavStation.Controls
 			this.cboWaypointType.Font = new System.Drawing.Font("MS Sans Serif", 8.25F, System.Drawing.FontStyle.Regular);
 			this.cboWaypointType.Bounds = new System.Drawing.Rectangle(80, 176, 136, 20);
 			this.cboWaypointType.IsMandatory = true;
-			this.cboWaypointType.ValidationDescription = "Waypoint type";
+			this.cboWaypointType.Caption = "Waypoint type";
 			// 
 			// cboIconType
 			// 
@@ -247,7 +247,7 @@ namespace Ixrinex.NavStation.Controls
 			this.txtName.Bounds = new System.Drawing.Rectangle(80, 56, 136, 20);
 			this.txtName.Text = "";
 			this.txtName.IsMandatory = true;
-			this.txtName.ValidationDescription = "Name";
+			this.txtName.Caption = "Name";
 			// 
 			// txtCode
 			// 
@@ -257,7 +257,7 @@ namespace Ixrinex.NavStation.Controls
 			this.txtCode.CharacterCasing = Brarira.Windows.Forms.CharacterCasing.Upper;
 			this.txtCode.Text = "";
 			this.txtCode.IsMandatory = true;
-			this.txtCode.ValidationDescription = "Code";
+			this.txtCode.Caption = "Code";
 			// 
 			// txtComments
 			// 
@@ -266,7 +266,7 @@ namespace Ixrinex.NavStation.Controls
 			this.txtComments.MaxLength = 255;
 			this.txtComments.Multiline = true;
 			this.txtComments.Text = "";
-			this.txtComments.ValidationDescription = "Comments";
+			this.txtComments.Caption = "Comments";
 			// 
 			// posLatitude
 			// 
@@ -344,9 +344,7 @@ namespace Ixrinex.NavStation.Controls
 			else
 			{
 				int seaAreaId;
-				// If the selected value does not parse, seaAreaId stays 0 and the region list
-				// holds whatever rows have SeaAreaId 0.
-				int.TryParse(Convert.ToString(cboSeaArea.SelectedValue), out seaAreaId);
+				seaAreaId = cboSeaArea.SelectedValue;
 				string sql = "SELECT * FROM Region WHERE SeaAreaId = " + seaAreaId + " ORDER BY SortOrder, Name";
 				cboRegion.Load(Brarira.Framework.Application.DataAccess.ExecuteSQLReader(sql), "Id", "Name");
 				cboRegion.Enabled = true;
@@ -372,12 +370,12 @@ namespace Ixrinex.NavStation.Controls
 			txtCode.Text = _waypoint.Code;
 			txtName.Text = _waypoint.Name;
 			// Sea area / region
-			cboSeaArea.SelectedValue = _waypoint.SeaAreaId.ToString();
+			cboSeaArea.SelectedValue = _waypoint.SeaAreaId;
 			// invoke SeaArea change to update regions
 			cboSeaArea_SelectedIndexChanged(this, new EventArgs());
 			// This must come after the regions are reloaded; otherwise the region id would be
 			// looked up in the list of the previous sea area.
-			cboRegion.SelectedValue = _waypoint.RegionId.ToString();
+			cboRegion.SelectedValue = _waypoint.RegionId;
 			// Position
 			if (_waypoint.Position.IsValid) 
 			{
@@ -390,8 +388,8 @@ namespace Ixrinex.NavStation.Controls
 				posLongitude.Clear();
 			}
 			// Type/Icon
-			cboWaypointType.SelectedValue = ((int)_waypoint.WaypointType).ToString();
-			cboIconType.SelectedValue = ((int)_waypoint.IconType).ToString();
+			cboWaypointType.SelectedValue = (int)_waypoint.WaypointType;
+			cboIconType.SelectedValue = (int)_waypoint.IconType;
 			// Comments
 			txtComments.Text  = _waypoint.Comments;
 			// Delete is only available for a stored waypoint
@@ -412,7 +410,7 @@ namespace Ixrinex.NavStation.Controls
 			int i = 0;
 			int j = 0;
 			Brarira.Framework.Forms.Progress dlg = new Brarira.Framework.Forms.Progress();
-			gps.RecordProcessed += new Brarira.Framework.ProgressEventHandler(dlg.OnProgress);
+			gps.RecordProcessed += new Ixrinex.Gps.ProgressEventHandler(dlg.OnProgress);
 			dlg.Show();			
 			System.Collections.ArrayList waypoints = new System.Collections.ArrayList();
 			Waypoint nav;
@@ -421,7 +419,7 @@ namespace Ixrinex.NavStation.Controls
 
 			switch (direction)
 			{
-				case GarminRefresh.HH2Nav:
+				case GarminRefresh.FromGps:
 					try 
 					{ // Get data
 						if (MessageBox.Show("Do you want to delete all existing waypoints before loading from GPS?", Brarira.Framework.Application.Title, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
@@ -437,12 +435,12 @@ namespace Ixrinex.NavStation.Controls
 						j = waypoints.Count;
 						foreach (Ixrinex.Gps.Waypoint g in waypoints)
 						{
-							Application.DoEvents();
+							System.Windows.Forms.Application.DoEvents();
 							// Cancelling stops the loop between records; waypoints already saved
 							// stay saved.
 							if (dlg.IsCancelled) break;
 							i++;
-							dlg.OnProgress(this, new Brarira.Framework.ProgressEventArgs(j, i));
+							dlg.OnProgress(this, new Ixrinex.Gps.ProgressEventArgs(j, i));
 							try
 							{
 								// A lookup by code that throws ApplicationException is treated as
@@ -457,11 +455,11 @@ namespace Ixrinex.NavStation.Controls
 								// New waypoints from the GPS get region 0 and the default type,
 								// since the GPS supplies neither.
 								nav.RegionId = 0;
-								nav.WaypointType = WaypointType.Default;
+								nav.WaypointType = WaypointType.Waypoint;
 							}
 							// The position always comes from the GPS, so an existing waypoint's
 							// stored position is overwritten on every receive.
-							nav.Position = new Ixrinex.NavStation.Position(g.Latitude, g.Longitude);
+							nav.Position = new Ixrinex.Gps.Position(g.Latitude, g.Longitude);
 							// names are truncated in the GPS, dont overwite
 							// better names comming from NavStation
 							if (nav.Name.Length < g.Name.Length || 
@@ -478,7 +476,7 @@ namespace Ixrinex.NavStation.Controls
 						MessageBox.Show(e.Message, Brarira.Framework.Application.Title, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
 					}					
 					break;
-				case GarminRefresh.Nav2HH:					
+				case GarminRefresh.ToGps:					
 					rs = Brarira.Framework.Application.DataAccess.ExecuteSQLReader("SELECT * FROM Waypoint");
 					try
 					{
@@ -497,7 +495,7 @@ namespace Ixrinex.NavStation.Controls
 							i++;
 							// With 100 as the total, more than 100 rows take the progress past its
 							// end.
-							dlg.OnProgress(this, new Brarira.Framework.ProgressEventArgs(100,i));
+							dlg.OnProgress(this, new Ixrinex.Gps.ProgressEventArgs(100,i));
 						}
 						dlg.Description="Sending waypoints to GPS...";
 						gps.SendWaypoints(waypoints);
@@ -615,10 +613,10 @@ namespace Ixrinex.NavStation.Controls
 			_waypoint.Name = txtName.Text;
 			// The parses rely on validation having passed; cboIconType is not mandatory, so an
 			// empty icon selection could still throw here.
-			_waypoint.RegionId = int.Parse(cboRegion.SelectedValue.ToString());
-			_waypoint.Position = new Ixrinex.NavStation.Position(posLatitude.Value, posLongitude.Value);
-			_waypoint.WaypointType = (WaypointType)int.Parse(cboWaypointType.SelectedValue.ToString());
-			_waypoint.IconType = (WaypointIconType)int.Parse(cboIconType.SelectedValue.ToString());
+			_waypoint.RegionId = cboRegion.SelectedValue;
+			_waypoint.Position = new Ixrinex.Gps.Position(posLatitude.Value, posLongitude.Value);
+			_waypoint.WaypointType = (WaypointType)cboWaypointType.SelectedValue;
+			_waypoint.IconType = (WaypointIconType)cboIconType.SelectedValue;
 			_waypoint.Comments = txtComments.Text;
 			try
 			{

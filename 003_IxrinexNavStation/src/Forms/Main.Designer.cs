@@ -17,8 +17,8 @@ namespace Ixrinex.NavStation.Forms
 		#region " Controls "
 
 		private Selection _selection;
-		private Tide _tide;
-		private Gps _gps;
+		private Controls.Tide _tide;
+		private Controls.Gps _gps;
 		private PlanDetail _planDetail;
 		private Logbook _logbook;
         private Costs _costs;
@@ -177,7 +177,7 @@ namespace Ixrinex.NavStation.Forms
 		{
 			if (_tide == null)
 			{
-				_tide = new Tide(ref tbrTide);
+				_tide = new Controls.Tide(ref tbrTide);
 				_tide.Location = new Point(0, 0);
                 _tide.ShowPort += new EventHandler(_tide_ShowPort);
 
@@ -316,12 +316,12 @@ namespace Ixrinex.NavStation.Forms
 
 		private void mnuToolsWaypointGet_Click(object sender, System.EventArgs e)
 		{
-			_waypointDetail.GpsRefresh(GarminRefresh.GpsToDb);
+			_waypointDetail.GpsRefresh(GarminRefresh.FromGps);
 		}
 
 		private void mnuToolsWaypointSend_Click(object sender, System.EventArgs e)
 		{
-			_waypointDetail.GpsRefresh(GarminRefresh.DbToGps);
+			_waypointDetail.GpsRefresh(GarminRefresh.ToGps);
 		}
 
         private void mnuToolsWaypointImport_Click(object sender, System.EventArgs e)
@@ -341,12 +341,12 @@ namespace Ixrinex.NavStation.Forms
 
 		private void mnuToolsRouteGet_Click(object sender, System.EventArgs e)
 		{
-			_routeDetail.GpsRefresh(GarminRefresh.GpsToDb);
+			_routeDetail.GpsRefresh(GarminRefresh.FromGps);
 		}
 
         private void mnuToolsRouteSend_Click(object sender, System.EventArgs e)
 		{
-			_routeDetail.GpsRefresh(GarminRefresh.DbToGps);
+			_routeDetail.GpsRefresh(GarminRefresh.ToGps);
 		}
 
 		private void mnuToolsRouteDeleteAll_Click(object sender, System.EventArgs e)
@@ -766,20 +766,20 @@ namespace Ixrinex.NavStation.Forms
             switch (selection)
             {
                 case Function.Tides:
-                    allowed = (Application.IsNavStationRegistered(NavStationProduct.WeTides) || Application.IsEvaluation());
+                    allowed = (Application.IsNavStationRegistered(NavStationProduct.Tides) || Application.IsEvaluation());
                     break;
                 
                 case Function.Gps:
-                    allowed = (Application.IsNavStationRegistered(NavStationProduct.WeGps) || Application.IsEvaluation());
+                    allowed = (Application.IsNavStationRegistered(NavStationProduct.Gps) || Application.IsEvaluation());
                     break;
                 
                 case Function.Planner:
-                    allowed = (Application.IsNavStationRegistered(NavStationProduct.WePlanner) || Application.IsEvaluation());
+                    allowed = (Application.IsNavStationRegistered(NavStationProduct.Planner) || Application.IsEvaluation());
                     break;
                 
                 case Function.Logbook:
                 case Function.Costs:
-                    allowed = (Application.IsNavStationRegistered(NavStationProduct.WeTraveller) || Application.IsEvaluation()); 
+                    allowed = (Application.IsNavStationRegistered(NavStationProduct.Logbook) || Application.IsEvaluation()); 
                     break;
             }
 
@@ -899,7 +899,7 @@ namespace Ixrinex.NavStation.Forms
 
 			switch (selection)
 			{
-				case Ixrinex.NavStation.Function.Selection:
+				case Ixrinex.NavStation.Function.Select:
 					if (_selection == null)
 					{
 						_selection = new Selection();
@@ -915,7 +915,7 @@ namespace Ixrinex.NavStation.Forms
 				case Ixrinex.NavStation.Function.Tides:
 					if (_tide == null)
 					{
-						_tide = new Tide(ref tbrTide);
+						_tide = new Controls.Tide(ref tbrTide);
 						_tide.Location = new Point(0, 0);
                         _tide.ShowPort +=new EventHandler(_tide_ShowPort);
 
@@ -928,10 +928,10 @@ namespace Ixrinex.NavStation.Forms
 
                             DateTime tidedate = DateTime.Today;
 
-                            //  If we are not WeTides registered then we are in a period of evaluation.
+                            //  If we are not Tides registered then we are in a period of evaluation.
                             //  We only allow showing tides up to the previous day in those circumstances.
 
-                            if (!Application.IsNavStationRegistered(NavStationProduct.WeTides))
+                            if (!Application.IsNavStationRegistered(NavStationProduct.Tides))
                             {
                                 tidedate = tidedate.AddDays(-1);
                             }
@@ -949,7 +949,7 @@ namespace Ixrinex.NavStation.Forms
                             {
                                 _tide.Dispose();
                                 _tide = null;
-                                ShowSelection(Function.Selection);
+                                ShowSelection(Function.Select);
                                 return;
                             }
                         }
@@ -975,7 +975,7 @@ namespace Ixrinex.NavStation.Forms
                 case Ixrinex.NavStation.Function.Gps:
                 if (_gps == null)
                 {
-                    _gps = new Gps(tbrGps);
+                    _gps = new Controls.Gps(tbrGps);
                     _gps.Location = new Point(0, 0);
 
                     Controls.Add(_gps);
@@ -1122,7 +1122,7 @@ namespace Ixrinex.NavStation.Forms
                         {
                             _portDetail.Dispose();
                             _portDetail = null;
-                            ShowSelection(Ixrinex.NavStation.Function.Selection);
+                            ShowSelection(Ixrinex.NavStation.Function.Select);
                             return;
                         }
                     }
@@ -1152,7 +1152,7 @@ namespace Ixrinex.NavStation.Forms
                     {
                         _waypointDetail.Dispose();
                         _waypointDetail = null;
-                        ShowSelection(Ixrinex.NavStation.Function.Selection);
+                        ShowSelection(Ixrinex.NavStation.Function.Select);
                         return;
                     }
                 }
@@ -1210,7 +1210,7 @@ namespace Ixrinex.NavStation.Forms
                     {
                         _routeDetail.Dispose();
                         _routeDetail = null;
-                        ShowSelection(Ixrinex.NavStation.Function.Selection);
+                        ShowSelection(Ixrinex.NavStation.Function.Select);
                         return;
                     }
                 }
@@ -1266,7 +1266,7 @@ namespace Ixrinex.NavStation.Forms
                         {
                             _chartDetail.Dispose();
                             _chartDetail = null;
-                            ShowSelection(Ixrinex.NavStation.Function.Selection);
+                            ShowSelection(Ixrinex.NavStation.Function.Select);
                             return;
                         }
                     }

@@ -7,7 +7,6 @@ using Brarira.Framework;
 using Brarira.Windows.Forms;
 
 using Ixrinex.NavStation;
-using Ixrinex.GpsCE;
 
 namespace Ixrinex.NavStation.Forms
 {
@@ -106,48 +105,48 @@ namespace Ixrinex.NavStation.Forms
 			// Sets a default position format; Options_Load replaces it with the saved format.
 			this.optPositionFormat1.Checked = true;
 
-			// Each item value is the Function value as a string, which Options_Load and
-			// Options_Closing convert back and forth.
+			// Each item value is the Function value, which Options_Load and
+			// Options_Closing read and write.
 			cboStartup.Items.Add(new ComboItem(
-				((int)Function.Pilot).ToString(), Function.Pilot.ToString()));
+				(int)Function.Ports, Function.Ports.ToString()));
 			cboStartup.Items.Add(new ComboItem(
-				((int)Function.PilotChart).ToString(), Function.PilotChart.ToString()));
+				(int)Function.Charts, Function.Charts.ToString()));
 			cboStartup.Items.Add(new ComboItem(
-				((int)Function.Tides).ToString(), Function.Tides.ToString()));
+				(int)Function.Tides, Function.Tides.ToString()));
 			cboStartup.Items.Add(new ComboItem(
-				((int)Function.TidalStream).ToString(), Function.TidalStream.ToString()));
+				(int)Function.Charts, Function.Charts.ToString()));
 			cboStartup.Items.Add(new ComboItem(
-				((int)Function.Planner).ToString(), Function.Planner.ToString()));
+				(int)Function.Planner, Function.Planner.ToString()));
 			cboStartup.Items.Add(new ComboItem(
-				((int)Function.Logbook).ToString(), Function.Logbook.ToString()));
+				(int)Function.Logbook, Function.Logbook.ToString()));
 			cboStartup.Items.Add(new ComboItem(
-				((int)Function.NMEA).ToString(), Function.NMEA.ToString()));
+				(int)Function.Gps, Function.Gps.ToString()));
 			cboStartup.Items.Add(new ComboItem(
-				((int)Function.Options).ToString(), Function.Options.ToString()));
+				(int)Function.Select, Function.Select.ToString()));
 
 			// The values must equal the lower-case first letter of each display text, since
 			// Options_Closing derives the value from the text.
 			cboHeightUnits.Items.Add(new ComboItem(
-				"p", "Port units"));
+				'p', "Port units"));
 			cboHeightUnits.Items.Add(new ComboItem(
-				"m", "Metres"));
+				'm', "Metres"));
 			cboHeightUnits.Items.Add(new ComboItem(
-				"f", "Feet"));
+				'f', "Feet"));
 
-			// Values "1" to "5" are multiples of 6 minutes; Options_Load selects by this value but
+			// Values 1 to 5 are multiples of 6 minutes; Options_Load selects by this value but
 			// Options_Closing saves from the index.
-			cboInterval.Items.Add(new ComboItem("1", "6 minutes"));
-			cboInterval.Items.Add(new ComboItem("2", "12 minutes"));
-			cboInterval.Items.Add(new ComboItem("3", "18 minutes"));
-			cboInterval.Items.Add(new ComboItem("4", "24 minutes"));
-			cboInterval.Items.Add(new ComboItem("5", "30 minutes"));
+			cboInterval.Items.Add(new ComboItem(1, "6 minutes"));
+			cboInterval.Items.Add(new ComboItem(2, "12 minutes"));
+			cboInterval.Items.Add(new ComboItem(3, "18 minutes"));
+			cboInterval.Items.Add(new ComboItem(4, "24 minutes"));
+			cboInterval.Items.Add(new ComboItem(5, "30 minutes"));
 
 			cboGpsType.Items.Add(new ComboItem(
-				((int)GpsType.Garmin).ToString(), "Garmin"));
+				(int)GpsType.Garmin, "Garmin"));
 			cboGpsType.Items.Add(new ComboItem(
-				((int)GpsType.Tripmate).ToString(), "Tripmate"));
+				(int)GpsType.Tripmate, "Tripmate"));
 			cboGpsType.Items.Add(new ComboItem(
-				((int)GpsType.Other).ToString(), "Other"));
+				(int)GpsType.Other, "Other"));
 
 			// Let the user know that we are done.
 			Cursor.Current = Cursors.Default;
@@ -741,7 +740,7 @@ namespace Ixrinex.NavStation.Forms
 			this.cboStartup.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular);
 			this.cboStartup.Bounds = new Rectangle(80, 28, 140, 20);
 			this.cboStartup.IsMandatory = true;
-			this.cboStartup.ValidationDescription = "Startup module";
+			this.cboStartup.Caption = "Startup module";
 
 			// grpPositionFormat
 			this.grpPositionFormat.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular);
@@ -768,19 +767,19 @@ namespace Ixrinex.NavStation.Forms
 			this.cboHeightUnits.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular);
 			this.cboHeightUnits.Bounds = new Rectangle(80, 52, 101, 20);
 			this.cboHeightUnits.IsMandatory = true;
-			this.cboHeightUnits.ValidationDescription = "Height units";
+			this.cboHeightUnits.Caption = "Height units";
 
 			// cboInterval
 			this.cboInterval.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular);
 			this.cboInterval.Bounds = new Rectangle(80, 28, 100, 20);
 			this.cboInterval.IsMandatory = true;
-			this.cboInterval.ValidationDescription = "Calculation interval";
+			this.cboInterval.Caption = "Calculation interval";
 
 			// cboGpsType
 			this.cboGpsType.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular);
 			this.cboGpsType.Bounds = new Rectangle(80, 28, 101, 20);
 			this.cboGpsType.IsMandatory = true;
-			this.cboGpsType.ValidationDescription = "GPS type";
+			this.cboGpsType.Caption = "GPS type";
 
 			// txtGpsInterval
 			this.txtGpsInterval.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular);
@@ -793,7 +792,7 @@ namespace Ixrinex.NavStation.Forms
 			this.txtGpsInterval.Style = TextBoxStyle.Numeric;
 			this.txtGpsInterval.MinNumericValue = 1;
 			this.txtGpsInterval.MaxNumericValue = 60;
-			this.txtGpsInterval.ValidationDescription = "Read interval";
+			this.txtGpsInterval.Caption = "Read interval";
 
 			// txtCommPort
 			this.txtCommPort.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular);
@@ -805,7 +804,7 @@ namespace Ixrinex.NavStation.Forms
 			this.txtCommPort.Style = TextBoxStyle.Numeric;
 			this.txtCommPort.MinNumericValue = 1;
 			this.txtCommPort.MaxNumericValue = 9;
-			this.txtCommPort.ValidationDescription = "COM port";
+			this.txtCommPort.Caption = "COM port";
 
 			// txtLogCmgChange
 			this.txtLogCmgChange.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular);
@@ -819,7 +818,7 @@ namespace Ixrinex.NavStation.Forms
 			this.txtLogCmgChange.DecimalPlaces = 0;
 			this.txtLogCmgChange.MinNumericValue = 1;
 			this.txtLogCmgChange.MaxNumericValue = 180;
-			this.txtLogCmgChange.ValidationDescription = "CMG change";
+			this.txtLogCmgChange.Caption = "CMG change";
 
 			// txtLogSogChange
 			this.txtLogSogChange.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular);
@@ -832,7 +831,7 @@ namespace Ixrinex.NavStation.Forms
 			this.txtLogSogChange.DecimalPlaces = 0;
 			this.txtLogSogChange.MinNumericValue = 1;
 			this.txtLogSogChange.MaxNumericValue = 10;
-			this.txtLogSogChange.ValidationDescription = "SOG change";
+			this.txtLogSogChange.Caption = "SOG change";
 
 			// txtLogMinFrequency
 			this.txtLogMinFrequency.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular);
@@ -844,7 +843,7 @@ namespace Ixrinex.NavStation.Forms
 			this.txtLogMinFrequency.DecimalPlaces = 0;
 			this.txtLogMinFrequency.MinNumericValue = 1;
 			this.txtLogMinFrequency.MaxNumericValue = 60;
-			this.txtLogMinFrequency.ValidationDescription = "Minimum log frequency";
+			this.txtLogMinFrequency.Caption = "Minimum log frequency";
 
 			// txtLogMaxFrequency
 			this.txtLogMaxFrequency.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular);
@@ -856,7 +855,7 @@ namespace Ixrinex.NavStation.Forms
 			this.txtLogMaxFrequency.DecimalPlaces = 0;
 			this.txtLogMaxFrequency.MinNumericValue = 1;
 			this.txtLogMaxFrequency.MaxNumericValue = 60;
-			this.txtLogMaxFrequency.ValidationDescription = "Maximum log frequency";
+			this.txtLogMaxFrequency.Caption = "Maximum log frequency";
 		}
 
 		#region Control event handlers
@@ -864,32 +863,32 @@ namespace Ixrinex.NavStation.Forms
 		{
 			#region Load controls
 
-			// Selection is by the integer string of the saved function, matching the item values
+			// Selection is by the integer of the saved function, matching the item values
 			// from the constructor.
-			cboStartup.SelectedValue = ((int)Settings.StartupFunction).ToString();
+			cboStartup.SelectedValue = (int)Settings.StartupFunction;
 
 			// A format not listed here leaves the default set in the constructor.
 			switch(Settings.PositionFormat)
 			{
-				case Position.Format.Minutes:
+				case Position.Format.DegreesDecimalMinutes:
 					optPositionFormat1.Checked = true;
 					break;
-				case Position.Format.Seconds:
+				case Position.Format.DegreesMinutesSeconds:
 					optPositionFormat2.Checked = true;
 					break;
-				case Position.Format.Decimal:
+				case Position.Format.DecimalDegrees:
 					optPositionFormat3.Checked = true;
 					break;
 			}
 
 			lblDatabase.Text = Brarira.Framework.Application.DataAccess.DBFileName;
 
-			cboInterval.SelectedValue = (Settings.TideCalcInterval).ToString();
-			cboHeightUnits.SelectedValue = Settings.HeightUnits;
+			cboInterval.SelectedValue = Settings.TideCalcInterval;
+			cboHeightUnits.SelectedValue = Settings.HeightUnits[0];
 			chkNoDST.Checked = Settings.NoDst;
 			chkRequiredDepth.Checked = Settings.ShowRequiredDepth;
 
-			cboGpsType.SelectedValue = ((int)Settings.GpsType).ToString();
+			cboGpsType.SelectedValue = (int)Settings.GpsType;
 			txtCommPort.Text = Settings.GpsCommPort.ToString();
 			txtGpsInterval.Text = Settings.GpsInterval.ToString();
 			chkSystemTime.Checked = Settings.GpsUseSystemTime;
@@ -995,23 +994,23 @@ namespace Ixrinex.NavStation.Forms
 
 			#region Overall
 
-			// SelectedValue holds the enum value as an integer string, as set up in the
-			// constructor, so it parses back to Function directly.
-			Settings.StartupFunction = (Function)int.Parse(cboStartup.SelectedValue);
+			// SelectedValue holds the enum value as an integer, as set up in the
+			// constructor, so it casts back to Function directly.
+			Settings.StartupFunction = (Function)cboStartup.SelectedValue;
 
 			// Position format
 			if (this.optPositionFormat3.Checked)
-				Settings.PositionFormat = Position.Format.Decimal;
+				Settings.PositionFormat = Position.Format.DecimalDegrees;
 			else if (this.optPositionFormat2.Checked)
-				Settings.PositionFormat = Position.Format.Seconds;
+				Settings.PositionFormat = Position.Format.DegreesMinutesSeconds;
 			else
-				Settings.PositionFormat = Position.Format.Minutes;
+				Settings.PositionFormat = Position.Format.DegreesDecimalMinutes;
 			#endregion
 
 			#region Tides
 
 			// The interval is saved from the selected position, not the item value: index 0 gives
-			// 1 (6 minutes), index 4 gives 5 (30 minutes). This only matches the values "1" to "5"
+			// 1 (6 minutes), index 4 gives 5 (30 minutes). This only matches the values 1 to 5
 			// while the items are added in that order in the constructor.
 			Settings.TideCalcInterval = cboInterval.SelectedIndex + 1;
 			// Height units are saved from the first letter of the display text in lower case:
@@ -1026,7 +1025,7 @@ namespace Ixrinex.NavStation.Forms
 
 			// The parses here rely on Validate having passed for the GPS tab above; a blank or
 			// non-numeric value would otherwise throw.
-			Settings.GpsType = (GpsType)int.Parse(cboGpsType.SelectedValue);
+			Settings.GpsType = (GpsType)cboGpsType.SelectedValue;
 			Settings.GpsCommPort = int.Parse(txtCommPort.Text);
 			Settings.GpsInterval = int.Parse(txtGpsInterval.Text);
 			Settings.GpsUseSystemTime = chkSystemTime.Checked;

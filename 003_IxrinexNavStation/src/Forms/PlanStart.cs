@@ -78,7 +78,7 @@ namespace Ixrinex.NavStation.Forms
 		private System.Windows.Forms.Button cmdEndPositionFinish;
 		private Brarira.Windows.Forms.ActionButton cmdFindStartWaypoint;
 		private Brarira.Windows.Forms.ActionButton cmdFindEndWaypoint;
-		private Brarira.Windows.Forms.DateTimePicker dteDate;
+		private System.Windows.Forms.DateTimePicker dteDate;
 		private System.Windows.Forms.Label lblEndWaypoint;
 		private System.Windows.Forms.Label lblEndLongitude;
 		private System.Windows.Forms.Label lblEndLatitude;
@@ -89,7 +89,7 @@ namespace Ixrinex.NavStation.Forms
 		private Brarira.Windows.Forms.GroupBox grpEndLocation;
 		private System.Windows.Forms.RadioButton optEndPositionWaypoint;
 		private System.Windows.Forms.RadioButton optEndPositionLatLong;
-		private Brarira.Windows.Forms.DateTimePicker dteTime;
+		private System.Windows.Forms.DateTimePicker dteTime;
 		private System.Windows.Forms.Timer timTime;
 		private System.Windows.Forms.ToolBar tbrPlanStart;
 		private System.Windows.Forms.ImageList imageList;
@@ -510,8 +510,8 @@ namespace Ixrinex.NavStation.Forms
 			cmdFindStartWaypoint = new Brarira.Windows.Forms.ActionButton();
 			cmdFindEndWaypoint = new Brarira.Windows.Forms.ActionButton();
 			txtSpeed = new Brarira.Windows.Forms.TextBox();
-			dteDate = new Brarira.Windows.Forms.DateTimePicker();
-			dteTime = new Brarira.Windows.Forms.DateTimePicker();
+			dteDate = new System.Windows.Forms.DateTimePicker();
+			dteTime = new System.Windows.Forms.DateTimePicker();
 			chartImage = new Ixrinex.NavStation.Controls.ChartImage();
 
 			// Set the parents
@@ -628,19 +628,19 @@ namespace Ixrinex.NavStation.Forms
 			txtSpeed.DecimalPlaces = 1;
 			txtSpeed.MinNumericValue = 1;
 			txtSpeed.MaxNumericValue = 50;
-			txtSpeed.ValidationDescription = "Speed";
+			txtSpeed.Caption = "Speed";
 
 			// dteDate
 			dteDate.Font = new Font("Microsoft Sans Serif", 12F, FontStyle.Regular);
 			dteDate.Bounds = new Rectangle(140, 16, 80, 20);
-			dteDate.Format = Brarira.Windows.Forms.DateTimePickerFormat.Short;
+			dteDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
 			dteDate.Value = DateTime.Today;
 			dteDate.Enabled = false;
 
 			// dteTime
 			dteTime.Font = new Font("Microsoft Sans Serif", 12F, FontStyle.Regular);
 			dteTime.Bounds = new Rectangle(140, 40, 50, 20);
-			dteTime.Format = Brarira.Windows.Forms.DateTimePickerFormat.Custom;
+			dteTime.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
 			dteTime.CustomFormat = "HH:mm";
 			dteTime.ShowUpDown = true;
 			dteTime.Value = DateTime.Now;
@@ -895,7 +895,7 @@ namespace Ixrinex.NavStation.Forms
 			if (optStartPositionGPS.Checked)
 			{
 				Ixrinex.Gps.Nmea nmea = UI.Gps as Ixrinex.Gps.Nmea;
-				if (nmea == null || nmea.Status != ReceiverStatus.Active)
+				if (nmea == null || nmea.Status != ReceiverStatus.OK)
 				{
 					// Without an active NMEA receiver the choice falls back to Lat/Long, and that
 					// change raises this handler again.
@@ -933,7 +933,7 @@ namespace Ixrinex.NavStation.Forms
 		private void timGPS_Tick(object sender, EventArgs e)
 		{
 			Ixrinex.Gps.Nmea nmea = UI.Gps as Ixrinex.Gps.Nmea;
-			if (nmea == null || nmea.Status != ReceiverStatus.Active)
+			if (nmea == null || nmea.Status != ReceiverStatus.OK)
 				return;
 			posStartLatitude.Value = nmea.Latitude;
 			posStartLongitude.Value = nmea.Longitude;

@@ -94,7 +94,7 @@ namespace Ixrinex.NavStation.Forms
 				lblArea.Parent = tabSelectSelect;
 				
 				// locSeaArea
-				locSeaArea = new Location(_function, LocationType.SeaArea);
+				locSeaArea = new Controls.Location(_function, LocationType.SeaArea);
 				locSeaArea.Font = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Regular);
 				locSeaArea.Bounds = new Rectangle(60, 28, 176, 20);
 				locSeaArea.SelectedIndexChanged +=new EventHandler(locSeaArea_SelectedIndexChanged);
@@ -108,7 +108,7 @@ namespace Ixrinex.NavStation.Forms
 				lblRegion.Parent = tabSelectSelect;
 				
 				// locRegion
-				locRegion = new Location(_function, LocationType.Region);
+				locRegion = new Controls.Location(_function, LocationType.Region);
 				locRegion.Font = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Regular);
 				locRegion.Bounds = new Rectangle(60, 52, 176, 20);
 				// Linking the region selector to the sea area selector lets the Location control
@@ -187,13 +187,13 @@ namespace Ixrinex.NavStation.Forms
 				
 				// cmdSearch
 				cmdSearch = new Brarira.Windows.Forms.ActionButton();
-				cmdSearch.Style = Brarira.Windows.Forms.ActionButtonStyle.Oval;
+				cmdSearch.Style = Brarira.Windows.Forms.ActionButtonStyle.Find;
 				cmdSearch.Bounds = new Rectangle(216, 28, 20, 20);
 				cmdSearch.Click +=new EventHandler(cmdSearch_Click);
 				cmdSearch.Parent = tabSelectFind;
 				
 				// lvwFind
-				lvwFind = new ListView();
+				lvwFind = new System.Windows.Forms.ListView();
 				lvwFind.Font = new Font("MS Sans Serif", 7f, FontStyle.Regular);
 				lvwFind.FullRowSelect = true;
 				lvwFind.Bounds = new Rectangle(4, 52, 232, 188);
@@ -204,28 +204,28 @@ namespace Ixrinex.NavStation.Forms
 				// columns depend on the function and must match the subitems added in
 				// cmdSearch_Click.
 				lvwFind.Columns.Add(FunctionName, 80, HorizontalAlignment.Left);
-				if (_function == Function.PortS)
+				if (_function == Function.Ports)
 				{
 					lvwFind.Columns.Add("Tides", 40, HorizontalAlignment.Center);
 				}
-				if (_function == Function.RouteS)
+				if (_function == Function.Routes)
 				{
 					lvwFind.Columns.Add("No.", 40, HorizontalAlignment.Left);
 				}
-				if (_function == Function.WaypointS)
+				if (_function == Function.Waypoints)
 				{
 					lvwFind.Columns.Add("Code", 40, HorizontalAlignment.Left);
 				}
-				if (_function == Function.ChartS)
+				if (_function == Function.Charts)
 				{
 					lvwFind.Columns.Add("Reference", 120, HorizontalAlignment.Left);
 				}
-				if (_function == Function.PortS || _function == Function.WaypointS)
+				if (_function == Function.Ports || _function == Function.Waypoints)
 				{
 					lvwFind.Columns.Add("Position", 120, HorizontalAlignment.Left);
 					cmdSelectExport.Visible = Framework.Application.DeviceOwnerName == "Jordan Fields";
 				}
-				if (_function != Function.RouteS)
+				if (_function != Function.Routes)
 				{
 					lvwFind.Columns.Add("Area", 80, HorizontalAlignment.Left);
 					lvwFind.Columns.Add("Region", 80, HorizontalAlignment.Left);
@@ -362,7 +362,7 @@ namespace Ixrinex.NavStation.Forms
 				System.Collections.IDictionaryEnumerator Enumerator = Favorites.GetEnumerator();
 				while (Enumerator.MoveNext())
 				{
-					ComboItem FavItem = new ComboItem(Enumerator.Value.ToString(), Enumerator.Key.ToString());
+					ComboItem FavItem = new ComboItem(Int32.Parse(Enumerator.Value.ToString()), Enumerator.Key.ToString());
 					lstFavorites.Items.Add(FavItem);
 				}
 
@@ -456,14 +456,14 @@ namespace Ixrinex.NavStation.Forms
 			else
 			{
 				string Sql = "";
-				if (_function == Function.ChartS)
+				if (_function == Function.Charts)
 				{
 					// Charts belong to a region through their standard port, not directly.
 					Sql = "SELECT Chart.* FROM Port INNER JOIN Chart ON Port.Id = Chart.StandardPortId" 
 						+ " WHERE Port.RegionId = " + locRegion.Id.ToString() 
 						+ " ORDER BY Name";
 				}
-				else if (_function == Function.RouteS)
+				else if (_function == Function.Routes)
 				{
 					// Routes belong to a region through their waypoints. DISTINCT stops a route
 					// with several waypoints in the region from being listed more than once.
@@ -578,26 +578,26 @@ namespace Ixrinex.NavStation.Forms
 				string Sql = "";
 				switch (_function)
 				{
-					case Function.PortS:
+					case Function.Ports:
 						Sql = "SELECT Port.Id, Port.Name, Port.TidalDataTypeId, Port.Latitude, Port.Longitude, SeaArea.Name AS SeaAreaName, Region.Name AS RegionName FROM Port" +
 							" INNER JOIN Region ON Port.RegionId = Region.Id" +
 							" INNER JOIN SeaArea ON Region.SeaAreaId = SeaArea.Id" +
 							" WHERE Port.Name LIKE " + Brarira.Data.Sql.SQLString("%" + txtFindName.Text.Trim() + "%") + 
 							" ORDER BY Port.Name";
 						break;
-					case Function.WaypointS:
+					case Function.Waypoints:
 						Sql = "SELECT Waypoint.Id, Waypoint.GPSCode, Waypoint.Name, Waypoint.Latitude, Waypoint.Longitude, SeaArea.Name AS SeaAreaName, Region.Name AS RegionName FROM Waypoint" +
 							" INNER JOIN Region ON Waypoint.RegionId = Region.Id" +
 							" INNER JOIN SeaArea ON Region.SeaAreaId = SeaArea.Id" +
 							" WHERE Waypoint.Name LIKE " + Brarira.Data.Sql.SQLString("%" + txtFindName.Text.Trim() + "%") + 
 							" ORDER BY Waypoint.Name";
 						break;
-					case Function.RouteS:
+					case Function.Routes:
 						Sql = "SELECT Route.Id, Route.Number, Route.Name FROM Route" +
 							" WHERE Route.Name LIKE " + Brarira.Data.Sql.SQLString("%" + txtFindName.Text.Trim() + "%") + 
 							" ORDER BY Route.Number, Route.Name";
 						break;
-					case Function.ChartS:
+					case Function.Charts:
 						Sql = "SELECT Chart.Id, Chart.Reference, Chart.Name, SeaArea.Name AS SeaAreaName, Region.Name AS RegionName FROM Chart" +
 							" INNER JOIN Port ON Chart.StandardPortId = Port.Id" +
 							" INNER JOIN Region ON Port.RegionId = Region.Id" +
@@ -612,33 +612,33 @@ namespace Ixrinex.NavStation.Forms
 				while (R.Read())
 				{
 					ListViewItem LI = new ListViewItem(Brarira.Data.Sql.DBString(R["Name"]));
-					if (_function == Function.PortS)
+					if (_function == Function.Ports)
 					{
 						int TidalDataType = Brarira.Data.Sql.DBInt32(R["TidalDataTypeId"]);
 						// A tidal data type of 3 shows "No"; any other value shows "Yes".
 						LI.SubItems.Add( TidalDataType == 3 ? "No" : "Yes");
 					}
-					if (_function == Function.RouteS)
+					if (_function == Function.Routes)
 					{
 						// Route text is set again from the same Name column, so it matches the
 						// other functions.
 						LI.Text = Brarira.Data.Sql.DBString(R["Name"]);
 						LI.SubItems.Add( Brarira.Data.Sql.DBInt32(R["Number"]).ToString() );
 					}
-					if (_function == Function.WaypointS)
+					if (_function == Function.Waypoints)
 					{
 						LI.SubItems.Add(Brarira.Data.Sql.DBString(R["GPSCode"]));
 					}
-					if (_function == Function.ChartS)
+					if (_function == Function.Charts)
 					{
 						LI.SubItems.Add(Brarira.Data.Sql.DBString(R["Reference"]));
 					}
-					if (_function == Function.PortS || _function == Function.WaypointS)
+					if (_function == Function.Ports || _function == Function.Waypoints)
 					{
 						Position Position = new Position(Brarira.Data.Sql.DBFloat(R["Latitude"]), Brarira.Data.Sql.DBFloat(R["Longitude"]));
 						LI.SubItems.Add(Position.ToString());
 					}
-					if (_function != Function.RouteS)
+					if (_function != Function.Routes)
 					{
 						LI.SubItems.Add(Brarira.Data.Sql.DBString(R["SeaAreaName"]));
 						LI.SubItems.Add(Brarira.Data.Sql.DBString(R["RegionName"]));
@@ -694,13 +694,13 @@ namespace Ixrinex.NavStation.Forms
 						string Sql = "";
 						switch (_function)
 						{
-							case (Function.PortS):
+							case (Function.Ports):
 								Sql = "SELECT Id, Name FROM Port WHERE Port.RegionId = " + RegionId.ToString() + " ORDER BY Name";
 								break;
-							case (Function.WaypointS):
+							case (Function.Waypoints):
 								Sql = "SELECT Id, Name FROM Waypoint WHERE RegionId = " + RegionId.ToString() + " ORDER BY Name";
 								break;
-							case (Function.RouteS):
+							case (Function.Routes):
 								// Sql starts empty here, so += behaves the same as an assignment.
 								Sql += "SELECT DISTINCT Route.Id, Route.Name FROM Route INNER JOIN RouteWaypoint"
 									+ " ON Route.Id = RouteWaypoint.RouteId INNER JOIN Waypoint"
@@ -708,7 +708,7 @@ namespace Ixrinex.NavStation.Forms
 									+ " WHERE Waypoint.RegionId = " + RegionId.ToString() 
 									+ " ORDER BY Route.Name";					
 								break;
-							case (Function.ChartS):
+							case (Function.Charts):
 								Sql = "SELECT Chart.Id, Chart.Name FROM Port INNER JOIN Chart On Port.Id = Chart.StandardPortId" 
 									+ " WHERE Port.RegionId = " + RegionId.ToString() 
 									+ " ORDER BY Chart.Name";
@@ -781,18 +781,18 @@ namespace Ixrinex.NavStation.Forms
 					
 					switch (_function)
 					{
-						case Function.PortS:
+						case Function.Ports:
 							// Id -1 asks for a new, unsaved item. The caller receives it with
 							// DialogResult.Yes, the same result as opening an existing one.
 							_item = new Port(-1);
 							break;
-						case Function.WaypointS:
+						case Function.Waypoints:
 							_item = new Waypoint(-1);
 							break;
-						case Function.RouteS:
+						case Function.Routes:
 							_item = new Route(-1);
 							break;
-						case Function.ChartS:
+						case Function.Charts:
 							_item = new Chart(-1);
 							break;
 					}
@@ -832,7 +832,7 @@ namespace Ixrinex.NavStation.Forms
 							}
 							else
 							{
-								R = Int32.Parse(cboItem.SelectedValue);
+								R = cboItem.SelectedValue;
 							}
 							break;
 						case 1:
@@ -872,7 +872,7 @@ namespace Ixrinex.NavStation.Forms
 							else
 							{
 								ComboItem Favourite = (ComboItem) lstFavorites.SelectedItem;
-								R = Int32.Parse(Favourite.Value);
+								R = Favourite.Value;
 							}
 							break;
 						default:
@@ -883,16 +883,16 @@ namespace Ixrinex.NavStation.Forms
 					{
 						switch (_function)
 						{
-							case Function.PortS:
+							case Function.Ports:
 								_item = new Port(R);
 								break;
-							case Function.WaypointS:
+							case Function.Waypoints:
 								_item = new Waypoint(R);
 								break;
-							case Function.RouteS:
+							case Function.Routes:
 								_item = new Route(R);
 								break;
-							case Function.ChartS:
+							case Function.Charts:
 								_item = new Chart(R);
 								break;
 						}
@@ -925,7 +925,7 @@ namespace Ixrinex.NavStation.Forms
 							}
 							else
 							{
-								R = Int32.Parse(cboItem.SelectedValue);
+								R = cboItem.SelectedValue;
 								SelectedItem = cboItem.SelectedText;
 							}
 							break;
@@ -969,7 +969,7 @@ namespace Ixrinex.NavStation.Forms
 						Settings.Save();
 						// Adds the new entry directly, so an already loaded Favourites tab shows
 						// it without a reload.
-						ComboItem FavItem = new ComboItem(R.ToString(), SelectedItem);
+						ComboItem FavItem = new ComboItem(R, SelectedItem);
 						lstFavorites.Items.Add(FavItem);
 					}
 					catch
@@ -1082,7 +1082,7 @@ namespace Ixrinex.NavStation.Forms
 		private System.Windows.Forms.Label lblExploreTitle;
 		private ListBox lstFavorites;
 		private System.Windows.Forms.Label lblFavoritesTitle;
-		private ListView lvwFind;
+		private System.Windows.Forms.ListView lvwFind;
 		private TreeView tvwExplore;
 		private InputPanel inputPanel;
 		private System.Windows.Forms.ToolBar tbrSelect;

@@ -9,7 +9,6 @@ namespace Ixrinex.NavStation.Forms {
     using Brarira.Data;
     using Brarira.Windows.Forms;
     using Brarira.Framework;
-    using Brarira.Framework.Data;
 
 	using Microsoft.WindowsCE.Forms;
 
@@ -287,7 +286,7 @@ namespace Ixrinex.NavStation.Forms {
             this.txtDescription.Bounds = new System.Drawing.Rectangle(80, 32, 130, 20);
             this.txtDescription.MaxLength = 50;
             this.txtDescription.IsMandatory = true;
-            this.txtDescription.ValidationDescription = "Description";
+            this.txtDescription.Caption = "Description";
             this.txtStandardPort.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular);
             this.txtStandardPort.Bounds = new System.Drawing.Rectangle(80, 56, 130, 20);
             this.txtStandardPort.MaxLength = 50;
@@ -295,36 +294,36 @@ namespace Ixrinex.NavStation.Forms {
             // diamond.
             this.txtStandardPort.ReadOnly = true;
             this.txtStandardPort.IsMandatory = true;
-            this.txtStandardPort.ValidationDescription = "Standard port";
+            this.txtStandardPort.Caption = "Standard port";
             this.txtRateNp.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular);
             this.txtRateNp.Bounds = new System.Drawing.Rectangle(80, 200, 45, 20);
             // MaxLength 3 fits "9.9", the largest rate allowed with one decimal place.
             this.txtRateNp.MaxLength = 3;
             this.txtRateNp.IsMandatory = true;
-            this.txtRateNp.Style = Brarira.Windows.Forms.TextBoxStyle.NumericPositiveDecimal;
+            this.txtRateNp.Style = Brarira.Windows.Forms.TextBoxStyle.Numeric;
             this.txtRateNp.MinNumericValue = 0;
             this.txtRateNp.MaxNumericValue = 9.9;
             this.txtRateNp.DecimalPlaces = 1;
-            this.txtRateNp.ValidationDescription = "Rate (np)";
+            this.txtRateNp.Caption = "Rate (np)";
             this.txtRateSp.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular);
             this.txtRateSp.Bounds = new System.Drawing.Rectangle(80, 176, 45, 20);
             this.txtRateSp.MaxLength = 3;
             this.txtRateSp.IsMandatory = true;
-            this.txtRateSp.Style = Brarira.Windows.Forms.TextBoxStyle.NumericPositiveDecimal;
+            this.txtRateSp.Style = Brarira.Windows.Forms.TextBoxStyle.Numeric;
             this.txtRateSp.MinNumericValue = 0;
             this.txtRateSp.MaxNumericValue = 9.9;
             this.txtRateSp.DecimalPlaces = 1;
-            this.txtRateSp.ValidationDescription = "Rate (sp)";
+            this.txtRateSp.Caption = "Rate (sp)";
             this.txtDirection.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular);
             this.txtDirection.Bounds = new System.Drawing.Rectangle(80, 152, 45, 20);
             // Three characters cover directions 0..359. No decimal places are set, and Save
             // truncates to an int anyway.
             this.txtDirection.MaxLength = 3;
             this.txtDirection.IsMandatory = true;
-            this.txtDirection.Style = Brarira.Windows.Forms.TextBoxStyle.NumericPositiveDecimal;
+            this.txtDirection.Style = Brarira.Windows.Forms.TextBoxStyle.Numeric;
             this.txtDirection.MinNumericValue = 0;
             this.txtDirection.MaxNumericValue = 359;
-            this.txtDirection.ValidationDescription = "Direction";
+            this.txtDirection.Caption = "Direction";
             this.posLatitude.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular);
             this.posLatitude.Bounds = new System.Drawing.Rectangle(80, 80, 130, 20);
             this.posLatitude.IsMandatory = true;

@@ -131,7 +131,7 @@ namespace Brarira.Framework
 		/// <summary>Get the application path.</summary>
 		public static string Location
 		{
-			get	{ return Path.GetDirectoryName(_assembly.GetName().CodeBase.ToString()); }
+			get	{ return Path.GetDirectoryName(_assembly.Location); }
 		}
 
 

@@ -43,8 +43,8 @@ namespace Brarira.Framework
         {
             get
             {
-                // CodeBase is the executable's path, so its directory is the program folder.
-                return Path.GetDirectoryName(Assembly.GetName().CodeBase.ToString());
+                // Location is the executable's path, so its directory is the program folder.
+                return Path.GetDirectoryName(Assembly.Location);
             }
         }
 

@@ -12,6 +12,11 @@ namespace Brarira.Framework
 		/// Undefined is zero, so a default value names no bar.
 		/// </summary>
 		Undefined = 0,
+		/// <summary>
+		/// The bar used when none is named, so it shares Undefined's value: the secondary bar
+		/// of a dual display, otherwise the primary one.
+		/// </summary>
+		Default = Undefined,
 		Primary = 1,
 		Secondary = 2
 	}

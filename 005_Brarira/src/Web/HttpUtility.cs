@@ -39,5 +39,13 @@ namespace Brarira.Web
             ASCIIEncoding tt = new ASCIIEncoding();
             return tt.GetString(objMS.ToArray(), 0, objMS.ToArray().Length);
         }
+
+        /// <summary>
+        /// Replaces HTML character references (&amp;amp;, &amp;#39;, ...) with the characters they stand for.
+        /// </summary>
+        public static string HtmlDecode(string s)
+        {
+            return System.Net.WebUtility.HtmlDecode(s);
+        }
     }
 }

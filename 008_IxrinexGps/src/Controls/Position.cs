@@ -78,7 +78,7 @@ namespace Ixrinex.Gps.Controls
       txtDegrees.MinNumericValue = 0;
       txtDegrees.Name = "txtDegrees";
       txtDegrees.Size = new System.Drawing.Size(24, 20);
-      txtDegrees.Style = Brarira.Windows.Forms.TextBoxStyle.Brarira;
+      txtDegrees.Style = Brarira.Windows.Forms.TextBoxStyle.Numeric;
       txtDegrees.TabIndex = 0;
       txtDegrees.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
       //
@@ -94,7 +94,7 @@ namespace Ixrinex.Gps.Controls
       txtMinutes.MinNumericValue = 0;
       txtMinutes.Name = "txtMinutes";
       txtMinutes.Size = new System.Drawing.Size(40, 20);
-      txtMinutes.Style = Brarira.Windows.Forms.TextBoxStyle.Brarira;
+      txtMinutes.Style = Brarira.Windows.Forms.TextBoxStyle.Numeric;
       txtMinutes.TabIndex = 1;
       txtMinutes.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
       //

@@ -98,6 +98,18 @@ namespace Brarira.Framework.CE
 		}
 
 		/// <summary>
+		/// Gets the result of self-registration with the vendor's registration server, where -1
+		/// means the server issued a licence. There is no such server, so no self-registration
+		/// takes place: the result is always 0.
+		/// </summary>
+		public static int SelfRegistration => 0;
+
+		/// <summary>
+		/// Gets the address where a licence is obtained, the product website
+		/// </summary>
+		public static string RegistrationUrl => Website;
+
+		/// <summary>
 		/// Forces the trial limit
 		/// </summary>
 		public static void DenyAccess()
@@ -186,7 +198,7 @@ namespace Brarira.Framework.CE
 					if (_registeredNavStation[3]) x += 8;
 					key = GetVerificationKey(x, year);
 				}
-				SetSetting("Key", key);
+				SetSetting("RegistrationKey", key);
 				SaveSettings();
 				IsRegistered = true;
 			}

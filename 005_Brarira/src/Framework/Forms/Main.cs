@@ -52,11 +52,11 @@ namespace Brarira.Framework.Forms
 				{
 					if (Brarira.Framework.CE.Program.ProductId == 15)
 					{
-						Brarira.Framework.CE.Program.IsRegistered = Brarira.Framework.CE.Program.FromHexadecimalString(existingKey, Brarira.Framework.CE.Program.RegistrationYear);
+						Brarira.Framework.CE.Program.SetRegistered(Brarira.Framework.CE.Program.VerifyComboKey(existingKey, Brarira.Framework.CE.Program.RegistrationYear));
 					}
 					else
 					{
-    					Brarira.Framework.CE.Program.IsRegistered = (existingKey == Brarira.Framework.CE.Program.GenerateLicenceKey(Brarira.Framework.CE.Program.ProductId, Brarira.Framework.CE.Program.RegistrationYear));
+    					Brarira.Framework.CE.Program.SetRegistered(existingKey == Brarira.Framework.CE.Program.GetVerificationKey(Brarira.Framework.CE.Program.ProductId, Brarira.Framework.CE.Program.RegistrationYear));
 					}
 					if (!Brarira.Framework.CE.Program.IsRegistered)
 					{
@@ -67,7 +67,7 @@ namespace Brarira.Framework.Forms
 				else if (Brarira.Framework.CE.Program.SelfRegistration == -1)
 				{
 					Program.SetSetting("RegistrationKey", 
-						Brarira.Framework.CE.Program.GenerateLicenceKey(Brarira.Framework.CE.Program.ProductId, Brarira.Framework.CE.Program.RegistrationYear));
+						Brarira.Framework.CE.Program.GetVerificationKey(Brarira.Framework.CE.Program.ProductId, Brarira.Framework.CE.Program.RegistrationYear));
 				}
 
 
@@ -339,6 +339,24 @@ namespace Brarira.Framework.Forms
 		public virtual void VerifyRegistration() 
 		{
 			// Override this thunk to display reminders about how to purchase a non-trial license key
+		}
+
+		public virtual void StartUp()
+		{
+			// Override this thunk to set up the program once its database is open
+		}
+
+		/// <summary>
+		/// Sets up the scroll bar of the current page after its content changed size; toTop
+		/// scrolls the page back to its start.
+		/// </summary>
+		public void SetupScrollBar(bool toTop)
+		{
+			if (this.currentControl == null)
+				return;
+			if (toTop)
+				this.currentControl.AutoScrollPosition = new Point(0, 0);
+			this.currentControl.PerformLayout();
 		}
 	}
 }

@@ -234,6 +234,26 @@ namespace Brarira.Framework.Forms
 			}
 		}
 
+		public string Description
+		{
+			// Each new description starts a new step of the work, so the first bar starts again
+			// from zero under it.
+			get 
+			{
+				return this.lblStatus.Text;
+			}
+			set 
+			{
+				Reset(value, this.Maximum1, ProgressBar.Primary);
+			}
+		}
+
+		public void OnProgress(object sender, ProgressEventArgs e)
+		{
+			// One event per item done moves the first bar on by one, out of e.Maximum.
+			Increment(this.lblStatus.Text, e.Maximum, ProgressBar.Primary);
+		}
+
 		public void Show(string caption, bool dualDisplay)
 		{
 			this._dualDisplay = dualDisplay;

@@ -360,7 +360,7 @@ namespace Brarira.Framework.Forms
                     string unlockKey = keyBox1.Text + keyBox2.Text + keyBox3.Text 
                         + keyBox4.Text + keyBox5.Text;
 
-                    if (CE.Program.Register(unlockKey, primedYear))
+                    if (CE.Program.VerifyKey(unlockKey, primedYear))
                     {
                         MessageBox.Show("Thank you for registering!", 
                             CE.Program.Title, MessageBoxButtons.OK, 

@@ -42,6 +42,20 @@ namespace Brarira.Windows.Forms
 		}
 
 		/// <summary>
+		/// Like Fill, from a reader, which is closed afterwards; there is no blank item, so nothing
+		/// chosen is SelectedIndex -1.
+		/// </summary>
+		public void Load(System.Data.SqlServerCe.SqlCeDataReader reader, string valueColumn, string displayColumn)
+		{
+			this.Items.Clear();
+			while (reader.Read())
+				this.Items.Add(new ComboItem(System.Convert.ToInt32(reader[valueColumn]), System.Convert.ToString(reader[displayColumn])));
+
+			reader.Close();
+			this.SelectedIndex = -1;
+		}
+
+		/// <summary>
 		/// The caption of the control, used in validation, etc
 		/// </summary>
 		public string Caption

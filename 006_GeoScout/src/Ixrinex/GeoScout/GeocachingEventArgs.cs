@@ -1,5 +1,6 @@
 namespace Ixrinex.GeoScout
 {
+#if GEOSCOUT_1X // GeoScout builds the 007 CacheEventArgs and TravelBugEventArgs; of this file only NavigateEventArgs
     /// <summary>
     /// Carries the cache concerned by a cache-related event.
     /// </summary>
@@ -47,6 +48,7 @@ namespace Ixrinex.GeoScout
         }
         #endregion
     }
+#endif
 
     /// <summary>
     /// Carries the position to navigate to.

@@ -1,0 +1,92 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using Ixrinex.Gps;
+using Xunit;
+
+/// <summary>
+/// Ixrinex.Gps jobs: a batch of NMEA sentences, as the reader thread hands it on, becomes a fix,
+/// satellites and AIS ships; a WGS-84 position converts to the Ordnance Survey grid and back.
+/// </summary>
+public class GpsTests
+{
+	/// <summary>Runs one batch through Nmea's parser, as its reader thread does after each read.</summary>
+	static Nmea Parse(params string[] sentences)
+	{
+		Nmea gps = new Nmea();
+		typeof(Nmea).GetMethod("ProcessSentences", BindingFlags.NonPublic | BindingFlags.Instance)
+			.Invoke(gps, new object[] { new List<string>(sentences) });
+		return gps;
+	}
+
+	[Fact]
+	public void SentencesGiveTheFixAndTheSatellitesInView()
+	{
+		Nmea gps = Parse(
+			"$GPRMC,101530.00,A,5039.6612,N,00135.4834,W,5.2,231.5,140624,2.1,W,A*37",
+			"$GPGGA,101530.00,5039.6612,N,00135.4834,W,1,07,1.2,12.3,M,47.1,M,,*4E",
+			"$GPGSV,2,1,07,05,62,101,44,12,35,284,38,15,12,043,21,18,48,172,40*7A",
+			"$GPGSV,2,2,07,20,05,330,,24,71,228,46,29,22,061,33*4F");
+
+		Assert.Equal(ReceiverStatus.OK, gps.Status);
+		Assert.Equal(50.66102, gps.Position.Latitude, 5);
+		Assert.Equal(-1.59139, gps.Position.Longitude, 5);
+		Assert.Equal(new DateTime(2024, 6, 14, 10, 15, 30), gps.UtcTimeOfFix);
+		Assert.Equal(5.2, gps.SpeedOverGround);
+		Assert.Equal(231.5, gps.CourseMadeGood);
+		Assert.Equal(12.3, gps.Altitude);
+		Assert.Equal(7, gps.Satellites.Count);
+		Assert.Contains(gps.Satellites, s => s.Number == 24 && s.Elevation == 71 && s.Azimuth == 228 && s.Strength == 46);
+	}
+
+	[Fact]
+	public void SentenceWithABadChecksumIsIgnored()
+	{
+		// The later sentence is parsed first, but its checksum (26 would be right) does not match.
+		Nmea gps = Parse(
+			"$GPRMC,101530.00,A,5039.6612,N,00135.4834,W,5.2,231.5,140624,2.1,W,A*37",
+			"$GPRMC,101531.00,A,4807.0380,N,01131.0000,E,5.2,231.5,140624,2.1,W,A*27");
+
+		Assert.Equal(50.66102, gps.Latitude, 5);
+	}
+
+	[Fact]
+	public void AisSentencesBecomeShips()
+	{
+		// A position report, and static data sent in two sentences.
+		Parse(
+			"!AIVDM,1,1,,B,177KQJ5000G?tO`K>RA1wUbN0TKH,0*5C",
+			"!AIVDM,2,1,1,A,55?MbV02;H;s<HtKR20EHE:0@T4@Dn2222222216L961O5Gf0NSQEp6ClRp8,0*1C",
+			"!AIVDM,2,2,1,A,88888888880,2*25");
+
+		Ship moored = Ais.Ships.Find(s => s.MMSI == 477553000);
+		Assert.Equal(47.582833, moored.Latitude, 5);
+		Assert.Equal(-122.345833, moored.Longitude, 5);
+		Assert.Equal(51, moored.Cog);
+		Assert.Equal(181, moored.Heading);
+
+		Ship ship = Ais.Ships.Find(s => s.MMSI == 351759000);
+		Assert.Equal("EVER DIADEM", ship.Name);
+		Assert.Equal("3FOF8", ship.Callsign);
+		Assert.Equal("NEW YORK", ship.Destination);
+		Assert.Equal(70, ship.TypeId);
+		Assert.Equal(295, ship.Length);
+		Assert.Equal(12.2, ship.Draft, 5);
+	}
+
+	[Fact]
+	public void PositionConvertsToTheOrdnanceSurveyGridAndBack()
+	{
+		// Ben Nevis summit: WGS-84 56.796891 N 5.003675 W is NN 16667 71286 on the national grid
+		// (OSGB36 through the published seven-parameter datum shift). The library's
+		// three-parameter shift is good to about 15 m.
+		OSGB grid = new Position(56.796891, -5.003675).OSGB;
+		Assert.InRange(grid.Easting, 216667 - 15, 216667 + 15);
+		Assert.InRange(grid.Northing, 771286 - 15, 771286 + 15);
+		Assert.StartsWith("NN166", grid.ToString());
+
+		Position back = new OSGB("NN1666771286").Position;
+		Assert.InRange(back.Latitude, 56.796891 - 0.0002, 56.796891 + 0.0002);
+		Assert.InRange(back.Longitude, -5.003675 - 0.0003, -5.003675 + 0.0003);
+	}
+}
