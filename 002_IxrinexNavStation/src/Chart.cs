@@ -432,7 +432,7 @@ namespace Ixrinex.NavStation
 					// Search order is the charts subfolder first, then the application folder.
 					// Within each folder it tries gif, then bmp, then jpg. For reference "345_1"
 					// the first file tried is charts\345_1.gif.
-					fName = Application.Location + "\\charts\\" + _reference;
+					fName = Path.Combine(Application.Location, "charts", _reference);
 					if(System.IO.File.Exists(fName + ".gif"))
 					{
 						img = new System.Drawing.Bitmap(fName + ".gif");
@@ -449,7 +449,7 @@ namespace Ixrinex.NavStation
 					{
 						// fName is overwritten here, so the error message below names the
 						// application-folder path.
-						fName = Application.Location + "\\" + _reference;
+						fName = Path.Combine(Application.Location, _reference);
 						if(System.IO.File.Exists(fName + ".gif"))
 						{
 							img = new System.Drawing.Bitmap(fName + ".gif");

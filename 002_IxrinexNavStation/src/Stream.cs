@@ -164,7 +164,7 @@ namespace Ixrinex.NavStation
 			}
 			else
 			{
-				strSql = "UPDATE TidalStream SET TidalDiamondId = " + _tidalDiamondId.ToString () + ", Hour = " + _hour.ToString () + ", Direction = " + _direction.ToString () + ", RateSp = " + Sql.SQLNumber (_rateSp) + ", RateNp = " + Sql.SQLNumber (_rateNp) + "WHERE Id = " + _id.ToString ();
+				strSql = "UPDATE TidalStream SET TidalDiamondId = " + _tidalDiamondId.ToString () + ", Hour = " + _hour.ToString () + ", Direction = " + _direction.ToString () + ", RateSp = " + Sql.SQLNumber (_rateSp) + ", RateNp = " + Sql.SQLNumber (_rateNp) + " WHERE Id = " + _id.ToString ();
 			}
 			Framework.Application.DataAccess.ExecuteSQLNonQuery (strSql);
 		}

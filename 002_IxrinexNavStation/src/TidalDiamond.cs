@@ -235,7 +235,7 @@ namespace Ixrinex.NavStation
 			}
 			else
 			{
-				strSql = "UPDATE TidalDiamond SET Description = ?, StandardPortId = " + _standardPortId.ToString () + ", Latitude = " + Sql.SQLNumber (_position.Latitude) + ", Longitude = " + Sql.SQLNumber (_position.Longitude) + "WHERE Id = " + _id.ToString ();
+				strSql = "UPDATE TidalDiamond SET Description = ?, StandardPortId = " + _standardPortId.ToString () + ", Latitude = " + Sql.SQLNumber (_position.Latitude) + ", Longitude = " + Sql.SQLNumber (_position.Longitude) + " WHERE Id = " + _id.ToString ();
 			}
 			cmd = Framework.Application.DataAccess.SQLCommand (strSql);
 			cmd.Parameters.Add ("@Description", SqlDbType.NVarChar).Value = (object) _description ?? DBNull.Value;

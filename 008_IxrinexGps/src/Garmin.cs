@@ -205,13 +205,14 @@ namespace Ixrinex.Gps
             Waypoint wpt = new Waypoint();
             string s = ByteArrayToString(arInput);
             // Waypoint code is 6 bytes right after DLE, packet id and size.
-            wpt.Code = StripNulls(s.Substring(3, 6));
+            wpt.Code = StripNulls(s.Substring(3, 6)).TrimEnd();
             int i = 9;
             wpt.Latitude = GarminToDegrees(arInput, ref i);
             wpt.Longitude = GarminToDegrees(arInput, ref i);
             //also four skipped zeros later
             i = i + 4;
-            wpt.Name = StripNulls(s.Substring(i, 40));
+            // Code and name are sent padded with spaces; the padding is not part of them.
+            wpt.Name = StripNulls(s.Substring(i, 40)).TrimEnd();
             //icon follows the 40 character name
             wpt.IconType = arInput[i + 40];
             return wpt;
@@ -254,14 +255,13 @@ namespace Ixrinex.Gps
             byte[] rteCmd = new byte[27];
             rteCmd[0] = DLE;
             rteCmd[1] = PidRteHeader;
-            // Route header size byte is 0x15 (21): a 2-byte number and up to 19 name bytes.
+            // Route header size byte is 0x15 (21): a 1-byte number and 20 name bytes, as
+            // InterpretRoute reads them.
             rteCmd[2] = 0x15;
             int i = 3;
             byte[] result;
-            // Number is a short, so GetBytes writes 2 bytes at offset 3.
-            result = BitConverter.GetBytes(gpsRoute.Number);
-            result.CopyTo(rteCmd, i);
-            i += result.Length;
+            rteCmd[i] = (byte)gpsRoute.Number;
+            i++;
             result = StringToByteArray(gpsRoute.Name);
             result.CopyTo(rteCmd, i);
             i += result.Length;

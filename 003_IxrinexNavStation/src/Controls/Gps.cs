@@ -387,6 +387,8 @@ namespace Ixrinex.NavStation.Controls
 		/// </summary>
 		private void _gps_Fix(object sender, NmeaEventArgs e)
 		{
+			// Nmea raises Fix on its reader thread; the controls are updated on their own thread.
+			if (InvokeRequired) { Invoke(new NmeaEventHandler(_gps_Fix), new object[] { sender, e }); return; }
 			switch (((IGps)_gps).Status) {
 				case ReceiverStatus.OK:
 					lblStatus.Text = STATUS_OK;
@@ -475,6 +477,8 @@ namespace Ixrinex.NavStation.Controls
 		private void _gps_Closed(object sender, EventArgs e)
 		{
 			try {
+				// Stopped comes on the reader thread when the emulation file ends.
+				if (InvokeRequired) { Invoke(new EventHandler(_gps_Closed), new object[] { sender, e }); return; }
 				lblStatus.Text = STATUS_START;
 				lblStatus.ForeColor = Color.Red;
 			

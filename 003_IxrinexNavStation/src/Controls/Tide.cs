@@ -1185,9 +1185,9 @@ namespace Ixrinex.NavStation.Controls
 		{
 			// The sign is flipped before display, so a stored offset of -2 shows as "UT +2".
 			timeZone = timeZone * -1;
-			// Floor keeps the minutes positive for fractional offsets. Example: 5.5 gives "5:30",
-			// and -3.5 gives hours -4 with 30 minutes, shown as "-4:30".
-			int hours = (int)System.Math.Floor(timeZone);
+			// Whole hours toward zero, minutes shown without sign. Example: 5.5 gives "5:30",
+			// and -3.5 gives hours -3 with -30 minutes, shown as "-3:30".
+			int hours = (int)timeZone;
 			int minutes = (int)((timeZone - hours) * 60);
 			string offset;
 			if(minutes != 0) 

@@ -729,6 +729,8 @@ namespace Ixrinex.NavStation.Forms
             
             mnuToolsHelp.MenuItems.Add(mnuHelpHelp);
 
+            // Attached again, so that the menu bar is laid out with its items (Mono).
+            Menu = null;
             Menu = mnuMain;
         }
 

@@ -224,11 +224,12 @@ namespace Ixrinex.NavStation.Forms
                 lvwPlans.Items.Add(lvi);
 
                 // Strict less-than keeps the earliest departure on a tie. Each new minimum selects
-                // its row, so the shortest track is preselected, assuming the list allows only a
-                // single selection.
+                // its row and clears the earlier ones, so the shortest track is preselected.
                 if (plan.TrackDistance < minimumDistance)
                 {
                     minimumDistance = plan.TrackDistance;
+                    foreach (ListViewItem item in lvwPlans.Items)
+                        item.Selected = false;
                     lvi.Selected = true;
                 }
 

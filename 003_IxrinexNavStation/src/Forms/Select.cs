@@ -1120,8 +1120,11 @@ namespace Ixrinex.NavStation.Forms
 			InitializeComponent();
 			InitializeNonDesigner();
 
-			// Select first tab
+			// Select first tab; it is already selected, so no change event loads it. The toolbar
+			// lies in the client area here, above the tabs.
 			tabSelect.SelectedIndex = 0;
+			tabSelect_SelectedIndexChanged(this, null);
+			tabSelect.Dock = DockStyle.Fill;
 			
 		}
 	    

@@ -65,7 +65,7 @@ namespace Brarira.Framework
 		public static int ProductId
 		{
 			get { return _productId; }
-			set { _productId = value; }
+			set { _productId = value; Brarira.Framework.CE.Program.ProductId = value; }
 		}
 
 
@@ -80,7 +80,8 @@ namespace Brarira.Framework
 		public static string Title
 		{
 			get { return _title; }
-			set { _title = value; }
+			// The framework's forms (Main, Disclaimer, Register) read the product from CE.Program.
+			set { _title = value; Brarira.Framework.CE.Program.Title = value; }
 		}
 
 
@@ -88,7 +89,7 @@ namespace Brarira.Framework
 		public static string Company
 		{
 			get { return _company; }
-			set	{ _company = value; }
+			set	{ _company = value; Brarira.Framework.CE.Program.Company = value; }
 		}
 
 
@@ -261,6 +262,7 @@ namespace Brarira.Framework
 			
 			if (_disclaimer != null && DeviceOwnerName != "Jane Sample")
 			{
+				Brarira.Framework.CE.Program.DisclaimerText = _disclaimer;
 				Disclaimer startUp = new Disclaimer();
 				Cursor.Current = Cursors.Default;
 

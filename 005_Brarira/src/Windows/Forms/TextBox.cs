@@ -351,7 +351,7 @@ namespace Brarira.Windows.Forms
 			// for it.
 			if(this.Text.Trim() == string.Empty)
 			{
-				if(this.isMandatory == true && !this.Enabled)
+				if(this.isMandatory == true && this.Enabled)
 					throw new ValidationException(this.caption + " is a mandatory field");
 				else
 					return;
