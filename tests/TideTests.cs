@@ -43,27 +43,34 @@ public class TideTests
 			Import(sql, "PortHarmonics", "PortId,TidalDataSourceId,HarmonicMeanLevel,HarmonicM2Phase,HarmonicM2Amplitude,HarmonicS2Phase,HarmonicS2Amplitude," +
 				"HarmonicK1Phase,HarmonicK1Amplitude,HarmonicO1Phase,HarmonicO1Amplitude,ShallowWater4Phase,ShallowWater4Amplitude,ShallowWater6Phase,ShallowWater6Amplitude",
 				new object[] { 1, 3, 2.9, 330, 1.5, 15, 0.5, 80, 0.08, 310, 0.07, 30, 0.01, 0, 0.0 });
-			// Imported twice: the second INSERT fails on the key and the row is updated instead.
+			// A past date, as an unregistered install computes only those. Imported twice: the
+			// second INSERT fails on the key and the row is updated instead.
 			for (int i = 0; i < 2; i++)
 				Import(sql, "TidalAngle", "Date,M2Amplitude,M2Phase,S2Amplitude,S2Phase,K1Amplitude,K1Phase,O1Amplitude,O1Phase",
-					new object[] { new DateTime(2026, 6, 6), 334, 0.97, 0, 1.0, 90, 1.1, 245, 1.17 },
-					new object[] { new DateTime(2026, 6, 7), 358, 0.97, 0, 1.0, 89, 1.1, 270, 1.17 });
+					new object[] { new DateTime(2016, 6, 6), 334, 0.97, 0, 1.0, 90, 1.1, 245, 1.17 },
+					new object[] { new DateTime(2016, 6, 7), 358, 0.97, 0, 1.0, 89, 1.1, 270, 1.17 });
 			Brarira.Framework.Application.Company = "Ixrinex";
 			Brarira.Framework.Application.Title = "NavStation Tests";
 			Settings.NoDst = true;
 			Settings.TideCalcInterval = 1;
 			Settings.HeightUnits = Ixrinex.NavStation.Tide.UNITS_PORT;
 
-			Ixrinex.NavStation.Tide tide = new Ixrinex.NavStation.Tide(new Port(1), new DateTime(2026, 6, 6));
+			Ixrinex.NavStation.Tide tide = new Ixrinex.NavStation.Tide(new Port(1), new DateTime(2016, 6, 6));
 
-			// By hand from the formulae of CalcTide: the first high water is 4.84 m at 11:03, so
-			// the 6-minute point marked is 11:00 or 11:06.
-			TideHeight hw = null;
+			// By hand from the formulae of CalcTide: low water 1.14 m at 04:42, high water 4.84 m
+			// at 11:03, so the 6-minute points marked are 04:42 and 11:00 or 11:06.
+			TideHeight hw = null, lw = null;
 			foreach (TideHeight height in tide.Heights)
+			{
 				if (height.IsHighWater && hw == null)
 					hw = height;
-			Assert.InRange((hw.Time - new DateTime(2026, 6, 6, 11, 3, 0)).TotalMinutes, -3.01, 3.01);
+				if (height.IsLowWater && lw == null)
+					lw = height;
+			}
+			Assert.InRange((hw.Time - new DateTime(2016, 6, 6, 11, 3, 0)).TotalMinutes, -3.01, 3.01);
 			Assert.Equal(4.84, hw.Height, 2);
+			Assert.Equal(new DateTime(2016, 6, 6, 4, 42, 0), lw.Time);
+			Assert.Equal(1.14, lw.Height, 2);
 		}
 		finally
 		{

@@ -198,7 +198,7 @@ namespace Ixrinex.NavStation
 
                 // Calculate combined tidal range, amplitude & phase
                 double HF = Math.Pow(Math.Pow(M2S2sin, 2) + Math.Pow(M2S2cos, 2), 0.5);
-                double G = Math.Asin(M2S2sin / HF) * 180 / Math.PI; // DEGREES
+                double G = Math.Atan2(M2S2sin, M2S2cos) * 180 / Math.PI; // DEGREES
 
                 // Handle Shallow Water Harmonic 4
                 double shallowWater4 = 2 * G + _port.Harmonics.ShallowWater4Phase;

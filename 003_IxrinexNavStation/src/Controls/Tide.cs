@@ -1089,9 +1089,8 @@ namespace Ixrinex.NavStation.Controls
 					prevHeight = height.Height;
 		
 					index++;
-					// Rows only go up to six. Index 6 matches no case, so a seventh turn would
-					// reach the Text assignments with lblMode still null.
-					if(index > 6) return;
+					// Rows only go up to six; turns after the sixth are not shown.
+					if(index > 5) return;
 				} 
 			}
 		}
