@@ -89,8 +89,7 @@ public class GarminTests : IDisposable
 
 		ArrayList received = _garmin.GetRoutes();
 
-		Assert.Equal(1, received.Count);
-		Route back = (Route)received[0];
+		Route back = (Route)Assert.Single(received);
 		Assert.Equal(3, back.Number);
 		Assert.Equal("SOLENT WEST", back.Name);
 		Assert.Equal(2, back.Waypoints.Count);

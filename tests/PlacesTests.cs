@@ -127,6 +127,7 @@ public class PlacesTests : IDisposable
 		Waypoint back = new Waypoint("NAB");
 		Assert.Equal("Buoy nab", back.Name);
 		Assert.Equal(-0.95, back.Position.Longitude, 4);
+		Assert.Equal("", back.Comments);
 	}
 
 	[Fact]
@@ -234,6 +235,16 @@ public class PlacesTests : IDisposable
 		Assert.Equal("SC2045", data.Tables["Chart"].Rows[0]["Reference"]);
 		Assert.Equal("B", data.Tables["TidalDiamond"].Rows[0]["Description"]);
 		Assert.Equal("45", data.Tables["TidalStream"].Rows[0]["Direction"]);
+	}
+
+	[Fact]
+	public void APageLetGoHandsBackTheSharedToolbar()
+	{
+		// Main keeps one toolbar per page kind and makes a new page after a cancelled pick list.
+		ToolBar toolbar = new ToolBar();
+		new Ixrinex.NavStation.Controls.WaypointDetail(toolbar).Dispose();
+		new Ixrinex.NavStation.Controls.WaypointDetail(toolbar);
+		Assert.Equal(4, toolbar.Buttons.Count);
 	}
 
 	[Fact]

@@ -118,11 +118,11 @@ namespace Brarira.Data
 			{
 				case "System.String":
 					string stringValue = SQLString(DBString(value));
-					return stringQuote + stringValue.Substring(1, stringValue.Length - 2) + stringQuote;
+					return stringValue == "NULL" ? stringValue : stringQuote + stringValue.Substring(1, stringValue.Length - 2) + stringQuote;
 				case "System.Date":
 				case "System.DateTime":
 					string dateValue = SQLDate(DBDate(value));
-					return stringQuote + dateValue.Substring(1, dateValue.Length - 2) + stringQuote;
+					return dateValue == "NULL" ? dateValue : stringQuote + dateValue.Substring(1, dateValue.Length - 2) + stringQuote;
 				case "System.Boolean":
 					return SQLBoolean(DBBool(value));
 				case "System.Double":

@@ -91,6 +91,9 @@ namespace Ixrinex.NavStation.Controls
 		// destructors
 		protected override void Dispose(bool disposing)
 		{
+			// The toolbar is the caller's and outlives this page: its buttons and handler go with it.
+			tbrChart.ButtonClick -= new ToolBarButtonClickEventHandler(this.tbrChart_ButtonClick);
+			tbrChart.Buttons.Clear();
 			// StreamDetail is created and owned here, so it is released along with this control.
 			if (_streamDetail != null)
 			{

@@ -624,9 +624,9 @@ namespace Ixrinex.NavStation.Controls
 					details += "\r\nHeight units: " + splitData[12];
 					details += "\r\nTime since DGPS update: " + splitData[13];
 					details += "\r\nDGPS station: " + splitData[14];
-					// With no comma before the checksum, field 15 includes the "*hh" part together
-					// with the field before it.
-					details += "\r\nChecksum: " + splitData[15];
+					// With no comma before the checksum, field 14 includes the "*hh" part; a field 15
+					// appears only when the receiver sends one more comma.
+					if (splitData.Length > 15) { details += "\r\nChecksum: " + splitData[15]; }
 					skip = true;
 					break;
 

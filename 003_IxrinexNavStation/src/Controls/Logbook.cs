@@ -1372,6 +1372,8 @@ namespace Ixrinex.NavStation.Controls
 		/// </summary>
 		private void _gps_Fix(object sender, Ixrinex.Gps.NmeaEventArgs e)
 		{
+			// Nmea raises Fix on its reader thread; the controls are updated on their own thread.
+			if (InvokeRequired) { Invoke(new Ixrinex.Gps.NmeaEventHandler(_gps_Fix), new object[] { sender, e }); return; }
 			// quit if checkbox is off
 			if (!chkGps.Checked) return;
 			// if no fix, remove ownship from chart and return
@@ -1469,6 +1471,7 @@ namespace Ixrinex.NavStation.Controls
  
 		private void _gps_Closed(object sender, System.EventArgs e)
 		{
+			if (InvokeRequired) { Invoke(new EventHandler(_gps_Closed), new object[] { sender, e }); return; }
 			chartImage.HideCurrentPosition();
 			chkGps.Checked = false;
 		}

@@ -101,6 +101,9 @@ namespace Ixrinex.NavStation.Controls
 
 		protected override void Dispose( bool disposing )
 		{
+			// The toolbar is the caller's and outlives this page: its buttons and handler go with it.
+			tbrPort.ButtonClick -= new System.Windows.Forms.ToolBarButtonClickEventHandler(this.tbrPort_ButtonClick);
+			tbrPort.Buttons.Clear();
 			base.Dispose( disposing );
 		}
 

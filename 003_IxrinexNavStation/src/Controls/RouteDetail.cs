@@ -50,6 +50,9 @@ namespace Ixrinex.NavStation.Controls
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            // The toolbar is the caller's and outlives this page: its buttons and handler go with it.
+            tbrRoute.ButtonClick -= new ToolBarButtonClickEventHandler(this.tbrRoute_ButtonClick);
+            tbrRoute.Buttons.Clear();
             base.Dispose( disposing );
         }
 

@@ -78,7 +78,7 @@ namespace Ixrinex.NavStation.Controls
          this.lvwTasks.Columns.Add("Id", 0, HorizontalAlignment.Left);
 
          ((System.Windows.Forms.ComboBox)this.cboIntervalUnits).Items.Clear();
-         ((System.Windows.Forms.ComboBox)this.cboIntervalUnits).Items.Add(new ComboItem(0, ""));
+         ((System.Windows.Forms.ComboBox)this.cboIntervalUnits).Items.Add(new ComboItem(-1, ""));
          ((System.Windows.Forms.ComboBox)this.cboIntervalUnits).Items.Add(new ComboItem(1, "Days"));
          ((System.Windows.Forms.ComboBox)this.cboIntervalUnits).Items.Add(new ComboItem(2, "Months"));
          ((System.Windows.Forms.ComboBox)this.cboIntervalUnits).Items.Add(new ComboItem(3, "Years"));
@@ -163,7 +163,8 @@ namespace Ixrinex.NavStation.Controls
          // chkIsRecurring
          // 
          this.chkIsRecurring.Location = new System.Drawing.Point(80, 124);
-         this.chkIsRecurring.CheckStateChanged += new System.EventHandler(this.chkIsRecurring_CheckStateChanged);
+         // CheckedChanged, as Mono raises CheckStateChanged only on a click, not when ShowTask sets Checked.
+         this.chkIsRecurring.CheckedChanged += new System.EventHandler(this.chkIsRecurring_CheckStateChanged);
          // 
          // lblCompletedDate
          // 
@@ -240,7 +241,7 @@ namespace Ixrinex.NavStation.Controls
          // chkIsCompleted
          // 
          this.chkIsCompleted.Location = new System.Drawing.Point(80, 76);
-         this.chkIsCompleted.CheckStateChanged += new System.EventHandler(this.chkIsCompleted_CheckStateChanged);
+         this.chkIsCompleted.CheckedChanged += new System.EventHandler(this.chkIsCompleted_CheckStateChanged);
          // 
          // Tasks
          // 
@@ -509,7 +510,8 @@ namespace Ixrinex.NavStation.Controls
          this.dteDueDate.Value = _task.DueDate;
          // MinValue stands for "not completed"; SaveTask writes it back when the box is cleared.
          this.chkIsCompleted.Checked = _task.CompletedDate!=DateTime.MinValue;
-         this.dteCompletedDate.Value = _task.CompletedDate;
+         // The picker refuses MinValue: an open task shows today, which is used only if Completed is ticked.
+         this.dteCompletedDate.Value = (_task.CompletedDate == DateTime.MinValue ? DateTime.Today : _task.CompletedDate);
          // Setting Checked raises chkIsRecurring_CheckStateChanged, which enables the interval
          // fields and makes them mandatory before they are filled below.
          this.chkIsRecurring.Checked = _task.IsRecurring;
@@ -519,10 +521,8 @@ namespace Ixrinex.NavStation.Controls
             foreach (ComboItem item in this.cboIntervalUnits.Items)
             {
                // Units are stored as one upper-case letter matched to the first letter of the
-               // combo text: D for Days, M for Months, Y for Years. The blank item is never
-               // matched because Substring(0,1) on its empty text throws, so a recurring task must
-               // carry a unit.
-               if (item.Text.Substring(0,1).ToUpper() == _task.IntervalUnits.ToUpper())
+               // combo text: D for Days, M for Months, Y for Years. The blank item is skipped.
+               if (item.Text.Length > 0 && item.Text.Substring(0,1).ToUpper() == _task.IntervalUnits.ToUpper())
                {
                   this.cboIntervalUnits.SelectedItem = item;
                   break;

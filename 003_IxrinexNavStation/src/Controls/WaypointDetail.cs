@@ -76,6 +76,9 @@ namespace Ixrinex.NavStation.Controls
 
 		protected override void Dispose( bool disposing )
 		{
+			// The toolbar is the caller's and outlives this page: its buttons and handler go with it.
+			tbrWaypoint.ButtonClick -= new System.Windows.Forms.ToolBarButtonClickEventHandler(this.tbrWaypoint_ButtonClick);
+			tbrWaypoint.Buttons.Clear();
 			base.Dispose( disposing );
 		}
 

@@ -194,7 +194,7 @@ namespace Ixrinex.NavStation.Forms
             //  Clicking anywhere on the form will move the focus to the top level form 
             //  thus hiding the input panel if it is currently visible.
             
-            Parent.Focus();
+            Focus();
         }
 
         public void LoopControls(Control control)

@@ -114,8 +114,6 @@ namespace Ixrinex.NavStation.Forms
 			cboStartup.Items.Add(new ComboItem(
 				(int)Function.Tides, Function.Tides.ToString()));
 			cboStartup.Items.Add(new ComboItem(
-				(int)Function.Charts, Function.Charts.ToString()));
-			cboStartup.Items.Add(new ComboItem(
 				(int)Function.Planner, Function.Planner.ToString()));
 			cboStartup.Items.Add(new ComboItem(
 				(int)Function.Logbook, Function.Logbook.ToString()));

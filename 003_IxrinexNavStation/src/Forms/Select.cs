@@ -1032,13 +1032,11 @@ namespace Ixrinex.NavStation.Forms
 		{
 			get
 			{
-				// Buttons[0] is the toolbar's first button. Setting this shows or hides that
-				// button.
-				return (tbrSelect.Buttons[0].Visible);
+				return (tbrSelect.Buttons[ (int) ToolbarAction.New ].Visible);
 			}
 			set
 			{
-				tbrSelect.Buttons[0].Visible = value;
+				tbrSelect.Buttons[ (int) ToolbarAction.New ].Visible = value;
 			}
 		}
 		

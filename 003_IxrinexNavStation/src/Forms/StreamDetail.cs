@@ -70,6 +70,8 @@ namespace Ixrinex.NavStation.Forms {
 		public StreamDetail() {
 		    InitializeComponent();
             InitializeNonDesigner();
+            // The toolbar lies in the client area here, over the caption of the input panel.
+            tbrStream.BringToFront();
 			LoopControls(this);
             KeyUp += new KeyEventHandler(StreamDetail_KeyUp);
         }

@@ -623,6 +623,7 @@ namespace Brarira.Framework
 
 			Register register = new Register(_requiresYear);
 			register.OwnerName = ownerName;
+			register.VerifyKey = Register;
 			Cursor.Current = Cursors.Default;
 
 			DialogResult result = register.ShowDialog();

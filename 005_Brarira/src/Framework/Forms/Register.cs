@@ -28,6 +28,12 @@ namespace Brarira.Framework.Forms
         private System.Windows.Forms.NumericUpDown numYear;
         private System.Windows.Forms.Label lblYear;
         private System.Windows.Forms.Label ownerName;
+
+        /// <summary>
+        /// Checks and stores the unlock key for the year. The older framework generation
+        /// (Brarira.Framework.Application) sets its own Register here.
+        /// </summary>
+        public Func<string, int, bool> VerifyKey = CE.Program.VerifyKey;
 		
 		/// <summary>
 		/// Builds the unlock-key keypad; when requiresYear is true the year picker is shown and its
@@ -360,7 +366,7 @@ namespace Brarira.Framework.Forms
                     string unlockKey = keyBox1.Text + keyBox2.Text + keyBox3.Text 
                         + keyBox4.Text + keyBox5.Text;
 
-                    if (CE.Program.VerifyKey(unlockKey, primedYear))
+                    if (VerifyKey(unlockKey, primedYear))
                     {
                         MessageBox.Show("Thank you for registering!", 
                             CE.Program.Title, MessageBoxButtons.OK, 

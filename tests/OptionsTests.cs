@@ -1,0 +1,179 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Brarira.Data;
+using Ixrinex.NavStation;
+using Xunit;
+using Application = Brarira.Framework.Application;
+
+/// <summary>
+/// NavStation's Tools menu: Options saved through Application's settings, the registration key
+/// pad, and the Data > Export wizard through Sql's own path.
+/// </summary>
+public class OptionsTests
+{
+	private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+
+	public OptionsTests()
+	{
+		Application.Company = "Ixrinex";
+		Application.Title = "NavStation Tests";
+		typeof(Application).GetField("_assembly", Private).SetValue(null, typeof(UI).Assembly);
+	}
+
+	private static T Field<T>(object owner, string name)
+	{
+		return (T)owner.GetType().GetField(name, Private).GetValue(owner);
+	}
+
+	private static Control Find(Control parent, string text)
+	{
+		foreach (Control control in parent.Controls)
+		{
+			if (control.Text == text)
+				return control;
+			Control found = Find(control, text);
+			if (found != null)
+				return found;
+		}
+		return null;
+	}
+
+	// Runs call while a timer answers each modal dialog it opens with answer.
+	private static void Answering(Action<Form> answer, Action call)
+	{
+		Timer timer = new Timer();
+		timer.Interval = 100;
+		timer.Tick += delegate
+		{
+			foreach (Form form in new ArrayList(System.Windows.Forms.Application.OpenForms))
+				if (form.Modal)
+					answer(form);
+		};
+		timer.Start();
+		try
+		{
+			call();
+		}
+		finally
+		{
+			timer.Dispose();
+		}
+	}
+
+	[Fact]
+	public void OptionsSavedOnCloseAreReadBackByANewSettingsLoad()
+	{
+		typeof(Application).GetField("_dataAccess", Private).SetValue(null, new Sql());
+		// Stored values other than those chosen below, so only a save by Options passes.
+		Settings.StartupFunction = Function.Select;
+		Settings.PositionFormat = Ixrinex.Gps.Position.Format.DecimalDegrees;
+		Settings.NmeaSentences = new Hashtable();
+		Settings.Save();
+		using (Ixrinex.NavStation.Forms.Options options = new Ixrinex.NavStation.Forms.Options())
+		{
+			options.Show();
+			Field<Brarira.Windows.Forms.ComboBox>(options, "cboStartup").SelectedValue = (int)Function.Tides;
+			Field<RadioButton>(options, "optPositionFormat2").Checked = true;
+			// As a tap does; on Mono setting Checked does not raise CheckStateChanged.
+			Field<CheckBox>(options, "chkGGA").CheckState = CheckState.Checked;
+			options.Close();
+		}
+
+		Brarira.Framework.Settings stored = new Brarira.Framework.Settings();
+		Assert.Equal(((int)Function.Tides).ToString(), stored.Get("StartupFunction"));
+		Assert.Equal(((int)Ixrinex.Gps.Position.Format.DegreesMinutesSeconds).ToString(), stored.Get("PositionFormat"));
+		Hashtable sentences = (Hashtable)stored.Get("NmeaSentences");
+		Assert.Equal("1", sentences["GGA"]);
+		Assert.False(sentences.ContainsKey("All"));
+	}
+
+	[Fact]
+	public void NmeaFilteredToGgaShowsTheGgaDecode()
+	{
+		// With GGA the only sentence kept, the newest list line, selected on each fix, is a GGA.
+		using (Ixrinex.NavStation.Controls.Gps gps = new Ixrinex.NavStation.Controls.Gps(new ToolBar()))
+		{
+			ListBox list = Field<ListBox>(gps, "lstNmea");
+			list.Items.Add("$GPGGA,101900.00,5049.5343,N,00119.1956,W,1,08,0.9,12.0,M,47.0,M,,*4D");
+			list.SelectedIndex = 0;
+			Assert.Contains("DGPS station: *4D", Field<Brarira.Windows.Forms.TextBox>(gps, "txtNmeaDetails").Text);
+		}
+	}
+
+	[Fact]
+	public void AWrongKeyOnTheKeyPadIsRefusedAndNothingIsStored()
+	{
+		// The key pad as Application.ShowRegister sets it up.
+		using (Brarira.Framework.Forms.Register register = new Brarira.Framework.Forms.Register(true))
+		{
+			register.VerifyKey = (Func<string, int, bool>)Delegate.CreateDelegate(typeof(Func<string, int, bool>),
+				typeof(Application).GetMethod("Register", Private));
+			register.Show();
+			// No key the code makes has more than 65536 as its value.
+			Answering(form => form.Close(), () =>
+			{
+				for (int i = 0; i < 5; i++)
+					((Button)Find(register, "9")).PerformClick();
+			});
+			Assert.NotEqual(DialogResult.Yes, register.DialogResult);
+			Assert.Equal("", Field<TextBox>(register, "keyBox5").Text);
+		}
+
+		Assert.False(Application.IsRegistered);
+		Assert.Null(new Brarira.Framework.Settings().Get("RegistrationKey"));
+	}
+
+	[Fact]
+	public void ExportWizardWritesSqlThatLoadsIntoANewDatabase()
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "OptionsTests-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(dir);
+		string createDb = Path.Combine(Path.GetDirectoryName(typeof(UI).Assembly.Location), "createdb.sql");
+		Action<Form> closeMessages = form => { if (form.Text == "Data Access") form.Close(); };
+		Sql sql = new Sql();
+		Assert.True(sql.CreateDatabase(Path.Combine(dir, "From.sdf")));
+		Answering(closeMessages, () => Assert.True(sql.ExecuteFile(createDb)));
+		sql.ExecuteSQLNonQuery("INSERT INTO Passage (Id, VesselId, Description, StartDate, EngineHoursStart) " +
+			"VALUES (1, 1, 'Cowes to Poole''s quay', '2024-06-14 10:30:00', 120.5)");
+
+		string file = Path.Combine(dir, "Passage.sql");
+		Answering(form =>
+		{
+			if (form is Brarira.Data.Forms.Export)
+			{
+				foreach (ListViewItem item in Field<ListView>(form, "lvwTables").Items)
+					item.Checked = item.Text == "Passage";
+				((Button)Find(form, "Next")).PerformClick();
+				((RadioButton)Find(form, "SQL")).Checked = true;
+				((Button)Find(form, "Finish")).PerformClick();
+			}
+			else if (form.GetType().Name == "DialogForm")
+			{
+				// Mono's save dialog: the file name is typed into its box, then Save.
+				FileDialog dialog = Field<FileDialog>(form, "owner");
+				((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Private).GetValue(dialog)).Text = file;
+				((Button)typeof(FileDialog).GetField("openSaveButton", Private).GetValue(dialog)).PerformClick();
+			}
+			else
+				closeMessages(form);
+		}, () => Assert.True(sql.Export()));
+		sql.Dispose();
+
+		Sql copy = new Sql();
+		Assert.True(copy.CreateDatabase(Path.Combine(dir, "To.sdf")));
+		Answering(closeMessages, () => Assert.True(copy.ExecuteFile(createDb)));
+		Answering(closeMessages, () => Assert.True(copy.ExecuteFile(file)));
+
+		System.Data.SqlServerCe.SqlCeDataReader reader = copy.ExecuteSQLReader("SELECT * FROM Passage");
+		Assert.True(reader.Read());
+		Assert.Equal("Cowes to Poole's quay", Sql.DBString(reader["Description"]));
+		Assert.Equal(new DateTime(2024, 6, 14, 10, 30, 0), Sql.DBDate(reader["StartDate"]));
+		Assert.Equal(120.5, Sql.DBDouble(reader["EngineHoursStart"]));
+		Assert.True(reader["EndDate"] is DBNull);
+		Assert.False(reader.Read());
+		reader.Close();
+	}
+}
