@@ -19,17 +19,11 @@ using Xunit;
 /// </summary>
 public class LogbookTests : IDisposable
 {
-	private readonly Sql _sql = new Sql();
+	private readonly Sql _sql;
 
 	public LogbookTests()
 	{
-		string dir = Path.Combine(Path.GetTempPath(), "LogbookTests-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(dir);
-		Assert.True(_sql.CreateDatabase(Path.Combine(dir, "NavStation.sdf")));
-		foreach (string batch in Regex.Split(File.ReadAllText("createdb.sql"), @"^GO\r?$", RegexOptions.Multiline))
-			if (batch.Trim() != "")
-				_sql.ExecuteSQLNonQuery(batch);
-		typeof(Brarira.Framework.Application).GetField("_dataAccess", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, _sql);
+		_sql = TestDatabase.Create("LogbookTests");
 		DataTable dt = new DataTable("Port");
 		foreach (string column in "Id,Name,RegionId,Latitude,Longitude,TimeZone,StandardPort,Units,TidalDataTypeId".Split(','))
 			dt.Columns.Add(column);

@@ -16,17 +16,7 @@ using Xunit;
 /// </summary>
 public class PlannerTests : IDisposable
 {
-	private readonly Sql _sql = new Sql();
-
-	private static void Import(Sql sql, string table, string columns, params object[][] rows)
-	{
-		DataTable dt = new DataTable(table);
-		string[] names = columns.Split(',');
-		for (int i = 0; i < names.Length; i++)
-			dt.Columns.Add(names[i], rows[0][i].GetType());
-		foreach (object[] row in rows)
-			sql.ImportRow(dt, dt.Rows.Add(row), names[0]);
-	}
+	private readonly Sql _sql;
 
 	private static double Rate(int hour)
 	{
@@ -35,29 +25,23 @@ public class PlannerTests : IDisposable
 
 	public PlannerTests()
 	{
-		string dir = Path.Combine(Path.GetTempPath(), "PlannerTests-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(dir);
-		Assert.True(_sql.CreateDatabase(Path.Combine(dir, "NavStation.sdf")));
-		foreach (string batch in Regex.Split(File.ReadAllText("createdb.sql"), @"^GO\r?$", RegexOptions.Multiline))
-			if (batch.Trim() != "")
-				_sql.ExecuteSQLNonQuery(batch);
-		typeof(Brarira.Framework.Application).GetField("_dataAccess", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, _sql);
-		Import(_sql, "Port", "Id,Name,RegionId,Latitude,Longitude,TimeZone,StandardPort,Units,TidalDataTypeId",
+		_sql = TestDatabase.Create("PlannerTests");
+		TestDatabase.Import(_sql, "Port", "Id,Name,RegionId,Latitude,Longitude,TimeZone,StandardPort,Units,TidalDataTypeId",
 			new object[] { 1, "Tidetown", 0, 50.8, -1.1, 0.0, true, "m", 1 });
-		Import(_sql, "PortHarmonics", "PortId,TidalDataSourceId,HarmonicMeanLevel,HarmonicM2Phase,HarmonicM2Amplitude,HarmonicS2Phase,HarmonicS2Amplitude," +
+		TestDatabase.Import(_sql, "PortHarmonics", "PortId,TidalDataSourceId,HarmonicMeanLevel,HarmonicM2Phase,HarmonicM2Amplitude,HarmonicS2Phase,HarmonicS2Amplitude," +
 			"HarmonicK1Phase,HarmonicK1Amplitude,HarmonicO1Phase,HarmonicO1Amplitude,ShallowWater4Phase,ShallowWater4Amplitude,ShallowWater6Phase,ShallowWater6Amplitude",
 			new object[] { 1, 3, 2.9, 330, 1.5, 15, 0.5, 80, 0.08, 310, 0.07, 30, 0.01, 0, 0.0 });
-		Import(_sql, "TidalAngle", "Date,M2Amplitude,M2Phase,S2Amplitude,S2Phase,K1Amplitude,K1Phase,O1Amplitude,O1Phase",
+		TestDatabase.Import(_sql, "TidalAngle", "Date,M2Amplitude,M2Phase,S2Amplitude,S2Phase,K1Amplitude,K1Phase,O1Amplitude,O1Phase",
 			new object[] { new DateTime(2026, 6, 6), 334, 0.97, 0, 1.0, 90, 1.1, 245, 1.17 },
 			new object[] { new DateTime(2026, 6, 7), 358, 0.97, 0, 1.0, 89, 1.1, 270, 1.17 });
-		Import(_sql, "Chart", "Id,Reference,Name,StandardPortId,MinLatitude,MinLongitude,MaxLatitude,MaxLongitude,Scale",
+		TestDatabase.Import(_sql, "Chart", "Id,Reference,Name,StandardPortId,MinLatitude,MinLongitude,MaxLatitude,MaxLongitude,Scale",
 			new object[] { 1, "SOLENT", "Solent", 1, 50.5, -1.5, 51.0, -0.75, 50000 },
 			new object[] { 2, "EMPTY", "No diamonds", 1, 40.0, -10.0, 41.0, -9.0, 50000 });
-		Import(_sql, "TidalDiamond", "Id,Description,StandardPortId,Latitude,Longitude", new object[] { 1, "A", 1, 50.72, -1.2 });
+		TestDatabase.Import(_sql, "TidalDiamond", "Id,Description,StandardPortId,Latitude,Longitude", new object[] { 1, "A", 1, 50.72, -1.2 });
 		ArrayList streams = new ArrayList();
 		for (int hour = -6; hour <= 6; hour++)
 			streams.Add(new object[] { hour + 7, 1, hour, 0, Rate(hour), Rate(hour) });
-		Import(_sql, "TidalStream", "Id,TidalDiamondId,Hour,Direction,RateSp,RateNp", (object[][])streams.ToArray(typeof(object[])));
+		TestDatabase.Import(_sql, "TidalStream", "Id,TidalDiamondId,Hour,Direction,RateSp,RateNp", (object[][])streams.ToArray(typeof(object[])));
 		Brarira.Framework.Application.Company = "Ixrinex";
 		Brarira.Framework.Application.Title = "NavStation Tests";
 		Settings.NoDst = true;

@@ -14,39 +14,21 @@ using Xunit;
 /// </summary>
 public class TideTests
 {
-	// Each row goes through Sql.ImportRow as a row of an imported XML DataSet; the first column is the key.
-	private static void Import(Sql sql, string table, string columns, params object[][] rows)
-	{
-		DataTable dt = new DataTable(table);
-		string[] names = columns.Split(',');
-		for (int i = 0; i < names.Length; i++)
-			dt.Columns.Add(names[i], rows[0][i].GetType());
-		foreach (object[] row in rows)
-			sql.ImportRow(dt, dt.Rows.Add(row), names[0]);
-	}
-
 	[Fact]
 	public void HighWaterFollowsFromHarmonicsAndTidalAngles()
 	{
-		string dir = Path.Combine(Path.GetTempPath(), "TideTests-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(dir);
-		Sql sql = new Sql();
-		Assert.True(sql.CreateDatabase(Path.Combine(dir, "NavStation.sdf")));
-		foreach (string batch in Regex.Split(File.ReadAllText("createdb.sql"), @"^GO\r?$", RegexOptions.Multiline))
-			if (batch.Trim() != "")
-				sql.ExecuteSQLNonQuery(batch);
-		typeof(Brarira.Framework.Application).GetField("_dataAccess", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, sql);
+		Sql sql = TestDatabase.Create("TideTests");
 		try
 		{
-			Import(sql, "Port", "Id,Name,RegionId,Latitude,Longitude,TimeZone,StandardPort,Units,TidalDataTypeId",
+			TestDatabase.Import(sql, "Port", "Id,Name,RegionId,Latitude,Longitude,TimeZone,StandardPort,Units,TidalDataTypeId",
 				new object[] { 1, "Tidetown", 0, 50.8, -1.1, 0.0, true, "m", 1 });
-			Import(sql, "PortHarmonics", "PortId,TidalDataSourceId,HarmonicMeanLevel,HarmonicM2Phase,HarmonicM2Amplitude,HarmonicS2Phase,HarmonicS2Amplitude," +
+			TestDatabase.Import(sql, "PortHarmonics", "PortId,TidalDataSourceId,HarmonicMeanLevel,HarmonicM2Phase,HarmonicM2Amplitude,HarmonicS2Phase,HarmonicS2Amplitude," +
 				"HarmonicK1Phase,HarmonicK1Amplitude,HarmonicO1Phase,HarmonicO1Amplitude,ShallowWater4Phase,ShallowWater4Amplitude,ShallowWater6Phase,ShallowWater6Amplitude",
 				new object[] { 1, 3, 2.9, 330, 1.5, 15, 0.5, 80, 0.08, 310, 0.07, 30, 0.01, 0, 0.0 });
 			// A past date, as an unregistered install computes only those. Imported twice: the
 			// second INSERT fails on the key and the row is updated instead.
 			for (int i = 0; i < 2; i++)
-				Import(sql, "TidalAngle", "Date,M2Amplitude,M2Phase,S2Amplitude,S2Phase,K1Amplitude,K1Phase,O1Amplitude,O1Phase",
+				TestDatabase.Import(sql, "TidalAngle", "Date,M2Amplitude,M2Phase,S2Amplitude,S2Phase,K1Amplitude,K1Phase,O1Amplitude,O1Phase",
 					new object[] { new DateTime(2016, 6, 6), 334, 0.97, 0, 1.0, 90, 1.1, 245, 1.17 },
 					new object[] { new DateTime(2016, 6, 7), 358, 0.97, 0, 1.0, 89, 1.1, 270, 1.17 });
 			Brarira.Framework.Application.Company = "Ixrinex";
