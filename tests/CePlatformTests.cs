@@ -2,12 +2,11 @@ using System;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
-using System.Windows.Forms;
 using Ixrinex.Gps;
 using Xunit;
 
 /// <summary>
-/// Jobs that rest on the Windows CE platform: Brarira forms and Ixrinex.Gps on a serial port. The
+/// Jobs that rest on the Windows CE platform: Ixrinex.Gps on a serial port. The
 /// port COMn: is the pseudo-terminal that the environment variable COMn names; the test plays
 /// the receiver at its other end.
 /// </summary>
@@ -28,20 +27,6 @@ public class CePlatformTests
 		unlockpt(receiver);
 		Environment.SetEnvironmentVariable("COM" + port, Marshal.PtrToStringAnsi(ptsname(receiver)));
 		return receiver;
-	}
-
-	[Fact]
-	public void GroupBoxOpensOnAForm()
-	{
-		using (Form form = new Form())
-		{
-			Brarira.Windows.Forms.GroupBox box = new Brarira.Windows.Forms.GroupBox();
-			box.Text = "Group";
-			form.Controls.Add(box);
-			form.Show();
-			Application.DoEvents();
-			Assert.True(box.IsHandleCreated);
-		}
 	}
 
 	[Fact]

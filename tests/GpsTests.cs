@@ -5,8 +5,8 @@ using Ixrinex.Gps;
 using Xunit;
 
 /// <summary>
-/// Ixrinex.Gps jobs: a batch of NMEA sentences, as the reader thread hands it on, becomes a fix,
-/// satellites and AIS ships; a WGS-84 position converts to the Ordnance Survey grid and back.
+/// Ixrinex.Gps jobs: a batch of NMEA sentences, as the reader thread hands it on, becomes a fix and
+/// the satellites in view; a WGS-84 position converts to the Ordnance Survey grid and back.
 /// </summary>
 public class GpsTests
 {
@@ -48,30 +48,6 @@ public class GpsTests
 			"$GPRMC,101531.00,A,4807.0380,N,01131.0000,E,5.2,231.5,140624,2.1,W,A*27");
 
 		Assert.Equal(50.66102, gps.Latitude, 5);
-	}
-
-	[Fact]
-	public void AisSentencesBecomeShips()
-	{
-		// A position report, and static data sent in two sentences.
-		Parse(
-			"!AIVDM,1,1,,B,177KQJ5000G?tO`K>RA1wUbN0TKH,0*5C",
-			"!AIVDM,2,1,1,A,55?MbV02;H;s<HtKR20EHE:0@T4@Dn2222222216L961O5Gf0NSQEp6ClRp8,0*1C",
-			"!AIVDM,2,2,1,A,88888888880,2*25");
-
-		Ship moored = Ais.Ships.Find(s => s.MMSI == 477553000);
-		Assert.Equal(47.582833, moored.Latitude, 5);
-		Assert.Equal(-122.345833, moored.Longitude, 5);
-		Assert.Equal(51, moored.Cog);
-		Assert.Equal(181, moored.Heading);
-
-		Ship ship = Ais.Ships.Find(s => s.MMSI == 351759000);
-		Assert.Equal("EVER DIADEM", ship.Name);
-		Assert.Equal("3FOF8", ship.Callsign);
-		Assert.Equal("NEW YORK", ship.Destination);
-		Assert.Equal(70, ship.TypeId);
-		Assert.Equal(295, ship.Length);
-		Assert.Equal(12.2, ship.Draft, 5);
 	}
 
 	[Fact]

@@ -1,9 +1,6 @@
 using System;
 using System.Collections;
-using System.IO;
 using System.Reflection;
-using System.Text.RegularExpressions;
-using System.Windows.Forms;
 using Brarira.Data;
 using Xunit;
 
@@ -35,34 +32,22 @@ public class NavStationTests
 	public void StartUpUpgradesAVersion20DatabaseTo22()
 	{
 		// A 2.0 database: createdb.sql without what the upgrades to 2.1 and 2.2 add.
-		Sql sql = new Sql();
-		Assert.True(sql.CreateDatabase(Path.Combine(Path.GetTempPath(), "NavStationTests-" + Guid.NewGuid().ToString("N") + ".sdf")));
-		foreach (string batch in Regex.Split(File.ReadAllText("createdb.sql"), @"^GO\r?$", RegexOptions.Multiline))
-			if (batch.Trim() != "")
-				sql.ExecuteSQLNonQuery(batch);
+		Sql sql = TestDatabase.Create("NavStationTests");
 		foreach (string batch in new string[] { "DROP TABLE Task", "DROP TABLE RouteWaypoint", "DROP TABLE Route", "DELETE FROM Region",
 			"DELETE FROM SeaArea", "ALTER TABLE LogbookEntry DROP COLUMN Latitude", "ALTER TABLE LogbookEntry DROP COLUMN Longitude", "UPDATE Configuration SET Minor = 0" })
 			sql.ExecuteSQLNonQuery(batch);
 		sql.ExecuteSQLNonQuery("INSERT INTO LogbookEntry (Id, PassageId, Position) VALUES (1, 1, '50° 45.00'' N, 001° 30.00'' W')");
-		typeof(Brarira.Framework.Application).GetField("_dataAccess", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, sql);
 		typeof(Brarira.Framework.Application).GetField("_assembly", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, typeof(Ixrinex.NavStation.UI).Assembly);
 		typeof(Ixrinex.NavStation.Settings).GetField("_databaseVersion", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		Brarira.Framework.Application.Company = "Ixrinex";
 		Brarira.Framework.Application.Title = "NavStation Tests";
 
 		// Every dialog (the trial notices, the upgrade messages) is closed as it opens.
-		Timer timer = new Timer();
-		timer.Interval = 100;
-		timer.Tick += delegate
+		TestDatabase.Answering(form => form.Close(), () =>
 		{
-			foreach (Form form in new ArrayList(System.Windows.Forms.Application.OpenForms))
-				if (form.Modal)
-					form.Close();
-		};
-		timer.Start();
-		using (Ixrinex.NavStation.Forms.Main main = new Ixrinex.NavStation.Forms.Main())
-			main.StartUp();
-		timer.Dispose();
+			using (Ixrinex.NavStation.Forms.Main main = new Ixrinex.NavStation.Forms.Main())
+				main.StartUp();
+		});
 
 		Assert.Equal((byte)2, sql.ExecuteSQLScalar("SELECT Minor FROM Configuration"));
 		Assert.Equal(0, sql.ExecuteSQLScalar("SELECT COUNT(*) FROM Task"));

@@ -41,28 +41,6 @@ public class OptionsTests
 		return null;
 	}
 
-	// Runs call while a timer answers each modal dialog it opens with answer.
-	private static void Answering(Action<Form> answer, Action call)
-	{
-		Timer timer = new Timer();
-		timer.Interval = 100;
-		timer.Tick += delegate
-		{
-			foreach (Form form in new ArrayList(System.Windows.Forms.Application.OpenForms))
-				if (form.Modal)
-					answer(form);
-		};
-		timer.Start();
-		try
-		{
-			call();
-		}
-		finally
-		{
-			timer.Dispose();
-		}
-	}
-
 	[Fact]
 	public void OptionsSavedOnCloseAreReadBackByANewSettingsLoad()
 	{
@@ -91,7 +69,7 @@ public class OptionsTests
 	}
 
 	[Fact]
-	public void NmeaFilteredToGgaShowsTheGgaDecode()
+	public void NmeaViewDecodesTheSelectedSentence()
 	{
 		// With GGA the only sentence kept, the newest list line, selected on each fix, is a GGA.
 		using (Ixrinex.NavStation.Controls.Gps gps = new Ixrinex.NavStation.Controls.Gps(new ToolBar()))
@@ -100,6 +78,15 @@ public class OptionsTests
 			list.Items.Add("$GPGGA,101900.00,5049.5343,N,00119.1956,W,1,08,0.9,12.0,M,47.0,M,,*4D");
 			list.SelectedIndex = 0;
 			Assert.Contains("DGPS station: *4D", Field<Brarira.Windows.Forms.TextBox>(gps, "txtNmeaDetails").Text);
+
+			// The last GSV sentence of a group holds fewer than four satellites.
+			list.Items.Add("$GPGSV,3,3,11,27,45,120,40,31,12,300,33,32,05,010,21*4E");
+			list.SelectedIndex = 1;
+			string details = Field<Brarira.Windows.Forms.TextBox>(gps, "txtNmeaDetails").Text;
+			Assert.Contains("(1) PRN No: 27", details);
+			Assert.Contains("(2) Azimuth: 300", details);
+			Assert.Contains("(3) SNR: 21*", details);
+			Assert.DoesNotContain("(4)", details);
 		}
 	}
 
@@ -113,7 +100,7 @@ public class OptionsTests
 				typeof(Application).GetMethod("Register", Private));
 			register.Show();
 			// No key the code makes has more than 65536 as its value.
-			Answering(form => form.Close(), () =>
+			TestDatabase.Answering(form => form.Close(), () =>
 			{
 				for (int i = 0; i < 5; i++)
 					((Button)Find(register, "9")).PerformClick();
@@ -129,18 +116,13 @@ public class OptionsTests
 	[Fact]
 	public void ExportWizardWritesSqlThatLoadsIntoANewDatabase()
 	{
-		string dir = Path.Combine(Path.GetTempPath(), "OptionsTests-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(dir);
-		string createDb = Path.Combine(Path.GetDirectoryName(typeof(UI).Assembly.Location), "createdb.sql");
 		Action<Form> closeMessages = form => { if (form.Text == "Data Access") form.Close(); };
-		Sql sql = new Sql();
-		Assert.True(sql.CreateDatabase(Path.Combine(dir, "From.sdf")));
-		Answering(closeMessages, () => Assert.True(sql.ExecuteFile(createDb)));
+		Sql sql = TestDatabase.Create("OptionsTests");
 		sql.ExecuteSQLNonQuery("INSERT INTO Passage (Id, VesselId, Description, StartDate, EngineHoursStart) " +
 			"VALUES (1, 1, 'Cowes to Poole''s quay', '2024-06-14 10:30:00', 120.5)");
 
-		string file = Path.Combine(dir, "Passage.sql");
-		Answering(form =>
+		string file = Path.Combine(Path.GetDirectoryName(sql.DBFileName), "Passage.sql");
+		TestDatabase.Answering(form =>
 		{
 			if (form is Brarira.Data.Forms.Export)
 			{
@@ -162,10 +144,8 @@ public class OptionsTests
 		}, () => Assert.True(sql.Export()));
 		sql.Dispose();
 
-		Sql copy = new Sql();
-		Assert.True(copy.CreateDatabase(Path.Combine(dir, "To.sdf")));
-		Answering(closeMessages, () => Assert.True(copy.ExecuteFile(createDb)));
-		Answering(closeMessages, () => Assert.True(copy.ExecuteFile(file)));
+		Sql copy = TestDatabase.Create("OptionsTests");
+		TestDatabase.Answering(closeMessages, () => Assert.True(copy.ExecuteFile(file)));
 
 		System.Data.SqlServerCe.SqlCeDataReader reader = copy.ExecuteSQLReader("SELECT * FROM Passage");
 		Assert.True(reader.Read());

@@ -19,26 +19,12 @@ using Stream = Ixrinex.NavStation.Stream;
 /// </summary>
 public class PlacesTests : IDisposable
 {
-	private readonly string dir = Path.Combine(Path.GetTempPath(), "PlacesTests-" + Guid.NewGuid().ToString("N"));
-	private readonly Sql sql = new Sql();
+	private readonly Sql sql = TestDatabase.Create("PlacesTests");
+	private readonly string dir;
 
 	public PlacesTests()
 	{
-		Directory.CreateDirectory(dir);
-		Assert.True(sql.CreateDatabase(Path.Combine(dir, "NavStation.sdf")));
-		// ExecuteFile reports its outcome in a message box, which this closes.
-		Timer timer = new Timer();
-		timer.Interval = 100;
-		timer.Tick += delegate
-		{
-			foreach (Form form in new ArrayList(System.Windows.Forms.Application.OpenForms))
-				if (form.Text == "Data Access")
-					form.Close();
-		};
-		timer.Start();
-		Assert.True(sql.ExecuteFile(Path.Combine(Path.GetDirectoryName(typeof(Port).Assembly.Location), "createdb.sql")));
-		timer.Dispose();
-		typeof(Brarira.Framework.Application).GetField("_dataAccess", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, sql);
+		dir = Path.GetDirectoryName(sql.DBFileName);
 		typeof(Brarira.Framework.Application).GetField("_assembly", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, typeof(Port).Assembly);
 		sql.ExecuteSQLNonQuery("INSERT INTO SeaArea (Id, Name, SortOrder) VALUES (1, 'Channel', 1)");
 		sql.ExecuteSQLNonQuery("INSERT INTO Region (Id, SeaAreaId, Name, SortOrder) VALUES (1, 1, 'Solent', 1)");
@@ -245,6 +231,11 @@ public class PlacesTests : IDisposable
 		new Ixrinex.NavStation.Controls.WaypointDetail(toolbar).Dispose();
 		new Ixrinex.NavStation.Controls.WaypointDetail(toolbar);
 		Assert.Equal(4, toolbar.Buttons.Count);
+
+		ToolBar tideToolbar = new ToolBar();
+		new Ixrinex.NavStation.Controls.Tide(ref tideToolbar).Dispose();
+		new Ixrinex.NavStation.Controls.Tide(ref tideToolbar);
+		Assert.Equal(8, tideToolbar.Buttons.Count);
 	}
 
 	[Fact]

@@ -1,14 +1,16 @@
 using System;
+using System.Collections;
 using System.Data;
 using System.IO;
 using System.Reflection;
-using System.Text.RegularExpressions;
+using System.Windows.Forms;
 using Brarira.Data;
 using Xunit;
 
 /// <summary>
-/// What the NavStation tests share: a database made from the program's createdb.sql and handed to
-/// Application as its data access, and rows brought in as Tools > Data > Import brings them.
+/// What the NavStation tests share: a database made from the program's createdb.sql as
+/// Application.StartUp makes it, handed to Application as its data access; rows brought in as
+/// Tools > Data > Import brings them; and answers to the dialogs that a call opens.
 /// </summary>
 internal static class TestDatabase
 {
@@ -18,9 +20,9 @@ internal static class TestDatabase
 		Directory.CreateDirectory(dir);
 		Sql sql = new Sql();
 		Assert.True(sql.CreateDatabase(Path.Combine(dir, "NavStation.sdf")));
-		foreach (string batch in Regex.Split(File.ReadAllText("createdb.sql"), @"^GO\r?$", RegexOptions.Multiline))
-			if (batch.Trim() != "")
-				sql.ExecuteSQLNonQuery(batch);
+		// ExecuteFile reports its outcome in a message box, which is closed as it opens.
+		Answering(form => { if (form.Text == "Data Access") form.Close(); }, () =>
+			Assert.True(sql.ExecuteFile(Path.Combine(Path.GetDirectoryName(typeof(Ixrinex.NavStation.UI).Assembly.Location), "createdb.sql"))));
 		typeof(Brarira.Framework.Application).GetField("_dataAccess", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, sql);
 		return sql;
 	}
@@ -34,5 +36,27 @@ internal static class TestDatabase
 			dt.Columns.Add(names[i], rows[0][i].GetType());
 		foreach (object[] row in rows)
 			sql.ImportRow(dt, dt.Rows.Add(row), names[0]);
+	}
+
+	// Runs call while a timer answers each modal dialog it opens with answer.
+	public static void Answering(Action<Form> answer, Action call)
+	{
+		Timer timer = new Timer();
+		timer.Interval = 100;
+		timer.Tick += delegate
+		{
+			foreach (Form form in new ArrayList(System.Windows.Forms.Application.OpenForms))
+				if (form.Modal)
+					answer(form);
+		};
+		timer.Start();
+		try
+		{
+			call();
+		}
+		finally
+		{
+			timer.Dispose();
+		}
 	}
 }

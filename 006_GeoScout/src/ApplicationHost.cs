@@ -168,7 +168,7 @@ public static class ApplicationHost
                 Ixrinex.GeoScout.Program.Gps.IsEmulation = false;
                 ((IGps) Ixrinex.GeoScout.Program.Gps).CommPort = Ixrinex.GeoScout.Settings.GpsComPort;
                 ((IGps) Ixrinex.GeoScout.Program.Gps).BaudRate = Ixrinex.GeoScout.Settings.GpsBaudRate;
-                // Offers to switch on the radio only when it is below On. _turnBtOff records that
+                // Offers to switch on the radio only when it is below Connectable. _turnBtOff records that
                 // this app switched it on, so NmeaStop only offers to switch off a radio this app
                 // enabled.
                 if (Ixrinex.GeoScout.Settings.GpsIsBluetooth && (Brarira.Framework.CE.Program.BluetoothMode < BluetoothRadioMode.Connectable))

@@ -524,8 +524,8 @@ namespace Ixrinex.GeoScout
 		}
 
         /// <summary>
-        /// Some types have no icon of their own at their enum value. These map onto the Custom*
-        /// enum slots, which serve only as image list positions here.
+        /// A ready Multi and a solved Mystery show the Multi_ready and Mystery_wpt icons. Types whose
+        /// enum value is no image list position (Earth, Mega, Maze, WhereIGo) map onto the Custom* slots.
         /// </summary>
         public int ImageIndex
         {

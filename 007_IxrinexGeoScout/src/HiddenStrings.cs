@@ -1,5 +1,5 @@
 // Hidden strings. GeoScout moved these texts (messages, captions, SQL, column and parameter names,
-// HTML markers) out of the code into resources that are not in the first commit, so their values
+// HTML markers) out of the code into resources that this code does not hold, so their values
 // are unknown. Each class below holds only the members the code calls. A constant holds its own
 // name, and a method returns its own name or the key it is given: that name stands for the hidden
 // value and is not it. Nothing here is the real text, and nothing decodes it.
@@ -13,8 +13,8 @@ namespace Translations
 }
 
 /// <summary>
-/// The cipher of StringResources' encrypted resource (Resource.ces.cs), which is not in the first
-/// commit: it decodes nothing.
+/// Stand-in for the cipher of StringResources' encrypted resource (Resource.ces.cs): it decodes
+/// nothing.
 /// </summary>
 internal static class PayloadCipher
 {

@@ -1,7 +1,6 @@
 // Stand-ins for the cipher and key of the vendor's online licence check (Program.VerifyRegistration)
-// and of the verification code that Configuration stores. Neither the cipher nor any key is in the
-// first commit, and the vendor's licence server can't be had: these hold no key material and
-// decrypt nothing, so the check stays unpassed.
+// and of the verification code that Configuration stores. The vendor's licence server can't be had:
+// these hold no key material and decrypt nothing, so the check stays unpassed.
 using System;
 
 namespace Brarira.Framework

@@ -1,10 +1,10 @@
-// Stand-in for SQL Server CE (System.Data.SqlServerCe), written for this port: SQL Server CE does
+// Stand-in for SQL Server CE (System.Data.SqlServerCe): SQL Server CE does
 // not run on Linux/Mono, so these classes hand the work to SQLite through Mono.Data.Sqlite. Only the
 // members the code calls are here; the command and reader are a DbCommand and a DbDataReader, as the
 // GeoScout classes use them. The database is one SQLite file, held exclusively by its open
 // connection as SQL CE held it; values come back in the CLR types SQL CE gives; the T-SQL the given
 // SQL uses (DATEPART, DATEDIFF, LEN, multi-column ALTER TABLE ADD, ADD CONSTRAINT,
-// information_schema.tables, SET IDENTITY_INSERT, a number run into a keyword) is translated here.
+// information_schema.tables, SET IDENTITY_INSERT) is translated here.
 // Merge replication needs a server that can't be had: Synchronize fails as it does when the server
 // can't be reached.
 using System;
@@ -353,12 +353,6 @@ namespace System.Data.SqlServerCe
 			sql = Regex.Replace(sql, @"\binformation_schema\.tables\b",
 				"(SELECT name AS TABLE_NAME, 'TABLE' AS TABLE_TYPE FROM sqlite_master WHERE type = 'table' AND substr(name, 1, 7) <> 'sqlite_')",
 				RegexOptions.IgnoreCase);
-			// T-SQL reads a number run straight into a word ("... = 1.5WHERE Id = 3") as two tokens;
-			// SQLite needs the space. Text inside quotes is left as it is.
-			string[] parts = sql.Split('\'');
-			for (int i = 0; i < parts.Length; i += 2)
-				parts[i] = Regex.Replace(parts[i], @"(?<![\w.])(\d+(\.\d*)?(E[-+]?\d+)?)(?=[A-Z_])", "$1 ", RegexOptions.IgnoreCase);
-			sql = String.Join("'", parts);
 			// The date part is a bare word in T-SQL; it goes to the functions below as a string.
 			return Regex.Replace(sql, @"\b(DATEPART|DATEDIFF)\s*\(\s*(\w+)\s*,", "$1('$2',", RegexOptions.IgnoreCase);
 		}
@@ -721,19 +715,12 @@ namespace System.Data.SqlServerCe
 			switch (args[0].ToString().ToLower())
 			{
 				case "yy": case "yyyy": case "year": return date.Year;
-				case "mm": case "m": case "month": return date.Month;
-				case "dd": case "d": case "day": return date.Day;
-				case "dy": case "y": case "dayofyear": return date.DayOfYear;
-				case "dw": case "weekday": return (int) date.DayOfWeek + 1;
-				case "hh": case "hour": return date.Hour;
-				case "mi": case "n": case "minute": return date.Minute;
-				case "ss": case "s": case "second": return date.Second;
 			}
 			throw new ArgumentException("DATEPART: unknown date part " + args[0]);
 		}
 	}
 
-	// DATEDIFF counts the boundaries of the date part crossed between the two dates.
+	// DATEDIFF counts the minute boundaries crossed between the two dates.
 	[SqliteFunction(Name = "DATEDIFF", Arguments = 3, FuncType = FunctionType.Scalar)]
 	internal class DateDiffFunction : SqliteFunction
 	{
@@ -743,18 +730,11 @@ namespace System.Data.SqlServerCe
 				return DBNull.Value;
 			DateTime start = DateTime.Parse(args[1].ToString(), CultureInfo.InvariantCulture);
 			DateTime end = DateTime.Parse(args[2].ToString(), CultureInfo.InvariantCulture);
-			long unit;
 			switch (args[0].ToString().ToLower())
 			{
-				case "yy": case "yyyy": case "year": return end.Year - start.Year;
-				case "mm": case "m": case "month": return (end.Year - start.Year) * 12 + end.Month - start.Month;
-				case "dd": case "d": case "day": unit = TimeSpan.TicksPerDay; break;
-				case "hh": case "hour": unit = TimeSpan.TicksPerHour; break;
-				case "mi": case "n": case "minute": unit = TimeSpan.TicksPerMinute; break;
-				case "ss": case "s": case "second": unit = TimeSpan.TicksPerSecond; break;
-				default: throw new ArgumentException("DATEDIFF: unknown date part " + args[0]);
+				case "mi": case "n": case "minute": return (int) (end.Ticks / TimeSpan.TicksPerMinute - start.Ticks / TimeSpan.TicksPerMinute);
 			}
-			return (int) (end.Ticks / unit - start.Ticks / unit);
+			throw new ArgumentException("DATEDIFF: unknown date part " + args[0]);
 		}
 	}
 

@@ -602,8 +602,7 @@ namespace Ixrinex.NavStation.Controls
             // A new cost from id -1 fills the form with whatever defaults Cost supplies.
             this.dteCostDate.Value = _cost.Date;
             this.txtCostDescription.Text = _cost.Description;
-            // The category combo is keyed by the Id column, as loaded in the constructor, so the
-            // id is passed as text.
+            // The category combo is keyed by the Id column, as loaded in the constructor.
             this.cboCostCategory.SelectedValue = _cost.CostCategoryId;
             this.txtUnitCost.NumericValue = _cost.UnitCost;
             this.txtQuantity.NumericValue = _cost.Quantity;

@@ -660,22 +660,14 @@ namespace Ixrinex.NavStation.Controls
 					details += "\r\nMessage count: " + splitData[1];
 					details += "\r\nMessage number: " + splitData[2];
 					details += "\r\nSatellite count: " + splitData[3];
-					details += "\r\n(1) PRN No: " + splitData[4];
-					details += "\r\n(1) Elevation: " + splitData[5];
-					details += "\r\n(1) Azimuth: " + splitData[6];
-					details += "\r\n(1) SNR: " + splitData[7];
-					details += "\r\n(2) PRN No: " + splitData[8];
-					details += "\r\n(2) Elevation: " + splitData[9];
-					details += "\r\n(2) Azimuth: " + splitData[10];
-					details += "\r\n(2) SNR: " + splitData[11];
-					details += "\r\n(3) PRN No: " + splitData[12];
-					details += "\r\n(3) Elevation: " + splitData[13];
-					details += "\r\n(3) Azimuth: " + splitData[14];
-					details += "\r\n(3) SNR: " + splitData[15];
-					details += "\r\n(4) PRN No: " + splitData[16];
-					details += "\r\n(4) Elevation: " + splitData[17];
-					details += "\r\n(4) Azimuth: " + splitData[18];
-					details += "\r\n(4) SNR: " + splitData[19];
+					// Up to four satellites a sentence; the last of a group usually holds fewer.
+					for (int sat = 1; 4 * sat + 3 < splitData.Length; sat++)
+					{
+						details += "\r\n(" + sat + ") PRN No: " + splitData[4 * sat];
+						details += "\r\n(" + sat + ") Elevation: " + splitData[4 * sat + 1];
+						details += "\r\n(" + sat + ") Azimuth: " + splitData[4 * sat + 2];
+						details += "\r\n(" + sat + ") SNR: " + splitData[4 * sat + 3];
+					}
 					skip = true;
 					break;
 

@@ -148,8 +148,7 @@ namespace Ixrinex.NavStation.Controls
 			pnlEntry.Location = new System.Drawing.Point(0,0);
 			pnlCosts.Location = new System.Drawing.Point(0,0);
 			pnlCost.Location = new System.Drawing.Point(0,0);
-			// Categories are loaded once, in SortOrder. Ids are stored as strings, which SaveCost
-			// parses back with int.Parse.
+			// Categories are loaded once, in SortOrder, keyed by their Id.
 			cboCostCategory.Load(Application.DataAccess.ExecuteSQLReader("SELECT * FROM CostCategory ORDER BY SortOrder"), "Id", "Description");
 			
 			lvwPassages.Font = new System.Drawing.Font("Microsoft Sans Serif", 7, System.Drawing.FontStyle.Regular);
@@ -1669,7 +1668,7 @@ namespace Ixrinex.NavStation.Controls
 			lblPassageDescription.Text = _passage.Description;
 			dteCostDate.Value = _cost.Date;
 			txtCostDescription.Text = _cost.Description;
-			// The combo values are category Ids as strings, as loaded in the constructor.
+			// The combo values are category Ids, as loaded in the constructor.
 			cboCostCategory.SelectedValue = _cost.CostCategoryId;
 			txtUnitCost.NumericValue = _cost.UnitCost;
 			txtQuantity.NumericValue = _cost.Quantity;
@@ -2007,7 +2006,7 @@ namespace Ixrinex.NavStation.Controls
 			// Only the date part is kept.
 			_cost.Date = dteCostDate.Value.Date;
 			_cost.Description = txtCostDescription.Text;
-			// The category value is the Id text loaded from CostCategory; IsMandatory together
+			// The category value is the Id loaded from CostCategory; IsMandatory together
 			// with Validate requires a selection.
 			_cost.CostCategoryId = cboCostCategory.SelectedValue;
 			_cost.CostCategoryDescription = cboCostCategory.SelectedText;

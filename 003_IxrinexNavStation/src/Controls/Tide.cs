@@ -65,6 +65,9 @@ namespace Ixrinex.NavStation.Controls
 
 		protected override void Dispose( bool disposing )
 		{
+			// The toolbar is the caller's and outlives this page: its buttons and handler go with it.
+			tbrTide.ButtonClick -= new ToolBarButtonClickEventHandler(this.tbrTide_ButtonClick);
+			tbrTide.Buttons.Clear();
 			base.Dispose(disposing);
 		}
 

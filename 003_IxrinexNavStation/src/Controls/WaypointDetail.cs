@@ -614,8 +614,8 @@ namespace Ixrinex.NavStation.Controls
 			// Waypoint
 			_waypoint.Code = txtCode.Text;
 			_waypoint.Name = txtName.Text;
-			// The parses rely on validation having passed; cboIconType is not mandatory, so an
-			// empty icon selection could still throw here.
+			// Validation has passed, so the mandatory combos hold a selection; cboIconType is not
+			// mandatory, and an empty icon selection gives -1.
 			_waypoint.RegionId = cboRegion.SelectedValue;
 			_waypoint.Position = new Ixrinex.Gps.Position(posLatitude.Value, posLongitude.Value);
 			_waypoint.WaypointType = (WaypointType)cboWaypointType.SelectedValue;

@@ -925,19 +925,18 @@ namespace Ixrinex.NavStation.Forms
 
 						int portId = Settings.CurrentPortId;
 
+                        DateTime tidedate = DateTime.Today;
+
+                        //  If we are not Tides registered then we are in a period of evaluation.
+                        //  We only allow showing tides up to the previous day in those circumstances.
+
+                        if (!Application.IsNavStationRegistered(NavStationProduct.Tides))
+                        {
+                            tidedate = tidedate.AddDays(-1);
+                        }
+
                         if (portId != -1)
                         {
-
-                            DateTime tidedate = DateTime.Today;
-
-                            //  If we are not Tides registered then we are in a period of evaluation.
-                            //  We only allow showing tides up to the previous day in those circumstances.
-
-                            if (!Application.IsNavStationRegistered(NavStationProduct.Tides))
-                            {
-                                tidedate = tidedate.AddDays(-1);
-                            }
-                
                             _tide.Display(portId, tidedate);
                         }
                         else
@@ -945,7 +944,7 @@ namespace Ixrinex.NavStation.Forms
                             Port port = UI.SelectPort();
                             if (port != null)
                             {
-                                _tide.Display(port.Id, DateTime.Today);
+                                _tide.Display(port.Id, tidedate);
                             }
                             else
                             {

@@ -479,8 +479,7 @@ namespace Ixrinex.NavStation.Forms
 					// table name.
 					Sql = "SELECT * FROM " + FunctionName + " WHERE RegionId = " + locRegion.Id.ToString() + " ORDER BY Name";
 				}
-				// The combo's value is the Id column and its display is the Name column. Goto
-				// parses the value as an int.
+				// The combo's value is the Id column and its display is the Name column.
 				cboItem.Load(Framework.Application.DataAccess.ExecuteSQLReader(Sql), "Id", "Name");
 				cboItem.Enabled = true;
 				cmdSelectExport.Enabled = true;

@@ -1,5 +1,5 @@
-// Stand-in for the Windows CE registry key that Registry wraps (the original called the coredll
-// Reg* functions). It sits on Microsoft.Win32.RegistryKey, which Mono keeps in files.
+// The registry key that Registry wraps. It sits on Microsoft.Win32.RegistryKey, which Mono keeps
+// in files.
 using System;
 
 namespace Brarira.Framework

@@ -98,9 +98,9 @@ namespace Brarira.Framework.CE
 		}
 
 		/// <summary>
-		/// Gets the result of self-registration with the vendor's registration server, where -1
-		/// means the server issued a licence. There is no such server, so no self-registration
-		/// takes place: the result is always 0.
+		/// Gets the result of self-registration with the vendor's registration server; Forms.Main
+		/// treats -1 as an expired trial. There is no such server, so no self-registration takes
+		/// place: the result is always 0.
 		/// </summary>
 		public static int SelfRegistration => 0;
 
