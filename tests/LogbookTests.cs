@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.SqlServerCe;
 using System.IO;
 using System.Reflection;
-using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Brarira.Data;
 using Ixrinex.Gps;

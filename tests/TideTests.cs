@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.IO;
 using System.Reflection;
-using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Brarira.Data;
 using Ixrinex.NavStation;
