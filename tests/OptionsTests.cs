@@ -116,7 +116,6 @@ public class OptionsTests
 	[Fact]
 	public void ExportWizardWritesSqlThatLoadsIntoANewDatabase()
 	{
-		Action<Form> closeMessages = form => { if (form.Text == "Data Access") form.Close(); };
 		Sql sql = TestDatabase.Create("OptionsTests");
 		sql.ExecuteSQLNonQuery("INSERT INTO Passage (Id, VesselId, Description, StartDate, EngineHoursStart) " +
 			"VALUES (1, 1, 'Cowes to Poole''s quay', '2024-06-14 10:30:00', 120.5)");
@@ -140,12 +139,12 @@ public class OptionsTests
 				((Button)typeof(FileDialog).GetField("openSaveButton", Private).GetValue(dialog)).PerformClick();
 			}
 			else
-				closeMessages(form);
+				TestDatabase.CloseDataAccessMessages(form);
 		}, () => Assert.True(sql.Export()));
 		sql.Dispose();
 
 		Sql copy = TestDatabase.Create("OptionsTests");
-		TestDatabase.Answering(closeMessages, () => Assert.True(copy.ExecuteFile(file)));
+		TestDatabase.Answering(TestDatabase.CloseDataAccessMessages, () => Assert.True(copy.ExecuteFile(file)));
 
 		System.Data.SqlServerCe.SqlCeDataReader reader = copy.ExecuteSQLReader("SELECT * FROM Passage");
 		Assert.True(reader.Read());

@@ -21,7 +21,7 @@ internal static class TestDatabase
 		Sql sql = new Sql();
 		Assert.True(sql.CreateDatabase(Path.Combine(dir, "NavStation.sdf")));
 		// ExecuteFile reports its outcome in a message box, which is closed as it opens.
-		Answering(form => { if (form.Text == "Data Access") form.Close(); }, () =>
+		Answering(CloseDataAccessMessages, () =>
 			Assert.True(sql.ExecuteFile(Path.Combine(Path.GetDirectoryName(typeof(Ixrinex.NavStation.UI).Assembly.Location), "createdb.sql"))));
 		typeof(Brarira.Framework.Application).GetField("_dataAccess", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, sql);
 		return sql;
@@ -37,6 +37,9 @@ internal static class TestDatabase
 		foreach (object[] row in rows)
 			sql.ImportRow(dt, dt.Rows.Add(row), names[0]);
 	}
+
+	// Closes the message boxes in which Sql reports the outcome of a file it runs or imports.
+	public static readonly Action<Form> CloseDataAccessMessages = form => { if (form.Text == "Data Access") form.Close(); };
 
 	// Runs call while a timer answers each modal dialog it opens with answer.
 	public static void Answering(Action<Form> answer, Action call)
