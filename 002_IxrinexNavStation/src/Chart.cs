@@ -512,15 +512,16 @@ namespace Ixrinex.NavStation
 			rdr.Close();
 			rdr.Dispose();
 
+			int newId = _id;
 			if(_id == -1)
 			{
-				// The id is assigned before the INSERT, so the same object is updated on later
+				// The id is kept once the INSERT succeeds, so the same object is updated on later
 				// saves.
-				_id = Application.DataAccess.NextId("Chart");
+				newId = Application.DataAccess.NextId("Chart");
 
 				cmd = dca.SQLCommand("INSERT INTO Chart (Id, Reference, Name, StandardPortId, MinLatitude, MinLongitude, MaxLatitude, MaxLongitude, Scale) " +
 									 "VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?)");
-				cmd.Parameters.Add("@Id", SqlDbType.Int).Value = _id;
+				cmd.Parameters.Add("@Id", SqlDbType.Int).Value = newId;
 				// The reference parameter is limited to 12 characters, the same as in the
 				// uniqueness check above.
 				cmd.Parameters.Add("@Reference", SqlDbType.NVarChar, 12).Value = (object)_reference ?? DBNull.Value;
@@ -555,6 +556,7 @@ namespace Ixrinex.NavStation
 				cmd.Parameters.Add("@Id", SqlDbType.Int).Value = _id;
 			}
 			cmd.ExecuteNonQuery();
+			_id = newId;
 		}
 
 
