@@ -275,7 +275,8 @@ namespace Ixrinex.NavStation
 				passageId = _passageId;
 			}
 
-			if(_id == -1)
+			bool isNew = _id == -1;
+			if(isNew)
 			{
 				// The id is assigned before the INSERT, so later saves of the same object become
 				// UPDATEs.
@@ -315,7 +316,18 @@ namespace Ixrinex.NavStation
 				cmd.Parameters.Add("@Comments", SqlDbType.NVarChar).Value = (object)_comments ?? DBNull.Value;
 				cmd.Parameters.Add("@Id", SqlDbType.Int).Value = _id;
 			}
-			cmd.ExecuteNonQuery();
+			try
+			{
+				cmd.ExecuteNonQuery();
+			}
+			catch
+			{
+				if(isNew)
+				{
+					_id = -1;
+				}
+				throw;
+			}
 		}
 
 
@@ -384,7 +396,7 @@ namespace Ixrinex.NavStation
 
 			// The scaled total is inserted as text into the SQL rather than passed as a parameter.
 			// Rows follow the category SortOrder, and the caller must close the reader.
-			cmd = dca.SQLCommand("SELECT SUM(Cost.UnitAmount * Cost.Quantity) AS TotalCost, SUM(Cost.UnitAmount * Cost.Quantity / " + totalCost.ToString() + ") AS PercentCost, CostCategory.Description AS CostCategoryDescription, CostCategory.SortOrder " +
+			cmd = dca.SQLCommand("SELECT SUM(Cost.UnitAmount * Cost.Quantity) AS TotalCost, SUM(Cost.UnitAmount * Cost.Quantity / " + Sql.SQLNumber(totalCost) + ") AS PercentCost, CostCategory.Description AS CostCategoryDescription, CostCategory.SortOrder " +
 								 "FROM Cost INNER JOIN CostCategory ON Cost.CostCategoryId = CostCategory.Id " +
 								 "WHERE DATEPART(yy, Cost.Date) = ? " +
 								 "GROUP BY CostCategory.Description, CostCategory.SortOrder " +
