@@ -245,6 +245,9 @@ namespace Ixrinex.NavStation
 			else
 			{
 				// Update an existing port
+				// Stored harmonics not yet loaded are read now, before they are deleted and rewritten below.
+				if (_tidalDataType == TidalDataType.Harmonics && _harmonics == null)
+					_harmonics = new PortHarmonics(_id);
 				cmd = Application.DataAccess.SQLCommand(
 					"UPDATE Port SET Name = ?, Units = ?, StandardPort = ?, TidalDataTypeId = ?, RegionId = ?" +
 					", Latitude = ?, Longitude = ?, TimeZone = ?, Comments = ? WHERE Id = ?");
