@@ -115,10 +115,10 @@ namespace Ixrinex.NavStation
             double O1ampChange = O1Amplitude - Sql.DBInt16(oRS["O1Amplitude"]);
             // Dividing by 24 turns the daily difference into a per-hour change, which is later
             // multiplied by dHour.
-            double M2phaseChange = (M2Phase - Sql.DBFloat(oRS["M2Phase"])) / 24;
-            double S2phaseChange = (S2Phase - Sql.DBFloat(oRS["S2Phase"])) / 24;
-            double K1phaseChange = (K1Phase - Sql.DBFloat(oRS["K1Phase"])) / 24;
-            double O1phaseChange = (O1Phase - Sql.DBFloat(oRS["O1Phase"])) / 24;
+            double M2phaseChange = (Sql.DBFloat(oRS["M2Phase"]) - M2Phase) / 24;
+            double S2phaseChange = (Sql.DBFloat(oRS["S2Phase"]) - S2Phase) / 24;
+            double K1phaseChange = (Sql.DBFloat(oRS["K1Phase"]) - K1Phase) / 24;
+            double O1phaseChange = (Sql.DBFloat(oRS["O1Phase"]) - O1Phase) / 24;
 
             // Done with datareader
             oRS.Close();
