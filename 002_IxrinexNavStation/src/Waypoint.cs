@@ -263,14 +263,15 @@ namespace Ixrinex.NavStation
 			rdr.Dispose ();
 
 			string sql;
+			int newId = _id;
 
 			if (_id == -1)
 			{
-				// The id is assigned before the INSERT runs, so if the INSERT fails the object
-				// keeps an id that has no row.
-				_id = Application.DataAccess.NextId ("Waypoint");
+				// The new id is kept on the object only after the INSERT runs, so if the INSERT
+				// fails the object stays unsaved.
+				newId = Application.DataAccess.NextId ("Waypoint");
 
-				sql = "INSERT INTO Waypoint(Id, GPSCode, Name, RegionId, Latitude, Longitude, WaypointTypeId, IconTypeId, Comments) VALUES (" + _id.ToString () + ", ?, ?, " + _regionId.ToString () + ", " + Sql.SQLNumber (_position.Latitude) + ", " + Sql.SQLNumber (_position.Longitude) + ", " + ((int) _waypointType).ToString () + ", " + ((int) _iconType).ToString () + ", ?)";
+				sql = "INSERT INTO Waypoint(Id, GPSCode, Name, RegionId, Latitude, Longitude, WaypointTypeId, IconTypeId, Comments) VALUES (" + newId.ToString () + ", ?, ?, " + _regionId.ToString () + ", " + Sql.SQLNumber (_position.Latitude) + ", " + Sql.SQLNumber (_position.Longitude) + ", " + ((int) _waypointType).ToString () + ", " + ((int) _iconType).ToString () + ", ?)";
 			}
 			else
 			{
@@ -285,6 +286,7 @@ namespace Ixrinex.NavStation
 			cmd.Parameters.Add ("@Comments", System.Data.SqlDbType.NVarChar).Value = (object) _comments ?? System.DBNull.Value;
 
 			cmd.ExecuteNonQuery ();
+			_id = newId;
 		}
 
 		/// <summary>
