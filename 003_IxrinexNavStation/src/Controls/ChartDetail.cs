@@ -485,10 +485,10 @@ namespace Ixrinex.NavStation.Controls
 			catch (ApplicationException ex)
 			{
 				MessageBox.Show(ex.Message, Brarira.Framework.Application.Title, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
+				return;
 			}
 
-			// If the Chart constructor threw, _chart still holds the previous chart, or null on
-			// the first call, so these fields show the old chart or fail.
+			// The fields are filled only once the chart has loaded.
 			this.txtReference.Text = _chart.Reference;
 			this.txtName.Text = _chart.Name;
 			this.txtPort.Text = _chart.StandardPort.Name;
@@ -691,6 +691,8 @@ namespace Ixrinex.NavStation.Controls
 				txtReference.Validate();
 				txtName.Validate();
 				posMinLatitude.Validate();
+				posMinLongitude.Validate();
+				posMaxLatitude.Validate();
 				posMaxLongitude.Validate();
 				txtScale.Validate();
 
