@@ -545,8 +545,11 @@ namespace Ixrinex.NavStation.Controls
 
             this.mnuShowPorts.Checked = !this.mnuShowPorts.Checked;
 
-            // Unlike the zoom handler, this does not check for a missing chart, so DrawImage runs
-            // even when _chart is null.
+            // As in the zoom handler, the setting is still recorded when no chart is selected.
+            if (this._chart == null) {
+                System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
+                return;
+            }
             this.DrawImage();
 
             //Fire parent's event
@@ -563,6 +566,11 @@ namespace Ixrinex.NavStation.Controls
 
             this.mnuShowWaypoints.Checked = !this.mnuShowWaypoints.Checked;
 
+            if (this._chart == null) {
+                System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
+                return;
+            }
+
             this.DrawImage();
 
             //Fire parent's event
@@ -578,6 +586,11 @@ namespace Ixrinex.NavStation.Controls
             System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
 
             this.mnuShowDiamonds.Checked = !this.mnuShowDiamonds.Checked;
+
+            if (this._chart == null) {
+                System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
+                return;
+            }
 
             this.DrawImage();
 
@@ -598,7 +611,11 @@ namespace Ixrinex.NavStation.Controls
                 System.Drawing.Image im = this._chart.Image;
                 // A new bitmap at the zoomed size replaces the old one, which discards every mark
                 // drawn earlier.
+                System.Drawing.Image oldImage = this.picChart.Image;
                 this.picChart.Image = new System.Drawing.Bitmap((int)(im.Width * this._zoomLevel), (int)(im.Height * this._zoomLevel));
+                if (oldImage != null) {
+                    oldImage.Dispose();
+                }
                 System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(this.picChart.Image);
                 g.DrawImage(im,
                     new System.Drawing.Rectangle(0, 0, (int)(im.Width * this._zoomLevel), (int)(im.Height * this._zoomLevel)),
@@ -700,7 +717,7 @@ namespace Ixrinex.NavStation.Controls
                     " AND TidalDiamond.Longitude >= " + Brarira.Data.Sql.SQLNumber(this._plan.Chart.MinimumPosition.Longitude) +
                     " AND TidalDiamond.Longitude <= " + Brarira.Data.Sql.SQLNumber(this._plan.Chart.MaximumPosition.Longitude) +
                     " AND TidalStream.Hour = " + Brarira.Data.Sql.SQLNumber((double)this._plan.HighWaterOffset(this._plan.Etd.AddMinutes(30)));
-                System.Data.SqlServerCe.SqlCeDataReader rdr = Application.DataAccess.ExecuteSQLReader(sql);
+                using (System.Data.SqlServerCe.SqlCeDataReader rdr = Application.DataAccess.ExecuteSQLReader(sql))
                 while (rdr.Read()) {
                     //Calculate
                     int direction = Brarira.Data.Sql.DBInt16(rdr["Direction"]);
@@ -746,6 +763,8 @@ namespace Ixrinex.NavStation.Controls
             //Set scrollbar maximums
             if (this.picChart.Image.Width - this.Width > 0) {
                 this.hsChart.Maximum = this.picChart.Image.Width - this.hsChart.Width;
+            } else {
+                this.hsChart.Maximum = 0;
             }
             // LargeChange is a fifth of the scroll range. Adding it to Maximum afterwards lets
             // Value reach the full range, because a scroll bar stops at Maximum − LargeChange + 1.
@@ -754,6 +773,8 @@ namespace Ixrinex.NavStation.Controls
             this.hsChart.Maximum += this.hsChart.LargeChange;
             if (this.picChart.Image.Height - this.Height > 0) {
                 this.vsChart.Maximum = this.picChart.Image.Height - this.vsChart.Height;
+            } else {
+                this.vsChart.Maximum = 0;
             }
             this.vsChart.LargeChange = this.vsChart.Maximum / 5;
             this.vsChart.SmallChange = this.vsChart.Maximum / 10;
