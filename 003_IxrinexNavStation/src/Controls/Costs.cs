@@ -685,6 +685,10 @@ namespace Ixrinex.NavStation.Controls
                 lvi.SubItems[3].Text = this._cost.CostCategoryDescription;
             }
 
+            // Both lists are cleared so SetView reloads them and the total for the selected year.
+            this.lvwCosts.Items.Clear();
+            this.lvwSummary.Items.Clear();
+
             // Set the view
             this.SetView(CostsView.List);
 
@@ -729,6 +733,10 @@ namespace Ixrinex.NavStation.Controls
 
             // Remove the ListView Item
             this.lvwCosts.Items.Remove(this.lvwCosts.Items[this.lvwCosts.SelectedIndices[0]]);
+
+            // Both lists are cleared so SetView reloads them and the total for the selected year.
+            this.lvwCosts.Items.Clear();
+            this.lvwSummary.Items.Clear();
             
             // Set the view
             this.SetView(CostsView.List);
