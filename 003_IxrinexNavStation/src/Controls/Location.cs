@@ -287,10 +287,13 @@ namespace Ixrinex.NavStation.Controls
                         Cursor.Current = Cursors.WaitCursor;
                         try
                         {
-                            // Port differences are not deleted on this path, unlike the sea-area
+                            // Port differences are deleted on this path too, as on the sea-area
                             // path.
                             mySQL = "DELETE FROM PortHarmonics WHERE PortId IN (SELECT Id FROM Port WHERE RegionId  = " + Id + ")";
                             Application.DataAccess.ExecuteSQLNonQuery(mySQL);
+                            SqlCeCommand cmd = Application.DataAccess.SQLCommand("DELETE FROM PortDifferences WHERE PortId IN (SELECT Id FROM Port WHERE RegionId = ?)");
+                            cmd.Parameters.Add("@RegionId", System.Data.SqlDbType.Int).Value = Id;
+                            cmd.ExecuteNonQuery();
                             mySQL = "DELETE FROM Port WHERE RegionId  = " + Id;
                             Application.DataAccess.ExecuteSQLNonQuery(mySQL);
                             mySQL = "DELETE FROM RouteWaypoint WHERE WaypointId IN (SELECT Id FROM Waypoint WHERE RegionId = " + Id + ")";
