@@ -1019,7 +1019,12 @@ namespace Ixrinex.NavStation.Controls
 				{
 					harmonics = _port.Harmonics;
 				}
-				catch (ApplicationException) {}
+				catch (ApplicationException ex)
+				{
+					System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
+					System.Windows.Forms.MessageBox.Show(ex.Message, Brarira.Framework.Application.Title, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning, System.Windows.Forms.MessageBoxDefaultButton.Button1);
+					return;
+				}
 				harmonics.TidalDataSourceId = Convert.ToInt32(cboTidalDataSource.SelectedValue);
 				harmonics.MeanLevel = txtMeanLevel.NumericValue;
 				// Phases are validated with no decimals, so the cast to int drops nothing.
