@@ -35,7 +35,7 @@ namespace Ixrinex.NavStation.Controls
 			txtDegrees.Font = new Font("MS Sans Serif", 8.25f, FontStyle.Regular);
 			txtDegrees.Bounds = new Rectangle(0, 0, 25, 20);
 
-			txtDegrees.MaxLength = 2;
+			txtDegrees.MaxLength = (_type == PositionComponent.Latitude) ? 2 : 3;
 			txtDegrees.Text = "";
 
 			txtDegrees.Style = TextBoxStyle.Numeric;
