@@ -340,7 +340,9 @@ namespace Ixrinex.NavStation.Controls
             }
             catch (System.ApplicationException appEx)
             {
+                System.Windows.Forms.Cursor.Current = Cursors.Default;
                 System.Windows.Forms.MessageBox.Show(appEx.Message, Brarira.Framework.Application.Title, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);	
+                return;
             }
             // A number of zero or less is shown as an empty box, so a new route starts blank and
             // the mandatory check in Save makes the user enter one.
