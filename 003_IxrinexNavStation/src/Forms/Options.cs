@@ -651,6 +651,7 @@ namespace Ixrinex.NavStation.Forms
 			this.chkVLW.Location = new System.Drawing.Point(80, 204);
 			this.chkVLW.Size = new System.Drawing.Size(68, 16);
 			this.chkVLW.Text = "VLW";
+			this.chkVLW.CheckStateChanged += new System.EventHandler(this.chkNmea_CheckStateChanged);
 			// 
 			// chkVHW
 			// 
@@ -658,6 +659,7 @@ namespace Ixrinex.NavStation.Forms
 			this.chkVHW.Location = new System.Drawing.Point(80, 184);
 			this.chkVHW.Size = new System.Drawing.Size(68, 16);
 			this.chkVHW.Text = "VHW";
+			this.chkVHW.CheckStateChanged += new System.EventHandler(this.chkNmea_CheckStateChanged);
 			// 
 			// chkHDM
 			// 
@@ -665,6 +667,7 @@ namespace Ixrinex.NavStation.Forms
 			this.chkHDM.Location = new System.Drawing.Point(152, 184);
 			this.chkHDM.Size = new System.Drawing.Size(68, 16);
 			this.chkHDM.Text = "HDM";
+			this.chkHDM.CheckStateChanged += new System.EventHandler(this.chkNmea_CheckStateChanged);
 			// 
 			// chkVWR
 			// 
@@ -672,6 +675,7 @@ namespace Ixrinex.NavStation.Forms
 			this.chkVWR.Location = new System.Drawing.Point(152, 164);
 			this.chkVWR.Size = new System.Drawing.Size(68, 16);
 			this.chkVWR.Text = "VWR";
+			this.chkVWR.CheckStateChanged += new System.EventHandler(this.chkNmea_CheckStateChanged);
 			// 
 			// chkMWV
 			// 
@@ -679,6 +683,7 @@ namespace Ixrinex.NavStation.Forms
 			this.chkMWV.Location = new System.Drawing.Point(152, 144);
 			this.chkMWV.Size = new System.Drawing.Size(68, 16);
 			this.chkMWV.Text = "MWV";
+			this.chkMWV.CheckStateChanged += new System.EventHandler(this.chkNmea_CheckStateChanged);
 			// 
 			// chkDBT
 			// 
@@ -686,6 +691,7 @@ namespace Ixrinex.NavStation.Forms
 			this.chkDBT.Location = new System.Drawing.Point(152, 124);
 			this.chkDBT.Size = new System.Drawing.Size(68, 16);
 			this.chkDBT.Text = "DBT";
+			this.chkDBT.CheckStateChanged += new System.EventHandler(this.chkNmea_CheckStateChanged);
 			// 
 			// Options
 			// 
