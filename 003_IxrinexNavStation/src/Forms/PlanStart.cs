@@ -36,6 +36,7 @@ namespace Ixrinex.NavStation.Forms
 		private Waypoint _startWaypoint;
 		private Waypoint _endWaypoint;
 		private int _legIndex;
+		private bool _showingEndDetails;
 
 		private Brarira.Windows.Forms.GroupBox grpStartDate;
 		private System.Windows.Forms.Panel pnlStartPosition;
@@ -949,9 +950,9 @@ namespace Ixrinex.NavStation.Forms
 			if (optEndPositionWaypoint.Checked)
 			{
 				// The waypoint picker opens only when the user checks the option on the visible
-				// panel. ShowEndDetails also checks it in code, and the sender test stops that
-				// from opening the picker.
-				if (pnlEndPosition.Visible && sender == optEndPositionWaypoint)
+				// panel. ShowEndDetails also checks it in code, and the _showingEndDetails flag
+				// stops that from opening the picker.
+				if (pnlEndPosition.Visible && !_showingEndDetails)
 				{
 					cmdFindEndWaypoint_Click(this, null);
 				}
@@ -1243,13 +1244,12 @@ namespace Ixrinex.NavStation.Forms
 			if (posStartLatitude.IsNull)
 				return;
 
-			// Only legs before _legIndex are redrawn, so the leg at _legIndex itself is not
-			// included.
-			for (int i = 0; i < _legIndex; i++)
+			// Legs up to and including _legIndex are redrawn.
+			for (int i = 0; i <= _legIndex; i++)
 			{
 				PassagePlanLeg leg = (PassagePlanLeg) _plan.Legs[i];
 				chartImage.FillRectangle(Color.Black, leg.StartPosition, 4);
-				if (leg.EndPosition.IsValid)
+				if (leg.EndPosition != null && leg.EndPosition.IsValid)
 				{
 					chartImage.FillRectangle(Color.Black, leg.EndPosition, 4);
 					chartImage.DrawLine(Color.Black, leg.StartPosition, leg.EndPosition);
@@ -1344,8 +1344,11 @@ namespace Ixrinex.NavStation.Forms
 				posEndLongitude.Value = leg.EndPosition.Longitude;
 				if (leg.EndWaypoint != null)
 				{
+					_endWaypoint = leg.EndWaypoint;
 					txtEndWaypointName.Text = leg.EndWaypoint.Name;
+					_showingEndDetails = true;
 					optEndPositionWaypoint.Checked = true;
+					_showingEndDetails = false;
 				}
 			}
 		}
