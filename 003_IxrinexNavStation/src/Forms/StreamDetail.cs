@@ -488,6 +488,7 @@ namespace Ixrinex.NavStation.Forms {
 			this.txtStandardPort.Text = _tidalDiamond.StandardPortName;
 			this.posLatitude.Value = _tidalDiamond.Position.Latitude;
 			this.posLongitude.Value = _tidalDiamond.Position.Longitude;
+			this.tbrStream.Buttons[3].Visible = true;
 			LoadStreams();
 			return base.ShowDialog();
 		}
