@@ -155,7 +155,7 @@ namespace Brarira.Windows.Forms
 			set 
 			{ 
 				fEnabled = value;
-				base.Enabled = value;
+				base.Enabled = value && !fReadOnly;
 			}
 		}
 		
