@@ -29,10 +29,11 @@ namespace Brarira.Windows.Forms
 		public GroupBox()
 		{
 			this.text = new SolidBrush(this.ForeColor);
-			// Capture is reset before GetCapture, so the handle returned is that of the window
-			// holding capture at that moment.
-			this.Capture = false;
+			// Capture is taken before GetCapture, so the handle returned is that of this control;
+			// it is released again afterwards.
+			this.Capture = true;
 			mhWnd = GetCapture();
+			this.Capture = false;
 		}
 
 		~GroupBox()
