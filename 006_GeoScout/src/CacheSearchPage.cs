@@ -362,11 +362,11 @@ public sealed class CacheSearchPage : PageControl
 
 	private void contextMenu_Popup(object sender, EventArgs e)
 	{
-	    // Don't show menu unless a listview item is selected.
-	    if (lvCaches.SelectedIndices.Count == 0) return;
-	
 	    // Clear out any existing menu items.
 	    this.contextMenu.MenuItems.Clear();
+	
+	    // Don't show menu unless a listview item is selected.
+	    if (lvCaches.SelectedIndices.Count == 0) return;
 	
 	    // Create menu items for show, delete and centre.        
 	    System.Windows.Forms.MenuItem item = new System.Windows.Forms.MenuItem();
@@ -721,6 +721,9 @@ public sealed class CacheSearchPage : PageControl
 
 	        // A single GPX file holds all waypoints
 	        XmlTextWriter gpxWriter = null;
+	        BinaryWriter ov2Writer = null;
+			try
+			{
 	        if (form.IsGpxExportChecked() && form.IsWaypointsChecked())
 	        {
 	            string gpxFile = Path.Combine(form.GetGpxFolder(), StringResources.LookupString(-6712751) + DateTime.Now.ToString(StringResources.LookupString(-6712857)) + StringResources.LookupString(-6710457));
@@ -737,9 +740,6 @@ public sealed class CacheSearchPage : PageControl
 	            gpxWriter.WriteAttributeString(StringResources.LookupString(-6714909), StringResources.LookupString(-6714934));
 	        }
 
-	        BinaryWriter ov2Writer = null;
-			try
-			{
 				if (form.IsOv2ExportChecked())
 				{
 					try
@@ -810,7 +810,7 @@ public sealed class CacheSearchPage : PageControl
 	        {
 	            // The GPX root element is closed here so that a cancelled or failed export still
 	            // leaves well-formed XML.
-	            if (form.IsGpxExportChecked() && form.IsWaypointsChecked())
+	            if (form.IsGpxExportChecked() && form.IsWaypointsChecked() && gpxWriter != null)
 	            {
 	                gpxWriter.WriteEndElement();
 	                gpxWriter.Flush();
