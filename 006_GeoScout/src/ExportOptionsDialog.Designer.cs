@@ -68,7 +68,7 @@ partial class ExportOptionsDialog
         this.cbExportOv2.Name = "cbExportGpx";
         this.cbExportOv2.Size = new System.Drawing.Size(166, 20);
         this.cbExportOv2.TabIndex = 3;
-        this.cbExportOv2.Text = "Export as GPX";
+        this.cbExportOv2.Text = "Export as OV2";
         this.cbExportOv2.CheckStateChanged += new System.EventHandler(this.cbOv2_CheckStateChanged);
         // 
         // cbExportGpx
@@ -78,7 +78,7 @@ partial class ExportOptionsDialog
         this.cbExportGpx.Name = "cbExportOv2";
         this.cbExportGpx.Size = new System.Drawing.Size(144, 20);
         this.cbExportGpx.TabIndex = 0;
-        this.cbExportGpx.Text = "Export as OV2";
+        this.cbExportGpx.Text = "Export as GPX";
         this.cbExportGpx.CheckStateChanged += new System.EventHandler(
             (s,args) => 
             {
