@@ -343,6 +343,9 @@ public sealed class GpsStatusPage : PageControl
                 lblStatus.Text = Strings.Searching;
                 lblStatus.ForeColor = Color.Red;
                 lblMagnifiedHdop.Visible = false;
+                toolBar.Buttons[2].Visible = false;
+                toolBar.Buttons[3].Visible = false;
+                toolBar.Buttons[4].Visible = false;
                 ReInitialize(false);
                 return;
         }
