@@ -447,6 +447,7 @@ public sealed class MapPage: PageControl {
 				// Enter or the 5 key opens the context menu near the top left corner instead of
 				// panning.
 				cmnMap.Show(this, new Point(20, 20));
+				_contextMenuActive = false;
 				e.Handled = true;
 				return;
 			case Keys.Up:
@@ -1250,10 +1251,15 @@ public sealed class MapPage: PageControl {
 			// At screen densities other than 96 DPI the pin image is rescaled and re-encoded as a
 			// bitmap stream before the renderer loads it.
 			if (AutoScaleDimensions != new SizeF(96F, 96F)) {
-				Bitmap bitmap = Program.AutoScaleImage(new Bitmap(stream));
+				Bitmap source = new Bitmap(stream);
+				Bitmap bitmap = Program.AutoScaleImage(source);
+				Stream resourceStream = stream;
 				stream = new MemoryStream();
 				bitmap.Save(stream, ImageFormat.Bmp);
 				stream.Seek(0, SeekOrigin.Begin);
+				bitmap.Dispose();
+				source.Dispose();
+				resourceStream.Dispose();
 			}
 			IMapDrawable pinDrawable = _renderer.LoadBitmap(stream);
 			// The pin is lifted half its height so its bottom edge sits on the position, and the
@@ -1476,8 +1482,12 @@ public sealed class MapPage: PageControl {
 	private void mapSession_Complete(object state) {
 		// Called back by the map session, possibly from another thread, so the redraw goes through
 		// Invoke.
-		Invoke(new EventHandler(delegate(object v, EventArgs a) {
-			RedrawMap();
-		}));
+		try {
+			Invoke(new EventHandler(delegate(object v, EventArgs a) {
+				RedrawMap();
+			}));
+		}
+		catch (ObjectDisposedException) {
+		}
 	}
 }
