@@ -28,16 +28,19 @@ namespace Ixrinex.GeoScout
         {
             //get the bitmap handle by loading the image in the file          
             IntPtr bitmap = SHLoadImageFile(bmpFileName);
+            if (bitmap == IntPtr.Zero)
+                return;
 
             //replace the extension with .jpg
             string jpgFileName = Path.Combine(Path.GetDirectoryName(bmpFileName),Path.GetFileNameWithoutExtension(bmpFileName) + ".jpg");
 
             //write it into jpeg file
-            WriteBitmapIntoJpegFile(jpgFileName, Settings.JpgQuality, bitmap);
+            bool written = WriteBitmapIntoJpegFile(jpgFileName, Settings.JpgQuality, bitmap);
 
             //release resources         
             DeleteObject(bitmap);
-            File.Delete(bmpFileName);
+            if (written)
+                File.Delete(bmpFileName);
         }
 
         /// <summary>
@@ -45,7 +48,8 @@ namespace Ixrinex.GeoScout
         /// </summary>
         public static void ConvertBytes(byte[] buffer, string jpgFileName, int width, int height)
         {
-            WriteRGBBytesIntoJpegFile(jpgFileName, width, height, Settings.JpgQuality, buffer);
+            if (!WriteRGBBytesIntoJpegFile(jpgFileName, width, height, Settings.JpgQuality, buffer))
+                throw new IOException("Could not write JPEG file " + jpgFileName);
         }
         #endregion
     }
