@@ -551,7 +551,7 @@ namespace Ixrinex.GeoScout
                 xtw.WriteStartElement("wpt");
                 xtw.WriteAttributeString("lat", _position.Latitude.ToString("n5", Program.CultureInfo.NumberFormat));
                 xtw.WriteAttributeString("lon", _position.Longitude.ToString("n5", Program.CultureInfo.NumberFormat));
-                xtw.WriteElementString("time", _dateHidden.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ss", Program.CultureInfo.DateTimeFormat));
+                xtw.WriteElementString("time", _dateHidden.ToString("yyyy-MM-ddTHH:mm:ss", Program.CultureInfo.DateTimeFormat));
                 xtw.WriteElementString("name", _code);
                 xtw.WriteElementString("desc", _name + " by " + _owner);
                 xtw.WriteElementString("src", "Geocaching Site - by " + _owner);
@@ -571,8 +571,8 @@ namespace Ixrinex.GeoScout
                 xtw.WriteEndElement();
                 xtw.WriteElementString("groundspeak", "type", "http://www.groundspeak.com/cache/1/0", _type.ToString() + " Cache");
                 xtw.WriteElementString("groundspeak", "container", "http://www.groundspeak.com/cache/1/0", _container);
-                xtw.WriteElementString("groundspeak", "difficulty", "http://www.groundspeak.com/cache/1/0", _difficulty.ToString());
-                xtw.WriteElementString("groundspeak", "terrain", "http://www.groundspeak.com/cache/1/0", _terrain.ToString());
+                xtw.WriteElementString("groundspeak", "difficulty", "http://www.groundspeak.com/cache/1/0", _difficulty.ToString(Program.CultureInfo.NumberFormat));
+                xtw.WriteElementString("groundspeak", "terrain", "http://www.groundspeak.com/cache/1/0", _terrain.ToString(Program.CultureInfo.NumberFormat));
                 xtw.WriteElementString("groundspeak", "country", "http://www.groundspeak.com/cache/1/0", _country);
                 xtw.WriteElementString("groundspeak", "state", "http://www.groundspeak.com/cache/1/0", _state);
                 xtw.WriteStartElement("groundspeak", "short_description", "http://www.groundspeak.com/cache/1/0");
@@ -599,8 +599,8 @@ namespace Ixrinex.GeoScout
                 {
                     xtw.WriteStartElement("groundspeak", "log", "http://www.groundspeak.com/cache/1/0");
                     xtw.WriteAttributeString("id", "000000");
-                    // The time of day is dropped; only the date part of the UTC value is kept.
-                    xtw.WriteElementString("groundspeak", "date", "http://www.groundspeak.com/cache/1/0", _dateFound.ToUniversalTime().ToString("yyyy-MM-ddT00:00:00", Program.CultureInfo.DateTimeFormat));
+                    // The time of day is dropped; only the date part is kept.
+                    xtw.WriteElementString("groundspeak", "date", "http://www.groundspeak.com/cache/1/0", _dateFound.ToString("yyyy-MM-ddT00:00:00", Program.CultureInfo.DateTimeFormat));
                     xtw.WriteElementString("type", CacheLogType.Found.ToString());
                     xtw.WriteStartElement("groundspeak", "finder", "http://www.groundspeak.com/cache/1/0");
                     xtw.WriteAttributeString("id", "000000");
@@ -615,7 +615,7 @@ namespace Ixrinex.GeoScout
                 {
                     xtw.WriteStartElement("groundspeak", "log", "http://www.groundspeak.com/cache/1/0");
                     xtw.WriteAttributeString("id", log.Id.ToString());
-                    xtw.WriteElementString("groundspeak", "date", "http://www.groundspeak.com/cache/1/0", log.Date.ToUniversalTime().ToString("yyyy-MM-ddT00:00:00", Program.CultureInfo.DateTimeFormat));
+                    xtw.WriteElementString("groundspeak", "date", "http://www.groundspeak.com/cache/1/0", log.Date.ToString("yyyy-MM-ddT00:00:00", Program.CultureInfo.DateTimeFormat));
                     xtw.WriteElementString("groundspeak", "type", "http://www.groundspeak.com/cache/1/0", log.Type.ToString());
                     xtw.WriteStartElement("groundspeak", "finder", "http://www.groundspeak.com/cache/1/0");
                     xtw.WriteAttributeString("id", log.FinderId.ToString());
@@ -662,15 +662,15 @@ namespace Ixrinex.GeoScout
                     if (Program.CurrentFolderCaches[i].Code == this.Code)
                     {
                         AlreadyExists = true;
-                        // The list entry is replaced with this instance, so the list holds the
-                        // saved object.
-                        Program.CurrentFolderCaches[i] = this;
+                        // The list entry is replaced with a copy read back from the saved file,
+                        // so each entry is its own object.
+                        Program.CurrentFolderCaches[i] = new Cache(this.Code);
                         break;
                     }
                 }
                 if (!AlreadyExists)
                 {
-                    Program.CurrentFolderCaches.Add(this);
+                    Program.CurrentFolderCaches.Add(new Cache(this.Code));
                 }
             }
         }
@@ -781,7 +781,12 @@ namespace Ixrinex.GeoScout
                 html = Program.GetContentFromSpan(webContent, "LongDescription", true);
                 if (html != string.Empty)
                 {
+                    string comments = Comments;
                     LongDescription = html;
+                    if (Comments == string.Empty)
+                    {
+                        Comments = comments;
+                    }
                 }
                 html = Program.GetContentFromSpan(webContent, "Hints", true);
                 if (html != string.Empty)
@@ -846,7 +851,7 @@ namespace Ixrinex.GeoScout
                 html = Program.GetContent(html, "alt=\"", " out of 5");
                 try
                 {
-                    Difficulty = Double.Parse(html);
+                    Difficulty = Double.Parse(html, Program.CultureInfo.NumberFormat);
                 }
                 catch
                 {
@@ -855,7 +860,7 @@ namespace Ixrinex.GeoScout
                 html = Program.GetContent(html, "alt=\"", " out of 5");
                 try
                 {
-                    Terrain = Double.Parse(html);
+                    Terrain = Double.Parse(html, Program.CultureInfo.NumberFormat);
                 }
                 catch
                 {
@@ -1176,12 +1181,15 @@ namespace Ixrinex.GeoScout
                                             {
                                                 // LoadFromWeb starts again from the saved copy or a
                                                 // blank cache, so fields just read from this file
-                                                // are replaced. If it throws, the cache is still
-                                                // saved with whatever it holds by then.
+                                                // are replaced. If it throws, the fields from this
+                                                // file are read again and saved instead.
                                                 LoadFromWeb(this.Code, getMap, getLogs);
                                             }
                                             catch
                                             {
+                                                Initialise();
+                                                LoadGpxCacheWaypoint(child);
+                                                CreateWaypoints();
                                             }
                                         }
                                         else
