@@ -104,6 +104,8 @@ namespace Ixrinex.GeoScout.Forms
           // replaced.
           tvwFolders_BeforeExpand(this, new System.Windows.Forms.TreeViewCancelEventArgs(tvwFolders.SelectedNode, false, System.Windows.Forms.TreeViewAction.Expand));
           tvwFolders.SelectedNode.Expand();
+          Cursor.Current = Cursors.Default;
+          return;
         }
         
         TreeNode newNode = tvwFolders.SelectedNode.Nodes.Add(inputBox.Value);
@@ -137,6 +139,7 @@ namespace Ixrinex.GeoScout.Forms
         
         tvwFolders.SelectedNode.Text = inputBox.Value;
         tvwFolders.SelectedNode.Tag = newPath;
+        UpdateChildTags(tvwFolders.SelectedNode);
         
         Cursor.Current = Cursors.Default;
       }
@@ -165,9 +168,9 @@ namespace Ixrinex.GeoScout.Forms
       Directory.Move(_pruneNode.Tag.ToString(), newPath);
       
       // The tag must hold the new path, because lazily loaded children and later operations read
-      // paths from it. Descendant nodes that are already loaded keep their old paths in their
-      // tags.
+      // paths from it. Descendant nodes that are already loaded have their tags updated to match.
       _pruneNode.Tag = newPath;
+      UpdateChildTags(_pruneNode);
       _pruneNode.Remove();
       tvwFolders.SelectedNode.Nodes.Add(_pruneNode);
       
@@ -192,6 +195,8 @@ namespace Ixrinex.GeoScout.Forms
       catch
       {
       }
+      for (TreeNode node = _pruneNode; node != null; node = node.Parent)
+        if (node == tvwFolders.SelectedNode) _pruneNode = null;
       tvwFolders.SelectedNode.Remove();
 
       Cursor.Current = Cursors.Default;
@@ -266,16 +271,26 @@ namespace Ixrinex.GeoScout.Forms
       tvwFolders.Focus();
     }
 
+    private void UpdateChildTags(TreeNode node)
+    {
+      foreach (TreeNode child in node.Nodes)
+      {
+        if (child.Tag.ToString() == "dummy") continue;
+        child.Tag = Path.Combine(node.Tag.ToString(), child.Text);
+        UpdateChildTags(child);
+      }
+    }
+
     /// <summary>
     /// This descends by path prefix, loading each matching branch as it goes, until a node's tag
-    /// equals the current folder exactly. A prefix match can also hit a sibling whose name begins
-    /// with the target's name. The search stops at the first match.
+    /// equals the current folder exactly. A prefix match must end at a path separator, so a sibling
+    /// whose name begins with the target's name is skipped. The search stops at the first match.
     /// </summary>
     private void SelectCurrentFolder(TreeNode node)
     {
       foreach (TreeNode subNode in node.Nodes)
       {
-        if (Settings.CurrentFolder.StartsWith(subNode.Tag.ToString()))
+        if (Settings.CurrentFolder == subNode.Tag.ToString() || Settings.CurrentFolder.StartsWith(subNode.Tag.ToString() + @"\"))
         {
           if (Settings.CurrentFolder == subNode.Tag.ToString())
           {
