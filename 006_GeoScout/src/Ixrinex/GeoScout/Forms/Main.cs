@@ -306,7 +306,12 @@ namespace Ixrinex.GeoScout.Forms
 		/// <summary>Called when a new travel bug has been added.</summary>
 		private void _travelBugDetail_TravelBugAdded(object sender, TravelBugEventArgs e)
 		{
-			_travelBugList.AddTravelBug(e.TravelBug);
+			// The list loads its travel bugs when first created, so there is nothing to update
+			// until then.
+			if (_travelBugList != null)
+			{
+				_travelBugList.AddTravelBug(e.TravelBug);
+			}
 		}
 
 		/// <summary>Called when the find button is clicked to show the travel bug list.</summary>
