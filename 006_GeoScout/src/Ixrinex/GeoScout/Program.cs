@@ -482,8 +482,14 @@ namespace Ixrinex.GeoScout
                             // We appear to be logged off. Log in again and get the content again.
                             _retryWeb = true;
                             SessionCookies = null;
-                            content = GetWebPage(url, isLoginRequired);
-                            _retryWeb = false;
+                            try
+                            {
+                                content = GetWebPage(url, isLoginRequired);
+                            }
+                            finally
+                            {
+                                _retryWeb = false;
+                            }
                         }
                     }
                 }
