@@ -183,8 +183,9 @@ public sealed class OffsetPositionDialog : Brarira.Framework.Forms.Dialog
 					case 1 : distance = distance / 1.15078d; break;
 					case 2 : distance = distance / 5279.9928d / 1.15078d; break;
 					case 3 : distance = distance / 1759.9976d / 1.15078d; break;
-					case 4 : distance = distance / 1.852d; break;
-					case 5 : distance = distance / 1000d / 1.852d; break;
+					case 4 : break;
+					case 5 : distance = distance / 1.852d; break;
+					case 6 : distance = distance / 1000d / 1.852d; break;
 				}
 
 				this._position = new Position(Settings.PositionFormat, this.pstLat.Value, this.pstLong.Value);
