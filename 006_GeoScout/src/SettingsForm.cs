@@ -685,6 +685,7 @@ public sealed class SettingsForm : Form
 
 		try
 		{
+			txtWebTimeout.Validate();
 			txtPastLogsCount.Validate();
 			txtTBLogsCount.Validate();
 		}
