@@ -37,8 +37,8 @@ public sealed class TrackMapControl : UserControl
         // Called by hand because the Resize event during InitializeComponent returns early while
         // _dLatToPixels is still zero.
         this.TrackMapControl_Resize(this, EventArgs.Empty);
-        // The handler is never removed, so fixes can still arrive after disposal; Gps_Fix absorbs
-        // that case.
+        // The handler is removed in Dispose; a fix already in flight can still arrive after
+        // disposal, and Gps_Fix absorbs that case.
         Program.Gps.Fix += new NmeaEventHandler(this.Gps_Fix);
     }
 
@@ -167,7 +167,10 @@ public sealed class TrackMapControl : UserControl
         // carries over.
         Bitmap image = new Bitmap(this._mapImage.Width, this._mapImage.Height);
         Graphics graphics = Graphics.FromImage(image);
-        graphics.FillRectangle(new SolidBrush(Color.White), 0, 0, this._mapImage.Width, this._mapImage.Height);
+        using (SolidBrush background = new SolidBrush(Color.White))
+        {
+            graphics.FillRectangle(background, 0, 0, this._mapImage.Width, this._mapImage.Height);
+        }
         Bitmap mapPoint = null;
         // The cache-type icon is used only when the target is the same object as the cache
         // position; any other target gets the generic marker.
@@ -184,27 +187,42 @@ public sealed class TrackMapControl : UserControl
         int y = (int) (this.LatitudeToPixels(Program.NavigateTo.Latitude) - (mapPoint.Height / 2));
         graphics.DrawImage(mapPoint, x, y);
         Position position = null;
+        Pen pen = new Pen(Settings.TrackColor, 3f);
         foreach (Position position2 in this._queue)
         {
             // Skips the first queued fix, because a segment needs a previous point.
             if (position != null)
             {
-                graphics.DrawLine(new Pen(Settings.TrackColor, 3f), Convert.ToInt32(this.LongitudeToPixels(position.Longitude)), Convert.ToInt32(this.LatitudeToPixels(position.Latitude)), Convert.ToInt32(this.LongitudeToPixels(position2.Longitude)), Convert.ToInt32(this.LatitudeToPixels(position2.Latitude)));
+                graphics.DrawLine(pen, Convert.ToInt32(this.LongitudeToPixels(position.Longitude)), Convert.ToInt32(this.LatitudeToPixels(position.Latitude)), Convert.ToInt32(this.LongitudeToPixels(position2.Longitude)), Convert.ToInt32(this.LatitudeToPixels(position2.Latitude)));
             }
             position = position2;
         }
+        pen.Dispose();
         // Draws a 5x5 square marking the current position after the track, so it stays on top of
         // the track lines.
         x = ((int) this.LongitudeToPixels(Program.Gps.Position.Longitude)) - 3;
         y = ((int) this.LatitudeToPixels(Program.Gps.Position.Latitude)) - 3;
-        graphics.FillRectangle(new SolidBrush(Color.Black), x, y, 5, 5);
+        using (SolidBrush marker = new SolidBrush(Color.Black))
+        {
+            graphics.FillRectangle(marker, x, y, 5, 5);
+        }
+        graphics.Dispose();
+        Image previous = this._mapImage.Image;
         this._mapImage.Image = image;
+        if (previous != null)
+        {
+            previous.Dispose();
+        }
         // Pumps the message queue so the new image is painted before the next fix arrives.
         Application.DoEvents();
     }
 
     protected override void Dispose(bool disposing)
     {
+        if (disposing)
+        {
+            Program.Gps.Fix -= new NmeaEventHandler(this.Gps_Fix);
+        }
         if (disposing && (this.components != null))
         {
             this.components.Dispose();
