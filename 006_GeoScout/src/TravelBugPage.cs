@@ -86,8 +86,8 @@ public sealed class TravelBugPage : PageControl
 			toolBar.Buttons[2].ToolTipText="Browse";
 			toolBar.Buttons[3].ToolTipText="New";
 			toolBar.Buttons[4].ToolTipText="Edit";
-			toolBar.Buttons[5].ToolTipText="Discard";
-			toolBar.Buttons[6].ToolTipText="Done";
+			toolBar.Buttons[5].ToolTipText="Done";
+			toolBar.Buttons[6].ToolTipText="Discard";
 			toolBar.Buttons[7].ToolTipText="Delete";
 		};			
 	}
