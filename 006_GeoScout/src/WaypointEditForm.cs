@@ -747,9 +747,12 @@ public sealed class WaypointEditForm : System.Windows.Forms.Form
   private void buttonOk_Click(object sender, System.EventArgs e) {
     UpdateClose();
     if(_selectedWaypoint != null) {
+      if(!ValidateCoordinate()) {
+        return;
+      }
       DialogResult = DialogResult.OK;
-      // _position is assigned without validating first here, so it holds whatever the last
-      // ValidateCoordinate produced.
+      // _position is assigned only after ValidateCoordinate has succeeded on the current
+      // formulas.
       _selectedWaypoint.Position = _position;
       try {
         _selectedWaypoint.Save(false);
@@ -946,11 +949,11 @@ public sealed class WaypointEditForm : System.Windows.Forms.Form
       }
     }
 
-    // After the groups are gone, the remaining text must parse as a single number. A top-level
-    // expression without parentheses, such as "6*3", is not evaluated and is rejected here.
+    // After the groups are gone, the remaining text is evaluated as a whole. A top-level
+    // expression without parentheses, such as "6*3", is worked out here too.
     double d;
     try {
-      d = Double.Parse(replaced, Program.CultureInfo.NumberFormat);
+      d = mc.Evaluate(replaced);
     }
     catch {
       throw new Ixrinex.GeoScout.WarningException("Project '" + replaced + "' is not a valid calculation.");
