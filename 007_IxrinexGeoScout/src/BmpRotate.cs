@@ -19,14 +19,16 @@ namespace Ixrinex.GeoScout
         public static unsafe Image Rotate(Bitmap srcBitmap, int angle)
         {
             Bitmap bitmap = null;
+            BitmapData bitmapData = null;
+            BitmapData bitmapData2 = null;
             try
             {
                 PixelFormat pixelFormat = PixelFormat.Format24bppRgb;
                 Rectangle rect = new Rectangle(0, 0, srcBitmap.Width, srcBitmap.Height);
-                BitmapData bitmapData = srcBitmap.LockBits(rect, ImageLockMode.ReadWrite, pixelFormat);
+                bitmapData = srcBitmap.LockBits(rect, ImageLockMode.ReadWrite, pixelFormat);
                 IntPtr scan = bitmapData.Scan0;
                 bitmap = new Bitmap(srcBitmap.Width, srcBitmap.Height);
-                BitmapData bitmapData2 = bitmap.LockBits(rect, ImageLockMode.ReadWrite, pixelFormat);
+                bitmapData2 = bitmap.LockBits(rect, ImageLockMode.ReadWrite, pixelFormat);
                 IntPtr scan2 = bitmapData2.Scan0;
                 double[] cosTable = new double[360];
                 double[] sinTable = new double[360];
@@ -94,10 +96,25 @@ namespace Ixrinex.GeoScout
                     relativeY++;
                 }
                 srcBitmap.UnlockBits(bitmapData);
+                bitmapData = null;
                 bitmap.UnlockBits(bitmapData2);
+                bitmapData2 = null;
             }
             catch
             {
+                if (bitmapData != null)
+                {
+                    srcBitmap.UnlockBits(bitmapData);
+                }
+                if (bitmapData2 != null)
+                {
+                    bitmap.UnlockBits(bitmapData2);
+                }
+                if (bitmap != null)
+                {
+                    bitmap.Dispose();
+                }
+                throw;
             }
             return bitmap;
         }
