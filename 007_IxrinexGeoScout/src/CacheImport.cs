@@ -16,11 +16,12 @@ namespace Ixrinex.GeoScout
             _rawContent = rawContent;
 
             // If "<wpt lat=" is absent, IndexOf returns -1 and Substring(0) keeps the whole text.
-            // If "<name>" is then absent, Substring(0, -1) throws out of the constructor.
+            // If "</name>" is then absent, Substring(0, -1) throws out of the constructor.
             int indStart = _rawContent.IndexOf("<wpt lat=");
             _code = _rawContent.Substring(indStart + 1);
             indStart = _code.IndexOf("<name>");
-            _code = _code.Substring(0, indStart);
+            _code = _code.Substring(indStart + 6);
+            _code = _code.Substring(0, _code.IndexOf("</name>"));
 
             // Only found caches get a found date. Otherwise DateFound stays default(DateTime).
             if (IsFound)
