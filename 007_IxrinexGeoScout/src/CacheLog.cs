@@ -219,6 +219,7 @@ namespace Ixrinex.GeoScout
                 oD.AddParameter(cmd, SQL.DateParam, Date);
                 StringBuilder sb = new StringBuilder();
                 sb.Append(Notes);
+                int notesLength = sb.Length;
                 // Each entry is written as id, separator, type and then the comma string. This is
                 // the format LoadData reads back by splitting on '|'.
                 if (_travelBugs != null)
@@ -256,8 +257,10 @@ namespace Ixrinex.GeoScout
                     }
                     sb.Append(Resources.lLogTravelBugsStop);
                 }
-                // The whole notes field, including the travel bug block, is cut to 1000
-                // characters, so a long text can cut off the block's stop marker.
+                // The notes field is kept to 1000 characters by cutting the user's text first,
+                // so the travel bug block stays whole unless it alone is longer than that.
+                if (sb.Length > 1000)
+                    sb.Remove(System.Math.Max(0, notesLength - (sb.Length - 1000)), System.Math.Min(notesLength, sb.Length - 1000));
                 if (sb.Length > 1000)
                     sb.Remove(1000, (sb.Length - 1000));
                 oD.AddParameter(cmd, SQL.NotesParam, sb.ToString());
