@@ -346,6 +346,9 @@ namespace Ixrinex.GeoScout
           [In]int nInBufferSize, [Out]IntPtr lpOutBuffer, [In]int nOutBufferSize, 
           out int lpBytesReturned, [In]IntPtr lpOverlapped); 
 
+       [DllImport("coredll.dll", SetLastError=true)]
+       private static extern bool CloseHandle(IntPtr hObject);
+
        private IntPtr LComp;      // retval from CreateFile
        private int SvcRetval;     // retval from RegisterService
        private bool Valid = false;
@@ -491,6 +494,7 @@ namespace Ixrinex.GeoScout
               }
               // The handle is cleared only after the stop call succeeds. If stopping fails, LComp
               // keeps its value, and a later initCompass returns true without reopening.
+              CloseHandle(LComp);
               LComp = System.IntPtr.Zero;
            }
            return true;
