@@ -265,6 +265,10 @@ namespace Ixrinex.GeoScout
                 {
                     cmd.ExecuteNonQuery();
                 }
+                using (System.Data.Common.DbCommand cmd = data.SQLCommand("sp_rename 'IF0_CO_FilterList_New', 'IF0_CO_FilterList'"))
+                {
+                    cmd.ExecuteNonQuery();
+                }
                 data.CommitTransaction();
             }
             catch
@@ -652,7 +656,7 @@ namespace Ixrinex.GeoScout
                             }
 
                             System.Text.StringBuilder formElements = new System.Text.StringBuilder();
-                            formElements.Append(ExtractViewState(content));
+                            formElements.Append(ExtractViewState(content) + "&");
                             formElements.Append("username=" + Brarira.Web.HttpUtility.UrlEncode(Settings.Username));
                             formElements.Append("&password=" + Brarira.Web.HttpUtility.UrlEncode(Settings.Password));
                             formElements.Append("&submit=Sign%20In");
@@ -743,9 +747,9 @@ namespace Ixrinex.GeoScout
                 if (content.Substring(content.IndexOf(nav) + nav.Length + 10, 4).ToLower() != "<img")
                     return string.Empty;
                  System.Text.StringBuilder formElements = new System.Text.StringBuilder();
-                formElements.Append(ExtractViewState(content));
-                formElements.Append("__EVENTARGUMENT=" + string.Join("%2488", nav.Split('$')));
-                formElements.Append("&__EVENTTARGET=");
+                formElements.Append(ExtractViewState(content) + "&");
+                formElements.Append("__EVENTTARGET=" + string.Join("%2488", nav.Split('$')));
+                formElements.Append("&__EVENTARGUMENT=");
 
                 System.Net.HttpWebRequest request = System.Net.WebRequest.Create(url) as System.Net.HttpWebRequest;
                 request.UserAgent = Program.UserAgent;
@@ -829,7 +833,8 @@ namespace Ixrinex.GeoScout
                         result.Append("&");
                     }
                     result.Append(name + "=" + HttpUtility.UrlEncode(str));
-                    num2 = int.Parse(str);
+                    if (str.Length > 0)
+                        num2 = int.Parse(str);
                 }
                 string name2 = "__VIEWSTATE";
                 str = GetContent(content, "<input type=\"hidden\" name=\"" + name2 + "\" id=\"" + name2 + "\" value=", " />");
@@ -897,7 +902,7 @@ namespace Ixrinex.GeoScout
             }
             if(position != -1)
                 content = content.Substring(0, position);
-            content = Program.GetContent(content, "'", string.Empty);
+            content = Program.GetContent(content, string.Empty, string.Empty);
             if (replaceHtml)
                 content = ReplaceHtml(content);
             return content;
