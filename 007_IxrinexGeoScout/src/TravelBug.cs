@@ -267,11 +267,11 @@ namespace Ixrinex.GeoScout
       get
       {
         if (strCode != string.Empty)
-          return Settings.TravelBugUrl + "?guid=" + strCode;
+          return Settings.TravelBugUrl + "?tracker=" + strCode;
         else if (strTrackerId != string.Empty)
           return Settings.TravelBugUrl + "?tracker=" + strTrackerId;
         else if (strGuid != string.Empty)
-          return Settings.TravelBugUrl + "?id=" + strGuid;
+          return Settings.TravelBugUrl + "?guid=" + strGuid;
         else
           throw new System.InvalidOperationException(Resources.Get("TravelBugMsgCodeRequired"));
       }
