@@ -161,6 +161,7 @@ namespace Ixrinex.Gps.Controls
            txtDegrees.MaxLength = 3;
          }
    
+         cboDirection.Items.Clear();
          if (_mode == PositionComponent.Latitude)
          {
            // nothing longer than north or south of course
