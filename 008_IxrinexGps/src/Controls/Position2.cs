@@ -224,6 +224,7 @@ namespace Ixrinex.Gps.Controls
       // Both images follow the enabled state so the buttons look inactive when disabled.
       LoadImage(btnConvert, Enabled? "cogs_enabled.bmp": "cogs_disabled.bmp");
       LoadImage(btnRefresh, Enabled? "refresh_enabled.bmp": "refresh_disabled.bmp");
+      base.OnEnabledChanged(e);
     }
 
     private void btnConvert_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
