@@ -91,6 +91,14 @@ namespace Ixrinex.Gps
 
                     //one of these will be in the response
                     byte[] response = GetNextRecord(cmd, PidRecords);
+                    if (response[1] != PidRteHeader && response.Length < 66)
+                    {
+                        byte[] rest = GetResponse(66 - response.Length);
+                        byte[] whole = new byte[response.Length + rest.Length];
+                        response.CopyTo(whole, 0);
+                        rest.CopyTo(whole, response.Length);
+                        response = whole;
+                    }
                     if (response[1] == PidRteHeader)
                     {
                         route = InterpretRoute(response);
@@ -262,7 +270,7 @@ namespace Ixrinex.Gps
             byte[] result;
             rteCmd[i] = (byte)gpsRoute.Number;
             i++;
-            result = StringToByteArray(gpsRoute.Name);
+            result = StringToByteArray(gpsRoute.Name.Length > 19 ? gpsRoute.Name.Substring(0, 19) : gpsRoute.Name);
             result.CopyTo(rteCmd, i);
             i += result.Length;
             rteCmd[i] = 0x00;
@@ -278,6 +286,7 @@ namespace Ixrinex.Gps
             // A checksum equal to DLE is sent twice, which is why the buffer has spare room.
             if (rteCmd[i] == DLE)
             {
+                Array.Resize(ref rteCmd, rteCmd.Length + 1);
                 i++;
                 rteCmd[i] = DLE;
             }
@@ -364,7 +373,7 @@ namespace Ixrinex.Gps
                 wptCmd[i] = 0x00;
                 i++;
             }
-            result = StringToByteArray(waypoint.Name.PadRight(40, ' '));
+            result = StringToByteArray(waypoint.Name.PadRight(40, ' ').Substring(0, 40));
             result.CopyTo(wptCmd, i);
             i += result.Length;
             // Only the low byte of the icon type is sent.
