@@ -63,7 +63,7 @@ namespace Ixrinex.Gps
 
 			try
 			{
-				// Any failure from here is rethrown with the port number; the handle stays open
+				// Any failure from here is rethrown with the port number; the handle is closed
 				// and Status is not set to Open.
 				int success = 0;
 
@@ -121,6 +121,8 @@ namespace Ixrinex.Gps
 			}
 			catch (Exception x)
 			{
+				RS232.CloseHandle(_hSerialPort);
+				_hSerialPort = new IntPtr(-1);
 				throw new ApplicationException("Failed to open port: " + CommPort.ToString() + ": " + x.Message);
 			}
 
