@@ -26,7 +26,7 @@ namespace Ixrinex.Gps
     /// <summary>Diving</summary>
     Diving = 34,
     /// <summary>Military</summary>
-    Military = 25,
+    Military = 35,
     /// <summary>Sailing vessel</summary>
     Sailing = 36,
     /// <summary>Pleasure</summary>
