@@ -39,7 +39,7 @@ namespace Ixrinex.Gps
     /// <summary> GPS Waypoint name</summary>
     public string Name
     {
-      get { return _name.ToUpper(); }
+      get { return _name == null ? null : _name.ToUpper(); }
       set { _name = value.ToUpper(); }
     }
   }
