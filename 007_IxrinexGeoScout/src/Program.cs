@@ -714,8 +714,14 @@ namespace Ixrinex.GeoScout
                 {
                     m_isAttemptingResubmitOnDenied = true;
                     SessionCookies = null;
-                    content = GetWebPage(url, isLoginRequired);
-                    m_isAttemptingResubmitOnDenied = false;
+                    try
+                    {
+                        content = GetWebPage(url, isLoginRequired);
+                    }
+                    finally
+                    {
+                        m_isAttemptingResubmitOnDenied = false;
+                    }
                 }
             }
             catch (InvalidRegistrationException re)
