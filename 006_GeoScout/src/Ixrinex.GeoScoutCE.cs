@@ -402,9 +402,13 @@ public sealed class MapPage: PageControl {
 					  delegate(object o) {
 						  // The completion callback can run off the UI thread, so the redraw is
 						  // marshalled with Invoke.
-						  Invoke(new EventHandler(delegate(object v, EventArgs a) {
-							  RedrawMap();
-						  }));
+						  try {
+							  Invoke(new EventHandler(delegate(object v, EventArgs a) {
+								  RedrawMap();
+							  }));
+						  }
+						  catch (ObjectDisposedException) {
+						  }
 					  }, null);
 			picMap.Refresh();
 		}
