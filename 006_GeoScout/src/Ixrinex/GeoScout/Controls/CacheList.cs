@@ -393,9 +393,9 @@ namespace Ixrinex.GeoScout.Controls
 		/// </summary>
 		private void mnuListView_Popup(object sender, System.EventArgs e)
 		{
+			this.mnuListView.MenuItems.Clear();
 			if (lvwCaches.SelectedIndices.Count == 0) { return; }
 
-			this.mnuListView.MenuItems.Clear();
 			MenuItem item;
 
 			item = new MenuItem();
