@@ -122,7 +122,7 @@ public sealed class TrackMapControl : UserControl
         }
         else
         {
-            this.directionPointer.Image = BmpRotate.Rotate(Brarira.Framework.CE.Program.GetResourceImage(StringResources.LookupString(-6713991)), 360 - ((int) Program.Gps.CourseMadeGood));
+            this.directionPointer.Image = BmpRotate.Rotate(Brarira.Framework.CE.Program.GetResourceImage(StringResources.LookupString(-6713991)), (360 - (int) Program.Gps.CourseMadeGood) % 360);
             this.CourseLabel.Text = StringResources.LookupString(-6688149) + ((int) Program.Gps.CourseMadeGood).ToString(StringResources.LookupString(-6711311)).PadLeft(3, '0') + StringResources.LookupString(-6688156);
             this.panel2.Visible = true;
         }
