@@ -222,20 +222,21 @@ namespace Ixrinex.NavStation
 		
 		#region Member functions - Database CRUD operations.
 		/// <summary>
-		/// Insert takes the next id from the data layer before building the statement, so _id is
-		/// already set even if the insert then fails.
+		/// Insert takes the next id from the data layer before building the statement; _id takes it
+		/// only once the insert has run.
 		/// </summary>
 		public void Save()
 		{
 			string strSQL;
+			int newId = _id;
 			if(_id == -1)
 			{
-				_id = Application.DataAccess.NextId("LogbookEntry");	
+				newId = Application.DataAccess.NextId("LogbookEntry");	
 				strSQL = "INSERT INTO LogBookEntry(Id, PassageId, DateTime, Log, CourseSteered, CourseMadeGood, SpeedOverGround," 
 					+ " BoatSpeed, WindSpeedTrue, WindSpeedApparent, Position, Latitude, Longitude, Weather," 
 					+ " Engine, Comments)" 
 					+ " VALUES (" + 
-					_id + ", " +
+					newId + ", " +
 					_passageId + ", " +
 					Sql.SQLDate(_dateTime) + ", " +
 					Sql.SQLNumber(_log) + ", " +
@@ -276,6 +277,7 @@ namespace Ixrinex.NavStation
 			}
 
 			Application.DataAccess.ExecuteSQLNonQuery(strSQL);
+			_id = newId;
 		}
 		
 		/// <summary>

@@ -354,15 +354,16 @@ namespace Ixrinex.NavStation
 		public void Save()
 		{
 			string strSQL = "";
+			int newId = _id;
 			if(_id == -1)
 			{
 				// MooringId is always written as NULL, and the update never touches it or
 				// VesselId.
-				_id = Application.DataAccess.NextId("Passage");	
+				newId = Application.DataAccess.NextId("Passage");	
 				strSQL = "INSERT INTO Passage(Id, VesselId, Description, StartDate, EndDate, FromPortId," 
 					+ " ToPortId, MooringId, EngineHoursStart, EngineHoursEnd, Comments)" 
 					+ " VALUES (" + 
-					_id + ", " +
+					newId + ", " +
 					_vesselId + ", " +
 					Sql.SQLString(_description) + ", " +
 					Sql.SQLDate(_startDate) + ", " +
@@ -389,6 +390,7 @@ namespace Ixrinex.NavStation
 					" WHERE Id = " + _id;
 			}
 		Application.DataAccess.ExecuteSQLNonQuery(strSQL);
+		_id = newId;
 		}
 
 		/// <summary>

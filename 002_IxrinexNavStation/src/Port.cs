@@ -233,13 +233,14 @@ namespace Ixrinex.NavStation
 
 			// New ports take the next Id before the insert; positional parameters must follow the
 			// column order.
+			int newId = _id;
 			if (_id == -1)
 			{
 				// Create new port
-				_id = Application.DataAccess.NextId("Port");
+				newId = Application.DataAccess.NextId("Port");
 				cmd = Application.DataAccess.SQLCommand(
 					"INSERT INTO Port(Id, Name, Units, StandardPort, TidalDataTypeId, RegionId, Latitude, Longitude, TimeZone, Comments) VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?, ?)");
-				cmd.Parameters.Add("@Id", System.Data.SqlDbType.Int).Value = _id;
+				cmd.Parameters.Add("@Id", System.Data.SqlDbType.Int).Value = newId;
 				this.AddPortParameters(cmd);
 			}
 			else
@@ -256,6 +257,7 @@ namespace Ixrinex.NavStation
 				cmd.Parameters.Add("@Id", System.Data.SqlDbType.Int).Value = _id;
 			}
 			cmd.ExecuteNonQuery();
+			_id = newId;
 
 			// Delete any existing harmonics
 

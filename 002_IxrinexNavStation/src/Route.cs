@@ -179,16 +179,18 @@ namespace Ixrinex.NavStation
 			rdr.Close();
 			rdr.Dispose();
 
+			int newId = this._id;
 			if (this._id == -1) {
-				this._id = Application.DataAccess.NextId("Route");
+				newId = Application.DataAccess.NextId("Route");
 				cmd = Application.DataAccess.SQLCommand("INSERT INTO Route(Id, Number, Name, Comments) VALUES (" +
-					this._id + ", " + this._number + ", " + Sql.SQLString(this._name) + ", " + Sql.SQLString(this._comments) + ")");
+					newId + ", " + this._number + ", " + Sql.SQLString(this._name) + ", " + Sql.SQLString(this._comments) + ")");
 			} else {
 				cmd = Application.DataAccess.SQLCommand("UPDATE Route SET Number = " + this._number + ", Name = " + 
 					Sql.SQLString(this._name) + ", Comments = " + Sql.SQLString(this._comments) + 
 					" WHERE Id = " + this._id);
 			}
 			cmd.ExecuteNonQuery();
+			this._id = newId;
 
 			// Waypoints are written only if they were loaded or touched. The old links are removed
 			// and renumbered from 1 in list order.

@@ -157,16 +157,18 @@ namespace Ixrinex.NavStation
 
 			// Save inserts while Id is -1 and takes the next id first, so a second Save updates
 			// the same row.
+			int newId = _id;
 			if (_id == -1)
 			{
-				_id = Framework.Application.DataAccess.NextId ("TidalStream");
-				strSql = "INSERT INTO TidalStream (Id, TidalDiamondId, Hour, Direction, RateSp, RateNp) VALUES (" + _id.ToString () + ", " + _tidalDiamondId.ToString () + ", " + _hour.ToString () + ", " + _direction.ToString () + ", " + Sql.SQLNumber (_rateSp) + ", " + Sql.SQLNumber (_rateNp) + ")";
+				newId = Framework.Application.DataAccess.NextId ("TidalStream");
+				strSql = "INSERT INTO TidalStream (Id, TidalDiamondId, Hour, Direction, RateSp, RateNp) VALUES (" + newId.ToString () + ", " + _tidalDiamondId.ToString () + ", " + _hour.ToString () + ", " + _direction.ToString () + ", " + Sql.SQLNumber (_rateSp) + ", " + Sql.SQLNumber (_rateNp) + ")";
 			}
 			else
 			{
 				strSql = "UPDATE TidalStream SET TidalDiamondId = " + _tidalDiamondId.ToString () + ", Hour = " + _hour.ToString () + ", Direction = " + _direction.ToString () + ", RateSp = " + Sql.SQLNumber (_rateSp) + ", RateNp = " + Sql.SQLNumber (_rateNp) + " WHERE Id = " + _id.ToString ();
 			}
 			Framework.Application.DataAccess.ExecuteSQLNonQuery (strSql);
+			_id = newId;
 		}
 		public void Delete ()
 		{

@@ -234,10 +234,11 @@ namespace Ixrinex.NavStation
 				value = Sql.SQLNumber (_intervalValue);
 			}
 
+			int newId = _id;
 			if (_id == -1)		// New record
 			{
-				_id = Framework.Application.DataAccess.NextId ("Task");
-				sql = "INSERT INTO Task (Id, VesselId, Description, DueDate, CompletedDate, IsRecurring, IntervalUnits, IntervalValue, Comments) VALUES (" + _id.ToString () + ", " + _vesselId.ToString () + ", ?," + Sql.SQLDate (_dueDate) + ", " + Sql.SQLDate (_completedDate) + ", " + Sql.SQLBoolean (_isRecurring) + ", ?, " + value + ", ?)";
+				newId = Framework.Application.DataAccess.NextId ("Task");
+				sql = "INSERT INTO Task (Id, VesselId, Description, DueDate, CompletedDate, IsRecurring, IntervalUnits, IntervalValue, Comments) VALUES (" + newId.ToString () + ", " + _vesselId.ToString () + ", ?," + Sql.SQLDate (_dueDate) + ", " + Sql.SQLDate (_completedDate) + ", " + Sql.SQLBoolean (_isRecurring) + ", ?, " + value + ", ?)";
 			}
 			else
 			{
@@ -250,6 +251,7 @@ namespace Ixrinex.NavStation
 			cmd.Parameters.Add ("@IntervalUnits", SqlDbType.NVarChar).Value = (object) units ?? DBNull.Value;
 			cmd.Parameters.Add ("@Comments", SqlDbType.NVarChar).Value = (object) _comments ?? DBNull.Value;
 			cmd.ExecuteNonQuery ();
+			_id = newId;
 
 			// See if we need to create another task on a recurring basis
 			if ( (_createRecurring) && (_isRecurring) && (_completedDate != DateTime.MinValue) )

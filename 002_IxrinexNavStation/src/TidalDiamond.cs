@@ -228,10 +228,11 @@ namespace Ixrinex.NavStation
 
 			// Only the diamond row is written here; streams are saved separately through each
 			// Stream's Save.
+			int newId = _id;
 			if (_id == -1)		// New record
 			{
-				_id = Framework.Application.DataAccess.NextId ("TidalDiamond");
-				strSql = "INSERT INTO TidalDiamond (Id, Description, StandardPortId, Latitude, Longitude) VALUES (" + _id.ToString () + ", ?, " + _standardPortId.ToString () + ", " + Sql.SQLNumber (_position.Latitude) + ", " + Sql.SQLNumber (_position.Longitude) + ")";
+				newId = Framework.Application.DataAccess.NextId ("TidalDiamond");
+				strSql = "INSERT INTO TidalDiamond (Id, Description, StandardPortId, Latitude, Longitude) VALUES (" + newId.ToString () + ", ?, " + _standardPortId.ToString () + ", " + Sql.SQLNumber (_position.Latitude) + ", " + Sql.SQLNumber (_position.Longitude) + ")";
 			}
 			else
 			{
@@ -240,6 +241,7 @@ namespace Ixrinex.NavStation
 			cmd = Framework.Application.DataAccess.SQLCommand (strSql);
 			cmd.Parameters.Add ("@Description", SqlDbType.NVarChar).Value = (object) _description ?? DBNull.Value;
 			cmd.ExecuteNonQuery ();
+			_id = newId;
 		}
 
 		public void Delete()
