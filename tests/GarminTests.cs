@@ -96,4 +96,24 @@ public class GarminTests : IDisposable
 		AssertSame((Waypoint)route.Waypoints[0], (Waypoint)back.Waypoints[0]);
 		AssertSame((Waypoint)route.Waypoints[1], (Waypoint)back.Waypoints[1]);
 	}
+
+	[Fact]
+	public void NamesLongerThanTheUnitHoldsAreCutToItsFields()
+	{
+		// A waypoint name has 40 characters on the unit, a route name 19 and its end.
+		ArrayList sent = new ArrayList();
+		sent.Add(NewWaypoint("HAMBLE", 50.8575, -1.3117, "Hamble Point marina entrance, east side pile", 8));
+		_garmin.SendWaypoints(sent);
+		Assert.Equal("HAMBLE POINT MARINA ENTRANCE, EAST SIDE", ((Waypoint)Assert.Single(_garmin.GetWaypoints())).Name);
+
+		Route route = new Route();
+		route.Number = 4;
+		route.Name = "Solent West via the Needles Channel";
+		route.Waypoints.Add(NewWaypoint("HAMBLE", 50.8575, -1.3117, "Hamble Point", 0));
+		route.Waypoints.Add(NewWaypoint("YARMTH", 50.7070, -1.5003, "Yarmouth", 0));
+		sent = new ArrayList();
+		sent.Add(route);
+		_garmin.SendRoutes(sent);
+		Assert.Equal("SOLENT WEST VIA THE", ((Route)Assert.Single(_garmin.GetRoutes())).Name);
+	}
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlServerCe;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
@@ -105,6 +106,21 @@ public class LogbookTests : IDisposable
 			rows.Add(Sql.DBString(dr["CostCategoryDescription"]) + " " + Sql.DBDouble(dr["TotalCost"]).ToString("0.00") + " " + Sql.DBDouble(dr["PercentCost"]).ToString("0.0"));
 		dr.Close();
 		Assert.Equal(new List<string> { "Fuel 45.00 64.3", "Mooring 25.00 35.7" }, rows);
+
+		// Where the user's numbers take a decimal comma, the SQL still gets a point.
+		CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+		System.Threading.Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			dr = Cost.GetCostsSummaryReader(2025);
+			Assert.True(dr.Read());
+			Assert.Equal(64.3, Sql.DBDouble(dr["PercentCost"]), 1);
+			dr.Close();
+		}
+		finally
+		{
+			System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+		}
 	}
 
 	[Theory]

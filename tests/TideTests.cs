@@ -60,6 +60,42 @@ public class TideTests
 	}
 
 	[Fact]
+	public void ADayEndsAtTheHeightTheNextDayStartsWith()
+	{
+		Sql sql = TestDatabase.Create("TideTests");
+		try
+		{
+			TestDatabase.Import(sql, "Port", "Id,Name,RegionId,Latitude,Longitude,TimeZone,StandardPort,Units,TidalDataTypeId",
+				new object[] { 1, "Tidetown", 0, 50.8, -1.1, 0.0, true, "m", 1 });
+			TestDatabase.Import(sql, "PortHarmonics", "PortId,TidalDataSourceId,HarmonicMeanLevel,HarmonicM2Phase,HarmonicM2Amplitude,HarmonicS2Phase,HarmonicS2Amplitude," +
+				"HarmonicK1Phase,HarmonicK1Amplitude,HarmonicO1Phase,HarmonicO1Amplitude,ShallowWater4Phase,ShallowWater4Amplitude,ShallowWater6Phase,ShallowWater6Amplitude",
+				new object[] { 1, 3, 2.9, 330, 1.5, 15, 0.5, 80, 0.08, 310, 0.07, 30, 0.01, 0, 0.0 });
+			// The daily factors (the Phase columns) change from day to day.
+			TestDatabase.Import(sql, "TidalAngle", "Date,M2Amplitude,M2Phase,S2Amplitude,S2Phase,K1Amplitude,K1Phase,O1Amplitude,O1Phase",
+				new object[] { new DateTime(2016, 6, 6), 334, 0.9, 0, 0.9, 90, 1.1, 245, 1.17 },
+				new object[] { new DateTime(2016, 6, 7), 358, 1.1, 0, 1.1, 89, 1.1, 270, 1.17 },
+				new object[] { new DateTime(2016, 6, 8), 22, 1.2, 0, 1.2, 88, 1.1, 295, 1.17 });
+			Brarira.Framework.Application.Company = "Ixrinex";
+			Brarira.Framework.Application.Title = "NavStation Tests";
+			Settings.NoDst = true;
+			Settings.TideCalcInterval = 1;
+			Settings.HeightUnits = Ixrinex.NavStation.Tide.UNITS_PORT;
+
+			Ixrinex.NavStation.Tide today = new Ixrinex.NavStation.Tide(new Port(1), new DateTime(2016, 6, 6));
+			Ixrinex.NavStation.Tide tomorrow = new Ixrinex.NavStation.Tide(new Port(1), new DateTime(2016, 6, 7));
+
+			// The last point of a day is midnight, the first point of the next.
+			TideHeight midnight = (TideHeight)today.Heights[today.Heights.Count - 1];
+			Assert.Equal(new DateTime(2016, 6, 7), midnight.Time);
+			Assert.Equal(((TideHeight)tomorrow.Heights[0]).Height, midnight.Height, 2);
+		}
+		finally
+		{
+			sql.CloseDatabase();
+		}
+	}
+
+	[Fact]
 	public void TimeZoneWithHalfHourWestOfGreenwichShowsItsOwnHours()
 	{
 		ToolBar toolBar = new ToolBar();
