@@ -14,7 +14,7 @@ using Stream = Ixrinex.NavStation.Stream;
 
 /// <summary>
 /// NavStation places (ports, waypoints, routes, charts with tidal diamonds, pick lists) through the
-/// 002 domain classes, over a database made from the program's createdb.sql and handed to
+/// NavStation domain classes, over a database made from the program's createdb.sql and handed to
 /// Brarira.Framework.Application as StartUp would.
 /// </summary>
 public class PlacesTests : IDisposable

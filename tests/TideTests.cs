@@ -8,7 +8,7 @@ using Ixrinex.NavStation;
 using Xunit;
 
 /// <summary>
-/// NavStation tides: the harmonic method of 002 Tide over a database made from createdb.sql, the
+/// NavStation tides: the harmonic method of NavStation's Tide over a database made from createdb.sql, the
 /// port, its harmonics and the tidal angles brought in as Tools > Data > Import brings them.
 /// </summary>
 public class TideTests

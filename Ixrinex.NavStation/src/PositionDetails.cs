@@ -1,4 +1,4 @@
-// Ixrinex.Gps.Position (002 Position.cs, built into the Ixrinex.Gps library) is NavStation's
+// Ixrinex.Gps.Position (Ixrinex.Gps/src/Position.cs, built into the Ixrinex.Gps library) is NavStation's
 // position class too; bare Position in NavStation's code means that class.
 global using Position = Ixrinex.Gps.Position;
 

@@ -2,7 +2,7 @@
 """Stand-in for a Garmin GPS unit on a serial link (a plain device, no receiver behind it).
 
 It sits on a pseudo-terminal that it opens and prints (point COMn of the coredll stand-in at it,
-e.g. COM1=/dev/pts/5, or at the --link path), and answers the link protocol as 008 Garmin.cs
+e.g. COM1=/dev/pts/5, or at the --link path), and answers the link protocol as Ixrinex.Gps/src/Garmin.cs
 speaks it, at any speed:
   - a packet is DLE, id, size, that many data bytes, checksum, DLE, ETX; a checksum equal to DLE
     comes twice; the checksum is as Garmin.cs computes it. A good packet (other than an ACK) is

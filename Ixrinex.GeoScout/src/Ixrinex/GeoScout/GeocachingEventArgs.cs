@@ -1,6 +1,6 @@
 namespace Ixrinex.GeoScout
 {
-#if GEOSCOUT_1X // GeoScout builds the 007 CacheEventArgs and TravelBugEventArgs; of this file only NavigateEventArgs
+#if GEOSCOUT_1X // GeoScout builds the newer CacheEventArgs and TravelBugEventArgs; of this file only NavigateEventArgs
     /// <summary>
     /// Carries the cache concerned by a cache-related event.
     /// </summary>
