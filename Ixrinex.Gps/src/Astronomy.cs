@@ -11,34 +11,34 @@ namespace Ixrinex.Gps
 		/// </summary>
 		public static double GetMoonPhase(DateTime moonDate)
 		{
-			int num;
+			int marchMonth;
 			// Years start in March, so (12 - month) / 10 is 1 only for January and February, which
 			// then belong to the previous year.
-			int num2 = (int)((double)moonDate.Year - System.Math.Floor((double)((12 - moonDate.Month) / 10)));
+			int marchYear = (int)(moonDate.Year - System.Math.Floor((double)((12 - moonDate.Month) / 10)));
 			// Shifts months so March is 0 and February is 11.
-			num = (int)(moonDate.Month + 9);
-			if (num >= 12)
+			marchMonth = moonDate.Month + 9;
+			if (marchMonth >= 12)
 			{
-				num -= 12;
+				marchMonth -= 12;
 			}
-			int num3 = (int)System.Math.Floor(365.25 * (double)(num2 + 4712));
-			int num4 = (int)System.Math.Floor(30.6 * (double)num + 0.5);
-			int num5 = (int)(System.Math.Floor(System.Math.Floor((double)(num2 / 100 + 49)) * 0.75) - 38.0);
-			int num6 = num3 + num4 + moonDate.Day + 59;
+			int yearDays = (int)System.Math.Floor(365.25 * (marchYear + 4712));
+			int monthDays = (int)System.Math.Floor(30.6 * marchMonth + 0.5);
+			int gregorianCorrection = (int)(System.Math.Floor(System.Math.Floor((double)(marchYear / 100 + 49)) * 0.75) - 38.0);
+			int dayNumber = yearDays + monthDays + moonDate.Day + 59;
 			// Gregorian century correction applies only to day numbers after the calendar
 			// changeover.
-			if (num6 > 2299160)
+			if (dayNumber > 2299160)
 			{
-				num6 -= num5;
+				dayNumber -= gregorianCorrection;
 			}
 			// 29.530588853 is the mean synodic month in days.
-			double num7 = ((double)num6 - 2451550.1) / 29.530588853;
-			num7 -= System.Math.Floor(num7);
-			if (num7 < 0.0)
+			double phase = (dayNumber - 2451550.1) / 29.530588853;
+			phase -= System.Math.Floor(phase);
+			if (phase < 0.0)
 			{
-				num7 += 1.0;
+				phase += 1.0;
 			}
-			return num7;
+			return phase;
 		}
 
 		public static DateTime GetSunrise(Position position, DateTime sunDate)
@@ -83,62 +83,62 @@ namespace Ixrinex.Gps
 			return result.AddMinutes(timeZone * -1.0 * 60.0);
 		}
 
-		private static double calcSunriseUTC(int julianDay, Position position)
+		private static double calcSunriseUTC(int dayOfYear, Position position)
 		{
-			double gamma = Astronomy.calcGamma(julianDay, 0.0);
-			double num = Astronomy.calcEquationOfTime(gamma);
+			double gamma = Astronomy.calcGamma(dayOfYear, 0.0);
+			double equationOfTime = Astronomy.calcEquationOfTime(gamma);
 			double solarDec = Astronomy.calcSolarDec(gamma);
-			double num2 = Astronomy.calcHourAngle(position.Latitude, solarDec, true);
+			double hourAngle = Astronomy.calcHourAngle(position.Latitude, solarDec, true);
 			// Four minutes of time per degree of longitude; 720 is noon in minutes after UTC
 			// midnight.
-			double num3 = -1.0 * position.Longitude - Math.RadiansToDegrees(num2);
-			double num4 = num3 * 4.0;
-			double num5 = 720.0 + num4 - num;
+			double degreesFromNoon = -1.0 * position.Longitude - Math.RadiansToDegrees(hourAngle);
+			double minutesFromNoon = degreesFromNoon * 4.0;
+			double firstEstimate = 720.0 + minutesFromNoon - equationOfTime;
 			// Second pass recomputes the sun's position at the first estimate's hour for better
 			// accuracy.
-			gamma = Astronomy.calcGamma(julianDay, num5 / 60.0);
-			num = Astronomy.calcEquationOfTime(gamma);
+			gamma = Astronomy.calcGamma(dayOfYear, firstEstimate / 60.0);
+			equationOfTime = Astronomy.calcEquationOfTime(gamma);
 			solarDec = Astronomy.calcSolarDec(gamma);
-			num2 = Astronomy.calcHourAngle(position.Latitude, solarDec, true);
-			num3 = -1.0 * position.Longitude - Math.RadiansToDegrees(num2);
-			num4 = num3 * 4.0;
-			return 720.0 + num4 - num;
+			hourAngle = Astronomy.calcHourAngle(position.Latitude, solarDec, true);
+			degreesFromNoon = -1.0 * position.Longitude - Math.RadiansToDegrees(hourAngle);
+			minutesFromNoon = degreesFromNoon * 4.0;
+			return 720.0 + minutesFromNoon - equationOfTime;
 		}
 
-		private static double calcSunsetUTC(int julianDay, Position position)
+		private static double calcSunsetUTC(int dayOfYear, Position position)
 		{
-			double gamma = Astronomy.calcGamma(julianDay + 1, 0.0);
-			double num = Astronomy.calcEquationOfTime(gamma);
+			double gamma = Astronomy.calcGamma(dayOfYear + 1, 0.0);
+			double equationOfTime = Astronomy.calcEquationOfTime(gamma);
 			double solarDec = Astronomy.calcSolarDec(gamma);
-			double num2 = Astronomy.calcHourAngle(position.Latitude, solarDec, false);
-			double num3 = -1.0 * position.Longitude - Math.RadiansToDegrees(num2);
-			double num4 = num3 * 4.0;
-			double num5 = 720.0 + num4 - num;
-			gamma = Astronomy.calcGamma(julianDay, num5 / 60.0);
-			num = Astronomy.calcEquationOfTime(gamma);
+			double hourAngle = Astronomy.calcHourAngle(position.Latitude, solarDec, false);
+			double degreesFromNoon = -1.0 * position.Longitude - Math.RadiansToDegrees(hourAngle);
+			double minutesFromNoon = degreesFromNoon * 4.0;
+			double firstEstimate = 720.0 + minutesFromNoon - equationOfTime;
+			gamma = Astronomy.calcGamma(dayOfYear, firstEstimate / 60.0);
+			equationOfTime = Astronomy.calcEquationOfTime(gamma);
 			solarDec = Astronomy.calcSolarDec(gamma);
-			num2 = Astronomy.calcHourAngle(position.Latitude, solarDec, false);
-			num3 = -1.0 * position.Longitude - Math.RadiansToDegrees(num2);
-			num4 = num3 * 4.0;
-			return 720.0 + num4 - num;
+			hourAngle = Astronomy.calcHourAngle(position.Latitude, solarDec, false);
+			degreesFromNoon = -1.0 * position.Longitude - Math.RadiansToDegrees(hourAngle);
+			minutesFromNoon = degreesFromNoon * 4.0;
+			return 720.0 + minutesFromNoon - equationOfTime;
 		}
 
 		private static double calcHourAngle(double latitude, double solarDec, bool sunRise)
 		{
-			double x = Math.DegreesToRadians(latitude);
+			double latitudeRadians = Math.DegreesToRadians(latitude);
 			// 90.833 degrees zenith accounts for refraction and the solar disk's radius.
-			double num = System.Math.Acos(System.Math.Cos(Math.DegreesToRadians(90.833)) / (System.Math.Cos(x) * System.Math.Cos(solarDec)) - System.Math.Tan(x) * System.Math.Tan(solarDec));
+			double hourAngle = System.Math.Acos(System.Math.Cos(Math.DegreesToRadians(90.833)) / (System.Math.Cos(latitudeRadians) * System.Math.Cos(solarDec)) - System.Math.Tan(latitudeRadians) * System.Math.Tan(solarDec));
 			if (!sunRise)
 			{
-				num *= -1.0;
+				hourAngle *= -1.0;
 			}
-			return num;
+			return hourAngle;
 		}
 
-		private static double calcGamma(int julianDay, double hour)
+		private static double calcGamma(int dayOfYear, double hour)
 		{
 			// The constant is 2π/365, giving the fractional year in radians.
-			return 0.01721420632103996 * ((double)(julianDay - 1) + (hour - 12.0) / 24.0);
+			return 0.01721420632103996 * ((dayOfYear - 1) + (hour - 12.0) / 24.0);
 		}
 
 		private static double calcEquationOfTime(double gamma)
