@@ -229,11 +229,11 @@ namespace Ixrinex.Gps
             int median = zdlMedianLat();
             // Rough northing of the band centre in hundred-kilometre units, about 100 km per 0.9
             // degree; integer division truncates before the double is formed.
-            double degrees = (median * 100) / 90;
+            double bandCentreNorth100K = (median * 100) / 90;
 
             // The row letter repeats every 2000 km, so the nearest repeat to the band centre is
             // chosen.
-            north100K += Math.Round((degrees - north100K) / 20) * 20;
+            north100K += Math.Round((bandCentreNorth100K - north100K) / 20) * 20;
 
             int numDigits = Easting.Length;
             // Digits are scaled to metres, e.g. "23" with 2 digits means 23 * 1000.

@@ -1521,22 +1521,22 @@ namespace Ixrinex.Gps
 				// The minutes are the two digits before the decimal point and everything after it.
 				// Whatever is before those two digits is the Degrees.
 
-				double degrees = System.Convert.ToDouble(ConvertDecimal(nmeaDegrees.Substring(nmeaDegrees.IndexOf(".") - 2))); // Minutes
+				double minutes = System.Convert.ToDouble(ConvertDecimal(nmeaDegrees.Substring(nmeaDegrees.IndexOf(".") - 2))); // Minutes
 				// The two digits before the point are minutes, and everything before them is
 				// degrees. Example: "4807.038" gives 48 + 7.038 / 60 = 48.1173, and "01131.000"
 				// gives 11 + 31 / 60 = 11.5167. Input with no point makes Substring throw, and the
 				// catch returns 0.
-				double mins = System.Convert.ToDouble(ConvertDecimal(nmeaDegrees.Substring(0, nmeaDegrees.IndexOf(".") - 2))); // Degrees
+				double degrees = System.Convert.ToDouble(ConvertDecimal(nmeaDegrees.Substring(0, nmeaDegrees.IndexOf(".") - 2))); // Degrees
 
 				// Make negative?
 				if (direction == "S" || direction == "W")
 				{
 					// South and west are returned as negative values.
-					return -(mins + (degrees / 60));
+					return -(degrees + (minutes / 60));
 				}
 				else
 				{
-					return (mins + (degrees / 60));
+					return (degrees + (minutes / 60));
 				}
 			}
 			catch (Exception)

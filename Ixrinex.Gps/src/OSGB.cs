@@ -355,9 +355,9 @@ namespace Ixrinex.Gps
 			int e=0, n=0;
 			string letters;
 			int letterIndex;
-			double latitude, longitude, ogbLatitude, ogbLongitude;
-			int loopDummy;
-			double deltaLat, difLat, difLong;
+			double latitude, longitude, trialEasting, trialNorthing;
+			int iterations;
+			double deltaLat, eastingError, northingError;
 
 						
 			// Only the first letter is read here. A letter outside S, T, N, O, H and J leaves the
@@ -420,35 +420,32 @@ namespace Ixrinex.Gps
 			latitude = 52;
 			longitude = -3;
 			
-			loopDummy = 0;
-			difLat = 999999;
-			difLong = 999999;
-			ogbLatitude = 0;
-			ogbLongitude = 0;
+			iterations = 0;
+			eastingError = 999999;
+			northingError = 999999;
+			trialEasting = 0;
+			trialNorthing = 0;
 
 			// The loop stops once the combined easting and northing error is within 1 metre, or
 			// after 20 passes. After 20 passes the last estimate is kept even if it has not
 			// converged.
-			while( ( System.Math.Abs( difLat ) + System.Math.Abs( difLong ) ) > 1 && loopDummy < 20 )
+			while( ( System.Math.Abs( eastingError ) + System.Math.Abs( northingError ) ) > 1 && iterations < 20 )
 			{
 				#region Run through the Reverse Conversion.
 
-				// The out parameters receive an easting and a northing, despite the names of the
-				// variables they are written into.
-				ConvertLatLongToOSGB( latitude, longitude, out ogbLatitude, out ogbLongitude );
+				ConvertLatLongToOSGB( latitude, longitude, out trialEasting, out trialNorthing );
 
-				// difLat holds the easting error and difLong holds the northing error. Northing
-				// error corrects latitude, and easting error corrects longitude scaled by
+				// Northing error corrects latitude, and easting error corrects longitude scaled by
 				// 1/cos(latitude).
-				difLat = _easting - ogbLatitude;
-				difLong = _northing - ogbLongitude;
+				eastingError = _easting - trialEasting;
+				northingError = _northing - trialNorthing;
 
 				#endregion Run through the Reverse Conversion.
 
 				// Get the new estimates from the difference.
-				latitude = latitude + difLong * deltaLat;
-				longitude = longitude + difLat * deltaLat / System.Math.Cos( Math.DegreesToRadians( latitude ) );
-				loopDummy = loopDummy + 1;
+				latitude = latitude + northingError * deltaLat;
+				longitude = longitude + eastingError * deltaLat / System.Math.Cos( Math.DegreesToRadians( latitude ) );
+				iterations = iterations + 1;
 			}
 
 			// The iteration solves in the national datum, so the result is shifted to the
@@ -460,7 +457,7 @@ namespace Ixrinex.Gps
 
 		private void ConvertToReference()
 		{
-			int a1,a2,a3,a4;
+			int rowFromTop,column,firstLetter,secondLetter;
 			int e, n;
 
 			// Easting and northing are rounded to whole metres, so the reference uses the same
@@ -469,30 +466,30 @@ namespace Ixrinex.Gps
 			n = (int)( _northing + 0.5 );
 			
 			// Get 100km grid reference
-			a2 = e / 100000;
-			// Rows are counted from the top of the letter grid. For example, n = 180000 gives a1 =
+			column = e / 100000;
+			// Rows are counted from the top of the letter grid. For example, n = 180000 gives rowFromTop =
 			// 13.
-			a1 = 14 - n / 100000;
+			rowFromTop = 14 - n / 100000;
 			// 72 is 'H'. Each band of five rows moves the first letter down five places, and an
 			// easting of 500 km or more moves it one place right. For example, e = 250000 and n =
 			// 180000 give 'S'.
-			a3 = 72 + ( ( a1  *5 ) / 25 ) *5;
-			if ( a2 > 4 )
-				a3 ++;
+			firstLetter = 72 + ( ( rowFromTop  *5 ) / 25 ) *5;
+			if ( column > 4 )
+				firstLetter ++;
 
 			// Letters from 'I' onward shift by one so that 'I' is never produced. The same rule
 			// applies to the second letter.
-			if ( a3 >= 73 )
-				a3 ++;
+			if ( firstLetter >= 73 )
+				firstLetter ++;
 			    // have to avoid using the letter I 
 	
-			a4 = ( a2 % 5 ) + 65 + ( ( a1 * 5 ) % 25 );
-			if ( a4 >= 73 )
-				a4 ++;
+			secondLetter = ( column % 5 ) + 65 + ( ( rowFromTop * 5 ) % 25 );
+			if ( secondLetter >= 73 )
+				secondLetter ++;
 			// have to avoid using the letter I 
 	
 			// OSGB Reference
-			_reference = ((char)a3).ToString() + ((char)a4).ToString() 
+			_reference = ((char)firstLetter).ToString() + ((char)secondLetter).ToString() 
 				+ ( e % 100000 ).ToString( "D5" ) + ( n % 100000 ).ToString( "D5" );
 		}
 		#endregion Private Conversion Methods

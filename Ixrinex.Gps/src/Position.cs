@@ -153,9 +153,9 @@ namespace Ixrinex.Gps
 					degrees = (int) System.Math.Floor(latitude);
 					// With "n2" rounding, minutes of 59.996 or more print as "60.00" rather than
 					// carrying into the degrees.
-					double minutetoo = (latitude - degrees) * 60;
+					double decimalMinutes = (latitude - degrees) * 60;
 					return degrees.ToString().PadLeft(2, '0') + Position.SymbolDegree + " "
-						+ minutetoo.ToString("n2").PadLeft(5, '0') + Position.SymbolMinute + " " + hemisphere;
+						+ decimalMinutes.ToString("n2").PadLeft(5, '0') + Position.SymbolMinute + " " + hemisphere;
 			}
 		}
 
@@ -195,9 +195,9 @@ namespace Ixrinex.Gps
 
 			default:
 					degrees = (int) System.Math.Floor(longitude);
-					double minutetoo = (longitude - degrees) * 60;
+					double decimalMinutes = (longitude - degrees) * 60;
 					return degrees.ToString().PadLeft(3, '0') + Position.SymbolDegree + " "
-						+ minutetoo.ToString("n2").PadLeft(5, '0') + Position.SymbolMinute + " " + hemisphere;
+						+ decimalMinutes.ToString("n2").PadLeft(5, '0') + Position.SymbolMinute + " " + hemisphere;
 			}
 		}
 		#endregion

@@ -157,9 +157,9 @@ namespace Ixrinex.Gps
 
 			if (dwBytesRead > 0)
 			{
-				byte[] strResult = new byte[dwBytesRead];
-				Array.Copy(buffer, 0, strResult, 0, dwBytesRead);
-				return strResult;
+				byte[] result = new byte[dwBytesRead];
+				Array.Copy(buffer, 0, result, 0, dwBytesRead);
+				return result;
 			}
 
 			return null; // No bits
