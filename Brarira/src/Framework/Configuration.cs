@@ -50,25 +50,25 @@ namespace Brarira.Framework
 
 		public void SaveSettings()
 		{
-			XmlTextWriter xmlDoc = new XmlTextWriter(GetFileName(), Encoding.Unicode);
-			xmlDoc.Formatting = Formatting.Indented;
-			xmlDoc.WriteStartDocument();
-			xmlDoc.WriteStartElement("configuration");
+			XmlTextWriter writer = new XmlTextWriter(GetFileName(), Encoding.Unicode);
+			writer.Formatting = Formatting.Indented;
+			writer.WriteStartDocument();
+			writer.WriteStartElement("configuration");
 			foreach (string parentNode in _configuration.Keys)
 			{
-				xmlDoc.WriteStartElement(parentNode);
+				writer.WriteStartElement(parentNode);
 				var childNodes = (NameValueCollection)_configuration[parentNode];
 				foreach (string childNode in childNodes.AllKeys)
 				{
-					xmlDoc.WriteStartElement("setting");
-					xmlDoc.WriteAttributeString("key", childNode);
-					xmlDoc.WriteAttributeString("value", childNodes[childNode]);
-					xmlDoc.WriteEndElement();
+					writer.WriteStartElement("setting");
+					writer.WriteAttributeString("key", childNode);
+					writer.WriteAttributeString("value", childNodes[childNode]);
+					writer.WriteEndElement();
 				}
-				xmlDoc.WriteEndElement();
+				writer.WriteEndElement();
 			}
-			xmlDoc.WriteEndElement();
-			xmlDoc.Close();
+			writer.WriteEndElement();
+			writer.Close();
 		}
 
 		private void LoadConfiguration()
@@ -112,12 +112,12 @@ namespace Brarira.Framework
 		private NameValueCollection LoadSettings(XmlNodeList childNodesList)
 		{
 			NameValueCollection result = new NameValueCollection();
-			foreach (XmlNode childNodes in childNodesList)
+			foreach (XmlNode childNode in childNodesList)
 			{
-				if (!(childNodes is XmlComment))
+				if (!(childNode is XmlComment))
 				{
-					XmlAttributeCollection childNodeList = childNodes.Attributes;
-					if (childNodeList.Count > 0) result.Add(childNodeList["key"].Value, childNodeList["value"].Value);
+					XmlAttributeCollection attributes = childNode.Attributes;
+					if (attributes.Count > 0) result.Add(attributes["key"].Value, attributes["value"].Value);
 				}
 			}
 			return result;

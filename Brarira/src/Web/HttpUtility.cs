@@ -11,10 +11,10 @@ namespace Brarira.Web
         /// </summary>
         public static string UrlEncode(string strSrc)
         {
-            char[] charArray = "0123456789ABCDEF".ToCharArray();
+            char[] hexDigits = "0123456789ABCDEF".ToCharArray();
             UTF8Encoding encoding = new UTF8Encoding();
             byte[] bytes = encoding.GetBytes(strSrc);
-            MemoryStream objMS = new MemoryStream();
+            MemoryStream output = new MemoryStream();
             int length = bytes.Length;
             for (int i = 0; i < length; i++)
             {
@@ -23,21 +23,20 @@ namespace Brarira.Web
                 char ch = (char)bytes[i];
                 if ((((ch == ' ') || (ch < '0')) && ((ch != '-') && (ch != '.'))) || (((ch < 'A') && (ch > '9')) || (((ch > 'Z') && (ch < 'a')) && (ch != '_') || (ch > 'z'))))
                 {
-                    objMS.WriteByte((byte)'%');
+                    output.WriteByte((byte)'%');
                     // The high nibble and the low nibble each index the hex digit table; for
                     // example, '/' (0x2F) becomes "%2F".
-                    int num3 = ch >> 4;
-                    objMS.WriteByte((byte)charArray[num3]);
-                    num3 = ch & '\x000f';
-                    objMS.WriteByte((byte)charArray[num3]);
+                    int nibble = ch >> 4;
+                    output.WriteByte((byte)hexDigits[nibble]);
+                    nibble = ch & '\x000f';
+                    output.WriteByte((byte)hexDigits[nibble]);
                 }
                 else
                 {
-                    objMS.WriteByte((byte)ch);
+                    output.WriteByte((byte)ch);
                 }
             }
-            ASCIIEncoding tt = new ASCIIEncoding();
-            return tt.GetString(objMS.ToArray(), 0, objMS.ToArray().Length);
+            return new ASCIIEncoding().GetString(output.ToArray(), 0, output.ToArray().Length);
         }
 
         /// <summary>

@@ -19,16 +19,16 @@ namespace Brarira.Framework.Forms
             FormBorderStyle = FormBorderStyle.None;
             Text = caption;
             
-            TextBox textbox1 = new TextBox();
-            textbox1.Parent = this;
+            TextBox textMessage = new TextBox();
+            textMessage.Parent = this;
             // The text box fills the client area except for a 36-pixel strip at the bottom: a
             // 30-pixel button row plus a 3-pixel gap above and below.
-            textbox1.Bounds = ClientRectangle;
-            textbox1.Height -= 36;		// Make room for buttons
-            textbox1.Multiline = true;
-            textbox1.ScrollBars = ScrollBars.Vertical;
-            textbox1.ReadOnly = true;		// Prevent editing the message
-            textbox1.Text = message;
+            textMessage.Bounds = ClientRectangle;
+            textMessage.Height -= 36;		// Make room for buttons
+            textMessage.Multiline = true;
+            textMessage.ScrollBars = ScrollBars.Vertical;
+            textMessage.ReadOnly = true;		// Prevent editing the message
+            textMessage.Text = message;
 
             // Add buttons in order from right-to-left.
             int x = ClientRectangle.Width;
@@ -39,65 +39,65 @@ namespace Brarira.Framework.Forms
             if (buttons == MessageBoxButtons.OKCancel || buttons == MessageBoxButtons.RetryCancel ||
                 buttons == MessageBoxButtons.YesNoCancel)
             {
-                Button button1 = new Button();
-                button1.Parent = this;
-                button1.Text = "Cancel";
+                Button buttonCancel = new Button();
+                buttonCancel.Parent = this;
+                buttonCancel.Text = "Cancel";
                 x -= 73;
-                button1.Bounds = new Rectangle(x, textbox1.Bottom + 3, 70, 30);
-                button1.DialogResult = DialogResult.Cancel;
+                buttonCancel.Bounds = new Rectangle(x, textMessage.Bottom + 3, 70, 30);
+                buttonCancel.DialogResult = DialogResult.Cancel;
             }
             if ( buttons == MessageBoxButtons.AbortRetryIgnore )
             {
-                Button button2 = new Button();
-                button2.Parent = this;
-                button2.Text = "Ignore";
+                Button buttonIgnore = new Button();
+                buttonIgnore.Parent = this;
+                buttonIgnore.Text = "Ignore";
                 x -= 73;
-                button2.Bounds = new Rectangle(x, textbox1.Bottom + 3, 70, 30);
-                button2.DialogResult = DialogResult.Ignore;
+                buttonIgnore.Bounds = new Rectangle(x, textMessage.Bottom + 3, 70, 30);
+                buttonIgnore.DialogResult = DialogResult.Ignore;
             }
             if ( buttons == MessageBoxButtons.AbortRetryIgnore || 
                 buttons == MessageBoxButtons.RetryCancel)
             {
-                Button button3 = new Button();
-                button3.Parent = this;
-                button3.Text = "Retry";
+                Button buttonRetry = new Button();
+                buttonRetry.Parent = this;
+                buttonRetry.Text = "Retry";
                 x -= 73;
-                button3.Bounds = new Rectangle(x, textbox1.Bottom + 3, 70, 30);
-                button3.DialogResult = DialogResult.Retry;
+                buttonRetry.Bounds = new Rectangle(x, textMessage.Bottom + 3, 70, 30);
+                buttonRetry.DialogResult = DialogResult.Retry;
             }
             if ( buttons == MessageBoxButtons.AbortRetryIgnore )
             {
-                Button button4 = new Button();
-                button4.Parent = this;
-                button4.Text = "Abort";
+                Button buttonAbort = new Button();
+                buttonAbort.Parent = this;
+                buttonAbort.Text = "Abort";
                 x -= 73;
-                button4.Bounds = new Rectangle(x, textbox1.Bottom + 3, 70, 30);
-                button4.DialogResult = DialogResult.Abort;
+                buttonAbort.Bounds = new Rectangle(x, textMessage.Bottom + 3, 70, 30);
+                buttonAbort.DialogResult = DialogResult.Abort;
             }
             if ( buttons == MessageBoxButtons.OK || buttons == MessageBoxButtons.OKCancel )
             {
-                Button button5 = new Button();
-                button5.Parent = this;
-                button5.Text = "OK";
+                Button buttonOK = new Button();
+                buttonOK.Parent = this;
+                buttonOK.Text = "OK";
                 x -= 73;
-                button5.Bounds = new Rectangle(x, textbox1.Bottom + 3, 70, 30);
-                button5.DialogResult = DialogResult.OK;
+                buttonOK.Bounds = new Rectangle(x, textMessage.Bottom + 3, 70, 30);
+                buttonOK.DialogResult = DialogResult.OK;
             }
             if ( buttons == MessageBoxButtons.YesNo || 
                 buttons == MessageBoxButtons.YesNoCancel )
             {
-                Button button6 = new Button();
-                button6.Parent = this;
-                button6.Text = "No";
+                Button buttonNo = new Button();
+                buttonNo.Parent = this;
+                buttonNo.Text = "No";
                 x -= 73;
-                button6.Bounds = new Rectangle(x, textbox1.Bottom + 3, 70, 30);
-                button6.DialogResult = DialogResult.No;
-                Button button7 = new Button();
-                button7.Parent = this;
-                button7.Text = "Yes";
+                buttonNo.Bounds = new Rectangle(x, textMessage.Bottom + 3, 70, 30);
+                buttonNo.DialogResult = DialogResult.No;
+                Button buttonYes = new Button();
+                buttonYes.Parent = this;
+                buttonYes.Text = "Yes";
                 x -= 73;
-                button7.Bounds = new Rectangle(x, textbox1.Bottom + 3, 70, 30);
-                button7.DialogResult = DialogResult.Yes;
+                buttonYes.Bounds = new Rectangle(x, textMessage.Bottom + 3, 70, 30);
+                buttonYes.DialogResult = DialogResult.Yes;
             }
 		}
 

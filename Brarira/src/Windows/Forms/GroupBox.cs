@@ -10,16 +10,16 @@ namespace Brarira.Windows.Forms
 	/// </summary>
 	public class GroupBox : ContainerControl
 	{
-		Pen bold = new Pen(SystemColors.ControlLight);
-		Pen path = new Pen(SystemColors.WindowFrame);
+		Pen lightPen = new Pen(SystemColors.ControlLight);
+		Pen framePen = new Pen(SystemColors.WindowFrame);
 		Pen shadow = new Pen(SystemColors.ControlDark);
-		SolidBrush text;
+		SolidBrush captionBrush;
 		/// <summary>
-		/// point1 is the border's length left of the caption and point2 the gap on each side of it;
+		/// captionIndent is the border's length left of the caption and captionGap the gap on each side of it;
 		/// with a 40-pixel caption the top line resumes at x = 8 + 4*2 + 40 = 56.
 		/// </summary>
-		int point1 = 8;
-		int point2 = 4;
+		int captionIndent = 8;
+		int captionGap = 4;
 		[DllImport("coredll.dll", EntryPoint="GetCapture", SetLastError=true)]
 		private static extern IntPtr GetCapture(); 
 		private IntPtr mhWnd = IntPtr.Zero;
@@ -28,7 +28,7 @@ namespace Brarira.Windows.Forms
 
 		public GroupBox()
 		{
-			this.text = new SolidBrush(this.ForeColor);
+			this.captionBrush = new SolidBrush(this.ForeColor);
 			// Capture is taken before GetCapture, so the handle returned is that of this control;
 			// it is released again afterwards.
 			this.Capture = true;
@@ -39,7 +39,7 @@ namespace Brarira.Windows.Forms
 		~GroupBox()
 		{
 			// The brush is only freed by the finalizer.
-			this.text.Dispose();
+			this.captionBrush.Dispose();
 		}
 
 		/// <summary>
@@ -53,35 +53,35 @@ namespace Brarira.Windows.Forms
 		{
 			e.Graphics.Clear(this.BackColor);
 			SizeF sz = e.Graphics.MeasureString(this.Text, this.Font);
-			e.Graphics.DrawString(this.Text, this.Font, this.text, this.point1+this.point2, 0);
+			e.Graphics.DrawString(this.Text, this.Font, this.captionBrush, this.captionIndent+this.captionGap, 0);
 
 			switch (fBorderStyle)
 			{
 				case BorderStyle.FixedSingle:
 					// Lines start halfway down the caption height so the top border runs through
 					// the middle of the text.
-					e.Graphics.DrawLine(this.path, 0, Convert.ToInt32(sz.Height/2), this.point1, Convert.ToInt32(sz.Height/2));
-					e.Graphics.DrawLine(this.path, this.point1+(this.point2*2)+Convert.ToInt32(sz.Width), Convert.ToInt32(sz.Height/2), this.Width-1,Convert.ToInt32(sz.Height/2));
-					e.Graphics.DrawLine( this.path, this.Width-1, Convert.ToInt32(sz.Height/2),this.Width-1, this.Height-1);
-					e.Graphics.DrawLine(this.path, 0, this.Height-1, this.Width-1, this.Height-1);
-					e.Graphics.DrawLine(this.path, 0, Convert.ToInt32(sz.Height/2), 0, this.Height-1);
+					e.Graphics.DrawLine(this.framePen, 0, Convert.ToInt32(sz.Height/2), this.captionIndent, Convert.ToInt32(sz.Height/2));
+					e.Graphics.DrawLine(this.framePen, this.captionIndent+(this.captionGap*2)+Convert.ToInt32(sz.Width), Convert.ToInt32(sz.Height/2), this.Width-1,Convert.ToInt32(sz.Height/2));
+					e.Graphics.DrawLine( this.framePen, this.Width-1, Convert.ToInt32(sz.Height/2),this.Width-1, this.Height-1);
+					e.Graphics.DrawLine(this.framePen, 0, this.Height-1, this.Width-1, this.Height-1);
+					e.Graphics.DrawLine(this.framePen, 0, Convert.ToInt32(sz.Height/2), 0, this.Height-1);
 					break;
 
 				case BorderStyle.Fixed3D:
 					// Each 3D edge is a dark line with a light line one pixel inside it.
-					e.Graphics.DrawLine(shadow, 0, Convert.ToInt32(sz.Height/2), this.point1, Convert.ToInt32(sz.Height/2));
-					e.Graphics.DrawLine(bold, 1, Convert.ToInt32(sz.Height/2)+1, this.point1, Convert.ToInt32(sz.Height/2)+1);
+					e.Graphics.DrawLine(shadow, 0, Convert.ToInt32(sz.Height/2), this.captionIndent, Convert.ToInt32(sz.Height/2));
+					e.Graphics.DrawLine(lightPen, 1, Convert.ToInt32(sz.Height/2)+1, this.captionIndent, Convert.ToInt32(sz.Height/2)+1);
 					// Hiltites und Lowlites
-					e.Graphics.DrawLine( this.shadow, this.point1+(this.point2*2)+Convert.ToInt32(sz.Width), Convert.ToInt32(sz.Height/2), this.Width-2,Convert.ToInt32(sz.Height/2));
-					e.Graphics.DrawLine( this.bold, this.point1+(this.point2*2)+Convert.ToInt32(sz.Width), Convert.ToInt32(sz.Height/2)+1, this.Width-3,Convert.ToInt32(sz.Height/2)+1);
+					e.Graphics.DrawLine( this.shadow, this.captionIndent+(this.captionGap*2)+Convert.ToInt32(sz.Width), Convert.ToInt32(sz.Height/2), this.Width-2,Convert.ToInt32(sz.Height/2));
+					e.Graphics.DrawLine( this.lightPen, this.captionIndent+(this.captionGap*2)+Convert.ToInt32(sz.Width), Convert.ToInt32(sz.Height/2)+1, this.Width-3,Convert.ToInt32(sz.Height/2)+1);
 					// Hiltites und Lowlites
 					e.Graphics.DrawLine( this.shadow, this.Width-2, Convert.ToInt32(sz.Height/2),this.Width-2, this.Height-2);
-					e.Graphics.DrawLine( this.bold, this.Width-1, Convert.ToInt32(sz.Height/2)+1,this.Width-1, this.Height-1);
+					e.Graphics.DrawLine( this.lightPen, this.Width-1, Convert.ToInt32(sz.Height/2)+1,this.Width-1, this.Height-1);
 					// Hiltites und Lowlites
 					e.Graphics.DrawLine(shadow, 0, this.Height-2, this.Width-2, this.Height-2);
-					e.Graphics.DrawLine(bold, 1, this.Height-1, this.Width-1, this.Height-1);
+					e.Graphics.DrawLine(lightPen, 1, this.Height-1, this.Width-1, this.Height-1);
 					e.Graphics.DrawLine(shadow, 0, Convert.ToInt32(sz.Height/2), 0, this.Height-2);
-					e.Graphics.DrawLine(bold, 1, Convert.ToInt32(sz.Height/2)+1, 1, this.Height-3);
+					e.Graphics.DrawLine(lightPen, 1, Convert.ToInt32(sz.Height/2)+1, 1, this.Height-3);
 					break;
 			}
 			base.OnPaint(e);
@@ -111,7 +111,7 @@ namespace Brarira.Windows.Forms
 			set 
 			{
 				// The caption brush must follow the fore colour, or the text keeps the old colour.
-				text.Color = value;
+				captionBrush.Color = value;
 				base.ForeColor = value;
 			}
 		}

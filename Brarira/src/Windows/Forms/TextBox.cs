@@ -265,23 +265,23 @@ namespace Brarira.Windows.Forms
 					int startPos = this.SelectionStart;
 
 					// left hand part of the string
-					string rightOfString = string.Empty;
+					string newText = string.Empty;
 					if(startPos >0)
-						rightOfString = this.Text.Substring(0,startPos);
+						newText = this.Text.Substring(0,startPos);
 
-					rightOfString += c;
+					newText += c;
 
 					// if there are characters left
 					if(startPos + this.SelectionLength < this.Text.Length)
-						rightOfString += this.Text.Substring(startPos + this.SelectionLength);
+						newText += this.Text.Substring(startPos + this.SelectionLength);
 
 
 					// enusre that the max length has not been entered
-					if(rightOfString.Length > this.MaxLength)
-						rightOfString = rightOfString.Substring(0, this.MaxLength);
+					if(newText.Length > this.MaxLength)
+						newText = newText.Substring(0, this.MaxLength);
 				
 					// update the text
-					this.Text = rightOfString;
+					this.Text = newText;
 
 					// The cursor ends up just after the typed letter.
 					this.SelectionStart = startPos + 1;
