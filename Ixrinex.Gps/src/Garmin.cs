@@ -618,9 +618,7 @@ namespace Ixrinex.Gps
         /// </summary>
         string StripNulls(string value)
         {
-            char c = '\x0';
-            string s = c.ToString();
-            int i = value.IndexOf(s);
+            int i = value.IndexOf("\0");
             if (i == 0)
             {
                 return string.Empty;
@@ -650,15 +648,12 @@ namespace Ixrinex.Gps
 
         private static string ByteArrayToString(byte[] source)
         {
-            string rtn = string.Empty;
-
             StringBuilder sb = new StringBuilder(source.Length);
             foreach (byte b in source)
             {
                 sb.Append((char)b);
             }
-            rtn = sb.ToString();
-            return rtn;
+            return sb.ToString();
         }
 
     }

@@ -444,10 +444,10 @@ namespace Ixrinex.Gps
 									data.Replace("\r", String.Empty);
 									// Only complete lines count. Any line starting with "$" is
 									// taken as NMEA.
-									int ind = data.ToString().LastIndexOf("\n");
+									int ind = data.LastIndexOf("\n");
 									if (ind != -1)
 									{
-										string[] lines = data.ToString().Substring(0, ind).Split('\n');
+										string[] lines = data.Substring(0, ind).Split('\n');
 
 										// Detect GPS or AIS data
 										foreach (string s in lines)
@@ -578,15 +578,15 @@ namespace Ixrinex.Gps
 				// Integer division: with 105, the grid lines fall at 26, 52 and 78.
 				float y = drawAreaHeight / 4;
 				g.DrawLine(new Pen(Color.LightGray), 0, (int)y, (int)(size.Width - (size25.Width + 2)), (int)y);
-				g.DrawString("75db", new Font("Microsoft Sans Serif", 7, FontStyle.Regular), new SolidBrush(Color.LightGray), (float)(size.Width - size25.Width - 1), y - (size25.Height / 2));
+				g.DrawString("75db", new Font("Microsoft Sans Serif", 7, FontStyle.Regular), new SolidBrush(Color.LightGray), size.Width - size25.Width - 1, y - (size25.Height / 2));
 
 				y = drawAreaHeight / 4 * 2;
 				g.DrawLine(new Pen(Color.LightGray), 0, (int)y, (int)(size.Width - (size25.Width + 1)), (int)y);
-				g.DrawString("50db", new Font("Microsoft Sans Serif", 7, FontStyle.Regular), new SolidBrush(Color.LightGray), (float)(size.Width - size25.Width - 1), y - (size25.Height / 2));
+				g.DrawString("50db", new Font("Microsoft Sans Serif", 7, FontStyle.Regular), new SolidBrush(Color.LightGray), size.Width - size25.Width - 1, y - (size25.Height / 2));
 
 				y = drawAreaHeight / 4 * 3;
 				g.DrawLine(new Pen(Color.LightGray), 0, (int)y, (int)(size.Width - (size25.Width + 1)), (int)y);
-				g.DrawString("25db", new Font("Microsoft Sans Serif", 7, FontStyle.Regular), new SolidBrush(Color.LightGray), (float)(size.Width - size25.Width - 1), y - (size25.Height / 2));
+				g.DrawString("25db", new Font("Microsoft Sans Serif", 7, FontStyle.Regular), new SolidBrush(Color.LightGray), size.Width - size25.Width - 1, y - (size25.Height / 2));
 
 				y = drawAreaHeight + 2;
 				g.DrawString("No", new Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold), new SolidBrush(Color.Black), 3, y);
@@ -603,7 +603,7 @@ namespace Ixrinex.Gps
 					// Bars grow up from the base line in proportion to strength. Example: strength
 					// 40 in 105 pixels puts the top at 63, giving a bar 42 pixels high.
 					y = drawAreaHeight * (100 - sat.Strength) / 100;
-					g.FillRectangle(new SolidBrush(sat.Color), 1 + (i * width), (int)y, width - 2, (int)drawAreaHeight - (int)y);
+					g.FillRectangle(new SolidBrush(sat.Color), 1 + (i * width), (int)y, width - 2, drawAreaHeight - (int)y);
 
 					y = drawAreaHeight + 1;
 					g.DrawString(sat.Number.ToString().PadLeft(2, '0'), new Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold), new SolidBrush(sat.Color), 3 + (i * width), y);
@@ -1014,10 +1014,8 @@ namespace Ixrinex.Gps
 
 			// Handlers run on the reader thread, not the UI thread. Windows Forms handlers must
 			// marshal to the UI thread before touching controls.
-			EventArgs e = new NmeaEventArgs(sentences);
-
 			// Raise the event by invoking the delegate
-			OnFix((NmeaEventArgs)e);
+			OnFix(new NmeaEventArgs(sentences));
 		}
 
 		/// <summary>

@@ -130,8 +130,7 @@ namespace Brarira.Framework
 
 		public static IntPtr GetFocusHandle()
 		{
-			var focusHandle = GetFocus();
-			return focusHandle;
+			return GetFocus();
 		}
 	}
 }
