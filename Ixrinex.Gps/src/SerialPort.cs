@@ -11,7 +11,7 @@ namespace Ixrinex.Gps
 			Open
 		}
 
-		IntPtr _hSerialPort = new IntPtr(-1);
+		IntPtr _hSerialPort = new IntPtr(RS232.INVALID_HANDLE_VALUE);
 		public int CommPort = 1;
 		public int BaudRate = 4800;
 		public byte ByteSize = 8;
@@ -52,11 +52,11 @@ namespace Ixrinex.Gps
 			if (CommPort > 9)
 				port = @"\\.\" + port;
 
-			_hSerialPort = new IntPtr(-1);
+			_hSerialPort = new IntPtr(RS232.INVALID_HANDLE_VALUE);
 			// Requests read and write access, no sharing, open-existing and no overlapped I/O.
-			_hSerialPort = RS232.CreateFile(port, 0xC0000000,
-				0, IntPtr.Zero, 3, IntPtr.Zero, IntPtr.Zero);
-			if (_hSerialPort == new IntPtr(-1))
+			_hSerialPort = RS232.CreateFile(port, RS232.GENERIC_READ | RS232.GENERIC_WRITE,
+				0, IntPtr.Zero, RS232.OPEN_EXISTING, IntPtr.Zero, IntPtr.Zero);
+			if (_hSerialPort == new IntPtr(RS232.INVALID_HANDLE_VALUE))
 			{
 				throw new ApplicationException("Failed to open port " + CommPort.ToString() + ": " + GetCommError());
 			}
@@ -91,7 +91,7 @@ namespace Ixrinex.Gps
 				}
 
 				// Purge buffer
-				success = RS232.PurgeComm(_hSerialPort, 12);
+				success = RS232.PurgeComm(_hSerialPort, (int)(RS232.PurgeBuffers.TxClear | RS232.PurgeBuffers.RXClear));
 				if (success == 0)
 				{
 					throw new ApplicationException("Failed to purge comm buffers: " + GetCommError());
@@ -122,7 +122,7 @@ namespace Ixrinex.Gps
 			catch (Exception x)
 			{
 				RS232.CloseHandle(_hSerialPort);
-				_hSerialPort = new IntPtr(-1);
+				_hSerialPort = new IntPtr(RS232.INVALID_HANDLE_VALUE);
 				throw new ApplicationException("Failed to open port: " + CommPort.ToString() + ": " + x.Message);
 			}
 
@@ -145,7 +145,7 @@ namespace Ixrinex.Gps
 				// Closed; callers must treat null as possibly closed.
 				Thread.Sleep(1000); // wait for the line to come back up
 
-				if (_hSerialPort == new IntPtr(-1))
+				if (_hSerialPort == new IntPtr(RS232.INVALID_HANDLE_VALUE))
 					return null;
 
 				Close();
@@ -170,7 +170,7 @@ namespace Ixrinex.Gps
 		public void Write(byte[] data)
 		{
 			// Writing to a closed port does nothing, while a partial write throws.
-			if (_hSerialPort == new IntPtr(-1))
+			if (_hSerialPort == new IntPtr(RS232.INVALID_HANDLE_VALUE))
 				return;
 
 			int nBytesWritten = 0;
@@ -194,7 +194,7 @@ namespace Ixrinex.Gps
 		{
 			// Close can run any number of times; the Closed event fires on every call, even when
 			// the port was already closed.
-			if (_hSerialPort != new IntPtr(-1))
+			if (_hSerialPort != new IntPtr(RS232.INVALID_HANDLE_VALUE))
 			{
 				try
 				{
@@ -204,7 +204,7 @@ namespace Ixrinex.Gps
 				{
 				}
 			}
-			_hSerialPort = new IntPtr(-1);
+			_hSerialPort = new IntPtr(RS232.INVALID_HANDLE_VALUE);
 			this.Status = SerialPort.PortStatus.Closed;
 
 			if (Closed != null)
@@ -215,8 +215,7 @@ namespace Ixrinex.Gps
 		#region GetCommError
 		private string GetCommError()
 		{
-			int commError = RS232.GetLastError();
-			return GetCommError(commError);
+			return GetCommError(RS232.GetLastError());
 		}
 		#endregion
 
