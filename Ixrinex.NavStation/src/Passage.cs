@@ -274,7 +274,7 @@ namespace Ixrinex.NavStation
 				{
 					// Finds charts whose bounds contain both ports and takes the smallest scale
 					// value first. Ports with no position make Position null and this throws.
-					SqlCeDataReader drMax = Application.DataAccess.ExecuteSQLReader(
+					SqlCeDataReader chartReader = Application.DataAccess.ExecuteSQLReader(
 						"SELECT * FROM Chart WHERE MaxLatitude >= " + Sql.SQLNumber(FromPort.Position.Latitude) +
 						" AND MaxLatitude >= " + Sql.SQLNumber(ToPort.Position.Latitude) +
 						" AND MinLatitude <= " + Sql.SQLNumber(FromPort.Position.Latitude) +
@@ -285,16 +285,16 @@ namespace Ixrinex.NavStation
 						" AND MinLongitude <= " + Sql.SQLNumber(ToPort.Position.Longitude) +
 						" ORDER BY Scale ASC");
 					
-					if (drMax.Read() == false)
+					if (chartReader.Read() == false)
 					{
-						drMax.Close();
-						drMax.Dispose();
+						chartReader.Close();
+						chartReader.Dispose();
 						throw new System.ApplicationException("No chart can be located for this passage.\nCheck that the start/end ports have lat/long values..");
 					}
 					
-					_chart = new Chart(drMax);
-					drMax.Close();
-					drMax.Dispose();
+					_chart = new Chart(chartReader);
+					chartReader.Close();
+					chartReader.Dispose();
 				}
 				return _chart;
 			}

@@ -743,22 +743,20 @@ namespace Ixrinex.NavStation.Controls
         private void SetScrollBarValues()
         {
             //Show scrollbars only when necessary
-            bool showVertical = false;
             bool showHorizontal = false;
-            // Each flag is named after the other bar; the swapped assignment below makes them
-            // apply to the correct bar.
+            bool showVertical = false;
             if (this.picChart.Image.Width > this.Width + this.vsChart.Width) {
-                showVertical = true;
+                showHorizontal = true;
             }
             if (this.picChart.Image.Height > this.Height + this.hsChart.Height) {
-                showHorizontal = true;
+                showVertical = true;
             }
 
             //Resize scrollbars
-            this.hsChart.Visible = showVertical;
-            this.vsChart.Visible = showHorizontal;
-            this.hsChart.Width = this.ClientSize.Width - (showHorizontal == true ? this.vsChart.Width : 0);
-            this.vsChart.Height = this.ClientSize.Height - (showVertical == true ? this.hsChart.Height : 0);
+            this.hsChart.Visible = showHorizontal;
+            this.vsChart.Visible = showVertical;
+            this.hsChart.Width = this.ClientSize.Width - (showVertical == true ? this.vsChart.Width : 0);
+            this.vsChart.Height = this.ClientSize.Height - (showHorizontal == true ? this.hsChart.Height : 0);
 
             //Set scrollbar maximums
             if (this.picChart.Image.Width - this.Width > 0) {

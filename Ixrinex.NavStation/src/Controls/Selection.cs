@@ -39,7 +39,7 @@ namespace Ixrinex.NavStation.Controls
         /// Backing delegate for Selected. The click handlers call it directly, so the host must
         /// subscribe before the first tap.
         /// </summary>
-        private SelectionEventHandler h;
+        private SelectionEventHandler _selected;
 
 		public Selection()
 		{
@@ -308,9 +308,9 @@ namespace Ixrinex.NavStation.Controls
         public event SelectionEventHandler Selected
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            add    { h += value; }
+            add    { _selected += value; }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            remove { h -= value; }
+            remove { _selected -= value; }
         }
 
 		#endregion Events
@@ -354,57 +354,57 @@ namespace Ixrinex.NavStation.Controls
         {
             // Raised with the tapped control as sender, which may be either the PictureBox or the
             // Label.
-            h(sender, new SelectionEventArgs(Function.Tides));
+            _selected(sender, new SelectionEventArgs(Function.Tides));
         }
 
         private void lblGPS_Click(object sender, EventArgs e)
         {
-            h(sender, new SelectionEventArgs(Function.Gps));
+            _selected(sender, new SelectionEventArgs(Function.Gps));
         }
 
         private void lblPlanner_Click(object sender, EventArgs e)
         {
-            h(sender, new SelectionEventArgs(Function.Planner));
+            _selected(sender, new SelectionEventArgs(Function.Planner));
         }
 
         private void lblLogbook_Click(object sender, EventArgs e)
         {
-            h(sender, new SelectionEventArgs(Function.Logbook));
+            _selected(sender, new SelectionEventArgs(Function.Logbook));
         }
 
         private void lblCosts_Click(object sender, EventArgs e)
         {
-            h(sender, new SelectionEventArgs(Function.Costs));
+            _selected(sender, new SelectionEventArgs(Function.Costs));
         }
 
         private void lblTasks_Click(object sender, EventArgs e)
         {
-            h(sender, new SelectionEventArgs(Function.Tasks));
+            _selected(sender, new SelectionEventArgs(Function.Tasks));
         }
 
         private void lblPorts_Click(object sender, EventArgs e)
         {
-            h(sender, new SelectionEventArgs(Function.Ports));
+            _selected(sender, new SelectionEventArgs(Function.Ports));
         }
 
         private void lblWaypoints_Click(object sender, EventArgs e)
         {
-            h(sender, new SelectionEventArgs(Function.Waypoints));
+            _selected(sender, new SelectionEventArgs(Function.Waypoints));
         }
 
         private void lblRoutes_Click(object sender, EventArgs e)
         {
-            h(sender, new SelectionEventArgs(Function.Routes));
+            _selected(sender, new SelectionEventArgs(Function.Routes));
         }
 
         private void lblCharts_Click(object sender, EventArgs e)
         {
-            h(sender, new SelectionEventArgs(Function.Charts));
+            _selected(sender, new SelectionEventArgs(Function.Charts));
         }
 
         private void lblExit_Click(object sender, EventArgs e)
         {
-            h(sender, new SelectionEventArgs(Function.Exit));
+            _selected(sender, new SelectionEventArgs(Function.Exit));
         }
     }
 }

@@ -183,9 +183,9 @@ namespace Ixrinex.NavStation.Forms
 
             // Thirteen departures, whole hours from HW-6 to HW+6 inclusive; the row text encodes
             // this offset and cmdSelect_Click parses it back, so both must change together.
-            for (int minute = -6; minute < 7; minute++)
+            for (int hour = -6; hour < 7; hour++)
             {
-                plan.Etd = _highWaterTime.AddHours(minute);
+                plan.Etd = _highWaterTime.AddHours(hour);
                 try
                 {
                     plan.Calculate(originalPlan.Chart, originalPlan.Tide);
@@ -203,17 +203,17 @@ namespace Ixrinex.NavStation.Forms
                 }
 
                 string text;
-                if (minute == 0)
+                if (hour == 0)
                 {
                     text = "H.W.";
                 }
-                else if (minute > 0)
+                else if (hour > 0)
                 {
-                    text = " +" + minute.ToString();
+                    text = " +" + hour.ToString();
                 }
                 else
                 {
-                    text = "  " + minute.ToString();
+                    text = "  " + hour.ToString();
                 }
                 string[] values = {text, plan.Etd.ToShortTimeString(), 
                                       plan.Eta.ToShortTimeString(),
