@@ -358,7 +358,6 @@ namespace Ixrinex.NavStation
 		{
 			Sql dca = Application.DataAccess;
 			SqlCeCommand cmd;
-			SqlCeDataReader rdr;
 			
 			// TotalCost is computed in SQL with the same formula as the TotalCost property. Rows
 			// come newest first. The caller must close the reader.
@@ -367,9 +366,7 @@ namespace Ixrinex.NavStation
 								 "WHERE DATEPART(yy, Cost.Date) = ? " +
 								 "ORDER BY Cost.Date DESC");
 			cmd.Parameters.Add("@Year", SqlDbType.Int).Value = year;
-			rdr = cmd.ExecuteReader();
-
-			return rdr;
+			return cmd.ExecuteReader();
 		}
 		
 
@@ -382,7 +379,6 @@ namespace Ixrinex.NavStation
 		{
 			Sql dca = Application.DataAccess;
 			SqlCeCommand cmd;
-			SqlCeDataReader rdr;
 			double totalCost;
 
 			// The yearly total is divided by 100 so that dividing each category by it yields a
@@ -402,9 +398,7 @@ namespace Ixrinex.NavStation
 								 "GROUP BY CostCategory.Description, CostCategory.SortOrder " +
 								 "ORDER BY CostCategory.SortOrder");
 			cmd.Parameters.Add("@Year", SqlDbType.Int).Value = year;
-			rdr = cmd.ExecuteReader();
-
-			return rdr;
+			return cmd.ExecuteReader();
 		}
 		
 
@@ -416,16 +410,13 @@ namespace Ixrinex.NavStation
 		{
 			Sql dca = Application.DataAccess;
 			SqlCeCommand cmd;
-			SqlCeDataReader rdr;
 			
 			// Each year that has at least one cost appears once, newest first. The caller must
 			// close the reader.
 			cmd = dca.SQLCommand("SELECT DISTINCT DATEPART(yy, Cost.Date) AS CostYear " +
 								 "FROM Cost " +
 								 "ORDER BY DATEPART(yy, Cost.Date) DESC");
-			rdr = cmd.ExecuteReader();
-
-			return rdr;
+			return cmd.ExecuteReader();
 		}
 	}
 }

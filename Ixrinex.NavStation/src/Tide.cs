@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using Brarira.Data;
 
-using SQLite = System.Data.SqlServerCe;
+using System.Data.SqlServerCe;
 
 namespace Ixrinex.NavStation
 {
@@ -77,10 +77,10 @@ namespace Ixrinex.NavStation
             }
 
             // Get day's tidal angle records
-            SQLite.SqlCeCommand cmd = Brarira.Framework.Application.DataAccess.SQLCommand("SELECT * FROM TidalAngle WHERE TidalAngle.Date = ? OR TidalAngle.Date = ? ORDER BY TidalAngle.Date ASC");
+            SqlCeCommand cmd = Brarira.Framework.Application.DataAccess.SQLCommand("SELECT * FROM TidalAngle WHERE TidalAngle.Date = ? OR TidalAngle.Date = ? ORDER BY TidalAngle.Date ASC");
             cmd.Parameters.Add("@Date1", System.Data.SqlDbType.DateTime).Value = _date;
             cmd.Parameters.Add("@Date2", System.Data.SqlDbType.DateTime).Value = _date.AddDays(1);
-            SQLite.SqlCeDataReader oRS = cmd.ExecuteReader();
+            SqlCeDataReader oRS = cmd.ExecuteReader();
 
             // Successfully got some data?
             if (!oRS.Read())
@@ -968,7 +968,7 @@ namespace Ixrinex.NavStation
             // 90.833 degrees is the standard zenith for sunrise and sunset, allowing for
             // refraction and the sun's radius. Where the sun does not rise or set, the Acos
             // argument leaves -1..1.
-            double arc = System.Math.Acos((System.Math.Cos(Brarira.Framework.Math.DegreesToRadians(90.833)) / (System.Math.Cos(lat) * System.Math.Cos((double)solarDec))) - (System.Math.Tan((double)lat) * System.Math.Tan((double)solarDec)));
+            double arc = System.Math.Acos((System.Math.Cos(Brarira.Framework.Math.DegreesToRadians(90.833)) / (System.Math.Cos(lat) * System.Math.Cos(solarDec))) - (System.Math.Tan(lat) * System.Math.Tan(solarDec)));
 
             // Sunset uses the negative hour angle, which moves the time after noon through delta.
             if (!sunRise) arc *= -1;

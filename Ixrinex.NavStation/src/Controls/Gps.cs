@@ -305,7 +305,7 @@ namespace Ixrinex.NavStation.Controls
 
 			// Each button's ImageIndex doubles as its command, so changing an image changes what
 			// the button does next.
-			switch ((int)e.Button.ImageIndex)
+			switch (e.Button.ImageIndex)
 			{
 				case (int)ToolBarImage.Start:
 					

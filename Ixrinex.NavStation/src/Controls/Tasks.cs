@@ -77,11 +77,11 @@ namespace Ixrinex.NavStation.Controls
          // SubItems[Count-1], so it must stay the last column.
          this.lvwTasks.Columns.Add("Id", 0, HorizontalAlignment.Left);
 
-         ((System.Windows.Forms.ComboBox)this.cboIntervalUnits).Items.Clear();
-         ((System.Windows.Forms.ComboBox)this.cboIntervalUnits).Items.Add(new ComboItem(-1, ""));
-         ((System.Windows.Forms.ComboBox)this.cboIntervalUnits).Items.Add(new ComboItem(1, "Days"));
-         ((System.Windows.Forms.ComboBox)this.cboIntervalUnits).Items.Add(new ComboItem(2, "Months"));
-         ((System.Windows.Forms.ComboBox)this.cboIntervalUnits).Items.Add(new ComboItem(3, "Years"));
+         this.cboIntervalUnits.Items.Clear();
+         this.cboIntervalUnits.Items.Add(new ComboItem(-1, ""));
+         this.cboIntervalUnits.Items.Add(new ComboItem(1, "Days"));
+         this.cboIntervalUnits.Items.Add(new ComboItem(2, "Months"));
+         this.cboIntervalUnits.Items.Add(new ComboItem(3, "Years"));
       }
 
       protected override void Dispose( bool disposing )

@@ -613,9 +613,8 @@ namespace Ixrinex.NavStation.Forms
 					ListViewItem LI = new ListViewItem(Brarira.Data.Sql.DBString(R["Name"]));
 					if (_function == Function.Ports)
 					{
-						int TidalDataType = Brarira.Data.Sql.DBInt32(R["TidalDataTypeId"]);
-						// A tidal data type of 3 shows "No"; any other value shows "Yes".
-						LI.SubItems.Add( TidalDataType == 3 ? "No" : "Yes");
+						// A port with no tidal data shows "No"; any other type shows "Yes".
+						LI.SubItems.Add( (TidalDataType) Brarira.Data.Sql.DBInt32(R["TidalDataTypeId"]) == TidalDataType.None ? "No" : "Yes");
 					}
 					if (_function == Function.Routes)
 					{
@@ -772,7 +771,7 @@ namespace Ixrinex.NavStation.Forms
 			int R = -1;
 			
 			// ImageIndex is the action code; see InitializeNonDesigner.
-			switch ((int) e.Button.ImageIndex)
+			switch (e.Button.ImageIndex)
 			{
 
 				// New
