@@ -39,14 +39,14 @@ public static class ApplicationHost
             {
                 System.Windows.Forms.MessageBox.Show(exception.Message, Brarira.Framework.CE.Program.Title, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
             }
-            catch (Exception exception2)
+            catch (Exception ex)
             {
-                Brarira.Framework.Program.WriteLog(exception2.GetType().ToString());
-                Brarira.Framework.Program.WriteLog(exception2.Message);
-                Brarira.Framework.Program.WriteLog(exception2.StackTrace);
+                Brarira.Framework.Program.WriteLog(ex.GetType().ToString());
+                Brarira.Framework.Program.WriteLog(ex.Message);
+                Brarira.Framework.Program.WriteLog(ex.StackTrace);
                 // Logs the whole inner-exception chain, with a separator before each inner
                 // exception.
-                for (Exception inner = exception2.InnerException; inner != null; inner = inner.InnerException)
+                for (Exception inner = ex.InnerException; inner != null; inner = inner.InnerException)
                 {
                     Brarira.Framework.Program.WriteLog(StringResources.LookupString(-6696272));
                     Brarira.Framework.Program.WriteLog(inner.GetType().ToString());
@@ -54,7 +54,7 @@ public static class ApplicationHost
                     Brarira.Framework.Program.WriteLog(inner.StackTrace);
                 }
                 Brarira.Framework.Program.WriteLog(string.Empty);
-                using (Brarira.Framework.Forms.Exception dialog = new Brarira.Framework.Forms.Exception(exception2))
+                using (Brarira.Framework.Forms.Exception dialog = new Brarira.Framework.Forms.Exception(ex))
                 {
                     dialog.ShowDialog();
                 }
@@ -191,10 +191,10 @@ public static class ApplicationHost
             }
             Ixrinex.GeoScout.Program.Gps.Start();
         }
-        catch (Exception exception2)
+        catch (Exception ex)
         {
             System.Windows.Forms.Cursor.Current = Cursors.Default;
-            System.Windows.Forms.MessageBox.Show(StringResources.LookupString(-6696483) + exception2.Message + StringResources.LookupString(-6711324), Brarira.Framework.CE.Program.Title, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
+            System.Windows.Forms.MessageBox.Show(StringResources.LookupString(-6696483) + ex.Message + StringResources.LookupString(-6711324), Brarira.Framework.CE.Program.Title, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
             return false;
         }
         return true;
@@ -208,11 +208,9 @@ public static class ApplicationHost
             // written stays on disk if the app stops abruptly.
             using (StreamWriter writer = new StreamWriter(_nmeaSaveToFile, true))
             {
-                string str;
-                foreach (string str2 in e.NmeaSentences)
+                foreach (string sentence in e.NmeaSentences)
                 {
-                    str = str2;
-                    writer.WriteLine(str);
+                    writer.WriteLine(sentence);
                 }
             }
         }

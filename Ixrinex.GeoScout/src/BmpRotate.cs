@@ -19,17 +19,17 @@ namespace Ixrinex.GeoScout
         public static unsafe Image Rotate(Bitmap srcBitmap, int angle)
         {
             Bitmap bitmap = null;
-            BitmapData bitmapData = null;
-            BitmapData bitmapData2 = null;
+            BitmapData sourceData = null;
+            BitmapData destinationData = null;
             try
             {
                 PixelFormat pixelFormat = PixelFormat.Format24bppRgb;
                 Rectangle rect = new Rectangle(0, 0, srcBitmap.Width, srcBitmap.Height);
-                bitmapData = srcBitmap.LockBits(rect, ImageLockMode.ReadWrite, pixelFormat);
-                IntPtr scan = bitmapData.Scan0;
+                sourceData = srcBitmap.LockBits(rect, ImageLockMode.ReadWrite, pixelFormat);
+                IntPtr sourceScan0 = sourceData.Scan0;
                 bitmap = new Bitmap(srcBitmap.Width, srcBitmap.Height);
-                bitmapData2 = bitmap.LockBits(rect, ImageLockMode.ReadWrite, pixelFormat);
-                IntPtr scan2 = bitmapData2.Scan0;
+                destinationData = bitmap.LockBits(rect, ImageLockMode.ReadWrite, pixelFormat);
+                IntPtr destinationScan0 = destinationData.Scan0;
                 double[] cosTable = new double[360];
                 double[] sinTable = new double[360];
                 for (int i = 0; i < 360; i++)
@@ -56,8 +56,8 @@ namespace Ixrinex.GeoScout
                 int srcX;
                 int srcY;
                 int relativeY = -halfHeight;
-                byte* destination = (byte*)scan2.ToPointer();
-                byte* source = (byte*)scan.ToPointer();
+                byte* destination = (byte*)destinationScan0.ToPointer();
+                byte* source = (byte*)sourceScan0.ToPointer();
                 for (int row = 0; row < height; row++)
                 {
                     int relativeX = -halfWidth;
@@ -95,20 +95,20 @@ namespace Ixrinex.GeoScout
                     destination += padding;
                     relativeY++;
                 }
-                srcBitmap.UnlockBits(bitmapData);
-                bitmapData = null;
-                bitmap.UnlockBits(bitmapData2);
-                bitmapData2 = null;
+                srcBitmap.UnlockBits(sourceData);
+                sourceData = null;
+                bitmap.UnlockBits(destinationData);
+                destinationData = null;
             }
             catch
             {
-                if (bitmapData != null)
+                if (sourceData != null)
                 {
-                    srcBitmap.UnlockBits(bitmapData);
+                    srcBitmap.UnlockBits(sourceData);
                 }
-                if (bitmapData2 != null)
+                if (destinationData != null)
                 {
-                    bitmap.UnlockBits(bitmapData2);
+                    bitmap.UnlockBits(destinationData);
                 }
                 if (bitmap != null)
                 {

@@ -1434,8 +1434,8 @@ namespace Ixrinex.GeoScout
             {
                 // The type is the number in the type image name. 99 maps to Earth; other numbers
                 // are cast straight to CacheType; text that is not a number gives Traditional.
-                int j = Convert.ToInt32(value);
-                if (j == 99)
+                int typeId = Convert.ToInt32(value);
+                if (typeId == (int)CacheType.Earth_old)
                 {
                     Type = CacheType.Earth;
                 }
@@ -2960,14 +2960,12 @@ namespace Ixrinex.GeoScout
                     // assume logged locally
                 }
 				r.By = Program.GetContent(Program.GetContent(logItem, Strings.HtmlLogByStart, Strings.HtmlLogByEnd), Strings.ProgramNameStart, string.Empty);
-				string tempc = Program.GetContent(logItem, Strings.HtmlLogDateStart, Strings.HtmlLogDateEnd).Replace(Strings.HtmlImageEnd, string.Empty);
-				string tempd = tempc.Trim();
-				string[] tempb = tempd.Split(' ');
+				string[] dateParts = Program.GetContent(logItem, Strings.HtmlLogDateStart, Strings.HtmlLogDateEnd).Replace(Strings.HtmlImageEnd, string.Empty).Trim().Split(' ');
 				try
 				{
                     // The date reads as "month day [year]". A missing year means the current year,
                     // and a bad date leaves the log's default date.
-                    r.Date = new DateTime(tempb.Length == 3 ? int.Parse(tempb[2]) : DateTime.Today.Year, Program.GetMonthFromString(tempb[0]), int.Parse(tempb[1]));
+                    r.Date = new DateTime(dateParts.Length == 3 ? int.Parse(dateParts[2]) : DateTime.Today.Year, Program.GetMonthFromString(dateParts[0]), int.Parse(dateParts[1]));
 				}
                 catch (ActionCancelledException ex)
                 {
@@ -3426,7 +3424,7 @@ namespace Ixrinex.GeoScout
             int count = 0;
             // Keys are file names without extension and must equal Key.ToString(). A second file
             // with the same name in another folder throws on Add, is logged, and is not deleted.
-            Dictionary<string, string> v = new Dictionary<string, string>();
+            Dictionary<string, string> tileFiles = new Dictionary<string, string>();
             try
             {
                 Directory.Delete(Path.Combine(Settings.MapFolder, Strings.MapDownloadFolder));
@@ -3437,7 +3435,7 @@ namespace Ixrinex.GeoScout
             }
             string folder = Path.Combine(Settings.MapFolder, ((MapSessionType)Enum.ToObject(typeof(MapSessionType), Settings.MapSessionType)).ToString());
             ProgressEventArgs p = new ProgressEventArgs(Strings.ProgramRemovingUnusedMapTiles, CountInFolder(folder) + 3, true, ProgressBar.Primary);
-            AddFilesToDictionary(folder, v, p);
+            AddFilesToDictionary(folder, tileFiles, p);
             p.StatusMessage = Strings.ProgramGettingList;
             OnProgress(p);
             int caches = 0;
@@ -3468,9 +3466,9 @@ namespace Ixrinex.GeoScout
                         Position = new Position((double)reader[Queries.ColumnLatitude], (double)reader[Queries.ColumnLongitude]);
                         foreach (TiledMapSession.Key key in GetCacheTileKeys())
                         {
-                            if (v.ContainsKey(key.ToString()))
+                            if (tileFiles.ContainsKey(key.ToString()))
                             {
-                                v.Remove(key.ToString());
+                                tileFiles.Remove(key.ToString());
                             }
                         }
                     }
@@ -3486,8 +3484,8 @@ namespace Ixrinex.GeoScout
             }
             p.StatusMessage = Strings.ProgramDeletingTiles;
             OnProgress(p);
-            ProgressEventArgs p3 = new ProgressEventArgs(Strings.ProgramDeletingUnusedMapTiles, v.Count, true, ProgressBar.Secondary);
-            foreach (string filename in v.Values)
+            ProgressEventArgs p3 = new ProgressEventArgs(Strings.ProgramDeletingUnusedMapTiles, tileFiles.Count, true, ProgressBar.Secondary);
+            foreach (string filename in tileFiles.Values)
             {
                 try
                 {

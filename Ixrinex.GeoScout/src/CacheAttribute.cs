@@ -36,16 +36,16 @@ namespace Ixrinex.GeoScout
             InitData();
             if (id == -1)
                 return;
-            Data agutabase;
-            agutabase = Program.GetProgramData();
-            using (DbCommand DBCommand = agutabase.SQLCommand(Command.LOAD_CACHE_ATTRIBUTE))
+            Data data;
+            data = Program.GetProgramData();
+            using (DbCommand DBCommand = data.SQLCommand(Command.LOAD_CACHE_ATTRIBUTE))
             {
-                agutabase.AddParameter(DBCommand, "@Id", id);
+                data.AddParameter(DBCommand, "@Id", id);
                 // The same load command serves both lookups, so the parameters not used for the
                 // search are sent as DBNull.
-                agutabase.AddParameter(DBCommand, "@CacheId", DBNull.Value);
-                agutabase.AddParameter(DBCommand, "@AttributeId", DBNull.Value);
-                DbDataReader dataReader = agutabase.ExecuteSPReader(DBCommand);
+                data.AddParameter(DBCommand, "@CacheId", DBNull.Value);
+                data.AddParameter(DBCommand, "@AttributeId", DBNull.Value);
+                DbDataReader dataReader = data.ExecuteSPReader(DBCommand);
                 if (!dataReader.Read())
                 {
                     dataReader.Close();
@@ -68,14 +68,14 @@ namespace Ixrinex.GeoScout
         public CacheAttribute(int cacheId, int attributeId)
         {
             InitData();
-            Data agutabase;
-            agutabase = Program.GetProgramData();
-            using (DbCommand DBCommand = agutabase.SQLCommand(Command.LOAD_CACHE_ATTRIBUTE))
+            Data data;
+            data = Program.GetProgramData();
+            using (DbCommand DBCommand = data.SQLCommand(Command.LOAD_CACHE_ATTRIBUTE))
             {
-                agutabase.AddParameter(DBCommand, "@Id", DBNull.Value);
-                agutabase.AddParameter(DBCommand, "@CacheId", cacheId);
-                agutabase.AddParameter(DBCommand, "@AttributeId", attributeId);
-                DbDataReader dataReader = agutabase.ExecuteSPReader(DBCommand);
+                data.AddParameter(DBCommand, "@Id", DBNull.Value);
+                data.AddParameter(DBCommand, "@CacheId", cacheId);
+                data.AddParameter(DBCommand, "@AttributeId", attributeId);
+                DbDataReader dataReader = data.ExecuteSPReader(DBCommand);
                 if (!dataReader.Read())
                 {
                     dataReader.Close();
@@ -223,21 +223,21 @@ namespace Ixrinex.GeoScout
         /// </summary>
         public void Save()
         {
-            Data agutabase;
-            agutabase = Program.GetProgramData();
-            using (DbCommand DBCommand = agutabase.SQLCommand(_id == -1 ? Command.INSERT_CACHE_ATTRIBUTE : Command.UPDATE_CACHE_ATTRIBUTE))
+            Data data;
+            data = Program.GetProgramData();
+            using (DbCommand DBCommand = data.SQLCommand(_id == -1 ? Command.INSERT_CACHE_ATTRIBUTE : Command.UPDATE_CACHE_ATTRIBUTE))
             {
                 if (_id != -1)
-                    agutabase.AddParameter(DBCommand, "@Id", _id);
-                agutabase.AddParameter(DBCommand, "@CacheId", _cacheId);
-                agutabase.AddParameter(DBCommand, "@AttributeId", _attributeId);
+                    data.AddParameter(DBCommand, "@Id", _id);
+                data.AddParameter(DBCommand, "@CacheId", _cacheId);
+                data.AddParameter(DBCommand, "@AttributeId", _attributeId);
                 try
                 {
-                    agutabase.ExecuteSPNonQuery(DBCommand);
+                    data.ExecuteSPNonQuery(DBCommand);
                     // NewId is read right after the insert and before any other command runs on
                     // this connection, so that it returns this row's key.
                     if (_id == -1)
-                        _id = agutabase.NewId();
+                        _id = data.NewId();
                 }
                 catch (DataWarningException ex)
                 {
@@ -251,16 +251,16 @@ namespace Ixrinex.GeoScout
 
         public void Delete()
         {
-            Data agutabase;
-            agutabase = Program.GetProgramData();
-            using (DbCommand DBCommand = agutabase.SQLCommand(Command.DELETE_CACHE_ATTRIBUTE))
+            Data data;
+            data = Program.GetProgramData();
+            using (DbCommand DBCommand = data.SQLCommand(Command.DELETE_CACHE_ATTRIBUTE))
             {
-                agutabase.AddParameter(DBCommand, "@Id", Id);
+                data.AddParameter(DBCommand, "@Id", Id);
                 // The CacheId of -1 sent with the Id selects this one row for deletion.
-                agutabase.AddParameter(DBCommand, "@CacheId", -1);
+                data.AddParameter(DBCommand, "@CacheId", -1);
                 try
                 {
-                    agutabase.ExecuteSPNonQuery(DBCommand);
+                    data.ExecuteSPNonQuery(DBCommand);
                 }
                 catch (DataWarningException ex)
                 {
@@ -281,15 +281,15 @@ namespace Ixrinex.GeoScout
         public static List<CacheAttribute> GetCacheAttributes(int cacheId)
         {
             List<CacheAttribute> elemList = new List<CacheAttribute>();
-            Data agutabase;
-            agutabase = Program.GetProgramData();
-            using (DbCommand DBCommand = agutabase.SQLCommand(Command.SELECT_CACHE_ATTRIBUTES_ALL))
+            Data data;
+            data = Program.GetProgramData();
+            using (DbCommand DBCommand = data.SQLCommand(Command.SELECT_CACHE_ATTRIBUTES_ALL))
             {
                 if (cacheId == -1)
-                    agutabase.AddParameter(DBCommand, "@CacheId", DBNull.Value);
+                    data.AddParameter(DBCommand, "@CacheId", DBNull.Value);
                 else
-                    agutabase.AddParameter(DBCommand, "@CacheId", cacheId);
-                DbDataReader dataReader = agutabase.ExecuteSPReader(DBCommand);
+                    data.AddParameter(DBCommand, "@CacheId", cacheId);
+                DbDataReader dataReader = data.ExecuteSPReader(DBCommand);
                 while (dataReader.Read())
                 {
                     elemList.Add(new CacheAttribute(dataReader));

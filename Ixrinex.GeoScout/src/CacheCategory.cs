@@ -28,12 +28,12 @@ namespace Ixrinex.GeoScout
             InitData();
             if (id == -1)
                 return;
-            Data agutabase;
-            agutabase = Program.GetProgramData();
-            using (DbCommand DBCommand = agutabase.SQLCommand(Command.LOAD_CACHECATEGORY))
+            Data data;
+            data = Program.GetProgramData();
+            using (DbCommand DBCommand = data.SQLCommand(Command.LOAD_CACHECATEGORY))
             {
-                agutabase.AddParameter(DBCommand, "@Id", id);
-                DbDataReader dataReader = agutabase.ExecuteSPReader(DBCommand);
+                data.AddParameter(DBCommand, "@Id", id);
+                DbDataReader dataReader = data.ExecuteSPReader(DBCommand);
                 if (!dataReader.Read())
                 {
                     dataReader.Close();
@@ -92,18 +92,18 @@ namespace Ixrinex.GeoScout
         /// </summary>
         public void Save()
         {
-            Data agutabase;
-            agutabase = Program.GetProgramData();
-            using (DbCommand DBCommand = agutabase.SQLCommand(_id == -1 ? Command.INSERT_CACHECATEGORY : Command.UPDATE_CACHECATEGORY))
+            Data data;
+            data = Program.GetProgramData();
+            using (DbCommand DBCommand = data.SQLCommand(_id == -1 ? Command.INSERT_CACHECATEGORY : Command.UPDATE_CACHECATEGORY))
             {
                 if (_id != -1)
-                    agutabase.AddParameter(DBCommand, "@Id", _id);
-                agutabase.AddParameter(DBCommand, "@Description", _description);
+                    data.AddParameter(DBCommand, "@Id", _id);
+                data.AddParameter(DBCommand, "@Description", _description);
                 try
                 {
-                    agutabase.ExecuteSPNonQuery(DBCommand);
+                    data.ExecuteSPNonQuery(DBCommand);
                     if (_id == -1)
-                        _id = agutabase.NewId();
+                        _id = data.NewId();
                 }
                 catch (DataWarningException ex)
                 {
@@ -118,14 +118,14 @@ namespace Ixrinex.GeoScout
         /// </summary>
         public void Delete()
         {
-            Data agutabase;
-            agutabase = Program.GetProgramData();
-            using (DbCommand DBCommand = agutabase.SQLCommand(Command.DELETE_CACHECATEGORY))
+            Data data;
+            data = Program.GetProgramData();
+            using (DbCommand DBCommand = data.SQLCommand(Command.DELETE_CACHECATEGORY))
             {
-                agutabase.AddParameter(DBCommand, "@Id", Id);
+                data.AddParameter(DBCommand, "@Id", Id);
                 try
                 {
-                    agutabase.ExecuteSPNonQuery(DBCommand);
+                    data.ExecuteSPNonQuery(DBCommand);
                 }
                 catch (DataWarningException ex)
                 {
@@ -133,12 +133,12 @@ namespace Ixrinex.GeoScout
                 }
 
             }
-            using (DbCommand DBCommand = agutabase.SQLCommand(Command.DELETE_CACHECATEGORY_SUBCATEGORYS))
+            using (DbCommand DBCommand = data.SQLCommand(Command.DELETE_CACHECATEGORY_SUBCATEGORYS))
             {
-                agutabase.AddParameter(DBCommand, "@Id", Id);
+                data.AddParameter(DBCommand, "@Id", Id);
                 try
                 {
-                    agutabase.ExecuteSPNonQuery(DBCommand);
+                    data.ExecuteSPNonQuery(DBCommand);
                 }
                 catch (DataWarningException ex)
                 {
@@ -156,12 +156,12 @@ namespace Ixrinex.GeoScout
         public static List<CacheCategory> GetCacheCategorys()
         {
             List<CacheCategory> elemList = new List<CacheCategory>();
-            Data agutabase;
-            agutabase = Program.GetProgramData();
-            using (DbCommand DBCommand = agutabase.SQLCommand(Command.SELECT_CACHECATEGORY_ALL))
+            Data data;
+            data = Program.GetProgramData();
+            using (DbCommand DBCommand = data.SQLCommand(Command.SELECT_CACHECATEGORY_ALL))
             {
 
-                DbDataReader dataReader = agutabase.ExecuteSPReader(DBCommand);
+                DbDataReader dataReader = data.ExecuteSPReader(DBCommand);
                 while (dataReader.Read())
                 {
                     elemList.Add(new CacheCategory(dataReader));

@@ -80,8 +80,7 @@ namespace Ixrinex.GeoScout
         {
             get
             {
-                string guid = Program.GetContent(_rawContent, "x-groundspeak-cache:name", "x-groundspeak-cache:/x-groundspeak-cache:owner");
-                return guid;
+                return Program.GetContent(_rawContent, "x-groundspeak-cache:name", "x-groundspeak-cache:/x-groundspeak-cache:owner");
             }
         }
 

@@ -213,10 +213,10 @@ public sealed class CacheSearchPage : PageControl
 
 	private void toolBar_ParentChanged(object sender, EventArgs e)
 	{
-	    toolBar.Buttons[0].ImageIndex = 4;
-	    toolBar.Buttons[1].ImageIndex = 19;
-	    toolBar.Buttons[2].ImageIndex = 7;
-	    toolBar.Buttons[3].ImageIndex = 8;
+	    toolBar.Buttons[0].ImageIndex = (int)ToolBarImage.Refresh;
+	    toolBar.Buttons[1].ImageIndex = (int)ToolBarImage.Download;
+	    toolBar.Buttons[2].ImageIndex = (int)ToolBarImage.Delete;
+	    toolBar.Buttons[3].ImageIndex = (int)ToolBarImage.Goto;
 	    toolBar.Buttons[0].ToolTipText = StringResources.LookupString(-6714688);
 	    toolBar.Buttons[1].ToolTipText = StringResources.LookupString(-6714717);
 	    toolBar.Buttons[2].ToolTipText = StringResources.LookupString(-6714758);
@@ -230,16 +230,16 @@ public sealed class CacheSearchPage : PageControl
 		// also act as command ids. Changing an index there means changing the matching case here.
 		switch (e.Button.ImageIndex)
 		{
-			case 4:
+			case (int)ToolBarImage.Refresh:
 			    FillList();
 			    break;
-			case 19:
+			case (int)ToolBarImage.Download:
 			    DownloadSelectedCaches(sender, e);
 			    break;
-			case 7:
+			case (int)ToolBarImage.Delete:
 			    DeleteCaches(sender, e);
 			    break;
-			case 8:
+			case (int)ToolBarImage.Goto:
 			    if (lvCaches.SelectedIndices.Count == 0)
 			        return;
 			    try

@@ -97,11 +97,11 @@ public sealed class GpsStatusPage : PageControl
             delegate(object sender, ToolBarButtonClickEventArgs e)
             {
                 Cursor.Current = Cursors.WaitCursor;
-                // Dispatch is on ImageIndex, not button position. The cases 0, 1, 13, 17 and 11
-                // must match the indices assigned in the ParentChanged handler.
+                // Dispatch is on ImageIndex, not button position. The cases must match the images
+                // assigned in the ParentChanged handler.
                 switch (e.Button.ImageIndex)
                 {
-                    case 0: // start
+                    case (int)ToolBarImage.Start: // start
                         // If the receiver fails to start, this returns before HideInputPanel and
                         // the cursor reset, so the wait cursor is left as it is.
                         if (!ApplicationHost.StartGps())
@@ -110,14 +110,14 @@ public sealed class GpsStatusPage : PageControl
                         }
                         break;
 
-                    case 1: // stop
+                    case (int)ToolBarImage.Stop: // stop
                         // Set before Stop so that Gps_Stopped treats this as a user stop and skips
                         // the simulator-off message.
                         _StopPressed = true;
                         Program.Gps.Stop();
                         break;
 
-                    case 13: // favorites
+                    case (int)ToolBarImage.Favourite: // favorites
                         FavouriteLocation favorite = new FavouriteLocation();
                         // Tab 3 is the averaging tab. There the averaged position is saved instead
                         // of the live fix, and with no average yet the user is warned and nothing
@@ -143,7 +143,7 @@ public sealed class GpsStatusPage : PageControl
                         }
                         break;
 
-                    case 17: // log
+                    case (int)ToolBarImage.Waypoint: // log
                         Waypoint waypoint = new Waypoint();
                         // Program.Cache is dereferenced without a check. The log button is only
                         // made visible while Program.Cache is non-null.
@@ -169,7 +169,7 @@ public sealed class GpsStatusPage : PageControl
                         break;
 
 
-                    case 11: // convert
+                    case (int)ToolBarImage.Cogs: // convert
                         using (Ixrinex.Gps.Forms.Convert convert = new Ixrinex.Gps.Forms.Convert())
                         {
                             convert.ShowDialog(Program.Gps.Position);
@@ -186,11 +186,11 @@ public sealed class GpsStatusPage : PageControl
             {
                 // Image indices and tooltips are set once the toolbar has a parent, not in the
                 // constructor.
-                toolBar.Buttons[0].ImageIndex = 0;
-                toolBar.Buttons[1].ImageIndex = 1;
-                toolBar.Buttons[2].ImageIndex = 13;
-                toolBar.Buttons[3].ImageIndex = 17;
-                toolBar.Buttons[4].ImageIndex = 11;
+                toolBar.Buttons[0].ImageIndex = (int)ToolBarImage.Start;
+                toolBar.Buttons[1].ImageIndex = (int)ToolBarImage.Stop;
+                toolBar.Buttons[2].ImageIndex = (int)ToolBarImage.Favourite;
+                toolBar.Buttons[3].ImageIndex = (int)ToolBarImage.Waypoint;
+                toolBar.Buttons[4].ImageIndex = (int)ToolBarImage.Cogs;
                 toolBar.Buttons[0].ToolTipText = Strings.StartGps;
                 toolBar.Buttons[1].ToolTipText = Strings.StopGps;
                 toolBar.Buttons[2].ToolTipText = Strings.AddFavoriteLocation;

@@ -179,12 +179,12 @@ public sealed class MapPage: PageControl {
 		toolBar.ButtonClick += new System.Windows.Forms.ToolBarButtonClickEventHandler(
 			  toolBar_ButtonClick);
 		toolBar.ParentChanged += delegate {
-			toolBar.Buttons[0].ImageIndex = 3;
-			toolBar.Buttons[1].ImageIndex = 4;
-			toolBar.Buttons[2].ImageIndex = 15;
-			toolBar.Buttons[3].ImageIndex = 16;
-			toolBar.Buttons[4].ImageIndex = 20;
-			toolBar.Buttons[5].ImageIndex = 21;
+			toolBar.Buttons[0].ImageIndex = (int)ToolBarImage.Filter;
+			toolBar.Buttons[1].ImageIndex = (int)ToolBarImage.Refresh;
+			toolBar.Buttons[2].ImageIndex = (int)ToolBarImage.Target;
+			toolBar.Buttons[3].ImageIndex = (int)ToolBarImage.Cache;
+			toolBar.Buttons[4].ImageIndex = (int)ToolBarImage.ZoomIn;
+			toolBar.Buttons[5].ImageIndex = (int)ToolBarImage.ZoomOut;
 			toolBar.Buttons[0].ToolTipText = StringResources.LookupString(-6713183);
 			toolBar.Buttons[1].ToolTipText = StringResources.LookupString(-6713201);
 			toolBar.Buttons[2].ToolTipText = StringResources.LookupString(-6713231);
@@ -510,12 +510,12 @@ public sealed class MapPage: PageControl {
 	public bool HasMapImage() {
 		return _bitmap != null;
 	}
-	public void ZoomIn2() {
+	public void ZoomIn() {
 		_mapSession.ZoomIn();
 		CalculateRuler();
 		RedrawMap();
 	}
-	public void ZoomOut2() {
+	public void ZoomOut() {
 		_mapSession.ZoomOut();
 		CalculateRuler();
 		RedrawMap();
@@ -652,7 +652,7 @@ public sealed class MapPage: PageControl {
 		MenuItem mnuZoom = new MenuItem();
 		mnuZoom.Text = StringResources.LookupString(-6713132);
 		mnuZoom.Click += delegate {
-			ZoomIn2();
+			ZoomIn();
 		};
 		mnuMapZoom.MenuItems.Add(mnuZoom);
 		mnuZoom = new MenuItem();
@@ -666,10 +666,10 @@ public sealed class MapPage: PageControl {
 		mnuZoom.Click += delegate {
 			// fit to make sure we are at default zoom
 			while (_mapSession.Zoom > _mapSession.DefaultZoom) {
-				ZoomOut2();
+				ZoomOut();
 			}
 			while (_mapSession.Zoom < _mapSession.DefaultZoom) {
-				ZoomIn2();
+				ZoomIn();
 			}
 		};
 		mnuMapZoom.MenuItems.Add(mnuZoom);
@@ -682,23 +682,23 @@ public sealed class MapPage: PageControl {
 		// Buttons are told apart by their image index, which the toolbar's ParentChanged handler
 		// assigns.
 		switch(e.Button.ImageIndex) {
-			case 3:
+			case (int)ToolBarImage.Filter:
 				ShowSearch();
 				break;
-			case 4:
+			case (int)ToolBarImage.Refresh:
 				RedrawMap();
 				break;
-			case 15:
+			case (int)ToolBarImage.Target:
 				Goto(Program.Gps.Position);
 				break;
-			case 16:
+			case (int)ToolBarImage.Cache:
 				Goto(Program.Cache.Position);
 				break;
-			case 20:
-				ZoomIn2();
+			case (int)ToolBarImage.ZoomIn:
+				ZoomIn();
 				break;
-			case 21:
-				ZoomOut2();
+			case (int)ToolBarImage.ZoomOut:
+				ZoomOut();
 				break;
 		}
 		// Hides the input panel after any toolbar action.
@@ -912,7 +912,7 @@ public sealed class MapPage: PageControl {
 		Application.DoEvents();
 	}
 	private void mnuZoomOut_Click(object sender, EventArgs e) {
-		ZoomOut2();
+		ZoomOut();
 	}
 	private void mnuAddLocation_Click(object sender, EventArgs e) {
 		using (FavouriteLocationDialog dialog = new FavouriteLocationDialog()) {
@@ -1284,19 +1284,19 @@ public sealed class MapPage: PageControl {
 	private void CalculateRuler() {
 		// Distance per pixel at zoom 15; each zoom step halves or doubles it, so at zoom 13 it is
 		// 3.184876 * 4, about 12.74.
-		double dub = 3.184876;
+		double distancePerPixel = 3.184876;
 		int zoom = _mapSession.Zoom;
 		while (zoom > 15) {
 			--zoom;
-			dub /= 2.0;
+			distancePerPixel /= 2.0;
 		}
 		while (zoom < 15) {
 			++zoom;
-			dub *= 2.0;
+			distancePerPixel *= 2.0;
 		}
 
 		// length of a 100 pixel bar
-		double endDistance = Math.Ceiling(dub * 100);
+		double endDistance = Math.Ceiling(distancePerPixel * 100);
 		// round up to a readable step
 		if (endDistance > 10000) {
 			endDistance = Math.Ceiling(endDistance / 10000) * 10000;
@@ -1313,14 +1313,14 @@ public sealed class MapPage: PageControl {
 
 		lblScale.Text = (endDistance > 1000) ? ((endDistance / 1000).ToString() + StringResources.LookupString(-6710064)) : (endDistance.ToString() + StringResources.LookupString(-6713917));
 		// and the width that matches this distance
-		lblScale.Width = (int)(endDistance / dub);
+		lblScale.Width = (int)(endDistance / distancePerPixel);
 	}
 	#endregion
 	#region device methods
 
 	private void deviceFix(object sender, EventArgs e) {
 		toolBar.Buttons[2].Visible = ((IGps)Program.Gps).Status == ReceiverStatus.OK;
-		GetWayPoint();
+		AddTrackPoint();
 		// navigate
 		if (Program.NavigateTo != null &&
 			  ((IGps)Program.Gps).Status == ReceiverStatus.OK &&
@@ -1347,8 +1347,7 @@ public sealed class MapPage: PageControl {
 							units = StringResources.LookupString(-6713931);
 						}
 					}
-					double speedA = Program.Gps.SpeedOverGround * 1.150780;
-					speed = speedA.ToString(StringResources.LookupString(-6713940)) + StringResources.LookupString(-6713945);
+					speed = (Program.Gps.SpeedOverGround * 1.150780).ToString(StringResources.LookupString(-6713940)) + StringResources.LookupString(-6713945);
 					break;
 				case DistanceUnit.Kilometres:
 					// Converts nautical miles to kilometres; below 1 km the value is shown in
@@ -1358,12 +1357,10 @@ public sealed class MapPage: PageControl {
 						distance *= 1000;
 						units = StringResources.LookupString(-6713917);
 					}
-					double speedB = Program.Gps.SpeedOverGround * 1.852;
-					speed = speedB.ToString(StringResources.LookupString(-6713940)) + StringResources.LookupString(-6713968);
+					speed = (Program.Gps.SpeedOverGround * 1.852).ToString(StringResources.LookupString(-6713940)) + StringResources.LookupString(-6713968);
 					break;
 				case DistanceUnit.NauticalMiles:
-					double speedC = Program.Gps.SpeedOverGround;
-					speed = speedC.ToString(StringResources.LookupString(-6713940)) + StringResources.LookupString(-6713972);
+					speed = Program.Gps.SpeedOverGround.ToString(StringResources.LookupString(-6713940)) + StringResources.LookupString(-6713972);
 					break;
 			}
 			// The arrow image is rotated by 360 minus the bearing; a bearing of 0 uses the image
@@ -1385,7 +1382,7 @@ public sealed class MapPage: PageControl {
 			pnlRuler.Visible = false;
 		}
 	}
-	private void GetWayPoint() {
+	private void AddTrackPoint() {
 		if (((IGps)Program.Gps).Status != ReceiverStatus.OK) {
 			return;
 		}

@@ -129,7 +129,7 @@ namespace Ixrinex.GeoScout
             CheckDatabaseVersion(new System.Version(2, 0, 6));
             CheckDatabaseVersion(new System.Version(2, 0, 8));
             CheckDatabaseVersion(new System.Version(2, 0, 14));
-            CheckDatabaseVersion(new System.Version(2, 0, Program.DefaultZoom));
+            CheckDatabaseVersion(new System.Version(2, 0, 15));
             CheckDatabaseVersion(new System.Version(2, 1, 0));
             CheckDatabaseVersion(new System.Version(2, 1, 1));
             CheckDatabaseVersion(new System.Version(2, 1, 2));
@@ -827,7 +827,7 @@ namespace Ixrinex.GeoScout
             System.Text.StringBuilder result = new System.Text.StringBuilder();
             try
             {
-                int num2 = 0;
+                int viewStateFieldCount = 0;
 
                 const string name = "__VIEWSTATEENCRYPTED";
                 string str = GetContent(content, "<input type=\"hidden\" name=\"" + name + "\" id=\"" + name + "\" value=", " />");
@@ -840,7 +840,7 @@ namespace Ixrinex.GeoScout
                     }
                     result.Append(name + "=" + HttpUtility.UrlEncode(str));
                     if (str.Length > 0)
-                        num2 = int.Parse(str);
+                        viewStateFieldCount = int.Parse(str);
                 }
                 string name2 = "__VIEWSTATE";
                 str = GetContent(content, "<input type=\"hidden\" name=\"" + name2 + "\" id=\"" + name2 + "\" value=", " />");
@@ -853,7 +853,7 @@ namespace Ixrinex.GeoScout
                     }
                     result.Append(name2 + "=" + HttpUtility.UrlEncode(str));
                 }
-                for (int i = 1; i < num2; i++)
+                for (int i = 1; i < viewStateFieldCount; i++)
                 {
                     name2 = "__VIEWSTATE" + i;
                     str = GetContent(content, "<input type=\"hidden\" name=\"" + name2 + "\" id=\"" + name2 + "\" value=", " />");

@@ -869,7 +869,7 @@ namespace Ixrinex.GeoScout
         /// <value>The cache list sort index.</value>
         public static int CacheListSortIndex
         {
-            get { return Convert.ToInt32(Program.GetSetting("CacheListSortIndex", (int)1)); }
+            get { return Convert.ToInt32(Program.GetSetting("CacheListSortIndex", 1)); }
             set { Program.SetSetting("CacheListSortIndex", value); }
         }
 
@@ -891,11 +891,11 @@ namespace Ixrinex.GeoScout
         {
             get
             {
-                string[] egArray = new string[] { "80", "70", "70", "110", "45", "45", "45" };
+                string[] defaultWidths = new string[] { "80", "70", "70", "110", "45", "45", "45" };
                 // The scaled default is computed only when nothing is stored. Once widths have
                 // been saved, they are returned as they are and are not rescaled for a different
                 // screen.
-                return (Program.GetSetting("CacheListColumnWidths", ScaleFromDefaultDpi(egArray))).Split(',');
+                return (Program.GetSetting("CacheListColumnWidths", ScaleFromDefaultDpi(defaultWidths))).Split(',');
             }
             // Saved as one comma-separated string; the getter splits it back on ','.
             set { Program.SetSetting("CacheListColumnWidths", string.Join(",", value)); }
@@ -911,7 +911,7 @@ namespace Ixrinex.GeoScout
             {
                 try
                 {
-                    return ((double)Convert.ToDouble(Program.GetSetting("NotifyListDistance", 10)));
+                    return (Convert.ToDouble(Program.GetSetting("NotifyListDistance", 10)));
                 }
                 catch (FormatException)
                 {
@@ -931,7 +931,7 @@ namespace Ixrinex.GeoScout
             {
                 try
                 {
-                    return ((double)Convert.ToDouble(Program.GetSetting("NotifyDetailsDistance", 30)));
+                    return (Convert.ToDouble(Program.GetSetting("NotifyDetailsDistance", 30)));
                 }
                 catch (FormatException)
                 {
@@ -949,7 +949,7 @@ namespace Ixrinex.GeoScout
         /// <value>The waypoints list sort index.</value>
         public static int WaypointListSortIndex
         {
-            get { return Convert.ToInt32(Program.GetSetting("WaypointListSortIndex", (int)0)); }
+            get { return Convert.ToInt32(Program.GetSetting("WaypointListSortIndex", 0)); }
             set { Program.SetSetting("WaypointListSortIndex", value); }
         }
 
@@ -961,9 +961,9 @@ namespace Ixrinex.GeoScout
         {
             get
             {
-                string[] egArray = new string[] { "170", "170" };
+                string[] defaultWidths = new string[] { "170", "170" };
                 // The default is two columns, each 170 at 96 DPI.
-                return (Program.GetSetting("WaypointListColumnWidths", ScaleFromDefaultDpi(egArray))).Split(',');
+                return (Program.GetSetting("WaypointListColumnWidths", ScaleFromDefaultDpi(defaultWidths))).Split(',');
             }
             set { Program.SetSetting("WaypointListColumnWidths", string.Join(",", value)); }
         }
@@ -976,7 +976,7 @@ namespace Ixrinex.GeoScout
         /// <value>The cache log list sort index.</value>
         public static int CacheLogListSortIndex
         {
-            get { return Convert.ToInt32(Program.GetSetting("CacheLogListSortIndex", (int)0)); }
+            get { return Convert.ToInt32(Program.GetSetting("CacheLogListSortIndex", 0)); }
             set { Program.SetSetting("CacheLogListSortIndex", value); }
         }
 
@@ -989,8 +989,8 @@ namespace Ixrinex.GeoScout
             get
             {
                 // The default is four columns at 96 DPI and is scaled like the other lists.
-                string[] egArray = new string[] { "75", "65", "75", "105" };                
-                return (Program.GetSetting("CacheLogListColumnWidths", ScaleFromDefaultDpi(egArray))).Split(',');
+                string[] defaultWidths = new string[] { "75", "65", "75", "105" };                
+                return (Program.GetSetting("CacheLogListColumnWidths", ScaleFromDefaultDpi(defaultWidths))).Split(',');
             }
             set { Program.SetSetting("CacheLogListColumnWidths", string.Join(",", value)); }
         }
@@ -1003,7 +1003,7 @@ namespace Ixrinex.GeoScout
         /// <value>The Travel Bug list sort index.</value>
         public static int TravelBugListSortIndex
         {
-            get { return Convert.ToInt32(Program.GetSetting("TravelBugListSortIndex", (int)0)); }
+            get { return Convert.ToInt32(Program.GetSetting("TravelBugListSortIndex", 0)); }
             set { Program.SetSetting("TravelBugListSortIndex", value); }
         }
 
@@ -1016,8 +1016,8 @@ namespace Ixrinex.GeoScout
             get
             {
                 // The default is seven columns at 96 DPI.
-                string[] egArray = new string[] { "65", "45", "45", "45", "45", "45", "45"  };
-                return (Program.GetSetting("TravelBugListColumnWidths", ScaleFromDefaultDpi(egArray))).Split(',');
+                string[] defaultWidths = new string[] { "65", "45", "45", "45", "45", "45", "45"  };
+                return (Program.GetSetting("TravelBugListColumnWidths", ScaleFromDefaultDpi(defaultWidths))).Split(',');
             }
             set { Program.SetSetting("TravelBugListColumnWidths", string.Join(",", value)); }
         }
@@ -1030,7 +1030,7 @@ namespace Ixrinex.GeoScout
         /// <value>The Travel Bug log list sort index.</value>
         public static int TravelBugLogListSortIndex
         {
-            get { return Convert.ToInt32(Program.GetSetting("TravelBugLogListSortIndex", (int)0)); }
+            get { return Convert.ToInt32(Program.GetSetting("TravelBugLogListSortIndex", 0)); }
             set { Program.SetSetting("TravelBugLogListSortIndex", value); }
         }
 
@@ -1043,8 +1043,8 @@ namespace Ixrinex.GeoScout
             get
             {
                 // The default is six columns at 96 DPI.
-                string[] egArray = new string[] { "75", "45", "65", "65", "95", "75" };
-                return (Program.GetSetting("TravelBugLogListColumnWidths", ScaleFromDefaultDpi( egArray))).Split(',');
+                string[] defaultWidths = new string[] { "75", "45", "65", "65", "95", "75" };
+                return (Program.GetSetting("TravelBugLogListColumnWidths", ScaleFromDefaultDpi( defaultWidths))).Split(',');
             }
             set { Program.SetSetting("TravelBugLogListColumnWidths", string.Join(",", value)); }
         }
@@ -1057,7 +1057,7 @@ namespace Ixrinex.GeoScout
         /// <value>The cache log tb list sort index.</value>
         public static int LogTBListSortIndex
         {
-            get { return Convert.ToInt32(Program.GetSetting("LogTBListSortIndex", (int)0)); }
+            get { return Convert.ToInt32(Program.GetSetting("LogTBListSortIndex", 0)); }
             set { Program.SetSetting("LogTBListSortIndex", value); }
         }
 
@@ -1070,8 +1070,8 @@ namespace Ixrinex.GeoScout
             get
             {
                 // The default is three columns at 96 DPI.
-                string[] egArray = new string[] { "45", "80", "80" };
-                return (Program.GetSetting("LogTBListColumnWidths", ScaleFromDefaultDpi(egArray))).Split(',');
+                string[] defaultWidths = new string[] { "45", "80", "80" };
+                return (Program.GetSetting("LogTBListColumnWidths", ScaleFromDefaultDpi(defaultWidths))).Split(',');
             }
             set
             {
@@ -1564,7 +1564,7 @@ namespace Ixrinex.GeoScout
         /// <value>The import cache category id.</value>
         public static int ImportCacheCategoryId
         {
-            get { return Convert.ToInt32(Program.GetSetting("ImportCacheCategoryId", (int)(-1))); }
+            get { return Convert.ToInt32(Program.GetSetting("ImportCacheCategoryId", -1)); }
             set { Program.SetSetting("ImportCacheCategoryId", value); }
         }
         #endregion
@@ -1613,9 +1613,9 @@ namespace Ixrinex.GeoScout
         /// <summary>
         /// Scales the values from the default DPI to the screen dpi.
         /// </summary>
-        /// <param name="eg">The eg.</param>
+        /// <param name="widths">The widths.</param>
         /// <returns></returns>
-        private static string ScaleFromDefaultDpi(string[] eg)
+        private static string ScaleFromDefaultDpi(string[] widths)
         {
             // The screen's scaling dimensions; 96 DPI is the base that the default widths were
             // laid out for.
@@ -1624,16 +1624,16 @@ namespace Ixrinex.GeoScout
             // At 96 DPI the widths are returned unchanged.
             if (currentSize.Width != 96)
             {
-                for (int i = 0; i < eg.Length; i++)
+                for (int i = 0; i < widths.Length; i++)
                 {
                     // This changes the caller's array. The maths is done in float and rounded by
                     // the "0" format: 80 at 192 DPI gives "160", and 80 at 128 DPI gives 106.67,
                     // so "107".
-                    eg[i] = ((int.Parse(eg[i]) * Program.AutoScaleDimensions.Width / 96).ToString("0"));
+                    widths[i] = ((int.Parse(widths[i]) * Program.AutoScaleDimensions.Width / 96).ToString("0"));
                 }
             }
             // Comma-joined to match the form the column-width setters store.
-            return string.Join(",", eg);
+            return string.Join(",", widths);
         }        
     }
 }

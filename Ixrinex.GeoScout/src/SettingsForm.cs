@@ -130,8 +130,8 @@ public sealed class SettingsForm : Form
 		cmbMapSessionType.Items.Add(new Brarira.Windows.Forms.ComboItem((int)MapSessionType.OpenStreetMapSession, StringResources.LookupString(-6713099)));
 		cmbMapSessionType.Items.Add(new Brarira.Windows.Forms.ComboItem((int)MapSessionType.CustomMapSession, StringResources.LookupString(-6712844)));
 
-		cmbMapTileCount.Items.Add(new Brarira.Windows.Forms.ComboItem((int)9, StringResources.LookupString(-6697396)));
-		cmbMapTileCount.Items.Add(new Brarira.Windows.Forms.ComboItem((int)25, StringResources.LookupString(-6697411)));
+		cmbMapTileCount.Items.Add(new Brarira.Windows.Forms.ComboItem(9, StringResources.LookupString(-6697396)));
+		cmbMapTileCount.Items.Add(new Brarira.Windows.Forms.ComboItem(25, StringResources.LookupString(-6697411)));
 
 		//Set values
 		cmbFunction.SelectedValue = (int)Settings.StartupFunction;
@@ -620,7 +620,7 @@ public sealed class SettingsForm : Form
 		Brarira.Framework.Clipboard.Paste(tabOptions.TabPages[tabOptions.SelectedIndex]);
 	}
 
-	private void Option1_Click(object sender, EventArgs e)
+	private void miSave_Click(object sender, EventArgs e)
 	{
 		SaveOptions();
 	}
@@ -2241,7 +2241,7 @@ public sealed class SettingsForm : Form
 		// miSave
 		// 
 		this.miSave.Text = StringResources.LookupString(-6685534);
-		this.miSave.Click += new EventHandler(this.Option1_Click);
+		this.miSave.Click += new EventHandler(this.miSave_Click);
 		// 
 		// inputPanel
 		// 

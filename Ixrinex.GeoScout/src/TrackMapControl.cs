@@ -126,7 +126,7 @@ public sealed class TrackMapControl : UserControl
             this.CourseLabel.Text = StringResources.LookupString(-6688149) + ((int) Program.Gps.CourseMadeGood).ToString(StringResources.LookupString(-6711311)).PadLeft(3, '0') + StringResources.LookupString(-6688156);
             this.panel2.Visible = true;
         }
-        double num2 = Position.Distance(Program.Gps.Position, Program.NavigateTo);
+        double distance = Position.Distance(Program.Gps.Position, Program.NavigateTo);
         string distanceUnitSymbol = Program.DistanceUnitSymbol;
         switch (Settings.DistanceUnits)
         {
@@ -137,32 +137,32 @@ public sealed class TrackMapControl : UserControl
                 // miles. Under one mile they switch to yards (1759.9976 per mile), and Nautical
                 // then multiplies by 3 for feet. For example, 0.5 nmi is 0.575 mi, which gives
                 // about 1012.7 yd.
-                num2 *= 1.15078;
-                if (num2 < 1.0)
+                distance *= 1.15078;
+                if (distance < 1.0)
                 {
-                    num2 *= 1759.9976;
+                    distance *= 1759.9976;
                     if (Settings.DistanceUnits == DistanceUnit.MilesYards)
                     {
                         distanceUnitSymbol = StringResources.LookupString(-6713925);
                     }
                     else
                     {
-                        num2 *= 3.0;
+                        distance *= 3.0;
                         distanceUnitSymbol = StringResources.LookupString(-6713931);
                     }
                 }
                 break;
 
             case DistanceUnit.Kilometres:
-                num2 *= 1.852;
-                if (num2 < 1.0)
+                distance *= 1.852;
+                if (distance < 1.0)
                 {
-                    num2 *= 1000.0;
+                    distance *= 1000.0;
                     distanceUnitSymbol = StringResources.LookupString(-6713917);
                 }
                 break;
         }
-        this.headingLabel.Text = StringResources.LookupString(-6688164) + bearing.ToString(StringResources.LookupString(-6711311)).PadLeft(3, '0') + StringResources.LookupString(-6688184) + num2.ToString(StringResources.LookupString(-6713940)) + StringResources.LookupString(-6712272) + distanceUnitSymbol;
+        this.headingLabel.Text = StringResources.LookupString(-6688164) + bearing.ToString(StringResources.LookupString(-6711311)).PadLeft(3, '0') + StringResources.LookupString(-6688184) + distance.ToString(StringResources.LookupString(-6713940)) + StringResources.LookupString(-6712272) + distanceUnitSymbol;
         // Each fix redraws the whole map into a new bitmap, so nothing from the previous frame
         // carries over.
         Bitmap image = new Bitmap(this._mapImage.Width, this._mapImage.Height);
@@ -186,16 +186,16 @@ public sealed class TrackMapControl : UserControl
         int x = (int) (this.LongitudeToPixels(Program.NavigateTo.Longitude) - (mapPoint.Width / 2));
         int y = (int) (this.LatitudeToPixels(Program.NavigateTo.Latitude) - (mapPoint.Height / 2));
         graphics.DrawImage(mapPoint, x, y);
-        Position position = null;
+        Position previousFix = null;
         Pen pen = new Pen(Settings.TrackColor, 3f);
-        foreach (Position position2 in this._queue)
+        foreach (Position fix in this._queue)
         {
             // Skips the first queued fix, because a segment needs a previous point.
-            if (position != null)
+            if (previousFix != null)
             {
-                graphics.DrawLine(pen, Convert.ToInt32(this.LongitudeToPixels(position.Longitude)), Convert.ToInt32(this.LatitudeToPixels(position.Latitude)), Convert.ToInt32(this.LongitudeToPixels(position2.Longitude)), Convert.ToInt32(this.LatitudeToPixels(position2.Latitude)));
+                graphics.DrawLine(pen, Convert.ToInt32(this.LongitudeToPixels(previousFix.Longitude)), Convert.ToInt32(this.LatitudeToPixels(previousFix.Latitude)), Convert.ToInt32(this.LongitudeToPixels(fix.Longitude)), Convert.ToInt32(this.LatitudeToPixels(fix.Latitude)));
             }
-            position = position2;
+            previousFix = fix;
         }
         pen.Dispose();
         // Draws a 5x5 square marking the current position after the track, so it stays on top of

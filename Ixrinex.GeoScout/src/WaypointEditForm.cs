@@ -606,7 +606,7 @@ public sealed class WaypointEditForm : System.Windows.Forms.Form
     return _selectedWaypoint;
   }
 
-  private string GetCorrectorLatitude() {
+  private string GetDegreesLatitude() {
     try {
       return textBoxMinutesLatitude.Text.Split(' ')[0];
     }
@@ -648,7 +648,7 @@ public sealed class WaypointEditForm : System.Windows.Forms.Form
     return string.Empty;
   }
 
-  private string GetCorrectionLongitude() {
+  private string GetDegreesLongitude() {
     try {
       return textBoxMinutesLongitude.Text.Split(' ')[0];
     }
@@ -831,12 +831,12 @@ public sealed class WaypointEditForm : System.Windows.Forms.Form
   /// _position and the label are still set, using the parts that did evaluate.
   /// </summary>
   private bool ValidateCoordinate() {
-    if(string.IsNullOrEmpty(GetCorrectorLatitude()) || string.IsNullOrEmpty(GetMinutesLatitude()) || string.IsNullOrEmpty(GetNorthSouth())) {
+    if(string.IsNullOrEmpty(GetDegreesLatitude()) || string.IsNullOrEmpty(GetMinutesLatitude()) || string.IsNullOrEmpty(GetNorthSouth())) {
       MessageBox.Show( "You need to specify full coordinates in format: A.AAA*BBBCCCD", Brarira.Framework.CE.Program.Title, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1 );
       return false;
     }
 
-    if(string.IsNullOrEmpty(GetCorrectionLongitude()) || string.IsNullOrEmpty(GetMinutesLongitude()) || string.IsNullOrEmpty(GetEastWest())) {
+    if(string.IsNullOrEmpty(GetDegreesLongitude()) || string.IsNullOrEmpty(GetMinutesLongitude()) || string.IsNullOrEmpty(GetEastWest())) {
       MessageBox.Show( "You need to specify full coordinates in format: A.AAA*BBBCCCD", Brarira.Framework.CE.Program.Title, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1 );
       return false;
     }
@@ -851,7 +851,7 @@ public sealed class WaypointEditForm : System.Windows.Forms.Form
     Geocode geocodeResult;
     geocodeResult = new Geocode();
     try {
-      geocodeResult.Latitude = ValidateCalc(GetCorrectorLatitude());
+      geocodeResult.Latitude = ValidateCalc(GetDegreesLatitude());
       // Degrees plus minutes divided by 60. For example, 52 and 30.600 gives 52.51. The sign for
       // south is applied after the sum, so both parts become negative together.
       geocodeResult.Latitude += ValidateCalc(GetMinutesLatitude()) / 60.0;
@@ -859,21 +859,21 @@ public sealed class WaypointEditForm : System.Windows.Forms.Form
         geocodeResult.Latitude *= -1;
       }
     }
-    catch(Exception __Exception) {
+    catch(Exception ex) {
       ret = false;
-      MessageBox.Show("Invalid Latitude: " + __Exception.Message, Brarira.Framework.CE.Program.Title, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
+      MessageBox.Show("Invalid Latitude: " + ex.Message, Brarira.Framework.CE.Program.Title, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
     }
 
     try {
-      geocodeResult.Longitude = ValidateCalc(GetCorrectionLongitude());
+      geocodeResult.Longitude = ValidateCalc(GetDegreesLongitude());
       geocodeResult.Longitude += ValidateCalc(GetMinutesLongitude()) / 60.0;
       if(GetEastWest() == StringResources.LookupString(-6694891)) {
         geocodeResult.Longitude *= -1;
       }
     }
-    catch(Exception __Exception) {
+    catch(Exception ex) {
       ret = false;
-      MessageBox.Show("Invalid Longitude: " + __Exception.Message, Brarira.Framework.CE.Program.Title, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
+      MessageBox.Show("Invalid Longitude: " + ex.Message, Brarira.Framework.CE.Program.Title, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
     }
 
     _position = new Position(Settings.PositionFormat, geocodeResult.Latitude, geocodeResult.Longitude);
