@@ -339,17 +339,17 @@ namespace Ixrinex.NavStation.Controls
             this.tbrCosts.Buttons.Add(new System.Windows.Forms.ToolBarButton());
             // The buttons are reached by casting ToolbarAction to an index, so they must be added
             // in the same order as the enum values, starting at 0.
-            this.tbrCosts.Buttons[(int)ToolbarAction.List].ImageIndex = 5;
+            this.tbrCosts.Buttons[(int)ToolbarAction.List].ImageIndex = (int)ToolBarImage.Find;
             this.tbrCosts.Buttons.Add(new System.Windows.Forms.ToolBarButton());
-            this.tbrCosts.Buttons[(int)ToolbarAction.Summary].ImageIndex = 24;
+            this.tbrCosts.Buttons[(int)ToolbarAction.Summary].ImageIndex = (int)ToolBarImage.Pie;
             this.tbrCosts.Buttons.Add(new System.Windows.Forms.ToolBarButton());
-            this.tbrCosts.Buttons[(int)ToolbarAction.New].ImageIndex = 6;
+            this.tbrCosts.Buttons[(int)ToolbarAction.New].ImageIndex = (int)ToolBarImage.New;
             this.tbrCosts.Buttons.Add(new System.Windows.Forms.ToolBarButton());
-            this.tbrCosts.Buttons[(int)ToolbarAction.Goto].ImageIndex = 14;
+            this.tbrCosts.Buttons[(int)ToolbarAction.Goto].ImageIndex = (int)ToolBarImage.Goto;
             this.tbrCosts.Buttons.Add(new System.Windows.Forms.ToolBarButton());
-            this.tbrCosts.Buttons[(int)ToolbarAction.Save].ImageIndex = 12;
+            this.tbrCosts.Buttons[(int)ToolbarAction.Save].ImageIndex = (int)ToolBarImage.Save;
             this.tbrCosts.Buttons.Add(new System.Windows.Forms.ToolBarButton());
-            this.tbrCosts.Buttons[(int)ToolbarAction.Delete].ImageIndex = 13;
+            this.tbrCosts.Buttons[(int)ToolbarAction.Delete].ImageIndex = (int)ToolBarImage.Delete;
             this.tbrCosts.Buttons.Add(new System.Windows.Forms.ToolBarButton());
             this.tbrCosts.ButtonClick += new ToolBarButtonClickEventHandler(this.tbrCosts_ButtonClick);
         }
@@ -402,20 +402,19 @@ namespace Ixrinex.NavStation.Controls
             Cursor.Current = Cursors.WaitCursor;
 
             // Buttons are told apart by ImageIndex, not by position, so each case value must match
-            // the ImageIndex assigned to that button in InitializeNonDesigner (List 5, Summary 24,
-            // New 6, Goto 14, Save 12, Delete 13).
+            // the ImageIndex assigned to that button in InitializeNonDesigner.
             switch (e.Button.ImageIndex)
             {
-                case 5: //List
+                case (int)ToolBarImage.Find: //List
                     this.SetView(CostsView.List);
                     break;
-                case 24: //Summary
+                case (int)ToolBarImage.Pie: //Summary
                     this.SetView(CostsView.Summary);
                     break;
-                case 6: // New
+                case (int)ToolBarImage.New: // New
                     this.ShowCost(-1);
                     break;
-                case 14: // Edit
+                case (int)ToolBarImage.Goto: // Edit
                     if (lvwCosts.SelectedIndices.Count == 0)
                     {
                         MessageBox.Show("A cost must be selected.", Brarira.Framework.Application.Title, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
@@ -426,10 +425,10 @@ namespace Ixrinex.NavStation.Controls
                     // not an integer.
                     this.ShowCost(int.Parse(lvi.SubItems[lvi.SubItems.Count-1].Text));
                     break;
-                case 12: // Save
+                case (int)ToolBarImage.Save: // Save
                     this.SaveCost();
                     break;
-                case 13: // Delete
+                case (int)ToolBarImage.Delete: // Delete
                     this.DeleteCost();
                     break;
             }

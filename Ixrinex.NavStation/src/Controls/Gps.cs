@@ -281,12 +281,12 @@ namespace Ixrinex.NavStation.Controls
 			txtNmeaDetails.Multiline = true;
 			txtNmeaDetails.ScrollBars = ScrollBars.Vertical;
 			
-			// Button 0 starts as "show NMEA" and button 1 as "start"; _gps_Closed and SetView rely
-			// on these positions.
+			// The SwapView button starts as "show NMEA" and the Start button as "start"; _gps_Closed
+			// and SetView rely on these positions.
 			tbrGps.Buttons.Add(new ToolBarButton());
-			tbrGps.Buttons[0].ImageIndex = (int)ToolBarImage.Nmea;
+			tbrGps.Buttons[(int)ToolbarAction.SwapView].ImageIndex = (int)ToolBarImage.Nmea;
 			tbrGps.Buttons.Add(new ToolBarButton());
-			tbrGps.Buttons[1].ImageIndex = (int)ToolBarImage.Start;
+			tbrGps.Buttons[(int)ToolbarAction.Start].ImageIndex = (int)ToolBarImage.Start;
 			tbrGps.ButtonClick += new ToolBarButtonClickEventHandler(tbrGps_ButtonClick);
 		}
 		#endregion
@@ -488,7 +488,7 @@ namespace Ixrinex.NavStation.Controls
 				lblCMG.Text = "";
 				lblSOG.Text = "";
 				lblVariation.Text = "";
-				tbrGps.Buttons[1].ImageIndex = (int)ToolBarImage.Start;
+				tbrGps.Buttons[(int)ToolbarAction.Start].ImageIndex = (int)ToolBarImage.Start;
 				if (_gps.IsEmulation && ! isManuallyStopped)
 				{
 					MessageBox.Show("End of emulation file reached.",
@@ -894,7 +894,7 @@ namespace Ixrinex.NavStation.Controls
 		
 		/// <summary>
 		/// Opening the NMEA view clears the list, so it shows only sentences received after the
-		/// switch. Button 0 becomes the way back to the other view.
+		/// switch. The SwapView button becomes the way back to the other view.
 		/// </summary>
 		private void SetView(GpsView view)
 		{
@@ -903,14 +903,14 @@ namespace Ixrinex.NavStation.Controls
 				case GpsView.Repeater:
 					pnlNmea.Visible = false;
 					pnlRepeater.Visible = true;
-					tbrGps.Buttons[0].ImageIndex = (int)ToolBarImage.Nmea;
+					tbrGps.Buttons[(int)ToolbarAction.SwapView].ImageIndex = (int)ToolBarImage.Nmea;
 					break;
 					
 				case GpsView.Nmea:
 					lstNmea.Items.Clear();
 					pnlRepeater.Visible = false;
 					pnlNmea.Visible = true;
-					tbrGps.Buttons[0].ImageIndex = (int)ToolBarImage.Repeater;
+					tbrGps.Buttons[(int)ToolbarAction.SwapView].ImageIndex = (int)ToolBarImage.Repeater;
 					break;
 			}
 		}

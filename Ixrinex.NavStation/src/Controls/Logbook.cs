@@ -24,7 +24,7 @@ namespace Ixrinex.NavStation.Controls
 		/// <summary>
 		/// The order must match the order buttons are added to tbrLogbook in InitializeNonDesigner,
 		/// because SetView indexes Buttons by (int)ToolbarAction. For example, Goto is index 8 and
-		/// Delete is index 10, which the list handlers also use directly.
+		/// Delete is index 10, which the list handlers also use.
 		/// </summary>
 		private enum ToolbarAction { Find, Detail, Chart, Entries, Costs, Previous, Next, New, Goto, Save, Delete, Close, ShowPoints, Zoom }
 		
@@ -943,39 +943,39 @@ namespace Ixrinex.NavStation.Controls
 
 			// toolbar buttons
 			this.tbrLogbook.Buttons.Add(new System.Windows.Forms.ToolBarButton());
-			this.tbrLogbook.Buttons[0].ImageIndex = 5;
+			this.tbrLogbook.Buttons[(int)ToolbarAction.Find].ImageIndex = (int)ToolBarImage.Find;
 			this.tbrLogbook.Buttons.Add(new System.Windows.Forms.ToolBarButton());
-			this.tbrLogbook.Buttons[1].ImageIndex = 21;
+			this.tbrLogbook.Buttons[(int)ToolbarAction.Detail].ImageIndex = (int)ToolBarImage.Logbook;
 			this.tbrLogbook.Buttons.Add(new System.Windows.Forms.ToolBarButton());
-			this.tbrLogbook.Buttons[2].ImageIndex = 15;
+			this.tbrLogbook.Buttons[(int)ToolbarAction.Chart].ImageIndex = (int)ToolBarImage.Chart;
 			this.tbrLogbook.Buttons.Add(new System.Windows.Forms.ToolBarButton());
-			this.tbrLogbook.Buttons[3].ImageIndex = 1;
+			this.tbrLogbook.Buttons[(int)ToolbarAction.Entries].ImageIndex = (int)ToolBarImage.Table;
 			this.tbrLogbook.Buttons.Add(new System.Windows.Forms.ToolBarButton());
-			this.tbrLogbook.Buttons[4].ImageIndex = 22;
+			this.tbrLogbook.Buttons[(int)ToolbarAction.Costs].ImageIndex = (int)ToolBarImage.Cost;
 			this.tbrLogbook.Buttons.Add(new System.Windows.Forms.ToolBarButton());
-			this.tbrLogbook.Buttons[5].ImageIndex = 2;
+			this.tbrLogbook.Buttons[(int)ToolbarAction.Previous].ImageIndex = (int)ToolBarImage.Previous;
 			this.tbrLogbook.Buttons.Add(new System.Windows.Forms.ToolBarButton());
-			this.tbrLogbook.Buttons[6].ImageIndex = 3;
+			this.tbrLogbook.Buttons[(int)ToolbarAction.Next].ImageIndex = (int)ToolBarImage.Next;
 			this.tbrLogbook.Buttons.Add(new System.Windows.Forms.ToolBarButton());
-			this.tbrLogbook.Buttons[7].ImageIndex = 6;
+			this.tbrLogbook.Buttons[(int)ToolbarAction.New].ImageIndex = (int)ToolBarImage.New;
 			this.tbrLogbook.Buttons.Add(new System.Windows.Forms.ToolBarButton());
-			this.tbrLogbook.Buttons[8].ImageIndex = 14;
+			this.tbrLogbook.Buttons[(int)ToolbarAction.Goto].ImageIndex = (int)ToolBarImage.Goto;
 			this.tbrLogbook.Buttons.Add(new System.Windows.Forms.ToolBarButton());
-			this.tbrLogbook.Buttons[9].ImageIndex = 12;
+			this.tbrLogbook.Buttons[(int)ToolbarAction.Save].ImageIndex = (int)ToolBarImage.Save;
 			this.tbrLogbook.Buttons.Add(new System.Windows.Forms.ToolBarButton());
-			this.tbrLogbook.Buttons[10].ImageIndex = 13;
+			this.tbrLogbook.Buttons[(int)ToolbarAction.Delete].ImageIndex = (int)ToolBarImage.Delete;
 			this.tbrLogbook.Buttons.Add(new System.Windows.Forms.ToolBarButton());
-			this.tbrLogbook.Buttons[11].ImageIndex = 16;
+			this.tbrLogbook.Buttons[(int)ToolbarAction.Close].ImageIndex = (int)ToolBarImage.Close;
 			this.tbrLogbook.Buttons.Add(new System.Windows.Forms.ToolBarButton());
-			this.tbrLogbook.Buttons[12].ImageIndex = 17;
-			this.tbrLogbook.Buttons[12].Style = System.Windows.Forms.ToolBarButtonStyle.DropDownButton;
+			this.tbrLogbook.Buttons[(int)ToolbarAction.ShowPoints].ImageIndex = (int)ToolBarImage.Points;
+			this.tbrLogbook.Buttons[(int)ToolbarAction.ShowPoints].Style = System.Windows.Forms.ToolBarButtonStyle.DropDownButton;
 			// The points and zoom buttons open menus owned by chartImage. Their clicks are handled
 			// there, not in the switch.
-			this.tbrLogbook.Buttons[12].DropDownMenu = chartImage.PointsMenu;
+			this.tbrLogbook.Buttons[(int)ToolbarAction.ShowPoints].DropDownMenu = chartImage.PointsMenu;
 			this.tbrLogbook.Buttons.Add(new System.Windows.Forms.ToolBarButton());
-			this.tbrLogbook.Buttons[13].ImageIndex = 18;
-			this.tbrLogbook.Buttons[13].Style = System.Windows.Forms.ToolBarButtonStyle.DropDownButton;
-			this.tbrLogbook.Buttons[13].DropDownMenu = chartImage.ZoomMenu;
+			this.tbrLogbook.Buttons[(int)ToolbarAction.Zoom].ImageIndex = (int)ToolBarImage.Zoom;
+			this.tbrLogbook.Buttons[(int)ToolbarAction.Zoom].Style = System.Windows.Forms.ToolBarButtonStyle.DropDownButton;
+			this.tbrLogbook.Buttons[(int)ToolbarAction.Zoom].DropDownMenu = chartImage.ZoomMenu;
 			this.tbrLogbook.ButtonClick += new System.Windows.Forms.ToolBarButtonClickEventHandler(this.tbrLogbook_ButtonClick);
 		}		
 
@@ -1060,28 +1060,28 @@ namespace Ixrinex.NavStation.Controls
 		{
 			Cursor.Current = Cursors.WaitCursor;
 
-			// This switches on the image index, not on the button position; the numbers are the
-			// ImageIndex values set in InitializeNonDesigner.
+			// This switches on the image index, not on the button position; the cases are the
+			// ToolBarImage values set in InitializeNonDesigner.
 			switch (e.Button.ImageIndex)
 			{
-				case 5:		// cmdFind: passages view
+				case (int)ToolBarImage.Find:		// cmdFind: passages view
 					SetView(LogbookView.Passages);
 					break;
-				case 21:	// cmdDetail: passage detail view
+				case (int)ToolBarImage.Logbook:	// cmdDetail: passage detail view
 					SetView(LogbookView.Detail);
 					break;
-				case 1:		// cmdEntries: logbook entries view
+				case (int)ToolBarImage.Table:		// cmdEntries: logbook entries view
 					// An unsaved passage has Id -1. Entries reference PassageId, so the passage is
 					// saved first, and a failed save leaves the view unchanged.
 					if (_passage.Id == -1 && !SavePassage()) return;		// force creation of passage before creating log entry; don't continue if passage save failed
 					SetView(LogbookView.Entries);
 					break;
-				case 22:	// cmdCosts: expenses view
+				case (int)ToolBarImage.Cost:	// cmdCosts: expenses view
 					if (_passage.Id == -1 && !SavePassage()) return;		// force creation of passage before creating expense; don't continue if passage save failed
 					SetView(LogbookView.Costs);
 					break;
-				case 2:		// cmdPrevious
-				case 3:		// cmdNext				
+				case (int)ToolBarImage.Previous:		// cmdPrevious
+				case (int)ToolBarImage.Next:		// cmdNext				
 					// Previous/Next work off the selection in the entries list, even though they
 					// are shown in the single-entry view.
 					if (lvwLogbookEntries.SelectedIndices.Count == 0)
@@ -1097,7 +1097,7 @@ namespace Ixrinex.NavStation.Controls
 					item = lvwLogbookEntries.Items[index];
 					item.Selected = false;
 					// move to the next/previous item in the list
-					if (e.Button.ImageIndex == 3)
+					if (e.Button.ImageIndex == (int)ToolBarImage.Next)
 						index += 1;
 					else
 						index -= 1;
@@ -1108,7 +1108,7 @@ namespace Ixrinex.NavStation.Controls
 					ShowEntry(int.Parse(item.SubItems[item.SubItems.Count - 1].Text));
 					
 					break;
-				case 6:		// cmdNew
+				case (int)ToolBarImage.New:		// cmdNew
 					// clear all panels
 					if (pnlPassages.Visible || pnlDetail.Visible)
 						ShowDetail(-1);
@@ -1117,7 +1117,7 @@ namespace Ixrinex.NavStation.Controls
 					if (pnlCosts.Visible || pnlCost.Visible)
 						ShowCost(-1);
 					break;
-				case 14:	// cmdGoto
+				case (int)ToolBarImage.Goto:	// cmdGoto
 					if (pnlPassages.Visible)
 					{
 						if (lvwPassages.SelectedIndices.Count == 0)
@@ -1149,7 +1149,7 @@ namespace Ixrinex.NavStation.Controls
 						ShowCost(int.Parse(item.SubItems[item.SubItems.Count - 1].Text));
 					}
 					break;
-				case 15:	// cmdChart
+				case (int)ToolBarImage.Chart:	// cmdChart
 					// force passage header to save when chart is created
 					if (_passage.Id == -1 && !SavePassage()) return;
 			
@@ -1170,18 +1170,18 @@ namespace Ixrinex.NavStation.Controls
 					}
 					SetView(LogbookView.Chart);
 					break;
-				case 12:	// cmdSave
+				case (int)ToolBarImage.Save:	// cmdSave
 					if (pnlDetail.Visible)
 						if (SavePassage()) SetView(LogbookView.Passages);
 					if (pnlEntry.Visible) SaveEntry();
 					if (pnlCost.Visible) SaveCost();
 					break;
-				case 13:	// cmdDelete
+				case (int)ToolBarImage.Delete:	// cmdDelete
 					if (pnlDetail.Visible) DeletePassage();
 					if (pnlEntries.Visible || pnlEntry.Visible) DeleteEntry();
 					if (pnlCosts.Visible || pnlCost.Visible) DeleteCost();
 					break;
-				case 16:	// cmdClose
+				case (int)ToolBarImage.Close:	// cmdClose
 					// Close returns from a single item to its list without saving.
 					if (pnlEntry.Visible) SetView(LogbookView.Entries);
 					if (pnlCost.Visible) SetView(LogbookView.Costs);
@@ -1204,8 +1204,8 @@ namespace Ixrinex.NavStation.Controls
 			Cursor.Current = Cursors.WaitCursor;
 			
 			// disable "Goto" and "Delete" buttons
-			tbrLogbook.Buttons[8].Visible = false;
-			tbrLogbook.Buttons[10].Visible = false;
+			tbrLogbook.Buttons[(int)ToolbarAction.Goto].Visible = false;
+			tbrLogbook.Buttons[(int)ToolbarAction.Delete].Visible = false;
 
 			// load passages
 			double distanceTotal = 0;
@@ -1252,22 +1252,22 @@ namespace Ixrinex.NavStation.Controls
 		private void lvwPassages_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			// enable/disable "Goto" and "Delete" buttons
-			tbrLogbook.Buttons[8].Visible = !(lvwPassages.SelectedIndices.Count == 0);
-			tbrLogbook.Buttons[10].Visible = !(lvwPassages.SelectedIndices.Count == 0);
+			tbrLogbook.Buttons[(int)ToolbarAction.Goto].Visible = !(lvwPassages.SelectedIndices.Count == 0);
+			tbrLogbook.Buttons[(int)ToolbarAction.Delete].Visible = !(lvwPassages.SelectedIndices.Count == 0);
 		}
 
 		private void lvwLogbookEntries_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			// enable/disable "Goto" and "Delete" buttons
-			tbrLogbook.Buttons[8].Visible = !(lvwLogbookEntries.SelectedIndices.Count == 0);
-			tbrLogbook.Buttons[10].Visible = !(lvwLogbookEntries.SelectedIndices.Count == 0);
+			tbrLogbook.Buttons[(int)ToolbarAction.Goto].Visible = !(lvwLogbookEntries.SelectedIndices.Count == 0);
+			tbrLogbook.Buttons[(int)ToolbarAction.Delete].Visible = !(lvwLogbookEntries.SelectedIndices.Count == 0);
 		}
 
 		private void lvwCosts_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			// enable/disable "Goto" and "Delete" buttons
-			tbrLogbook.Buttons[8].Visible = !(lvwCosts.SelectedIndices.Count == 0);
-			tbrLogbook.Buttons[10].Visible = !(lvwCosts.SelectedIndices.Count == 0);
+			tbrLogbook.Buttons[(int)ToolbarAction.Goto].Visible = !(lvwCosts.SelectedIndices.Count == 0);
+			tbrLogbook.Buttons[(int)ToolbarAction.Delete].Visible = !(lvwCosts.SelectedIndices.Count == 0);
 		}
 
 		private void cmdFrom_Click(object sender, System.EventArgs e)
@@ -1767,8 +1767,8 @@ namespace Ixrinex.NavStation.Controls
 				lviPassage.SubItems.Add(_passage.Id.ToString());
 				lvwPassages.Items.Insert(0, lviPassage);
 				lviPassage.Selected = true;
-				// Button 10 is Delete; a stored passage can now be deleted.
-				tbrLogbook.Buttons[10].Visible = true;
+				// A stored passage can now be deleted.
+				tbrLogbook.Buttons[(int)ToolbarAction.Delete].Visible = true;
 			}
 			else
 			{

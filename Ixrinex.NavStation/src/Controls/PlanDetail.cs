@@ -418,25 +418,25 @@ namespace Ixrinex.NavStation.Controls
 			// Buttons are added in ToolbarAction order; SetView and CalcPassage index them by that
 			// enum, and tbrPlanner_ButtonClick identifies them by the ImageIndex set here.
 			tbrPlanner.Buttons.Add(new ToolBarButton());
-			tbrPlanner.Buttons[0].ImageIndex = 6;
+			tbrPlanner.Buttons[(int)ToolbarAction.New].ImageIndex = (int)ToolBarImage.New;
 			tbrPlanner.Buttons.Add(new ToolBarButton());
-			tbrPlanner.Buttons[1].ImageIndex = 1;
+			tbrPlanner.Buttons[(int)ToolbarAction.ViewDetail].ImageIndex = (int)ToolBarImage.Table;
 			tbrPlanner.Buttons.Add(new ToolBarButton());
-			tbrPlanner.Buttons[2].ImageIndex = 15;
+			tbrPlanner.Buttons[(int)ToolbarAction.ViewChart].ImageIndex = (int)ToolBarImage.Chart;
 			tbrPlanner.Buttons.Add(new ToolBarButton());
-			tbrPlanner.Buttons[3].ImageIndex = 2;
+			tbrPlanner.Buttons[(int)ToolbarAction.Previous].ImageIndex = (int)ToolBarImage.Previous;
 			tbrPlanner.Buttons.Add(new ToolBarButton());
-			tbrPlanner.Buttons[4].ImageIndex = 3;
+			tbrPlanner.Buttons[(int)ToolbarAction.Next].ImageIndex = (int)ToolBarImage.Next;
 			tbrPlanner.Buttons.Add(new ToolBarButton());
-			tbrPlanner.Buttons[5].ImageIndex = 0;
+			tbrPlanner.Buttons[(int)ToolbarAction.Tide].ImageIndex = (int)ToolBarImage.Curve;
 			tbrPlanner.Buttons.Add(new ToolBarButton());
-			tbrPlanner.Buttons[6].ImageIndex = 17;
-			tbrPlanner.Buttons[6].Style = ToolBarButtonStyle.DropDownButton;
-			tbrPlanner.Buttons[6].DropDownMenu = chartImage.PointsMenu;
+			tbrPlanner.Buttons[(int)ToolbarAction.ShowPoints].ImageIndex = (int)ToolBarImage.Points;
+			tbrPlanner.Buttons[(int)ToolbarAction.ShowPoints].Style = ToolBarButtonStyle.DropDownButton;
+			tbrPlanner.Buttons[(int)ToolbarAction.ShowPoints].DropDownMenu = chartImage.PointsMenu;
 			tbrPlanner.Buttons.Add(new ToolBarButton());
-			tbrPlanner.Buttons[7].ImageIndex = 18;
-			tbrPlanner.Buttons[7].Style = ToolBarButtonStyle.DropDownButton;
-			tbrPlanner.Buttons[7].DropDownMenu = chartImage.ZoomMenu;
+			tbrPlanner.Buttons[(int)ToolbarAction.Zoom].ImageIndex = (int)ToolBarImage.Zoom;
+			tbrPlanner.Buttons[(int)ToolbarAction.Zoom].Style = ToolBarButtonStyle.DropDownButton;
+			tbrPlanner.Buttons[(int)ToolbarAction.Zoom].DropDownMenu = chartImage.ZoomMenu;
 			tbrPlanner.ButtonClick += new System.Windows.Forms.ToolBarButtonClickEventHandler(this.tbrPlanner_ButtonClick);
 		}
 
@@ -699,33 +699,32 @@ namespace Ixrinex.NavStation.Controls
 			Cursor.Current = Cursors.WaitCursor;
 
 			// Toolbar clicks are dispatched on the button's ImageIndex, not its position, so these
-			// case values must match the image indexes assigned in InitializeNonDesigner (6 new, 1
-			// detail, 15 chart, 0 tide, 2 previous, 3 next).
+			// case values must match the ToolBarImage values assigned in InitializeNonDesigner.
 			switch(e.Button.ImageIndex)
 			{
-				case 6:
+				case (int)ToolBarImage.New:
 					SelectPassage();
 					break;
-				case 1:
+				case (int)ToolBarImage.Table:
 					SetView(PlannerView.Detail);
 					break;
-				case 15:
+				case (int)ToolBarImage.Chart:
 					SetView(PlannerView.Chart);
 					break;
-				case 0:
+				case (int)ToolBarImage.Curve:
 					if(_showTide != null)
 					{
 						Settings.CurrentPortId = _plan.Chart.StandardPortId;
 						_showTide(this, new System.EventArgs());
 					}
 					break;
-				case 2:
+				case (int)ToolBarImage.Previous:
 					// Moving ETD by an hour recalculates without scrolling the chart, so the user
 					// keeps the current view.
 					_plan.Etd = _plan.Etd.AddHours(-1);
 					CalcPassage(false);
 					break;
-				case 3:
+				case (int)ToolBarImage.Next:
 					_plan.Etd = _plan.Etd.AddHours(1);
 					CalcPassage(false);
 					break;

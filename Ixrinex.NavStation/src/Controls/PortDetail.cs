@@ -664,15 +664,15 @@ namespace Ixrinex.NavStation.Controls
 			this.tbrPort.Buttons.Add(new System.Windows.Forms.ToolBarButton());
 			// The click handler switches on ImageIndex, not on position. These indexes must stay
 			// in step with the case labels in tbrPort_ButtonClick.
-			this.tbrPort.Buttons[0].ImageIndex = 5;		// Find
+			this.tbrPort.Buttons[(int)ToolbarAction.Find].ImageIndex = (int)ToolBarImage.Find;		// Find
 			this.tbrPort.Buttons.Add(new System.Windows.Forms.ToolBarButton());
-			this.tbrPort.Buttons[1].ImageIndex = 6;		// New
+			this.tbrPort.Buttons[(int)ToolbarAction.New].ImageIndex = (int)ToolBarImage.New;		// New
 			this.tbrPort.Buttons.Add(new System.Windows.Forms.ToolBarButton());
-			this.tbrPort.Buttons[2].ImageIndex = 12;	// Save
+			this.tbrPort.Buttons[(int)ToolbarAction.Save].ImageIndex = (int)ToolBarImage.Save;	// Save
 			this.tbrPort.Buttons.Add(new System.Windows.Forms.ToolBarButton());
-			this.tbrPort.Buttons[3].ImageIndex = 13;	// Delete
+			this.tbrPort.Buttons[(int)ToolbarAction.Delete].ImageIndex = (int)ToolBarImage.Delete;	// Delete
 			this.tbrPort.Buttons.Add(new System.Windows.Forms.ToolBarButton());
-			this.tbrPort.Buttons[4].ImageIndex = 0;		// Tide
+			this.tbrPort.Buttons[(int)ToolbarAction.Tide].ImageIndex = (int)ToolBarImage.Curve;		// Tide
 			this.tbrPort.ButtonClick += new System.Windows.Forms.ToolBarButtonClickEventHandler(this.tbrPort_ButtonClick);
 		}
 		#endregion
@@ -702,7 +702,7 @@ namespace Ixrinex.NavStation.Controls
 			switch (e.Button.ImageIndex)
 			{
 				// Find
-				case 5:
+				case (int)ToolBarImage.Find:
 					Port port = UI.SelectPort();
 					// The page changes only when a port comes back from the selection.
 					if (port != null)
@@ -712,23 +712,23 @@ namespace Ixrinex.NavStation.Controls
 					break;
 					
 				// New
-				case 6:
+				case (int)ToolBarImage.New:
 					// An Id of -1 loads a new, empty port.
 					Display(-1);
 					break;
 					
 				// Save
-				case 12:
+				case (int)ToolBarImage.Save:
 					Save();
 					break;
 
 				// Delete
-				case 13:
+				case (int)ToolBarImage.Delete:
 					Delete();
 					break;
 
 				// View tide
-				case 0:
+				case (int)ToolBarImage.Curve:
 					if (ShowTide != null)
 					{
 						// The current port Id is set before the event is raised, so the tide view

@@ -215,15 +215,15 @@ namespace Ixrinex.NavStation.Controls
             this.btnUp.Click += new System.EventHandler(this.btnUp_Click);
 
             // The toolbar belongs to the caller and these four buttons are appended at positions 0
-            // to 3; Display and Save toggle Buttons[3] by position, so this order must be kept.
+            // to 3; Display and Save toggle the Delete button by position, so this order must be kept.
             this.tbrRoute.Buttons.Add(new ToolBarButton());
-            this.tbrRoute.Buttons[0].ImageIndex = 5;
+            this.tbrRoute.Buttons[(int)ToolbarAction.Find].ImageIndex = (int)ToolBarImage.Find;
             this.tbrRoute.Buttons.Add(new ToolBarButton());
-            this.tbrRoute.Buttons[1].ImageIndex = 6;	// New route
+            this.tbrRoute.Buttons[(int)ToolbarAction.New].ImageIndex = (int)ToolBarImage.New;	// New route
             this.tbrRoute.Buttons.Add(new ToolBarButton());
-            this.tbrRoute.Buttons[2].ImageIndex = 12;
+            this.tbrRoute.Buttons[(int)ToolbarAction.Save].ImageIndex = (int)ToolBarImage.Save;
             this.tbrRoute.Buttons.Add(new ToolBarButton());
-            this.tbrRoute.Buttons[3].ImageIndex = 13;
+            this.tbrRoute.Buttons[(int)ToolbarAction.Delete].ImageIndex = (int)ToolBarImage.Delete;
             this.tbrRoute.ButtonClick += new ToolBarButtonClickEventHandler(this.tbrRoute_ButtonClick);
         }
         #region Events
@@ -246,20 +246,20 @@ namespace Ixrinex.NavStation.Controls
             System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
 
             // Buttons are told apart by image index, not position, so these cases must match the
-            // indexes set in InitializeNonDesigner (5, 6, 12, 13).
+            // ToolBarImage values set in InitializeNonDesigner.
             switch (e.Button.ImageIndex)
             {
-                case 5:	// Find route
+                case (int)ToolBarImage.Find:	// Find route
                     Ixrinex.NavStation.Route route = UI.SelectRoute();
                     if (route != null) this.Display(route.Id) ;
                     break;
-                case 6:	// New route
+                case (int)ToolBarImage.New:	// New route
                     Display(-1);
                     break;
-                case 12:	// Save route
+                case (int)ToolBarImage.Save:	// Save route
                     Save();
                     break;
-                case 13:	// Delete route
+                case (int)ToolBarImage.Delete:	// Delete route
                     Delete();
                     break;
             }
@@ -366,7 +366,7 @@ namespace Ixrinex.NavStation.Controls
 
             // Delete is offered only for a route that already has an id above zero; a new route
             // (id -1) has nothing stored to delete.
-            tbrRoute.Buttons[3].Visible = _route.Id > 0;
+            tbrRoute.Buttons[(int)ToolbarAction.Delete].Visible = _route.Id > 0;
 
             System.Windows.Forms.Cursor.Current = Cursors.Default;
         }
@@ -595,7 +595,7 @@ namespace Ixrinex.NavStation.Controls
                 System.Windows.Forms.MessageBox.Show(appEx.Message, Brarira.Framework.Application.Title, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
                 return;
             }
-            tbrRoute.Buttons[3].Visible = true;
+            tbrRoute.Buttons[(int)ToolbarAction.Delete].Visible = true;
 
             // Sending to the receiver happens only after a successful save, and the box is cleared
             // afterwards so the next save does not send again unless it is ticked anew.

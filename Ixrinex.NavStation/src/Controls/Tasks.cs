@@ -314,19 +314,19 @@ namespace Ixrinex.NavStation.Controls
 
          // set up toolbar
          this.tbrTasks.Buttons.Add(new System.Windows.Forms.ToolBarButton());
-         this.tbrTasks.Buttons[0].ImageIndex = 5;
+         this.tbrTasks.Buttons[(int)ToolbarAction.List].ImageIndex = (int)ToolBarImage.Find;
 
          this.tbrTasks.Buttons.Add(new System.Windows.Forms.ToolBarButton());
-         this.tbrTasks.Buttons[1].ImageIndex = 6;
+         this.tbrTasks.Buttons[(int)ToolbarAction.New].ImageIndex = (int)ToolBarImage.New;
 
          this.tbrTasks.Buttons.Add(new System.Windows.Forms.ToolBarButton());
-         this.tbrTasks.Buttons[2].ImageIndex = 14;
+         this.tbrTasks.Buttons[(int)ToolbarAction.Goto].ImageIndex = (int)ToolBarImage.Goto;
 
          this.tbrTasks.Buttons.Add(new System.Windows.Forms.ToolBarButton());
-         this.tbrTasks.Buttons[3].ImageIndex = 12;
+         this.tbrTasks.Buttons[(int)ToolbarAction.Save].ImageIndex = (int)ToolBarImage.Save;
 
          this.tbrTasks.Buttons.Add(new System.Windows.Forms.ToolBarButton());
-         this.tbrTasks.Buttons[4].ImageIndex = 13;
+         this.tbrTasks.Buttons[(int)ToolbarAction.Delete].ImageIndex = (int)ToolBarImage.Delete;
 
          this.tbrTasks.Buttons.Add(new System.Windows.Forms.ToolBarButton());
 
@@ -354,22 +354,21 @@ namespace Ixrinex.NavStation.Controls
       {
          System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
 
-         // Buttons are told apart by image index rather than position: 5 list, 6 new, 14 goto, 12
-         // save, 13 delete. Changing an ImageIndex in InitializeNonDesigner needs the matching
-         // case changed here.
+         // Buttons are told apart by image index rather than position. Changing an ImageIndex in
+         // InitializeNonDesigner needs the matching case changed here.
          switch (e.Button.ImageIndex)
          {
-            case 5 :
+            case (int)ToolBarImage.Find :
                this.SetView(TasksView.List);
                break;
 
-            case 6 :
+            case (int)ToolBarImage.New :
                // An id of -1 opens a blank task; SaveTask treats Id == -1 as new and inserts it at
                // the top of the list instead of updating the selected row.
                this.ShowTask(-1);
                break;
 
-            case 14 :
+            case (int)ToolBarImage.Goto :
                if (this.lvwTasks.SelectedIndices.Count == 0)
                {
                   System.Windows.Forms.MessageBox.Show("A task must be selected.", Brarira.Framework.Application.Title, System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
@@ -380,11 +379,11 @@ namespace Ixrinex.NavStation.Controls
                this.ShowTask(int.Parse(item.SubItems[item.SubItems.Count-1].Text));
                break;
 
-            case 12 :
+            case (int)ToolBarImage.Save :
                this.SaveTask();
                break;
 
-            case 13 :
+            case (int)ToolBarImage.Delete :
                this.DeleteTask();
                break;
          }

@@ -527,24 +527,24 @@ namespace Ixrinex.NavStation.Controls
 		private void InitializeNonDesigner()
 		{
 			tbrTide.Buttons.Add(new ToolBarButton());
-			// Button order is relied on elsewhere: SetView and Display toggle Buttons[1] to [7] by
+			// Button order is relied on elsewhere: SetView and Display toggle the buttons by
 			// position.
-			tbrTide.Buttons[0].ImageIndex = 5;		// Port
+			tbrTide.Buttons[(int)ToolbarAction.Find].ImageIndex = (int)ToolBarImage.Find;
 			tbrTide.Buttons.Add(new ToolBarButton());
-			tbrTide.Buttons[1].ImageIndex = 0;		// Curve
-			tbrTide.Buttons[1].Visible = false;
+			tbrTide.Buttons[(int)ToolbarAction.Curve].ImageIndex = (int)ToolBarImage.Curve;		// Curve
+			tbrTide.Buttons[(int)ToolbarAction.Curve].Visible = false;
 			tbrTide.Buttons.Add(new ToolBarButton());
-			tbrTide.Buttons[2].ImageIndex = 1;		// Table
+			tbrTide.Buttons[(int)ToolbarAction.Table].ImageIndex = (int)ToolBarImage.Table;		// Table
 			tbrTide.Buttons.Add(new ToolBarButton());
-			tbrTide.Buttons[3].ImageIndex = 23;		// Trend
+			tbrTide.Buttons[(int)ToolbarAction.Trend].ImageIndex = (int)ToolBarImage.Trend;		// Trend
 			tbrTide.Buttons.Add(new ToolBarButton());
-			tbrTide.Buttons[4].ImageIndex = 2;		// Previous
+			tbrTide.Buttons[(int)ToolbarAction.Previous].ImageIndex = (int)ToolBarImage.Previous;		// Previous
 			tbrTide.Buttons.Add(new ToolBarButton());
-			tbrTide.Buttons[5].ImageIndex = 4;		// Calendar
+			tbrTide.Buttons[(int)ToolbarAction.Calendar].ImageIndex = (int)ToolBarImage.Calendar;		// Calendar
 			tbrTide.Buttons.Add(new ToolBarButton());
-			tbrTide.Buttons[6].ImageIndex = 3;		// Next
+			tbrTide.Buttons[(int)ToolbarAction.Next].ImageIndex = (int)ToolBarImage.Next;		// Next
 			tbrTide.Buttons.Add(new ToolBarButton());
-			tbrTide.Buttons[7].ImageIndex = 20;		// Find
+			tbrTide.Buttons[(int)ToolbarAction.Port].ImageIndex = (int)ToolBarImage.Port;
 
 			tbrTide.ButtonClick += new ToolBarButtonClickEventHandler(this.tbrTide_ButtonClick);
 	
@@ -610,36 +610,36 @@ namespace Ixrinex.NavStation.Controls
 			// image indices assigned in InitializeNonDesigner.
 			switch (e.Button.ImageIndex)
 			{
-				case 0:		// Curve
+				case (int)ToolBarImage.Curve:		// Curve
 					SetView(TideView.Curve);
 					break;
-				case 1:		// Table
+				case (int)ToolBarImage.Table:		// Table
 					SetView(TideView.Table);
 					break;
-				case 23:	// Trend
+				case (int)ToolBarImage.Trend:	// Trend
 					SetView(TideView.Trend);
 					break;
-				case 2:		// Previous
+				case (int)ToolBarImage.Previous:		// Previous
 					Display(_tideDate.AddDays(-1));
 					break;
-				case 3:		// Next
+				case (int)ToolBarImage.Next:		// Next
 					Display(_tideDate.AddDays(1));
 					break;
-				case 4:		// Calendar
+				case (int)ToolBarImage.Calendar:		// Calendar
 					DateTime date = UI.SelectDate();
 					if (date != DateTime.MinValue)
 					{
 						Display(date);
 					}
 					break;
-				case 5:		// Port
+				case (int)ToolBarImage.Find:
 					Port port = UI.SelectPort(false);
 					if (port != null)
 					{
 						Display(port.Id);
 					}
 					break;
-				case 20:	// Find
+				case (int)ToolBarImage.Port:
 					if (ShowPort != null)
 					{
 						Settings.CurrentPortId = _port.Id;
@@ -714,9 +714,9 @@ namespace Ixrinex.NavStation.Controls
 			Cursor.Current = Cursors.WaitCursor;
 
 			TideView view = TideView.Curve;
-			// Buttons 1 and 3 are only visible together in Table view, so this keeps the table
+			// Curve and Trend are only visible together in Table view, so this keeps the table
 			// open across day and port changes. It has to be read before SetView(None) hides them.
-			if (tbrTide.Buttons[1].Visible && tbrTide.Buttons[3].Visible)
+			if (tbrTide.Buttons[(int)ToolbarAction.Curve].Visible && tbrTide.Buttons[(int)ToolbarAction.Trend].Visible)
 			{
 				view = TideView.Table;
 			}
@@ -835,15 +835,15 @@ namespace Ixrinex.NavStation.Controls
 				
 				SetView(view);
 
-				tbrTide.Buttons[4].Visible = true;
-				tbrTide.Buttons[6].Visible = true;
+				tbrTide.Buttons[(int)ToolbarAction.Previous].Visible = true;
+				tbrTide.Buttons[(int)ToolbarAction.Next].Visible = true;
 			}
 			catch(ApplicationException exception)
 			{
 				// Without a valid tide, Previous and Next are hidden, so only a new port or date
 				// can recover the display.
-				tbrTide.Buttons[4].Visible = false;
-				tbrTide.Buttons[6].Visible = false;
+				tbrTide.Buttons[(int)ToolbarAction.Previous].Visible = false;
+				tbrTide.Buttons[(int)ToolbarAction.Next].Visible = false;
 
 				MessageBox.Show(exception.Message, Brarira.Framework.Application.Title, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
 			}
@@ -883,12 +883,12 @@ namespace Ixrinex.NavStation.Controls
 					lblRate.Visible = false;
 					fraTable.Visible = false;
 					
-					tbrTide.Buttons[1].Visible = false;
-					tbrTide.Buttons[2].Visible = false;
-					tbrTide.Buttons[3].Visible = false;
-					tbrTide.Buttons[7].Visible = false;
-					tbrTide.Buttons[4].Visible = false;
-					tbrTide.Buttons[6].Visible = false;
+					tbrTide.Buttons[(int)ToolbarAction.Curve].Visible = false;
+					tbrTide.Buttons[(int)ToolbarAction.Table].Visible = false;
+					tbrTide.Buttons[(int)ToolbarAction.Trend].Visible = false;
+					tbrTide.Buttons[(int)ToolbarAction.Port].Visible = false;
+					tbrTide.Buttons[(int)ToolbarAction.Previous].Visible = false;
+					tbrTide.Buttons[(int)ToolbarAction.Next].Visible = false;
 
 					break;
 				case TideView.Curve:
@@ -899,12 +899,12 @@ namespace Ixrinex.NavStation.Controls
 					lblRate.Visible = true;
 					fraTable.Visible = false;
 					
-					tbrTide.Buttons[1].Visible = false;
-					tbrTide.Buttons[2].Visible = true;
-					tbrTide.Buttons[3].Visible = true;
-					tbrTide.Buttons[7].Visible = true;
-					tbrTide.Buttons[4].Visible = true;
-					tbrTide.Buttons[6].Visible = true;
+					tbrTide.Buttons[(int)ToolbarAction.Curve].Visible = false;
+					tbrTide.Buttons[(int)ToolbarAction.Table].Visible = true;
+					tbrTide.Buttons[(int)ToolbarAction.Trend].Visible = true;
+					tbrTide.Buttons[(int)ToolbarAction.Port].Visible = true;
+					tbrTide.Buttons[(int)ToolbarAction.Previous].Visible = true;
+					tbrTide.Buttons[(int)ToolbarAction.Next].Visible = true;
 
 					break;
 				case TideView.Table:
@@ -915,12 +915,12 @@ namespace Ixrinex.NavStation.Controls
 					lblRate.Visible = false;
 					fraTable.Visible = true;
 					
-					tbrTide.Buttons[1].Visible = true;
-					tbrTide.Buttons[2].Visible = false;
-					tbrTide.Buttons[3].Visible = true;
-					tbrTide.Buttons[7].Visible = true;
-					tbrTide.Buttons[4].Visible = true;
-					tbrTide.Buttons[6].Visible = true;
+					tbrTide.Buttons[(int)ToolbarAction.Curve].Visible = true;
+					tbrTide.Buttons[(int)ToolbarAction.Table].Visible = false;
+					tbrTide.Buttons[(int)ToolbarAction.Trend].Visible = true;
+					tbrTide.Buttons[(int)ToolbarAction.Port].Visible = true;
+					tbrTide.Buttons[(int)ToolbarAction.Previous].Visible = true;
+					tbrTide.Buttons[(int)ToolbarAction.Next].Visible = true;
 
 					break;
 				case TideView.Trend:
@@ -931,12 +931,12 @@ namespace Ixrinex.NavStation.Controls
 					lblRate.Visible = false;
 					fraTable.Visible = false;
 					
-					tbrTide.Buttons[1].Visible = true;
-					tbrTide.Buttons[2].Visible = true;
-					tbrTide.Buttons[3].Visible = false;
-					tbrTide.Buttons[7].Visible = true;
-					tbrTide.Buttons[4].Visible = false;
-					tbrTide.Buttons[6].Visible = false;
+					tbrTide.Buttons[(int)ToolbarAction.Curve].Visible = true;
+					tbrTide.Buttons[(int)ToolbarAction.Table].Visible = true;
+					tbrTide.Buttons[(int)ToolbarAction.Trend].Visible = false;
+					tbrTide.Buttons[(int)ToolbarAction.Port].Visible = true;
+					tbrTide.Buttons[(int)ToolbarAction.Previous].Visible = false;
+					tbrTide.Buttons[(int)ToolbarAction.Next].Visible = false;
 
 					break;
 			}

@@ -286,13 +286,13 @@ namespace Ixrinex.NavStation.Controls
 			// Configure toolbar
 			// 
 			this.tbrWaypoint.Buttons.Add(new System.Windows.Forms.ToolBarButton());
-			this.tbrWaypoint.Buttons[0].ImageIndex = 5;
+			this.tbrWaypoint.Buttons[(int)ToolbarAction.Find].ImageIndex = (int)ToolBarImage.Find;
 			this.tbrWaypoint.Buttons.Add(new System.Windows.Forms.ToolBarButton());
-			this.tbrWaypoint.Buttons[1].ImageIndex = 6;
+			this.tbrWaypoint.Buttons[(int)ToolbarAction.New].ImageIndex = (int)ToolBarImage.New;
 			this.tbrWaypoint.Buttons.Add(new System.Windows.Forms.ToolBarButton());
-			this.tbrWaypoint.Buttons[2].ImageIndex = 12;
+			this.tbrWaypoint.Buttons[(int)ToolbarAction.Save].ImageIndex = (int)ToolBarImage.Save;
 			this.tbrWaypoint.Buttons.Add(new System.Windows.Forms.ToolBarButton());
-			this.tbrWaypoint.Buttons[3].ImageIndex = 13;
+			this.tbrWaypoint.Buttons[(int)ToolbarAction.Delete].ImageIndex = (int)ToolBarImage.Delete;
 			this.tbrWaypoint.ButtonClick += new System.Windows.Forms.ToolBarButtonClickEventHandler(this.tbrWaypoint_ButtonClick);
 		}
 
@@ -308,25 +308,25 @@ namespace Ixrinex.NavStation.Controls
 		private void tbrWaypoint_ButtonClick(object sender, ToolBarButtonClickEventArgs e)
 		{
 			Cursor.Current = Cursors.WaitCursor;
-			// Buttons are dispatched by ImageIndex, not by position, so the values 5, 6, 12 and 13
+			// Buttons are dispatched by ImageIndex, not by position, so the case values
 			// must stay in step with the indexes set when the toolbar is configured; a button
 			// whose index matches no case does nothing.
 			switch (e.Button.ImageIndex)
 			{
-				case 5: // Find
+				case (int)ToolBarImage.Find: // Find
 					Waypoint waypoint = UI.SelectWaypoint(); 
 					if (waypoint != null) 
 					{
 						Display(waypoint.Id);
 					}
 					break;
-				case 6: // New
+				case (int)ToolBarImage.New: // New
 					Display(-1);
 					break;
-				case 12: // Save
+				case (int)ToolBarImage.Save: // Save
 					Save();
 					break;
-				case 13: // Delete
+				case (int)ToolBarImage.Delete: // Delete
 					Delete();
 					break;
 			}
@@ -396,7 +396,7 @@ namespace Ixrinex.NavStation.Controls
 			// Comments
 			txtComments.Text  = _waypoint.Comments;
 			// Delete is only available for a stored waypoint
-			tbrWaypoint.Buttons[3].Visible = (_waypoint.Id>0);
+			tbrWaypoint.Buttons[(int)ToolbarAction.Delete].Visible = (_waypoint.Id>0);
 			Cursor.Current = Cursors.Default;
 		}
 		#endregion
@@ -632,7 +632,7 @@ namespace Ixrinex.NavStation.Controls
 				return;
 			}
 			// Once saved, the waypoint has an id, so Delete becomes available.
-			tbrWaypoint.Buttons[3].Visible = true;
+			tbrWaypoint.Buttons[(int)ToolbarAction.Delete].Visible = true;
 			if (chkSendToGPS.Checked)	
 			{
 				UI.SendWaypointToGps(_waypoint);

@@ -37,17 +37,17 @@ namespace Ixrinex.NavStation.Forms
 			// ImageIndex doubles as the button's action. tbrSelect_ButtonClick switches on
 			// ImageIndex cast to ToolbarAction, and Buttons[n] is indexed by the same enum, so
 			// image order, button order and enum values must stay aligned.
-			tbrSelect.Buttons[0].ImageIndex = 0;
+			tbrSelect.Buttons[ (int) ToolbarAction.Refresh].ImageIndex = (int) ToolbarAction.Refresh;
 			tbrSelect.Buttons.Add(new ToolBarButton());
-			tbrSelect.Buttons[1].ImageIndex = 1;
+			tbrSelect.Buttons[ (int) ToolbarAction.New].ImageIndex = (int) ToolbarAction.New;
 			tbrSelect.Buttons.Add(new ToolBarButton());
-			tbrSelect.Buttons[2].ImageIndex = 2;
+			tbrSelect.Buttons[ (int) ToolbarAction.Goto].ImageIndex = (int) ToolbarAction.Goto;
 			tbrSelect.Buttons.Add(new ToolBarButton());
-			tbrSelect.Buttons[3].ImageIndex = 3;
+			tbrSelect.Buttons[ (int) ToolbarAction.Favorites].ImageIndex = (int) ToolbarAction.Favorites;
 			tbrSelect.Buttons.Add(new ToolBarButton());
-			tbrSelect.Buttons[4].ImageIndex = 4;
+			tbrSelect.Buttons[ (int) ToolbarAction.Delete].ImageIndex = (int) ToolbarAction.Delete;
 			tbrSelect.Buttons.Add(new ToolBarButton());
-			tbrSelect.Buttons[5].ImageIndex = 5;
+			tbrSelect.Buttons[ (int) ToolbarAction.Close].ImageIndex = (int) ToolbarAction.Close;
 			// Buttons are created in ToolbarAction order: Refresh, New, Goto, Favorites, Delete,
 			// Close.
 			tbrSelect.ButtonClick +=new ToolBarButtonClickEventHandler(tbrSelect_ButtonClick);
