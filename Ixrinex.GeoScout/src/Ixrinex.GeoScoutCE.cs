@@ -398,18 +398,7 @@ public sealed class MapPage: PageControl {
 		// appear; its callback redraws again once the session reports completion.
 		if (DrawPlaces()) {
 			// run it twice to show the pins just added
-			_mapSession.DrawMap(_renderer, 0, 0, _bitmap.Width, _bitmap.Height,
-					  delegate(object o) {
-						  // The completion callback can run off the UI thread, so the redraw is
-						  // marshalled with Invoke.
-						  try {
-							  Invoke(new EventHandler(delegate(object v, EventArgs a) {
-								  RedrawMap();
-							  }));
-						  }
-						  catch (ObjectDisposedException) {
-						  }
-					  }, null);
+			_mapSession.DrawMap(_renderer, 0, 0, _bitmap.Width, _bitmap.Height, new System.Threading.WaitCallback(mapSession_Complete), null);
 			picMap.Refresh();
 		}
 	}
