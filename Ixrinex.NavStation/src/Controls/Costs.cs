@@ -614,15 +614,11 @@ namespace Ixrinex.NavStation.Controls
         }
 
         /// <summary>
-        /// Validates the form, saves the cost, then updates or adds its list row.
+        /// Validates the form, saves the cost, then reloads the list, its total and the summary.
         /// </summary>
         private void SaveCost()
         {
             Cursor.Current = Cursors.WaitCursor;
-
-            // This is captured before Save, so it reflects whether the cost was new when the user
-            // pressed Save.
-            bool isNew = (_cost.Id == -1);
 
             try
             {
@@ -661,29 +657,6 @@ namespace Ixrinex.NavStation.Controls
                 return;
             }
 
-            if (isNew)
-            {
-                // Create the ListView Item and add it to the list and select it
-                ListViewItem lvi = new ListViewItem(this._cost.Description);
-                lvi.SubItems.Add(this._cost.Date.ToShortDateString());
-                lvi.SubItems.Add(this._cost.TotalCost.ToString("n2"));
-                lvi.SubItems.Add(this._cost.CostCategoryDescription);
-                lvi.SubItems.Add(this._cost.Id.ToString());
-                // A new cost is put at the top of the list and selected, so Goto and Delete act on
-                // it straight away.
-                this.lvwCosts.Items.Insert(0, lvi);
-                lvi.Selected = true;
-            }
-            else
-            {
-                // Get the ListView Item and update it
-                ListViewItem lvi = this.lvwCosts.Items[this.lvwCosts.SelectedIndices[0]];
-                lvi.Text = this._cost.Description;
-                lvi.SubItems[1].Text = this._cost.Date.ToShortDateString();
-                lvi.SubItems[2].Text = this._cost.TotalCost.ToString("n2");
-                lvi.SubItems[3].Text = this._cost.CostCategoryDescription;
-            }
-
             // Both lists are cleared so SetView reloads them and the total for the selected year.
             this.lvwCosts.Items.Clear();
             this.lvwSummary.Items.Clear();
@@ -695,7 +668,7 @@ namespace Ixrinex.NavStation.Controls
         }
 
         /// <summary>
-        /// Asks for confirmation, deletes the cost, and removes its row from the list.
+        /// Asks for confirmation, deletes the cost, and reloads the list, its total and the summary.
         /// </summary>
         private void DeleteCost()
         {
@@ -729,9 +702,6 @@ namespace Ixrinex.NavStation.Controls
                 MessageBox.Show(ex.Message, Brarira.Framework.Application.Title, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
                 return;
             }
-
-            // Remove the ListView Item
-            this.lvwCosts.Items.Remove(this.lvwCosts.Items[this.lvwCosts.SelectedIndices[0]]);
 
             // Both lists are cleared so SetView reloads them and the total for the selected year.
             this.lvwCosts.Items.Clear();
