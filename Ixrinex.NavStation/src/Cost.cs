@@ -275,16 +275,16 @@ namespace Ixrinex.NavStation
 				passageId = _passageId;
 			}
 
-			bool isNew = _id == -1;
-			if(isNew)
+			int newId = _id;
+			if(_id == -1)
 			{
-				// The id is assigned before the INSERT, so later saves of the same object become
+				// The id is kept once the INSERT succeeds, so later saves of the same object become
 				// UPDATEs.
-				_id = Application.DataAccess.NextId("Cost");
+				newId = Application.DataAccess.NextId("Cost");
 
 				cmd = dca.SQLCommand("INSERT INTO Cost (Id, PassageId, VesselId, CostCategoryId, Date, Description, UnitAmount, Quantity, Comments) " +
 									 "VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?)");
-				cmd.Parameters.Add("@Id", SqlDbType.Int).Value = _id;
+				cmd.Parameters.Add("@Id", SqlDbType.Int).Value = newId;
 				cmd.Parameters.Add("@PassageId", SqlDbType.Int).Value = passageId;
 				cmd.Parameters.Add("@VesselId", SqlDbType.Int).Value = _vesselId;
 				cmd.Parameters.Add("@CostCategoryId", SqlDbType.Int).Value = _costCategoryId;
@@ -316,18 +316,8 @@ namespace Ixrinex.NavStation
 				cmd.Parameters.Add("@Comments", SqlDbType.NVarChar).Value = (object)_comments ?? DBNull.Value;
 				cmd.Parameters.Add("@Id", SqlDbType.Int).Value = _id;
 			}
-			try
-			{
-				cmd.ExecuteNonQuery();
-			}
-			catch
-			{
-				if(isNew)
-				{
-					_id = -1;
-				}
-				throw;
-			}
+			cmd.ExecuteNonQuery();
+			_id = newId;
 		}
 
 
