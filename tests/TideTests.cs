@@ -13,28 +13,34 @@ using Xunit;
 /// </summary>
 public class TideTests
 {
+	// Port 1, Tidetown, with its harmonics, and the settings that CalcTide reads.
+	private static void ImportTidetown(Sql sql)
+	{
+		TestDatabase.Import(sql, "Port", "Id,Name,RegionId,Latitude,Longitude,TimeZone,StandardPort,Units,TidalDataTypeId",
+			new object[] { 1, "Tidetown", 0, 50.8, -1.1, 0.0, true, "m", 1 });
+		TestDatabase.Import(sql, "PortHarmonics", "PortId,TidalDataSourceId,HarmonicMeanLevel,HarmonicM2Phase,HarmonicM2Amplitude,HarmonicS2Phase,HarmonicS2Amplitude," +
+			"HarmonicK1Phase,HarmonicK1Amplitude,HarmonicO1Phase,HarmonicO1Amplitude,ShallowWater4Phase,ShallowWater4Amplitude,ShallowWater6Phase,ShallowWater6Amplitude",
+			new object[] { 1, 3, 2.9, 330, 1.5, 15, 0.5, 80, 0.08, 310, 0.07, 30, 0.01, 0, 0.0 });
+		Brarira.Framework.Application.Company = "Ixrinex";
+		Brarira.Framework.Application.Title = "NavStation Tests";
+		Settings.NoDst = true;
+		Settings.TideCalcInterval = 1;
+		Settings.HeightUnits = Ixrinex.NavStation.Tide.UNITS_PORT;
+	}
+
 	[Fact]
 	public void HighWaterFollowsFromHarmonicsAndTidalAngles()
 	{
 		Sql sql = TestDatabase.Create("TideTests");
 		try
 		{
-			TestDatabase.Import(sql, "Port", "Id,Name,RegionId,Latitude,Longitude,TimeZone,StandardPort,Units,TidalDataTypeId",
-				new object[] { 1, "Tidetown", 0, 50.8, -1.1, 0.0, true, "m", 1 });
-			TestDatabase.Import(sql, "PortHarmonics", "PortId,TidalDataSourceId,HarmonicMeanLevel,HarmonicM2Phase,HarmonicM2Amplitude,HarmonicS2Phase,HarmonicS2Amplitude," +
-				"HarmonicK1Phase,HarmonicK1Amplitude,HarmonicO1Phase,HarmonicO1Amplitude,ShallowWater4Phase,ShallowWater4Amplitude,ShallowWater6Phase,ShallowWater6Amplitude",
-				new object[] { 1, 3, 2.9, 330, 1.5, 15, 0.5, 80, 0.08, 310, 0.07, 30, 0.01, 0, 0.0 });
+			ImportTidetown(sql);
 			// A past date, as an unregistered install computes only those. Imported twice: the
 			// second INSERT fails on the key and the row is updated instead.
 			for (int i = 0; i < 2; i++)
 				TestDatabase.Import(sql, "TidalAngle", "Date,M2Amplitude,M2Phase,S2Amplitude,S2Phase,K1Amplitude,K1Phase,O1Amplitude,O1Phase",
 					new object[] { new DateTime(2016, 6, 6), 334, 0.97, 0, 1.0, 90, 1.1, 245, 1.17 },
 					new object[] { new DateTime(2016, 6, 7), 358, 0.97, 0, 1.0, 89, 1.1, 270, 1.17 });
-			Brarira.Framework.Application.Company = "Ixrinex";
-			Brarira.Framework.Application.Title = "NavStation Tests";
-			Settings.NoDst = true;
-			Settings.TideCalcInterval = 1;
-			Settings.HeightUnits = Ixrinex.NavStation.Tide.UNITS_PORT;
 
 			Ixrinex.NavStation.Tide tide = new Ixrinex.NavStation.Tide(new Port(1), new DateTime(2016, 6, 6));
 
@@ -65,21 +71,12 @@ public class TideTests
 		Sql sql = TestDatabase.Create("TideTests");
 		try
 		{
-			TestDatabase.Import(sql, "Port", "Id,Name,RegionId,Latitude,Longitude,TimeZone,StandardPort,Units,TidalDataTypeId",
-				new object[] { 1, "Tidetown", 0, 50.8, -1.1, 0.0, true, "m", 1 });
-			TestDatabase.Import(sql, "PortHarmonics", "PortId,TidalDataSourceId,HarmonicMeanLevel,HarmonicM2Phase,HarmonicM2Amplitude,HarmonicS2Phase,HarmonicS2Amplitude," +
-				"HarmonicK1Phase,HarmonicK1Amplitude,HarmonicO1Phase,HarmonicO1Amplitude,ShallowWater4Phase,ShallowWater4Amplitude,ShallowWater6Phase,ShallowWater6Amplitude",
-				new object[] { 1, 3, 2.9, 330, 1.5, 15, 0.5, 80, 0.08, 310, 0.07, 30, 0.01, 0, 0.0 });
+			ImportTidetown(sql);
 			// The daily factors (the Phase columns) change from day to day.
 			TestDatabase.Import(sql, "TidalAngle", "Date,M2Amplitude,M2Phase,S2Amplitude,S2Phase,K1Amplitude,K1Phase,O1Amplitude,O1Phase",
 				new object[] { new DateTime(2016, 6, 6), 334, 0.9, 0, 0.9, 90, 1.1, 245, 1.17 },
 				new object[] { new DateTime(2016, 6, 7), 358, 1.1, 0, 1.1, 89, 1.1, 270, 1.17 },
 				new object[] { new DateTime(2016, 6, 8), 22, 1.2, 0, 1.2, 88, 1.1, 295, 1.17 });
-			Brarira.Framework.Application.Company = "Ixrinex";
-			Brarira.Framework.Application.Title = "NavStation Tests";
-			Settings.NoDst = true;
-			Settings.TideCalcInterval = 1;
-			Settings.HeightUnits = Ixrinex.NavStation.Tide.UNITS_PORT;
 
 			Ixrinex.NavStation.Tide today = new Ixrinex.NavStation.Tide(new Port(1), new DateTime(2016, 6, 6));
 			Ixrinex.NavStation.Tide tomorrow = new Ixrinex.NavStation.Tide(new Port(1), new DateTime(2016, 6, 7));
