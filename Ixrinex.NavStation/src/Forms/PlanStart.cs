@@ -950,9 +950,10 @@ namespace Ixrinex.NavStation.Forms
 			if (optEndPositionWaypoint.Checked)
 			{
 				// The waypoint picker opens only when the user checks the option on the visible
-				// panel. ShowEndDetails also checks it in code, and the _showingEndDetails flag
-				// stops that from opening the picker.
-				if (pnlEndPosition.Visible && !_showingEndDetails)
+				// panel. The sender test stops the event of the Lat/Long button that is unchecked
+				// at the same time, and the _showingEndDetails flag stops ShowEndDetails, which
+				// checks the option in code, from opening the picker.
+				if (pnlEndPosition.Visible && sender == optEndPositionWaypoint && !_showingEndDetails)
 				{
 					cmdFindEndWaypoint_Click(this, null);
 				}
