@@ -758,14 +758,14 @@ public sealed class CachePage : Brarira.Framework.Forms.PageControl
 			buffer = tb.Text;
 
 		MenuItem selectedMenu = (MenuItem)sender;
-		if (selectedMenu.Text.Contains("P1"))
+		if (selectedMenu.Text.Contains("Latitude"))
 			Program.Cache.Puzzle.Latitude = buffer;
 		else
-			if (selectedMenu.Text.Contains("P2"))
+			if (selectedMenu.Text.Contains("Longitude"))
 				Program.Cache.Puzzle.Longitude = buffer;
 			else
 			{
-				char c = selectedMenu.Text.Substring(7, 1).ToCharArray()[0];
+				char c = selectedMenu.Text.Substring(12, 1).ToCharArray()[0];
 				try
 				{
 					// The value is parsed and written back in the program culture, so puzzle
@@ -972,6 +972,8 @@ public sealed class CachePage : Brarira.Framework.Forms.PageControl
 
 	private void OpenSpoiler(object sender, EventArgs e)
 	{
+		if (Program.Cache.Spoilers.Count == 0)
+			return;
 		CacheSpoiler spoiler = Program.Cache.Spoilers[spoilerScrollbar.Value];
 		Process p1 = new Process();
 		p1.StartInfo = new ProcessStartInfo(spoiler.FileName, String.Empty);

@@ -31,6 +31,7 @@ public sealed class MainForm : Main
 	MainMenuForm mainMenu;
 	CacheSearchPage searchControl;
 	CachePage searchResultsControl;
+	TravelBugPage travelBugDetailForm;
 	MapPage navigationControl;
 	System.ComponentModel.IContainer tileLoader;
 	MenuItem mnuFunction;
@@ -560,10 +561,11 @@ public sealed class MainForm : Main
 
 				break;
 			case Function.TravelBugDetail:
-				TravelBugPage travelBugDetailForm = new TravelBugPage();
-				// Each visit subscribes a new travel bug page to InputPanel.EnabledChanged and
-				// never unsubscribes it. The input panel then keeps every earlier page alive and
-				// calls it too.
+				// Each visit makes a new travel bug page; the previous one is taken off
+				// InputPanel.EnabledChanged so that the input panel neither keeps nor calls it.
+				if (travelBugDetailForm != null)
+					this.InputPanel.EnabledChanged -= new EventHandler(travelBugDetailForm.ResizeLogList);
+				travelBugDetailForm = new TravelBugPage();
 				this.InputPanel.EnabledChanged += new EventHandler(travelBugDetailForm.ResizeLogList);
 
 				this.CurrentControl = travelBugDetailForm;
@@ -750,7 +752,14 @@ public sealed class MainForm : Main
 				}
 				break;
 			case Function.CacheRecent:
-				ShowPage(Function.CacheDetail, new Cache(mainMenu.GetSelectedCacheId()));
+				try
+				{
+					ShowPage(Function.CacheDetail, new Cache(mainMenu.GetSelectedCacheId()));
+				}
+				catch (DataNotFoundException)
+				{
+					Navigate(Function.Select);
+				}
 				break;
 			case Function.Settings:
 				Cursor.Current = Cursors.WaitCursor;

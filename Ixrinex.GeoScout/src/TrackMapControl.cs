@@ -106,6 +106,8 @@ public sealed class TrackMapControl : UserControl
             this._queue.Dequeue();
         }
         int bearing = Position.Bearing(Program.Gps.Position, Program.NavigateTo);
+        // The pointer images of the previous fix are disposed once they are replaced.
+        Image previousHeading = this.headingPointer.Image;
         // A zero bearing skips the rotation and shows the pointer image unrotated.
         if (bearing == 0)
         {
@@ -113,7 +115,12 @@ public sealed class TrackMapControl : UserControl
         }
         else
         {
-            this.headingPointer.Image = BmpRotate.Rotate(Brarira.Framework.CE.Program.GetResourceImage(StringResources.LookupString(-6713991)), 360 - bearing);
+            using (Bitmap pointer = Brarira.Framework.CE.Program.GetResourceImage(StringResources.LookupString(-6713991)))
+                this.headingPointer.Image = BmpRotate.Rotate(pointer, 360 - bearing);
+        }
+        if (previousHeading != null)
+        {
+            previousHeading.Dispose();
         }
         // With no speed there is no course made good to show, so the course panel is hidden.
         if (Program.Gps.SpeedOverGround == 0.0)
@@ -122,7 +129,13 @@ public sealed class TrackMapControl : UserControl
         }
         else
         {
-            this.directionPointer.Image = BmpRotate.Rotate(Brarira.Framework.CE.Program.GetResourceImage(StringResources.LookupString(-6713991)), (360 - (int) Program.Gps.CourseMadeGood) % 360);
+            Image previousDirection = this.directionPointer.Image;
+            using (Bitmap pointer = Brarira.Framework.CE.Program.GetResourceImage(StringResources.LookupString(-6713991)))
+                this.directionPointer.Image = BmpRotate.Rotate(pointer, (360 - (int) Program.Gps.CourseMadeGood) % 360);
+            if (previousDirection != null)
+            {
+                previousDirection.Dispose();
+            }
             this.CourseLabel.Text = StringResources.LookupString(-6688149) + ((int) Program.Gps.CourseMadeGood).ToString(StringResources.LookupString(-6711311)).PadLeft(3, '0') + StringResources.LookupString(-6688156);
             this.panel2.Visible = true;
         }

@@ -713,10 +713,9 @@ namespace Ixrinex.GeoScout
       if (logend == -1)
         return string.Empty;
 
-      logend = page.IndexOf("TBTAB_LOG_END", logend + "TBTAB_LOG_END".Length);
       string code = page.Substring(0, logend);
 
-      int endIndex = code.Length + "<br /> __________________________ <br />".Length + "TBTAB_LOG_END".Length;
+      int endIndex = code.Length + "TBTAB_LOG_END".Length;
       if (endIndex < page.Length)
         page = page.Substring(endIndex);
       else
