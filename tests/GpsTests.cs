@@ -40,6 +40,26 @@ public class GpsTests
 	}
 
 	[Fact]
+	public void PdopIsReadWithADotWhereTheCultureHasAComma()
+	{
+		System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+		FieldInfo separator = typeof(Nmea).GetField("_decimalSeparator", BindingFlags.NonPublic | BindingFlags.Static);
+		object dot = separator.GetValue(null);
+		// As on a device whose culture, when Nmea first loaded, wrote decimals with a comma.
+		System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		separator.SetValue(null, ",");
+		try
+		{
+			Assert.Equal(1.8, Parse("$GPGSA,A,3,05,12,18,24,29,,,,,,,,1.8,1.2,1.3*38").DOP);
+		}
+		finally
+		{
+			System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+			separator.SetValue(null, dot);
+		}
+	}
+
+	[Fact]
 	public void SentenceWithABadChecksumIsIgnored()
 	{
 		// The later sentence is parsed first, but its checksum (26 would be right) does not match.

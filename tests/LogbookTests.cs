@@ -123,6 +123,19 @@ public class LogbookTests : IDisposable
 		}
 	}
 
+	[Fact]
+	public void AUnitCostGivenWithACurrencySymbolKeepsItsValue()
+	{
+		NumberFormatInfo format = NumberFormatInfo.CurrentInfo;
+		using (Costs costs = new Costs(new ToolBar()))
+		{
+			Brarira.Windows.Forms.TextBox unitCost = (Brarira.Windows.Forms.TextBox)typeof(Costs)
+				.GetField("txtUnitCost", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(costs);
+			unitCost.Text = format.CurrencySymbol + "1" + format.NumberGroupSeparator + "234" + format.NumberDecimalSeparator + "50";
+			Assert.Equal(1234.5, unitCost.NumericValue);
+		}
+	}
+
 	[Theory]
 	[InlineData("D", 90, "2026-05-01")]
 	[InlineData("M", 1, "2026-02-28")]

@@ -91,6 +91,21 @@ public class OptionsTests
 	}
 
 	[Fact]
+	public void AClosedGpsScreenNoLongerFollowsTheReceiver()
+	{
+		Ixrinex.NavStation.Controls.Gps closed = new Ixrinex.NavStation.Controls.Gps(new ToolBar());
+		closed.Dispose();
+		// The receiver is off, so the screen opened again keeps it; a fix (none yet) reaches that
+		// screen alone.
+		using (Ixrinex.NavStation.Controls.Gps gps = new Ixrinex.NavStation.Controls.Gps(new ToolBar()))
+		{
+			((Ixrinex.Gps.Nmea)UI.Gps).OnFix(new Ixrinex.Gps.NmeaEventArgs(new System.Collections.Generic.List<string>()));
+			Assert.Equal("Waiting for satellite fix", Field<Label>(gps, "lblStatus").Text);
+			Assert.Equal("Tap start button on toolbar to receive data", Field<Label>(closed, "lblStatus").Text);
+		}
+	}
+
+	[Fact]
 	public void AWrongKeyOnTheKeyPadIsRefusedAndNothingIsStored()
 	{
 		// The key pad as Application.ShowRegister sets it up.
@@ -113,22 +128,18 @@ public class OptionsTests
 		Assert.Null(new Brarira.Framework.Settings().Get("RegistrationKey"));
 	}
 
-	[Fact]
-	public void ExportWizardWritesSqlThatLoadsIntoANewDatabase()
+	// Runs Tools > Data > Export on the tables named, in the format whose button has that text,
+	// into file.
+	private static void Export(Sql sql, string format, string file, params string[] tables)
 	{
-		Sql sql = TestDatabase.Create("OptionsTests");
-		sql.ExecuteSQLNonQuery("INSERT INTO Passage (Id, VesselId, Description, StartDate, EngineHoursStart) " +
-			"VALUES (1, 1, 'Cowes to Poole''s quay', '2024-06-14 10:30:00', 120.5)");
-
-		string file = Path.Combine(Path.GetDirectoryName(sql.DBFileName), "Passage.sql");
 		TestDatabase.Answering(form =>
 		{
 			if (form is Brarira.Data.Forms.Export)
 			{
 				foreach (ListViewItem item in Field<ListView>(form, "lvwTables").Items)
-					item.Checked = item.Text == "Passage";
+					item.Checked = Array.IndexOf(tables, item.Text) != -1;
 				((Button)Find(form, "Next")).PerformClick();
-				((RadioButton)Find(form, "SQL")).Checked = true;
+				((RadioButton)Find(form, format)).Checked = true;
 				((Button)Find(form, "Finish")).PerformClick();
 			}
 			else if (form.GetType().Name == "DialogForm")
@@ -141,11 +152,26 @@ public class OptionsTests
 			else
 				TestDatabase.CloseDataAccessMessages(form);
 		}, () => Assert.True(sql.Export()));
+	}
+
+	[Fact]
+	public void ExportWizardWritesSqlThatLoadsIntoANewDatabase()
+	{
+		Sql sql = TestDatabase.Create("OptionsTests");
+		sql.ExecuteSQLNonQuery("INSERT INTO Passage (Id, VesselId, Description, StartDate, EngineHoursStart) " +
+			"VALUES (1, 1, 'Cowes to Poole''s quay', '2024-06-14 10:30:00', 120.5)");
+		sql.ExecuteSQLNonQuery("UPDATE Configuration SET Minor = 7");
+
+		// Configuration's tinyint columns come back as bytes, which are written as numbers.
+		string file = Path.Combine(Path.GetDirectoryName(sql.DBFileName), "Passage.sql");
+		Export(sql, "SQL", file, "Passage", "Configuration");
 		sql.Dispose();
 
 		Sql copy = TestDatabase.Create("OptionsTests");
+		copy.ExecuteSQLNonQuery("DELETE FROM Configuration");
 		TestDatabase.Answering(TestDatabase.CloseDataAccessMessages, () => Assert.True(copy.ExecuteFile(file)));
 
+		Assert.Equal((byte)7, copy.ExecuteSQLScalar("SELECT Minor FROM Configuration"));
 		System.Data.SqlServerCe.SqlCeDataReader reader = copy.ExecuteSQLReader("SELECT * FROM Passage");
 		Assert.True(reader.Read());
 		Assert.Equal("Cowes to Poole's quay", Sql.DBString(reader["Description"]));
@@ -154,5 +180,47 @@ public class OptionsTests
 		Assert.True(reader["EndDate"] is DBNull);
 		Assert.False(reader.Read());
 		reader.Close();
+	}
+
+	[Fact]
+	public void ExportWizardWritesCsvAndXmlOfTheRowsAlone()
+	{
+		Sql sql = TestDatabase.Create("OptionsTests");
+		sql.ExecuteSQLNonQuery("INSERT INTO Passage (Id, VesselId, Description) VALUES (1, 1, 'Saint-Malo à Jersey')");
+		string dir = Path.GetDirectoryName(sql.DBFileName);
+
+		Export(sql, "CSV", Path.Combine(dir, "Passage.csv"), "Passage");
+		// One line a row, and nothing else.
+		Assert.StartsWith("1,1,\"Saint-Malo à Jersey\",", Assert.Single(File.ReadAllLines(Path.Combine(dir, "Passage.csv"))));
+
+		Export(sql, "XML", Path.Combine(dir, "Passage.xml"), "Passage");
+		System.Data.DataSet data = new System.Data.DataSet();
+		data.ReadXml(Path.Combine(dir, "Passage.xml"));
+		Assert.Equal("Saint-Malo à Jersey", data.Tables["Passage"].Rows[0]["Description"]);
+		sql.Dispose();
+	}
+
+	[Fact]
+	public void CompactKeepsADatabaseWhoseFileNameIsUpperCase()
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "OptionsTests-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(dir);
+		Sql sql = new Sql();
+		Assert.True(sql.CreateDatabase(Path.Combine(dir, "NAVSTATION.SDF")));
+		sql.ExecuteSQLNonQuery("CREATE TABLE Configuration (Major tinyint NOT NULL, Minor tinyint NOT NULL)");
+		sql.ExecuteSQLNonQuery("INSERT INTO Configuration (Major, Minor) VALUES (2, 2)");
+
+		// As Tools > Data > Compact does; any question about a temporary file is answered OK.
+		TestDatabase.Answering(form =>
+		{
+			Button ok = (Button)Find(form, "OK");
+			if (ok != null)
+				ok.PerformClick();
+			else
+				form.Close();
+		}, () => Assert.True(sql.CompactDatabase()));
+
+		Assert.Equal((byte)2, sql.ExecuteSQLScalar("SELECT Minor FROM Configuration"));
+		sql.Dispose();
 	}
 }

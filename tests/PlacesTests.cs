@@ -253,6 +253,36 @@ public class PlacesTests : IDisposable
 		Assert.Empty(Names(Ixrinex.NavStation.Controls.Location.GetValidRegions(Function.Routes, 2)));
 	}
 
+	[Fact]
+	public void AreaDeleteThatFailsMidwayLeavesEveryRow()
+	{
+		NewPort("Portsmouth", 50.8, -1.1);
+		string[] tables = { "Port", "PortHarmonics", "Region", "SeaArea" };
+		object[] counts = Array.ConvertAll(tables, table => sql.ExecuteSQLScalar("SELECT COUNT(*) FROM " + table));
+		// The step after the ports fails: the table it deletes from is gone.
+		sql.ExecuteSQLNonQuery("DROP TABLE RouteWaypoint");
+		Brarira.Framework.Application.Company = "Ixrinex";
+		Brarira.Framework.Application.Title = "NavStation Tests";
+		Ixrinex.NavStation.Controls.Location area = new Ixrinex.NavStation.Controls.Location(Function.Ports, LocationType.SeaArea);
+		area.Id = 1;
+
+		// The deletion is confirmed with OK, and the error that follows is closed.
+		TestDatabase.Answering(form =>
+		{
+			foreach (Control control in form.Controls)
+				if (control is Button && control.Text == "OK")
+				{
+					((Button)control).PerformClick();
+					return;
+				}
+			form.Close();
+		}, () => typeof(Ixrinex.NavStation.Controls.Location).GetMethod("cmdDelete_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(area, new object[] { area, EventArgs.Empty }));
+
+		Assert.Equal(counts, Array.ConvertAll(tables, table => sql.ExecuteSQLScalar("SELECT COUNT(*) FROM " + table)));
+		// The connection is out of the failed transaction.
+		sql.ExecuteSQLNonQuery("DELETE FROM Region");
+	}
+
 	private static string[] Names(SqlCeDataReader reader)
 	{
 		ArrayList names = new ArrayList();

@@ -141,4 +141,69 @@ public class PlannerTests : IDisposable
 		timer.Dispose();
 		Assert.Equal(best, optimum.Etd);
 	}
+
+	private static Button FindButton(Control parent, string text)
+	{
+		foreach (Control control in parent.Controls)
+		{
+			if (control is Button && control.Text == text)
+				return (Button)control;
+			Button found = FindButton(control, text);
+			if (found != null)
+				return found;
+		}
+		return null;
+	}
+
+	[Fact]
+	public void CancellingThePassageChoiceGoesBackToTheSelectionPage()
+	{
+		// The README's start (UI.Main) on this database, through the trial.
+		_sql.CloseDatabase();
+		Brarira.Framework.Application.Title = "NavStation";
+		string databaseFile = Brarira.Framework.Application.GetSetting("DatabaseFile", "");
+		Brarira.Framework.Application.SetSetting("DatabaseFile", _sql.DBFileName);
+		Control page = null;
+		bool shown = false;
+		Timer planner = new Timer();
+		planner.Interval = 200;
+		planner.Tick += delegate
+		{
+			foreach (Form form in new ArrayList(System.Windows.Forms.Application.OpenForms))
+				if (form is Ixrinex.NavStation.Forms.Main && ((Ixrinex.NavStation.Forms.Main)form).CurrentControl != null)
+				{
+					// View > Planner; the passage start dialog is closed unanswered.
+					planner.Stop();
+					typeof(Ixrinex.NavStation.Forms.Main).GetMethod("ShowSelection", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { Function.Planner });
+					page = ((Ixrinex.NavStation.Forms.Main)form).CurrentControl;
+					shown = page.Visible;
+					form.Close();
+				}
+		};
+		planner.Start();
+		try
+		{
+			// The trial is continued, the disclaimer accepted and each message answered OK.
+			TestDatabase.Answering(form =>
+			{
+				foreach (string text in new string[] { "Continue", "Accept", "OK" })
+					if (FindButton(form, text) != null)
+					{
+						FindButton(form, text).PerformClick();
+						return;
+					}
+				form.Close();
+			}, UI.Main);
+		}
+		finally
+		{
+			planner.Dispose();
+			Brarira.Framework.Application.SetSetting("DatabaseFile", databaseFile);
+			// The program has ended and disposed its pick lists; the tests that follow make new ones.
+			foreach (string list in new string[] { "_selectDate", "_selectPort", "_selectWaypoint", "_selectRoute", "_selectChart" })
+				typeof(UI).GetField(list, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		}
+		Assert.IsType<Ixrinex.NavStation.Controls.Selection>(page);
+		Assert.True(shown);
+	}
 }

@@ -505,29 +505,15 @@ namespace Ixrinex.Gps
 
         byte CalcCheckSum(byte[] data)
         {
-            // Sums the bytes from the packet id up to the checksum slot, skipping the byte after
-            // any DLE, and returns the two's complement so the bytes plus checksum total 0 mod
-            // 256.
+            // Sums every byte from the packet id up to the checksum slot (the packets built here
+            // hold no stuffed DLE), and returns the two's complement so the bytes plus checksum
+            // total 0 mod 256.
             int sum = 0;
             //we start after the DLE and end 3 bytes from end 
-            bool bValid = true;
             for (int i = 1; i < (data.Length - 3); i++)
             {
-                if (bValid)
-                {
-                    //add the value;
-                    sum += data[i];
-                    //  if it is a DLE then toggle the flag.  (ignore next one)
-                    if (data[i] == DLE)
-                    {
-                        bValid = false;
-                    }
-                }
-                else
-                {
-                    //if we ignored it we don't have to ignore the next one
-                    bValid = true;
-                }
+                //add the value;
+                sum += data[i];
 
                 //keep in one byte
                 if (sum > (Math.Pow(2, 8) - 1))

@@ -1084,7 +1084,7 @@ namespace Ixrinex.Gps
 				}
 				else
 				{
-					_dop = double.Parse(splits[15]);
+					_dop = double.Parse(ConvertDecimal(splits[15]));
 				}
 			}
 			catch (Exception) { }

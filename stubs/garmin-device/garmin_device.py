@@ -25,13 +25,8 @@ COMMAND, RECORDS, RTE_HDR, RTE_WPT, WPT = 0x0A, 0x1B, 0x1D, 0x1E, 0x23
 
 
 def checksum(raw):
-    """Garmin.cs CalcCheckSum: the bytes from the id on, skipping the byte after a DLE."""
-    total, skip = 0, False
-    for b in raw:
-        if not skip:
-            total += b
-        skip = not skip and b == DLE
-    return (0x100 - total % 0x100) % 0x100
+    """Garmin.cs CalcCheckSum: every byte from the id on."""
+    return (0x100 - sum(raw) % 0x100) % 0x100
 
 
 def packet(pid, data):

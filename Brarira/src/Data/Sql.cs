@@ -44,7 +44,11 @@ namespace Brarira.Data
 		private Exception BuildError(SqlCeException e, SqlCeCommand dbCommand)
 		{
 			if (dbTransaction != null)
+			{
 				dbTransaction.Rollback();
+				dbTransaction.Dispose();
+				dbTransaction = null;
+			}
 
 			return new ApplicationException(FormatErrors(e, dbCommand.CommandText));
 		}
@@ -132,11 +136,17 @@ namespace Brarira.Data
 					return SQLNumber(DBSingle(value));
 				case "System.Money":
 					return SQLNumber(DBMoney(value));
+				case "System.Byte":
 				case "System.Int16":
 				case "System.Int32":
-				case "System.Guid":
-				case "System.Byte[]":
+				case "System.Int64":
 					return value.ToString();
+				case "System.Decimal":
+					return ((decimal) value).ToString(CultureInfo.InvariantCulture);
+				case "System.Guid":
+					return stringQuote + value.ToString() + stringQuote;
+				case "System.Byte[]":
+					return "0x" + BitConverter.ToString((byte[]) value).Replace("-", "");
 				default:
 					return typeName;
 			}
@@ -342,7 +352,7 @@ namespace Brarira.Data
 							if (MessageBox.Show("Database is corrupt.  Do you want to attempt to repair?", TITLE, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.No)
 								return false;
 							else
-								return CompactDatabase(false);
+								return CompactDatabase(false) && OpenDatabase();
 						default:
 							MessageBox.Show("The database file cannot be found or is invalid.\nPlease select an alternative database.", TITLE, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
 							break;
@@ -361,7 +371,7 @@ namespace Brarira.Data
 		public bool CompactDatabase(bool reOpen)
 		{
 			CloseDatabase();
-			string tempFile = DBFileName.Replace(".sdf", ".tmp");
+			string tempFile = Path.ChangeExtension(DBFileName, ".tmp");
 
 			if (File.Exists(tempFile))
 			{
@@ -555,7 +565,7 @@ namespace Brarira.Data
 					FillTable(dbDataSet, dbCommand, T);
 				}
 				FileStream stream = new FileStream(saveFileDialog1.FileName, FileMode.Create);
-				XmlTextWriter writer = new XmlTextWriter(stream, Encoding.ASCII);
+				XmlTextWriter writer = new XmlTextWriter(stream, Encoding.UTF8);
 				writer.Formatting = Formatting.Indented;
 				dbDataSet.WriteXml(writer, System.Data.XmlWriteMode.WriteSchema);
 				writer.Close();
@@ -565,8 +575,11 @@ namespace Brarira.Data
 				StreamWriter exportFile = File.CreateText(saveFileDialog1.FileName);
 				foreach (string T in tables)
 				{
-					exportFile.WriteLine("SET IDENTITY_INSERT " + T + " ON");
-					exportFile.WriteLine("GO");
+					if (exportFormat == ExportFormat.Sql)
+					{
+						exportFile.WriteLine("SET IDENTITY_INSERT " + T + " ON");
+						exportFile.WriteLine("GO");
+					}
 					SqlCeDataReader dbDataReader = ExecuteSQLReader("SELECT * FROM " + T);
 					while (dbDataReader.Read())
 					{
@@ -601,8 +614,11 @@ namespace Brarira.Data
 					}
 					dbDataReader.Close();
 					dbDataReader.Dispose();
-					exportFile.WriteLine("SET IDENTITY_INSERT " + T + " OFF");
-					exportFile.WriteLine("GO");
+					if (exportFormat == ExportFormat.Sql)
+					{
+						exportFile.WriteLine("SET IDENTITY_INSERT " + T + " OFF");
+						exportFile.WriteLine("GO");
+					}
 				}
 				exportFile.Close();
 			}
@@ -831,6 +847,9 @@ namespace Brarira.Data
 
 		public void RollbackTransaction()
 		{
+			// A failed command has already rolled the transaction back (BuildError).
+			if (dbTransaction == null)
+				return;
 			dbTransaction.Rollback();
 			dbTransaction.Dispose();
 			dbTransaction = null;

@@ -22,6 +22,9 @@ namespace Brarira.Framework
 
 		private byte[] byteSound;
 		private string fileName;
+		// Asynchronous playback reads the bytes after PlaySound returns, so they stay pinned
+		// until this sound is collected.
+		private GCHandle pinnedSound;
 
 		public Sound(string fileName)
 		{
@@ -52,8 +55,18 @@ namespace Brarira.Framework
 				PlaySound(fileName, IntPtr.Zero, 
 					SND_ASYNC | SND_FILENAME);
 			else
+			{
+				if (!pinnedSound.IsAllocated)
+					pinnedSound = GCHandle.Alloc(byteSound, GCHandleType.Pinned);
                 PlaySound(byteSound, IntPtr.Zero,
                     SND_ASYNC | SND_MEMORY);
+			}
+		}
+
+		~Sound()
+		{
+			if (pinnedSound.IsAllocated)
+				pinnedSound.Free();
 		}
 	}
 }

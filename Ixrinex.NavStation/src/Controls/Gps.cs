@@ -116,6 +116,12 @@ namespace Ixrinex.NavStation.Controls
 		/// </summary>
 		protected override void Dispose( bool disposing )
 		{
+			// The receiver is shared and outlives this screen, so its events are let go here.
+			if (disposing)
+			{
+				((IGps)_gps).Stopped -= new EventHandler(_gps_Closed);
+				_gps.Fix -= new NmeaEventHandler(_gps_Fix);
+			}
 			base.Dispose( disposing );
 		}
 		

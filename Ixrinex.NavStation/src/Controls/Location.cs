@@ -229,7 +229,9 @@ namespace Ixrinex.NavStation.Controls
                             {
                                 // Child rows go first: harmonics and differences before ports,
                                 // route links before waypoints, and regions before the area.
-                                // Deleting a parent first would fail on references.
+                                // Deleting a parent first would fail on references. One
+                                // transaction holds them all, so a failed step undoes the rest.
+                                Application.DataAccess.BeginTransaction();
                                 mySQL = "DELETE FROM PortHarmonics WHERE PortId IN (SELECT Port.Id FROM Region INNER JOIN Port ON Region.Id = Port.RegionId WHERE Region.SeaAreaId = " + Id + ")";
                                 Application.DataAccess.ExecuteSQLNonQuery(mySQL);
                                 mySQL = "DELETE FROM PortDifferences WHERE PortId IN (SELECT Port.Id FROM Region INNER JOIN Port ON Region.Id = Port.RegionId WHERE Region.SeaAreaId = " + Id + ")";
@@ -248,9 +250,11 @@ namespace Ixrinex.NavStation.Controls
                                 Application.DataAccess.ExecuteSQLNonQuery(mySQL);
                                 mySQL = "DELETE FROM SeaArea WHERE Id = " + Id;
                                 Application.DataAccess.ExecuteSQLNonQuery(mySQL);
+                                Application.DataAccess.CommitTransaction();
                             }
                             catch
                             {
+                                Application.DataAccess.RollbackTransaction();
                                 Cursor.Current = Cursors.Default;
                                 MessageBox.Show("Unable to delete all data due to references in other tables.", Application.Title, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
                                 return;
@@ -288,7 +292,8 @@ namespace Ixrinex.NavStation.Controls
                         try
                         {
                             // Port differences are deleted on this path too, as on the sea-area
-                            // path.
+                            // path, and in one transaction too.
+                            Application.DataAccess.BeginTransaction();
                             mySQL = "DELETE FROM PortHarmonics WHERE PortId IN (SELECT Id FROM Port WHERE RegionId  = " + Id + ")";
                             Application.DataAccess.ExecuteSQLNonQuery(mySQL);
                             SqlCeCommand cmd = Application.DataAccess.SQLCommand("DELETE FROM PortDifferences WHERE PortId IN (SELECT Id FROM Port WHERE RegionId = ?)");
@@ -304,9 +309,11 @@ namespace Ixrinex.NavStation.Controls
                             Application.DataAccess.ExecuteSQLNonQuery(mySQL);
                             mySQL = "DELETE FROM Region WHERE Id = " + Id;
                             Application.DataAccess.ExecuteSQLNonQuery(mySQL);
+                            Application.DataAccess.CommitTransaction();
                         }
                         catch
                         {
+                            Application.DataAccess.RollbackTransaction();
                             Cursor.Current = Cursors.Default;
                             MessageBox.Show("Unable to delete all data due to references in other tables.", Application.Title, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
                             return;

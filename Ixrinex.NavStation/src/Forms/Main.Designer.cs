@@ -996,7 +996,9 @@ namespace Ixrinex.NavStation.Forms
 
                     if (!_planDetail.SelectPassage())
                     {
+                        _planDetail.Dispose();
                         _planDetail = null;
+                        ShowSelection(Ixrinex.NavStation.Function.Select);
                         return;
                     }
 

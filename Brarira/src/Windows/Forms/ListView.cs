@@ -164,8 +164,8 @@ namespace Brarira.Windows.Forms
 				if (sortIndex != -1)
 				{
 					ColumnHeader ch = (ColumnHeader)this.Columns[sortIndex];
-					// Setting the index toggles the direction, so Sort's second toggle plus the
-					// tap's restores it.
+					// Setting the index toggles the direction, so with Sort's two toggles the next
+					// Sort reverses it: a new column sorts ascending, as on its first tap.
 					ch.SetAscending(!ch.Ascending);
 				}
 			}

@@ -387,10 +387,10 @@ namespace Brarira.Windows.Forms
 				string nds = ni.NumberDecimalSeparator;
 
 				// take away the currency symbol
-				s.Replace(ni.CurrencySymbol, nds);
+				s = s.Replace(ni.CurrencySymbol, "");
 
 				// take away the thousands separator
-				s.Replace(ni.NumberGroupSeparator, nds);
+				s = s.Replace(ni.NumberGroupSeparator, "");
 
 				return Convert.ToDouble(s);
 			}catch{return 0;}
