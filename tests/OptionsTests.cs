@@ -28,19 +28,6 @@ public class OptionsTests
 		return (T)owner.GetType().GetField(name, Private).GetValue(owner);
 	}
 
-	private static Control Find(Control parent, string text)
-	{
-		foreach (Control control in parent.Controls)
-		{
-			if (control.Text == text)
-				return control;
-			Control found = Find(control, text);
-			if (found != null)
-				return found;
-		}
-		return null;
-	}
-
 	[Fact]
 	public void OptionsSavedOnCloseAreReadBackByANewSettingsLoad()
 	{
@@ -118,7 +105,7 @@ public class OptionsTests
 			TestDatabase.Answering(form => form.Close(), () =>
 			{
 				for (int i = 0; i < 5; i++)
-					((Button)Find(register, "9")).PerformClick();
+					((Button)TestDatabase.Find(register, "9")).PerformClick();
 			});
 			Assert.NotEqual(DialogResult.Yes, register.DialogResult);
 			Assert.Equal("", Field<TextBox>(register, "keyBox5").Text);
@@ -138,9 +125,9 @@ public class OptionsTests
 			{
 				foreach (ListViewItem item in Field<ListView>(form, "lvwTables").Items)
 					item.Checked = Array.IndexOf(tables, item.Text) != -1;
-				((Button)Find(form, "Next")).PerformClick();
-				((RadioButton)Find(form, format)).Checked = true;
-				((Button)Find(form, "Finish")).PerformClick();
+				((Button)TestDatabase.Find(form, "Next")).PerformClick();
+				((RadioButton)TestDatabase.Find(form, format)).Checked = true;
+				((Button)TestDatabase.Find(form, "Finish")).PerformClick();
 			}
 			else if (form.GetType().Name == "DialogForm")
 			{
@@ -213,7 +200,7 @@ public class OptionsTests
 		// As Tools > Data > Compact does; any question about a temporary file is answered OK.
 		TestDatabase.Answering(form =>
 		{
-			Button ok = (Button)Find(form, "OK");
+			Button ok = (Button)TestDatabase.Find(form, "OK");
 			if (ok != null)
 				ok.PerformClick();
 			else

@@ -269,13 +269,10 @@ public class PlacesTests : IDisposable
 		// The deletion is confirmed with OK, and the error that follows is closed.
 		TestDatabase.Answering(form =>
 		{
-			foreach (Control control in form.Controls)
-				if (control is Button && control.Text == "OK")
-				{
-					((Button)control).PerformClick();
-					return;
-				}
-			form.Close();
+			if (TestDatabase.Find(form, "OK") is Button)
+				((Button)TestDatabase.Find(form, "OK")).PerformClick();
+			else
+				form.Close();
 		}, () => typeof(Ixrinex.NavStation.Controls.Location).GetMethod("cmdDelete_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(area, new object[] { area, EventArgs.Empty }));
 
 		Assert.Equal(counts, Array.ConvertAll(tables, table => sql.ExecuteSQLScalar("SELECT COUNT(*) FROM " + table)));

@@ -142,19 +142,6 @@ public class PlannerTests : IDisposable
 		Assert.Equal(best, optimum.Etd);
 	}
 
-	private static Button FindButton(Control parent, string text)
-	{
-		foreach (Control control in parent.Controls)
-		{
-			if (control is Button && control.Text == text)
-				return (Button)control;
-			Button found = FindButton(control, text);
-			if (found != null)
-				return found;
-		}
-		return null;
-	}
-
 	[Fact]
 	public void CancellingThePassageChoiceGoesBackToTheSelectionPage()
 	{
@@ -187,9 +174,9 @@ public class PlannerTests : IDisposable
 			TestDatabase.Answering(form =>
 			{
 				foreach (string text in new string[] { "Continue", "Accept", "OK" })
-					if (FindButton(form, text) != null)
+					if (TestDatabase.Find(form, text) is Button)
 					{
-						FindButton(form, text).PerformClick();
+						((Button)TestDatabase.Find(form, text)).PerformClick();
 						return;
 					}
 				form.Close();

@@ -41,6 +41,20 @@ internal static class TestDatabase
 	// Closes the message boxes in which Sql reports the outcome of a file it runs or imports.
 	public static readonly Action<Form> CloseDataAccessMessages = form => { if (form.Text == "Data Access") form.Close(); };
 
+	// The control under parent, at any depth, whose text is text.
+	public static Control Find(Control parent, string text)
+	{
+		foreach (Control control in parent.Controls)
+		{
+			if (control.Text == text)
+				return control;
+			Control found = Find(control, text);
+			if (found != null)
+				return found;
+		}
+		return null;
+	}
+
 	// Runs call while a timer answers each modal dialog it opens with answer.
 	public static void Answering(Action<Form> answer, Action call)
 	{
