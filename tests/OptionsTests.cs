@@ -198,14 +198,7 @@ public class OptionsTests
 		sql.ExecuteSQLNonQuery("INSERT INTO Configuration (Major, Minor) VALUES (2, 2)");
 
 		// As Tools > Data > Compact does; any question about a temporary file is answered OK.
-		TestDatabase.Answering(form =>
-		{
-			Button ok = (Button)TestDatabase.Find(form, "OK");
-			if (ok != null)
-				ok.PerformClick();
-			else
-				form.Close();
-		}, () => Assert.True(sql.CompactDatabase()));
+		TestDatabase.Answering(TestDatabase.PressOrClose("OK"), () => Assert.True(sql.CompactDatabase()));
 
 		Assert.Equal((byte)2, sql.ExecuteSQLScalar("SELECT Minor FROM Configuration"));
 		sql.Dispose();

@@ -267,13 +267,7 @@ public class PlacesTests : IDisposable
 		area.Id = 1;
 
 		// The deletion is confirmed with OK, and the error that follows is closed.
-		TestDatabase.Answering(form =>
-		{
-			if (TestDatabase.Find(form, "OK") is Button)
-				((Button)TestDatabase.Find(form, "OK")).PerformClick();
-			else
-				form.Close();
-		}, () => typeof(Ixrinex.NavStation.Controls.Location).GetMethod("cmdDelete_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(area, new object[] { area, EventArgs.Empty }));
+		TestDatabase.Answering(TestDatabase.PressOrClose("OK"), () => typeof(Ixrinex.NavStation.Controls.Location).GetMethod("cmdDelete_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(area, new object[] { area, EventArgs.Empty }));
 
 		Assert.Equal(counts, Array.ConvertAll(tables, table => sql.ExecuteSQLScalar("SELECT COUNT(*) FROM " + table)));
 		// The connection is out of the failed transaction.

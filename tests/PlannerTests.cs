@@ -171,16 +171,7 @@ public class PlannerTests : IDisposable
 		try
 		{
 			// The trial is continued, the disclaimer accepted and each message answered OK.
-			TestDatabase.Answering(form =>
-			{
-				foreach (string text in new string[] { "Continue", "Accept", "OK" })
-					if (TestDatabase.Find(form, text) is Button)
-					{
-						((Button)TestDatabase.Find(form, text)).PerformClick();
-						return;
-					}
-				form.Close();
-			}, UI.Main);
+			TestDatabase.Answering(TestDatabase.PressOrClose("Continue", "Accept", "OK"), UI.Main);
 		}
 		finally
 		{

@@ -55,6 +55,21 @@ internal static class TestDatabase
 		return null;
 	}
 
+	// Presses the first button of a dialog that bears one of texts, or else closes the dialog.
+	public static Action<Form> PressOrClose(params string[] texts)
+	{
+		return form =>
+		{
+			foreach (string text in texts)
+				if (Find(form, text) is Button)
+				{
+					((Button)Find(form, text)).PerformClick();
+					return;
+				}
+			form.Close();
+		};
+	}
+
 	// Runs call while a timer answers each modal dialog it opens with answer.
 	public static void Answering(Action<Form> answer, Action call)
 	{

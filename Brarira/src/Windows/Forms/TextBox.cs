@@ -384,8 +384,6 @@ namespace Brarira.Windows.Forms
 			try
 			{
 				NumberFormatInfo ni = NumberFormatInfo.CurrentInfo;
-				string nds = ni.NumberDecimalSeparator;
-
 				// take away the currency symbol
 				s = s.Replace(ni.CurrencySymbol, "");
 
