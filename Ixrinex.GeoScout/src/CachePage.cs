@@ -702,6 +702,9 @@ public sealed class CachePage : Brarira.Framework.Forms.PageControl
 
 	private void DecreaseFontClick(object sender, System.EventArgs e)
 	{
+		if (Settings.DescriptionFontSize <= 2)
+			return;
+
 		Settings.DescriptionFontSize -= 2;
 		Settings.Save();
 
