@@ -61,11 +61,14 @@ internal static class TestDatabase
 		return form =>
 		{
 			foreach (string text in texts)
-				if (Find(form, text) is Button)
+			{
+				Button button = Find(form, text) as Button;
+				if (button != null)
 				{
-					((Button)Find(form, text)).PerformClick();
+					button.PerformClick();
 					return;
 				}
+			}
 			form.Close();
 		};
 	}
